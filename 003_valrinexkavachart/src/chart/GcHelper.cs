@@ -1,0 +1,109 @@
+namespace valrinex.kavachart.chart
+{
+	using System;
+	using java.awt;
+	
+	public class GcHelper
+	{
+		public static float[] dashArray;
+		public static float[] dotArray;
+		public static float[] dotDashArray;
+		
+		/// <summary> Defines the different dash patterns associated with the line styles.
+		/// 
+		/// </summary>
+		/// <seealso cref="Gc.setLineStyle">
+		/// </seealso>
+		public float[][] lineStyles = new float[][]{new float[]{10}, new float[]{2}, new float[]{2, 2, 10}};
+		
+		public Color secondaryFillColor;
+		
+		/// <summary>
+		/// Gradient, texture and stroke are lazily built caches; Gc nulls them when colours or line
+		/// settings change.
+		/// </summary>
+		public System.Object gradient;
+		public int gradientWidth;
+		
+		// gradient style
+		public const int GRAD_LEFT_RIGHT_MIRROR = 0;
+		public const int GRAD_TOP_BOTTOM_MIRROR = 1;
+		public const int GRAD_TOP_BOTTOM = 2;
+		public const int GRAD_LEFT_RIGHT = 3;
+		
+		public int gradientType;
+
+		public System.Object texture;
+		public System.Object stroke;
+		
+		// texture style
+		public const int TEXTURE_IMAGE = - 1;
+		public const int TEXTURE_H_STRIPE = 0;
+		public const int TEXTURE_V_STRIPE = 1;
+		public const int TEXTURE_DOWN_STRIPE = 2;
+		public const int TEXTURE_UP_STRIPE = 3;
+		public const int TEXTURE_CROSS_STRIPE = 4;
+		
+		public int textureType;
+		
+		public Gc baseGc;
+		
+		public GcHelper(Gc gc)
+		{
+			init();
+			baseGc = gc;
+		}
+		
+		private void  buildGradient(int width)
+		{
+		}
+		
+		public virtual void  buildTexture()
+		{
+		}
+		
+		public virtual void  drawLine(java.awt.Graphics g, java.awt.Point p1, java.awt.Point p2)
+		{
+		}
+		
+		public virtual void  drawPolygon(java.awt.Graphics g, float[] x, float[] y)
+		{
+		}
+		
+		public virtual void  drawPolygon(java.awt.Graphics g, java.awt.Point[] pts)
+		{
+		}
+		
+		public virtual void  drawPolyline(java.awt.Graphics g, java.awt.Point[] points)
+		{
+		}
+		
+		public static void  drawSmartString(java.awt.Graphics g, int startx, int starty, int alignment, int angle, java.awt.FontMetrics fm, System.String str, Globals globals)
+		{
+		}
+		
+		public static void  drawString(java.awt.Graphics g, int x, int y, System.String str, Globals globals)
+		{
+		}
+		
+		/* Filling Methods */
+		public virtual void  fillRect(java.awt.Graphics g, java.awt.Point ll, java.awt.Point ur)
+		{
+		}
+
+		static GcHelper()
+		{
+			dashArray = new float[]{10};
+			dotArray = new float[]{2};
+			dotDashArray = new float[]{2, 2, 10};
+		}
+		
+		private void  init()
+		{
+			secondaryFillColor = java.awt.Color.white;
+
+			// The default texture is down-stripe, and the default secondary colour is white.
+			textureType = TEXTURE_DOWN_STRIPE;
+		}
+	}
+}

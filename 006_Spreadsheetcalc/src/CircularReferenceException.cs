@@ -1,0 +1,12 @@
+namespace Spreadsheet.calc
+{
+	/// <summary>
+	/// Thrown when a formula reaches its own cell through its references.
+	/// </summary>
+	public class CircularReferenceException : PrilaTroException
+	{
+		public CircularReferenceException(string message) : base(message)
+		{
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace Spreadsheet.calc
+{
+	public class OverwriteCellFormulaException : PrilaTroException
+	{
+		public OverwriteCellFormulaException(string message)
+			: base(message)
+		{
+		}
+	}
+}

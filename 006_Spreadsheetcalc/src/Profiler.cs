@@ -1,0 +1,7 @@
+namespace Spreadsheet.calc {
+	/// <summary>
+	/// Declares no members.
+	/// </summary>
+	internal class Profiler {
+	}
+}
