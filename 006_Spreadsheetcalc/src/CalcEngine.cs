@@ -1,7 +1,7 @@
 using com.ms.vjsharp.lang;
 
 namespace Spreadsheet.calc {
-    public abstract class CalcEngine {
+    public abstract partial class CalcEngine {
         private static java.lang.Class classLock;
         protected internal static string VERSION;
         public const int FORMULA = -1;

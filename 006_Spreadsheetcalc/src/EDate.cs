@@ -33,7 +33,7 @@ namespace Spreadsheet.calc
 		private int minute;
 		private double second;
 		private bool needsSplit;
-		private static DateTextParser dateParser;
+		private static ExpressionParser dateParser;
 		private static java.util.Calendar parseCalendar;
 		public EDate()
 		{

@@ -7,6 +7,6 @@ namespace Spreadsheet.calc
 		/// <summary>
 		/// Called with the changed cell's name and the event that describes the change.
 		/// </summary>
-		void  OnChanged(string name, CellEvent cellEvent);
+		void  OnChanged(string name, IRecordSource cellEvent);
 	}
 }

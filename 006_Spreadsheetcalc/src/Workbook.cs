@@ -1,7 +1,7 @@
 namespace Spreadsheet.calc {
 using System;
 using System.Collections;
-public class Workbook : CalcEngine {
+public partial class Workbook : CalcEngine {
    private static string messagePrefix;
    private static string applicationLabel;
    protected internal static string ProductName;

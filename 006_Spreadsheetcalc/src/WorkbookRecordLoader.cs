@@ -22,7 +22,7 @@ namespace Spreadsheet.calc
 		}
 
 		[com.ms.vjsharp.cor.JavaFlags(17)]
-		public void OnChanged(string tag,CellEvent attributes)
+		public void OnChanged(string tag,IRecordSource attributes)
          {
 			// The workbook element has to come before every other element, since they all
 			// dereference the workbook field.

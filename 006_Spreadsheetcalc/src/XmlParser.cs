@@ -57,7 +57,7 @@ namespace Spreadsheet.calc
 			TextBuilder text = new TextBuilder();
 			TextBuilder entity = new TextBuilder();
 			string tagName = null;
-			CellEvent attributes = new CellEvent(6);
+			IRecordSource attributes = new IRecordSource(6);
 			int attributeName = 0;
 			int length = chars.Length;
 

@@ -149,7 +149,7 @@ namespace Spreadsheet.calc
 			return chars;
 		}
 
-		public void OnChanged(string element, CellEvent attributes)
+		public void OnChanged(string element, IRecordSource attributes)
 		{
 			if ("workbook".Equals(element))
 			{

@@ -2,20 +2,20 @@ using System;
 
 namespace Spreadsheet.calc
 {
-    internal class DelegatingEvaluator : ICellContent
+    internal class DelegatingEvaluator : IEvaluator
     {
         private bool evaluateThroughCell;
-        private CellRef reference;
+        private RelativeCellReference reference;
 
         /// <summary>
         /// Without the flag the reference is evaluated directly.
         /// </summary>
-        protected internal DelegatingEvaluator(CellRef reference)
+        protected internal DelegatingEvaluator(RelativeCellReference reference)
         {
             this.reference = reference;
         }
 
-        protected internal DelegatingEvaluator(CellRef reference, bool evaluateThroughCell)
+        protected internal DelegatingEvaluator(RelativeCellReference reference, bool evaluateThroughCell)
         {
             this.reference = reference;
             this.evaluateThroughCell = evaluateThroughCell;
@@ -33,19 +33,19 @@ namespace Spreadsheet.calc
         /// <summary>
         /// Evaluates the reference, then turns the result into a value.
         /// </summary>
-        public FormulaValue evalValue(FormulaValue value)
+        public CalcValue evalValue(CalcValue value)
         {
-            EvalResult result = evaluate(value);
+            Reference result = evaluate(value);
             return result.evalValue(value);
         }
 
-        public EvalResult evaluate(FormulaValue value)
+        public Reference evaluate(CalcValue value)
         {
             // When set, the reference's result is treated as a cell and evaluated through that
             // cell instead of being returned as it is.
             if (evaluateThroughCell)
             {
-                return ((Cell)(Object)reference.evaluate(value)).EvaluateInto(value);
+                return ((Cell)(Object)reference.evaluate(value)).CopyValueTo(value);
             }
             return reference.evalValue(value);
         }

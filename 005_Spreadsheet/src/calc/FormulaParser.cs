@@ -11,35 +11,35 @@ namespace Spreadsheet.calc
 	/// </summary>
 	internal class FormulaParser
 	{
-		protected internal static Tokenizer tokenizer = new Tokenizer();
-		static EvalContext context = null;
+		protected internal static TokenReader tokenizer = new TokenReader();
+		static Workbook context = null;
 		static bool parseOption = false;
 		internal FormulaParser() { }
 
-		static ICellContent ParseOperand(Tokenizer input)
+		static IEvaluator ParseOperand(TokenReader input)
 		{
 			try
 			{
 				// Token codes used throughout: -3 is a word, -2 a number, -1 end of input, and 34,
 				// 40, 41, 44 are the characters '"', '(', ')' and ','.
-				int token = input.a();
+				int token = input.NextToken();
 				if (token == -3)
 				{
-					if ("v".Equals(input.fw) || "x".Equals(input.fw) || "n".Equals(input.fw) || "r".Equals(input.fw) || "c".Equals(input.fw) || "e".Equals(input.fw))
+					if ("v".Equals(input.StringValue) || "x".Equals(input.StringValue) || "n".Equals(input.StringValue) || "r".Equals(input.StringValue) || "c".Equals(input.StringValue) || "e".Equals(input.StringValue))
 					{
 						int count = 0;
 						int[] indices = new int[6];
-						String kind = input.fw;
+						String kind = input.StringValue;
 						String text = null;
 						double number = 0.0;
 						// Consumes the token after the kind letter, which the loop below treats as
 						// the opening parenthesis.
-						input.a();
+						input.NextToken();
 						int next;
 						// Collects arguments up to the closing parenthesis. A word or quoted
 						// string only sets text and counts toward count, so indices holds numeric
 						// arguments only.
-						while ((next = input.a()) != 41)
+						while ((next = input.NextToken()) != 41)
 						{
 							if (next == -2)
 							{
@@ -48,24 +48,24 @@ namespace Spreadsheet.calc
 								// moved into indices[0].
 								if (count == 0)
 								{
-									number = input.@byte;
+									number = input.NumberValue;
 								}
 								else if (count == 1)
 								{
 									indices[0] = Utilities.doubleToInt(number);
-									indices[count] = Utilities.doubleToInt(input.@byte);
+									indices[count] = Utilities.doubleToInt(input.NumberValue);
 								}
 								else
 								{
 									// indices has six slots, so more than six arguments throws
 									// IndexOutOfRangeException rather than the parse error below.
-									indices[count] = Utilities.doubleToInt(input.@byte);
+									indices[count] = Utilities.doubleToInt(input.NumberValue);
 								}
 								count++;
 							}
 							else if (next == -3 || next == 34)
 							{
-								text = input.fw;
+								text = input.StringValue;
 								count++;
 							}
 							else if (next == -1)
@@ -75,27 +75,27 @@ namespace Spreadsheet.calc
 						}
 						// Pushes back the token that ended the loop, either the closing
 						// parenthesis or end of input, so the caller sees it too.
-						input.@do();
+						input.PushBack();
 						// The kind letter and argument count together pick the target. "c" returns
 						// the context's own object, "v" and "x" wrap it in an evaluator, and
 						// four-argument "v" or "x" use DelegatingEvaluator instead of
-						// CellEvaluator. Any combination not listed falls through to the
+						// FormulaEvaluator. Any combination not listed falls through to the
 						// exception.
 						if ("c".Equals(kind) && count == 2)
 						{
-							return context.a(indices[0], indices[1]);
+							return context.GetCell(indices[0], indices[1]);
 						}
 						if ("c".Equals(kind) && count == 3)
 						{
-							return context.a(indices[0], indices[1], indices[2]);
+							return context.GetCellInSheet(indices[0], indices[1], indices[2]);
 						}
 						if ("c".Equals(kind) && count == 4)
 						{
-							return context.a(indices[0], indices[1], indices[2], indices[3]);
+							return context.CreateArrayCell(indices[0], indices[1], indices[2], indices[3]);
 						}
 						if ("v".Equals(kind) && count == 0)
 						{
-							return new FormulaValue();
+							return new CalcValue();
 						}
 						if ("v".Equals(kind) && count == 1)
 						{
@@ -105,102 +105,102 @@ namespace Spreadsheet.calc
 								// case, becomes a boolean; any other text stays a string.
 								if (string.Equals(text, "true", StringComparison.OrdinalIgnoreCase))
 								{
-									return new FormulaValue(true);
+									return new CalcValue(true);
 								}
 								if (string.Equals(text, "false", StringComparison.OrdinalIgnoreCase))
 								{
-									return new FormulaValue(false);
+									return new CalcValue(false);
 								}
-								return new FormulaValue(text);
+								return new CalcValue(text);
 							}
-							return new FormulaValue(number);
+							return new CalcValue(number);
 						}
 						if ("v".Equals(kind) && count == 2)
 						{
-							return new CellEvaluator(context.a(indices[0], indices[1]));
+							return new FormulaEvaluator(context.GetCell(indices[0], indices[1]));
 						}
 						if ("v".Equals(kind) && count == 3)
 						{
-							return new CellEvaluator(context.a(indices[0], indices[1], indices[2]));
+							return new FormulaEvaluator(context.GetCellInSheet(indices[0], indices[1], indices[2]));
 						}
 						if ("v".Equals(kind) && count == 4)
 						{
-							return new DelegatingEvaluator(context.a(indices[0], indices[1], indices[2], indices[3]));
+							return new DelegatingEvaluator(context.CreateArrayCell(indices[0], indices[1], indices[2], indices[3]));
 						}
 						if ("x".Equals(kind) && count == 2)
 						{
-							return new CellEvaluator(context.a(indices[0], indices[1]), true);
+							return new FormulaEvaluator(context.GetCell(indices[0], indices[1]), true);
 						}
 						if ("x".Equals(kind) && count == 3)
 						{
-							return new CellEvaluator(context.a(indices[0], indices[1], indices[2]), true);
+							return new FormulaEvaluator(context.GetCellInSheet(indices[0], indices[1], indices[2]), true);
 						}
 						if ("x".Equals(kind) && count == 4)
 						{
-							return new DelegatingEvaluator(context.a(indices[0], indices[1], indices[2], indices[3]), true);
+							return new DelegatingEvaluator(context.CreateArrayCell(indices[0], indices[1], indices[2], indices[3]), true);
 						}
 						if ("r".Equals(kind) && count == 4)
 						{
-							return context.@if(indices[0], indices[1], indices[2], indices[3]);
+							return context.CreateRange(indices[0], indices[1], indices[2], indices[3]);
 						}
 						if ("r".Equals(kind) && count == 5)
 						{
-							return context.a(indices[0], indices[1], indices[2], indices[3], indices[4]);
+							return context.CreateRangeOnSheet(indices[0], indices[1], indices[2], indices[3], indices[4]);
 						}
 						if ("r".Equals(kind) && count == 6)
 						{
-							return context.a(indices[0], indices[1], indices[2], indices[3], indices[4], indices[5]);
+							return context.CreateFormulaCell(indices[0], indices[1], indices[2], indices[3], indices[4], indices[5]);
 						}
 						if ("e".Equals(kind) && count == 1)
 						{
-							return context.a((sbyte)Utilities.doubleToInt(number));
+							return context.CreateValue((sbyte)Utilities.doubleToInt(number));
 						}
 						// For "n" the name is passed whatever the count, and text is null if no
 						// word or string was given.
 						if ("n".Equals(kind))
 						{
-							return context.@int(text);
+							return context.GetOrCreateNameEntry(text);
 						}
 						throw new PrilaTroException("Error parsing formula");
 					}
-					else if ("a".Equals(input.fw))
+					else if ("a".Equals(input.StringValue))
 					{
 						return ParseArray(input);
 					}
 					else
 					{
 						// A word that is not a known kind letter becomes a literal string value.
-						return new FormulaValue(input.fw);
+						return new CalcValue(input.StringValue);
 					}
 				}
 				if (token == -2)
 				{
 					// A bare number starts a function call whose identifier is that number; its
 					// arguments are attached later by ParseExpression.
-					return new UdfFormula(Utilities.doubleToInt(input.@byte), context);
+					return new UserFunctionCall(Utilities.doubleToInt(input.NumberValue), context);
 				}
 				if (token == 40)
 				{
-					ICellContent inner = ParseExpression(input);
-					input.a();
+					IEvaluator inner = ParseExpression(input);
+					input.NextToken();
 					// @void appears to hold the type of the token just read, and it must be the
 					// ')' that closes the group.
-					if (input.@void != 41)
+					if (input.TokenType != 41)
 					{
-						input.@do();
+						input.PushBack();
 						throw new PrilaTroException("Mismatched parenthesis.");
 					}
 					return inner;
 				}
 				if (token == 41)
 				{
-					input.@do();
+					input.PushBack();
 					// An empty group or a trailing ')' yields null; ParseExpression then stops
 					// adding arguments.
 					return null;
 				}
-				input.@do();
-				throw new PrilaTroException(new java.lang.StringBuffer().append("Unexpected symbol on input: ").append(input.fw).ToString());
+				input.PushBack();
+				throw new PrilaTroException(new java.lang.StringBuffer().append("Unexpected symbol on input: ").append(input.StringValue).ToString());
 			}
 			catch (java.io.IOException)
 			{
@@ -212,22 +212,22 @@ namespace Spreadsheet.calc
 		/// following parenthesised or comma-separated expression as an argument. A ')' ends this
 		/// level, and any other token ends the loop without being pushed back.
 		/// </summary>
-		static ICellContent ParseExpression(Tokenizer input)
+		static IEvaluator ParseExpression(TokenReader input)
 		{
 			bool done = false;
-			ICellContent result = ParseOperand(input);
+			IEvaluator result = ParseOperand(input);
 			while (!done)
 			{
-				ICellContent argument;
+				IEvaluator argument;
 				try
 				{
-					switch (input.a())
+					switch (input.NextToken())
 					{
 						case 40:
 							argument = ParseExpression(input);
 							if (argument != null)
 							{
-								((UdfFormula)result).AddArgument(argument);
+								((UserFunctionCall)result).AddArgument(argument);
 							}
 							else
 							{
@@ -235,20 +235,20 @@ namespace Spreadsheet.calc
 							}
 							break;
 						case 44:
-							// CellEvaluator derives from UdfFormula but takes no arguments, so a
+							// FormulaEvaluator derives from UserFunctionCall but takes no arguments, so a
 							// comma after a cell value is pushed back and handed to the enclosing
 							// call.
-							if (result is UdfFormula && !(result is CellEvaluator))
+							if (result is UserFunctionCall && !(result is FormulaEvaluator))
 							{
 								argument = ParseExpression(input);
 								if (argument != null)
 								{
-									((UdfFormula)result).AddArgument(argument);
+									((UserFunctionCall)result).AddArgument(argument);
 								}
 							}
 							else
 							{
-								input.@do();
+								input.PushBack();
 								return result;
 							}
 							break;
@@ -266,45 +266,45 @@ namespace Spreadsheet.calc
 			}
 			return result;
 		}
-		protected internal static ICellContent Parse(String formula)
+		protected internal static IEvaluator Parse(String formula)
 		{
 			// Resets the flag so an earlier Parse(formula, option) call does not carry over.
 			parseOption = false;
-			tokenizer.a(formula);
-			ICellContent result = ParseExpression(tokenizer);
+			tokenizer.SetSourceText(formula);
+			IEvaluator result = ParseExpression(tokenizer);
 			return result;
 		}
-		protected internal static ICellContent Parse(String formula, bool option)
+		protected internal static IEvaluator Parse(String formula, bool option)
 		{
 			parseOption = option;
-			tokenizer.a(formula);
+			tokenizer.SetSourceText(formula);
 			return ParseExpression(tokenizer);
 		}
 		/// <summary>
 		/// Reads a flat list of literals up to ')'. Any other token adds a null entry, and end of
 		/// input is never checked, so the input must contain the closing ')'.
 		/// </summary>
-		static ICellContent ParseArray(Tokenizer input)
+		static IEvaluator ParseArray(TokenReader input)
 		{
 			ArgumentList list = new ArgumentList();
-			input.a();
+			input.NextToken();
 			int token;
-			while ((token = input.a()) != 41)
+			while ((token = input.NextToken()) != 41)
 			{
-				FormulaValue item = null;
+				CalcValue item = null;
 				if (token == -2)
 				{
-					item = new FormulaValue(input.@byte);
+					item = new CalcValue(input.NumberValue);
 				}
 				else if (token == -3 || token == 34)
 				{
-					item = new FormulaValue(input.fw);
+					item = new CalcValue(input.StringValue);
 				}
-				list.a(item);
+				list.Add(item);
 			}
 			return list;
 		}
-		protected internal static void SetContext(EvalContext evalContext)
+		protected internal static void SetContext(Workbook evalContext)
 		{
 			context = evalContext;
 		}

@@ -1,0 +1,49 @@
+namespace Spreadsheet.calc {
+    /// <summary>
+    /// The members through which the loader (WorkbookRecordLoader), the formula parser and the
+    /// evaluators build and reach a workbook; Workbook implements each of them.
+    /// </summary>
+    public abstract partial class CalcEngine {
+        protected internal abstract void AddCellEntry(string name, int sheet, int row, int column);
+
+        protected internal abstract void AddNameValue(string name, string formula);
+
+        protected internal abstract void AddRangeName(string name, int sheet, int startRow, int startCol, int endRow, int endCol);
+
+        protected internal abstract void AddCell(Cell cell);
+
+        protected internal abstract void AddRowDefinition(int index, string text);
+
+        protected internal abstract Worksheet AddSheet(int index, string name, int minRow, int minCol, int maxRow, int maxCol);
+
+        protected internal abstract void SetStyle(int index, Style style);
+
+        protected internal abstract void SetFormat(int index, Descriptor format);
+
+        protected internal abstract ItemList EvaluateOperands(IEvaluator[] operands);
+
+        protected internal abstract Cell GetCell(int row, int column);
+
+        protected internal abstract Cell GetCellInSheet(int sheet, int row, int column);
+
+        public abstract CalcValue CreateValue(sbyte code);
+
+        public abstract Range CreateRange(int startRow, int startCol, int endRow, int endCol);
+
+        public abstract Range CreateRangeOnSheet(int sheet, int startRow, int startCol, int endRow, int endCol);
+
+        protected internal abstract RelativeCellReference CreateArrayCell(int sheet, int row, int column, int flags);
+
+        public abstract RelativeReference CreateFormulaCell(int sheet, int startRow, int startCol, int endRow, int endCol, int flags);
+
+        protected internal abstract System.Collections.ArrayList GetSpecialFuncs();
+
+        protected internal abstract Worksheet GetSheetByIndex(int index);
+
+        protected internal abstract void OnFileOpened(string path);
+
+        public abstract void SetActiveSheet(Worksheet sheet);
+
+        public abstract void SetFileDate(string date);
+    }
+}
