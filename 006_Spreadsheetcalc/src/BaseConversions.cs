@@ -329,7 +329,7 @@ namespace Spreadsheet.calc {
 			    }           
 				if (width < digits.Length)
 				{
-					result.SetError(FormulaError.NumberError);
+					result.SetError(FormulaError.NumError);
 					return ;
 				}             
 				// The digits are appended to the fixed run of zeros and the last width characters

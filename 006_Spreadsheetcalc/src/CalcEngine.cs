@@ -347,7 +347,7 @@ namespace Spreadsheet.calc {
         /// getNumberFromColumnHeader.
         /// </summary>
         public static string getColumnHeaderTextFromNumber(int column) {
-            return Workbook.a(column);
+            return Workbook.ColumnLabel(column);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]

@@ -81,11 +81,11 @@ namespace Spreadsheet.calc
 		/// </summary>
 		public Reference GetEvaluatedValue()
 		{
-			if (formula != null && pendingEvaluations != sheet.workbook.calcCycle)
+			if (formula != null && pendingEvaluations != sheet.workbook.revision)
 			{
-				CalcValue scratch = sheet.workbook.valuePool.Acquire();
+				CalcValue scratch = sheet.workbook.formulaStack.Acquire();
 				Reference result = evaluate(scratch);
-				sheet.workbook.valuePool.Release(scratch);
+				sheet.workbook.formulaStack.Release(scratch);
 				return result;
 			}
 			return value;
@@ -360,7 +360,7 @@ namespace Spreadsheet.calc
 		public override string ToString()
 		{
 			java.lang.StringBuffer buffer = new java.lang.StringBuffer();
-			return buffer.append((Object) sheet.Name()).append("!").append(Workbook.ColumnName((int) column)).append(this.row).ToString();
+			return buffer.append((Object) sheet.Name()).append("!").append(Workbook.ColumnLabel((int) column)).append(this.row).ToString();
 		}
 		
 		public virtual Object MemberwiseClone()

@@ -75,7 +75,7 @@ namespace Spreadsheet.calc {
                     }
                     else
                     {
-                        error = FormulaError.DivideByZero;
+                        error = FormulaError.DivZero;
                         result.SetError(error);
                     }
                     break;
@@ -89,7 +89,7 @@ namespace Spreadsheet.calc {
                     }
                     else
                     {
-                        error = FormulaError.DivideByZero;
+                        error = FormulaError.DivZero;
                         result.SetError(error);
                     }
                     break;
@@ -103,7 +103,7 @@ namespace Spreadsheet.calc {
                     }
                     else
                     {
-                        error = FormulaError.DivideByZero;
+                        error = FormulaError.DivZero;
                         result.SetError(error);
                     }
                     break;
@@ -116,7 +116,7 @@ namespace Spreadsheet.calc {
                     }
                     else
                     {
-                        error = FormulaError.DivideByZero;
+                        error = FormulaError.DivZero;
                         result.SetError(error);
                     }
                     break;
@@ -126,7 +126,7 @@ namespace Spreadsheet.calc {
                 case 9:
                     if (value > 1)
                     {
-                        error = FormulaError.NumberError;
+                        error = FormulaError.NumError;
                         result.SetError(error);
                     }
                     else if (value == 0)
@@ -163,7 +163,7 @@ namespace Spreadsheet.calc {
                     }
                     else
                     {
-                        error = FormulaError.DivideByZero;
+                        error = FormulaError.DivZero;
                         result.SetError(error);
                     }
                     break;
@@ -389,12 +389,12 @@ namespace Spreadsheet.calc {
 			    return result;
             }
         
-			Worksheet databaseSheet = workbook.GetSheet(databaseRange.getSheetIndex());
+			Worksheet databaseSheet = workbook.GetSheetByIndex(databaseRange.getSheetIndex());
 			int firstColumn = databaseRange.getStartCol();
 			int lastColumn = databaseRange.getEndCol();
 			int headerRow = databaseRange.getStartRow();
 			int lastRow = databaseRange.getEndRow();
-			Worksheet criteriaSheet = workbook.GetSheet(criteriaRange.getSheetIndex());
+			Worksheet criteriaSheet = workbook.GetSheetByIndex(criteriaRange.getSheetIndex());
 			int matchedRow = -1;
 			bool rowMatches = false;
 			int noMatch = 1;

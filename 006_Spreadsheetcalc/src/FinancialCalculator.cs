@@ -66,7 +66,7 @@ namespace Spreadsheet.calc
 				// root.
 				if (costValue == 0 || lifeValue <= 0 || salvageValue / costValue < 0)
 				{
-					result.SetError(FormulaError.Num);
+					result.SetError(FormulaError.NumError);
 					return result;
 				}
 				// The declining rate is the per-period root of the salvage-to-cost ratio. For
@@ -120,12 +120,12 @@ namespace Spreadsheet.calc
 				double factorValue = factor.RequireNumber();
 				if (lifeValue <= 0 || periodValue <= 0)
 				{
-					result.SetError(FormulaError.Num);
+					result.SetError(FormulaError.NumError);
 					return result;
 				}
 				if (periodValue > lifeValue)
 				{
-					result.SetError(FormulaError.Num);
+					result.SetError(FormulaError.NumError);
 					return result;
 				}
 				// This reduces to factor / life. For example, factor 2 and life 5 give 0.4 per
@@ -219,7 +219,7 @@ namespace Spreadsheet.calc
 		}
 		protected internal static CalcValue InternalRateOfReturn(Workbook workbook, CalcValue result, Reference values, CalcValue guess)
 		{
-			ItemList items = workbook.Evaluate(new IEvaluator[] { values });
+			ItemList items = workbook.EvaluateOperands(new IEvaluator[] { values });
 			int count = items.GetCount();
 			double[] cashFlows = new double[count];
 			try
@@ -249,7 +249,7 @@ namespace Spreadsheet.calc
 				// positive and one negative number are required.
 				if (!hasNegative || !hasPositive)
 				{
-					throw FormulaError.Num;
+					throw FormulaError.NumError;
 				}
 				double delta = 1;
 				int iteration = 0;
@@ -288,7 +288,7 @@ namespace Spreadsheet.calc
 					result.SetNumber(rate);
 					return result;
 				}
-				throw FormulaError.Num;
+				throw FormulaError.NumError;
 			}
 			catch (FormulaError error)
 			{
@@ -307,7 +307,7 @@ namespace Spreadsheet.calc
 				// period must fall within 1..periods.
 				if (periodValue < 1 || periodValue > periodCount)
 				{
-					result.SetError(FormulaError.Num);
+					result.SetError(FormulaError.NumError);
 					return result;
 				}
 				double interest = -presentAmount * rateValue;
@@ -323,7 +323,7 @@ namespace Spreadsheet.calc
 		}
 		protected internal static CalcValue ModifiedInternalRateOfReturn(Workbook workbook, CalcValue result, Reference values, CalcValue financeRate, CalcValue reinvestRate)
 		{
-			ItemList items = workbook.Evaluate(new IEvaluator[] { values });
+			ItemList items = workbook.EvaluateOperands(new IEvaluator[] { values });
 			int count = items.GetCount();
 			try
 			{
@@ -402,7 +402,7 @@ namespace Spreadsheet.calc
 				double ratio = (paymentValue * (1 + rateValue * typeValue) - futureAmount * rateValue) / (presentAmount * rateValue + paymentValue * (1 + rateValue * typeValue));
 				if (ratio <= 0)
 				{
-					result.SetError(FormulaError.Num);
+					result.SetError(FormulaError.NumError);
 					return result;
 				}
 				result.SetNumber(Math.Log(ratio) / Math.Log(1 + rateValue));
@@ -415,7 +415,7 @@ namespace Spreadsheet.calc
 		}
 		protected internal static CalcValue NetPresentValue(Workbook workbook, CalcValue result, CalcValue rate, IEvaluator[] values)
 		{
-			ItemList items = workbook.Evaluate(values);
+			ItemList items = workbook.EvaluateOperands(values);
 			try
 			{
 				double rateValue = rate.RequireNumber();
@@ -606,7 +606,7 @@ namespace Spreadsheet.calc
 					result.CopyFrom(InterestRate(result, periods, payment, presentValue, futureValue, type, new CalcValue((double)1)));
 					return result;
 				}
-				result.SetError(FormulaError.Num);
+				result.SetError(FormulaError.NumError);
 			}
 			catch (FormulaError error)
 			{
@@ -623,7 +623,7 @@ namespace Spreadsheet.calc
 				double lifeValue = life.RequireNumber();
 				if (lifeValue <= 0)
 				{
-					result.SetError(FormulaError.Num);
+					result.SetError(FormulaError.NumError);
 					return result;
 				}
 				result.SetNumber((costValue - salvageValue) / lifeValue);
@@ -683,7 +683,7 @@ namespace Spreadsheet.calc
 				double rate = factorValue * (costValue / lifeValue) / costValue;
 				if (costValue < 0 || salvageValue < 0 || lifeValue <= 0 || startValue < 0 || endValue < 0 || endValue < startValue || startValue >= lifeValue)
 				{
-					result.SetError(FormulaError.Num);
+					result.SetError(FormulaError.NumError);
 					return result;
 				}
 				// Whole periods after the start, up to and including the end, are summed. For

@@ -35,7 +35,7 @@ namespace Spreadsheet.calc
        [JavaFlags(28)]
         protected internal static Reference ApplyRandom(Workbook workbook, CalcValue result, Reference args)
         {
-            System.Int32 i = Workbook.s ^ Workbook.w;
+            System.Int32 i = Workbook.ModeFlagsPrimary ^ Workbook.ModeFlagsSecondary;
             if (i == 0 && args is CalcValue)
             {
                 CalcValue value = (CalcValue)args;
@@ -58,7 +58,7 @@ namespace Spreadsheet.calc
        [JavaFlags(28)]
         protected internal static Reference ApplyTempMarker(Workbook workbook, CalcValue result, Reference args)
         {
-            System.Int32 i = Workbook.s ^ Workbook.w;
+            System.Int32 i = Workbook.ModeFlagsPrimary ^ Workbook.ModeFlagsSecondary;
             if (i == -1)
             {
                 java.lang.StringBuffer buffer = new java.lang.StringBuffer();
@@ -77,14 +77,14 @@ namespace Spreadsheet.calc
        [JavaFlags(28)]
         protected internal static CalcValue ConcatenateArgs(Workbook workbook, CalcValue result, IEvaluator[] objs)
         {
-            ItemList items = workbook.a(objs);
+            ItemList items = workbook.EvaluateOperands(objs);
             System.String ret = "";
             try
             {
                 System.Int32 count = items.GetCount();
                 for (System.Int32 index = 0; index < count; index = 1 + index)
                 {
-                    CalcValue item = items.a(index);
+                    CalcValue item = items.Get(index);
                     if (item.IsError())
                     {
                         result.SetError(item.GetError());
@@ -146,11 +146,11 @@ namespace Spreadsheet.calc
             {
                 System.Double d1 = left.RequireNumber();
                 System.Double d2 = right.RequireNumber();
-                // A zero divisor gives FormulaError.h rather than an infinite or NaN number; 1/0
+                // A zero divisor gives FormulaError.DivZero rather than an infinite or NaN number; 1/0
                 // yields the error.
                 if (d2 == 0)
                 {
-                    result.SetError(FormulaError.h);
+                    result.SetError(FormulaError.DivZero);
                     return result;
                 }
                 result.SetNumber(d1 / d2);
@@ -232,9 +232,9 @@ namespace Spreadsheet.calc
             System.Int32 endcol = 
             java.lang.Math.min(number1startcol + (number1endcol - number1startcol), 
               number2startcol + (number2endcol - number2startcol));
-            // For operands that do not overlap, error j is set on the result.
+            // For operands that do not overlap, the NullRef error is set on the result.
             if (startrow > endrow || startcol > endcol)
-                result.SetError(FormulaError.j);
+                result.SetError(FormulaError.NullRef);
             Range thisref = new Range(type1, startrow, 
             startcol, endrow, endcol);
             return thisref;

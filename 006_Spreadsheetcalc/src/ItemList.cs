@@ -29,5 +29,10 @@ namespace Spreadsheet.calc
 		{
 			return this.count;
 		}
+		
+		public CalcValue Get(int index)
+		{
+			return this.items[index];
+		}
 	}
 }

@@ -52,11 +52,11 @@ namespace Spreadsheet.calc
 
 		internal static Reference Recalculate(Workbook workbook, CalcValue result, Reference reference)
 		{
-			int i = Workbook.CheckA ^ Workbook.CheckB;
+			int i = Workbook.ModeFlagsPrimary ^ Workbook.ModeFlagsSecondary;
 			if (i == 0) {
-				workbook.Reset();
+				workbook.reset();
 				if (reference is CalcValue) {
-					((CalcValue)reference).SetError(FormulaError.WRONG_TYPE);
+					((CalcValue)reference).SetError(FormulaError.ValueError);
 				}
 			}
 			return reference;
@@ -64,7 +64,7 @@ namespace Spreadsheet.calc
 
 		internal static Reference Pause(Workbook workbook, CalcValue result, Reference reference)
 		{
-			int i = Workbook.CheckA ^ Workbook.CheckB;
+			int i = Workbook.ModeFlagsPrimary ^ Workbook.ModeFlagsSecondary;
 			if (i == - 1) {
 				try {
 					System.Threading.Thread.Sleep(100);
@@ -119,7 +119,7 @@ namespace Spreadsheet.calc
 			try {
 				double a1 = a.RequireNumber();
 				if (System.Math.Abs(a1) > 1) {
-					result.SetError(FormulaError.BAD_VALUE);
+					result.SetError(FormulaError.ValueError);
 				}
 				else {
 					result.SetNumber(System.Math.Acos(a1));
@@ -140,7 +140,7 @@ namespace Spreadsheet.calc
 					result.SetNumber(MoreMath.acosh(d));
 				}
 				else {
-					result.SetError(FormulaError.BAD_VALUE);
+					result.SetError(FormulaError.ValueError);
 				}
 			}
 			catch (FormulaError e) {
@@ -154,7 +154,7 @@ namespace Spreadsheet.calc
 			try {
 				double a1 = a.RequireNumber();
 				if (System.Math.Abs(a1) > 1) {
-					result.SetError(FormulaError.BAD_VALUE);
+					result.SetError(FormulaError.ValueError);
 				}
 				else {
 					result.SetNumber(System.Math.Asin(a1));
@@ -210,7 +210,7 @@ namespace Spreadsheet.calc
 				// The inverse hyperbolic tangent is only defined strictly inside -1 and 1, so both
 				// ends are rejected.
 				if (System.Math.Abs(d) >= 1) {
-					result.SetError(FormulaError.BAD_VALUE);
+					result.SetError(FormulaError.ValueError);
 				}
 				else {
 					result.SetNumber(MoreMath.atanh(d));
@@ -241,7 +241,7 @@ namespace Spreadsheet.calc
 					result.SetNumber(0.0);
 				}
 				else if (a1 * sign < 0) {
-					result.SetError(FormulaError.BAD_VALUE);
+					result.SetError(FormulaError.ValueError);
 				}
 				else {
 					result.SetNumber(System.Math.Ceiling(a1 / sign) * sign);
@@ -283,7 +283,7 @@ namespace Spreadsheet.calc
 					result.SetNumber(result1 / result2);
 				}
 				else {
-					result.SetError(FormulaError.BAD_VALUE);
+					result.SetError(FormulaError.ValueError);
 				}
 			}
 			catch (FormulaError e) {
@@ -354,7 +354,7 @@ namespace Spreadsheet.calc
 
 			sum = 0;
 
-			sheet = workbook.GetSheet(r.getSheetIndex());
+			sheet = workbook.GetSheetByIndex(r.getSheetIndex());
 			startCol = r.getStartCol();
 			endCol = r.getEndCol();
 			startRow = r.getStartRow();
@@ -438,7 +438,7 @@ namespace Spreadsheet.calc
 					result.SetNumber(MoreMath.fact(a2));
 				}
 				else {
-					result.SetError(FormulaError.BAD_VALUE);
+					result.SetError(FormulaError.ValueError);
 				}
 			}
 			catch (FormulaError e) {
@@ -455,10 +455,10 @@ namespace Spreadsheet.calc
 				double sign = significance.RequireNumber();
 				// A zero significance would divide by zero below, so it is reported as DIV_0.
 				if (sign == 0) {
-					result.SetError(FormulaError.DIV_0);
+					result.SetError(FormulaError.DivZero);
 				}
 				else if (a1 * sign < 0) {
-					result.SetError(FormulaError.BAD_VALUE);
+					result.SetError(FormulaError.ValueError);
 				}
 				else {
 					result.SetNumber(System.Math.Floor(a1 / sign) * sign);
@@ -505,10 +505,10 @@ namespace Spreadsheet.calc
 				// Both the number and the base must be positive; a base of 1 would make the
 				// divisor log(1) = 0, so it is reported as DIV_0.
 				if (x <= 0 || x2 <= 0) {
-					result.SetError(FormulaError.BAD_VALUE);
+					result.SetError(FormulaError.ValueError);
 				}
 				else if (x2 == 1) {
-					result.SetError(FormulaError.DIV_0);
+					result.SetError(FormulaError.DivZero);
 				}
 				else {
 					result.SetNumber(System.Math.Log(x) / System.Math.Log(x2));
@@ -541,7 +541,7 @@ namespace Spreadsheet.calc
 				// b is read twice; a zero divisor is reported as DIV_0 before the modulus is
 				// taken.
 				if (b.RequireNumber() == 0) {
-					result.SetError(FormulaError.DIV_0);
+					result.SetError(FormulaError.DivZero);
 				}
 				else {
 					result.SetNumber(MoreMath.mod(a.RequireNumber(), b.RequireNumber()));
@@ -560,7 +560,7 @@ namespace Spreadsheet.calc
 				// Only values already of number type are accepted here, so text that RequireNumber
 				// could convert is rejected with BAD_VALUE.
 				if (a.GetValueType() != NumberType || n.GetValueType() != NumberType) {
-					result.SetError(FormulaError.BAD_VALUE);
+					result.SetError(FormulaError.ValueError);
 					return result;
 				}
 				double x = a.RequireNumber();
@@ -571,7 +571,7 @@ namespace Spreadsheet.calc
 					return result;
 				}
 				if (x > 0 && x2 < 0 || x < 0 && x2 > 0) {
-					result.SetError(FormulaError.BAD_VALUE);
+					result.SetError(FormulaError.ValueError);
 					return result;
 				}
 				// Both signs are made positive so the rounding works on magnitudes; sjl restores
@@ -662,7 +662,7 @@ namespace Spreadsheet.calc
 				// Bounds are truncated to int before the order check, so 1.9 and 1.2 both become 1
 				// and are accepted.
 				if (a1 > b1) {
-					result.SetError(FormulaError.BAD_VALUE);
+					result.SetError(FormulaError.ValueError);
 				}
 				else {
 					// Adds one to the span so that b1 itself can be drawn; for 1 and 3 the factor
@@ -778,7 +778,7 @@ namespace Spreadsheet.calc
 			try {
 				double x = a.RequireNumber();
 				if (x < 0) {
-					result.SetError(FormulaError.BAD_VALUE);
+					result.SetError(FormulaError.ValueError);
 				}
 				else {
 					result.SetNumber(System.Math.Sqrt(x));
@@ -815,7 +815,7 @@ namespace Spreadsheet.calc
 			if (range is Range && criterion is CalcValue && sumRange is Range) {
 				return SumIfRanges(workbook, result, (Range)range, (CalcValue)criterion, (Range)sumRange);
 			}
-			result.SetError(FormulaError.BAD_VALUE);
+			result.SetError(FormulaError.ValueError);
 			return result;
 		}
 
@@ -879,12 +879,12 @@ namespace Spreadsheet.calc
 		internal static CalcValue SumIfRanges(Workbook workbook, CalcValue result, Range rangeA, CalcValue operandA, Range rangeB)
 		{
 			double sum = 0;
-			Worksheet sh = workbook.GetSheet(rangeA.getSheetIndex());
+			Worksheet sh = workbook.GetSheetByIndex(rangeA.getSheetIndex());
 			int startColA = rangeA.getStartCol();
 			int endColA = rangeA.getEndCol();
 			int startRowA = rangeA.getStartRow();
 			int endRowA = rangeA.getEndRow();
-			Worksheet sheetB = workbook.GetSheet(rangeB.getSheetIndex());
+			Worksheet sheetB = workbook.GetSheetByIndex(rangeB.getSheetIndex());
 			int startColB = rangeB.getStartCol();
 			int startRowB = rangeB.getStartRow();
 			Criterion old = new Criterion(operandA);

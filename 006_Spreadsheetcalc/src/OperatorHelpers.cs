@@ -15,7 +15,7 @@ namespace Spreadsheet.calc {
 		/// </summary>
 		protected internal static CalcValue ApplyAnd(Workbook workbook, CalcValue target, IEvaluator[] args)
 		{
-			ItemList values = workbook.EvaluateArguments(args);
+			ItemList values = workbook.EvaluateOperands(args);
 			bool result = true;
 			try {
 				int count = values.GetCount();
@@ -38,7 +38,7 @@ namespace Spreadsheet.calc {
 					}
 				}
 				if (allSkipped)
-					throw FormulaError.InvalidValue;
+					throw FormulaError.ValueError;
 				target.SetBool(result);
 			} catch (FormulaError error) {
 				target.SetError(error);
@@ -66,15 +66,15 @@ namespace Spreadsheet.calc {
 			try {
 				// Assumes the three topmost slots of valueStack belong to this call: base+1
 				// receives the true branch and base+2 the false branch.
-				int baseIndex = workbook.valueStack.Size() - 3;
+				int baseIndex = workbook.formulaStack.Position() - 3;
 				CalcValue slot;
 				Reference result;
 				if (condition.AsBool()) {
-					slot = workbook.valueStack.Get(baseIndex + 1);
+					slot = workbook.formulaStack.ItemAt(baseIndex + 1);
 					result = whenTrue.evaluate(slot);
 				}
 				else {
-					slot = workbook.valueStack.Get(baseIndex + 2);
+					slot = workbook.formulaStack.ItemAt(baseIndex + 2);
 					result = whenFalse.evaluate(slot);
 				}
 				// Plain values are copied into target so the caller gets its own result; other
@@ -104,7 +104,7 @@ namespace Spreadsheet.calc {
 					invalidFlag = 1;
 				int invalid = invalidFlag;
 				if (invalid != 0)
-					throw FormulaError.InvalidValue;
+					throw FormulaError.ValueError;
 				target.SetBool(operand.AsBool() ^ negate);
 			} catch (FormulaError error) {
 				target.SetError(error);
@@ -118,7 +118,7 @@ namespace Spreadsheet.calc {
 		/// </summary>
 		protected internal static CalcValue ApplyOr(Workbook workbook, CalcValue target, IEvaluator[] args)
 		{
-			ItemList values = workbook.EvaluateArguments(args);
+			ItemList values = workbook.EvaluateOperands(args);
 			bool result = false;
 			bool skip = true;
 			bool allSkipped = true;
@@ -134,7 +134,7 @@ namespace Spreadsheet.calc {
 						result = result || value.AsBool();
 				}
 				if (allSkipped)
-					throw FormulaError.InvalidValue;
+					throw FormulaError.ValueError;
 				target.SetBool(result);
 			} catch (FormulaError error) {
 				target.SetError(error);

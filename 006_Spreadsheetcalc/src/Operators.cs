@@ -19,7 +19,7 @@ namespace Spreadsheet.calc
 		}
 		
 		/// <summary>
-		/// True when reading value as text raises any error except FormulaError.bi. NotError covers
+		/// True when reading value as text raises any error except FormulaError.NotAvailable. NotError covers
 		/// only that error, and both give false when no error is raised.
 		/// </summary>
 		public static CalcValue EvaluateIsError(CalcValue result, CalcValue value)
@@ -31,7 +31,7 @@ namespace Spreadsheet.calc
 			}
 			catch (FormulaError error)
 			{
-				result.SetBool(!error.Equals(FormulaError.bi));
+				result.SetBool(!error.Equals(FormulaError.NotAvailable));
 			}
 			return result;
 		}
@@ -71,7 +71,7 @@ namespace Spreadsheet.calc
 			}
 			catch (FormulaError)
 			{
-				result.SetError(FormulaError.@try);
+				result.SetError(FormulaError.ValueError);
 				return result;
 			}
 		}
@@ -91,7 +91,7 @@ namespace Spreadsheet.calc
 			}
 			catch (FormulaError error)
 			{
-				result.SetBool(error.Equals(FormulaError.bi));
+				result.SetBool(error.Equals(FormulaError.NotAvailable));
 			}
 			return result;
 		}
@@ -132,7 +132,7 @@ namespace Spreadsheet.calc
 			}
 			catch (FormulaError)
 			{
-				result.SetError(FormulaError.@try);
+				result.SetError(FormulaError.ValueError);
 				return result;
 			}
 		}
@@ -185,7 +185,7 @@ namespace Spreadsheet.calc
 		
 		public static CalcValue SetError(CalcValue result)
 		{
-			result.SetError(FormulaError.bi);
+			result.SetError(FormulaError.NotAvailable);
 			return result;
 		}
 		

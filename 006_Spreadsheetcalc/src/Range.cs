@@ -102,37 +102,37 @@ namespace Spreadsheet.calc
 					return sheet.GetCell(startRow, (int) startCol);
 				
 				case 2: 
-					row = sheet.workbook.r.@if().GetRowIndex();
+					row = sheet.workbook.registry.Peek().GetRowIndex();
 					if (row >= getStartRow() && row <= getEndRow())
 					{
 						return sheet.GetCell(row, getStartCol());
 					}
 					
-					error = new CalcValue(FormulaError.@try);
+					error = new CalcValue(FormulaError.ValueError);
 					return error;
 				
 				case 1: 
-					col = sheet.workbook.r.@if().GetColumnIndex();
+					col = sheet.workbook.registry.Peek().GetColumnIndex();
 					if (col >= getStartCol() && col <= getEndCol())
 					{
 						return sheet.GetCell(getStartRow(), col);
 					}
 					
-					error = new CalcValue(FormulaError.@try);
+					error = new CalcValue(FormulaError.ValueError);
 					return error;
 				
 				// Type 5 takes the active row without a bounds check. Type 4 does the same with
 				// the active column.
 				case 5: 
-					row = sheet.workbook.r.@if().GetRowIndex();
+					row = sheet.workbook.registry.Peek().GetRowIndex();
 					return sheet.GetCell(row, getStartCol());
 				
 				case 4: 
-					col = sheet.workbook.r.@if().GetColumnIndex();
+					col = sheet.workbook.registry.Peek().GetColumnIndex();
 					return sheet.GetCell(getStartRow(), col);
 				
 				default: 
-					error = new CalcValue(FormulaError.@try);
+					error = new CalcValue(FormulaError.ValueError);
 					return error;
 				
 			}

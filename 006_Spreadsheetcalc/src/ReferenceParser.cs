@@ -219,12 +219,12 @@ namespace Spreadsheet.calc
                     // being calculated, taken from the top of the workbook's cell stack.
                     if (sheetName.Length() == 0)
                     {
-                        Cell cell = node.CellStack.Current();
+                        Cell cell = node.registry.Peek();
                         sheet = cell.GetSheet();
                     }
                     else
                     {
-                        sheet = node.GetWorksheet(sheetName.ToString());
+                        sheet = node.GetSheetByName(sheetName.ToString());
                     }
                     // A reference to an empty cell still yields a cell object, because the cell is
                     // created on demand.
@@ -255,13 +255,13 @@ namespace Spreadsheet.calc
                     // cell instead uses the sheet of the calculating cell, so the two can differ.
                     if (sheetName.Length() == 0)
                     {
-                        sheetIndex2 = node.ActiveSheet.Index();
+                        sheetIndex2 = node.activeSheet.Index();
                     }
                     else
                     {
                         sheetIndex2 = node.getSheetIndex(sheetName.ToString());
                     }
-                    Range range = new Range(node.SheetAt(sheetIndex2), rowStart[0], colStart[0], rowEnd[0], colEnd[0]);
+                    Range range = new Range(node.GetSheetByIndex(sheetIndex2), rowStart[0], colStart[0], rowEnd[0], colEnd[0]);
                     result = range;
                 }
             }

@@ -35,7 +35,7 @@ namespace Spreadsheet.calc
 
 		public Reference evaluate(CalcValue value)
 		{
-			Cell current = sheet.workbook.evaluationStack.Peek();
+			Cell current = sheet.workbook.registry.Peek();
 			int currentRow = current.GetRowIndex();
 			int currentCol = current.GetColumnIndex();
 			int row = rowOffset;

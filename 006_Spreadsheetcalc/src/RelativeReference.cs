@@ -55,7 +55,7 @@ namespace Spreadsheet.calc
 
         public Reference evaluate(CalcValue context)
         {
-            Cell cell = Target.workbook.CellStack.Current();
+            Cell cell = Target.workbook.registry.Peek();
             int num = cell.GetRowIndex();
             int num2 = cell.GetColumnIndex();
             int num3 = ColStart;

@@ -144,7 +144,7 @@ namespace Spreadsheet.calc {
             int startCol = range.getStartCol();
             int endCol = range.getEndCol();
             int count = 0;
-            Worksheet sheet = workbook.@if(range.getSheetIndex());
+            Worksheet sheet = workbook.GetSheetByIndex(range.getSheetIndex());
             for (int row = startRow; row <= endRow; ++row) {
                 for (int col = startCol; col <= endCol; ++col) {
                     CalcValue value = sheet.GetOrCreateCell(row, col).GetMarkedValue();
@@ -170,7 +170,7 @@ namespace Spreadsheet.calc {
             }
             int count = 0;
             for (int index = 0; index < itemCount; ++index) {
-                CalcValue value = items.a(index);
+                CalcValue value = items.Get(index);
                 if (value.IsError()) {
                     throw value.GetError();
                 }
@@ -193,7 +193,7 @@ namespace Spreadsheet.calc {
             int cellCount = (endRow - startRow + 1) * (endCol - startCol + 1);
             CalcValue[] values = new CalcValue[cellCount];
             int count = 0;
-            Worksheet sheet = workbook.@if(range.getSheetIndex());
+            Worksheet sheet = workbook.GetSheetByIndex(range.getSheetIndex());
             for (int row = startRow; row <= endRow; ++row) {
                 for (int col = startCol; col <= endCol; ++col) {
                     CalcValue value = sheet.GetOrCreateCell(row, col).GetMarkedValue();
@@ -248,7 +248,7 @@ namespace Spreadsheet.calc {
                     throw position.GetError();
                 }
                 if (position.GetValueType() == 4) {
-                    throw FormulaError.@try;
+                    throw FormulaError.ValueError;
                 }
                 // The buffer is sized to every cell; only the first count slots are filled and
                 // sorted.
@@ -258,7 +258,7 @@ namespace Spreadsheet.calc {
                 double rank = position.AsNumber();
                 // rank must lie in 1..count, so an all-text range always errors.
                 if (position.IsEmpty() || position.IsBool() || (rank < 1.0) || (rank > count)) {
-                    throw FormulaError.d;
+                    throw FormulaError.NumError;
                 }
                 // A fractional rank rounds toward the inner end: floor for smallest, ceiling for
                 // largest. For rank 2.3 over 5 values, SMALL reads index 1, LARGE reads
@@ -277,7 +277,7 @@ namespace Spreadsheet.calc {
         /// Mean absolute deviation of numeric, non-empty items about their average.
         /// </summary>
         protected internal static CalcValue AverageAbsoluteDeviation(Workbook workbook, CalcValue result, IEvaluator[] args) {
-            ItemList items = workbook.a(args);
+            ItemList items = workbook.EvaluateOperands(args);
             int itemCount = items.GetCount();
             double deviationSum = 0.0;
             int count = 0;
@@ -292,7 +292,7 @@ namespace Spreadsheet.calc {
             }
             try {
                 for (int index = 0; index < itemCount; ++index) {
-                    CalcValue value = items.a(index);
+                    CalcValue value = items.Get(index);
                     if (value.IsError()) {
                         throw value.GetError();
                     }
@@ -302,9 +302,9 @@ namespace Spreadsheet.calc {
                         ++count;
                     }
                 }
-                // No numeric items or an overflowed sum gives the d error.
+                // No numeric items or an overflowed sum gives the NumError error.
                 if (count == 0 || java.lang.Double.isInfinite(deviationSum)) {
-                    throw FormulaError.d;
+                    throw FormulaError.NumError;
                 }
                 result.SetNumber(deviationSum / count);
             }
@@ -341,31 +341,31 @@ namespace Spreadsheet.calc {
                     throw x.GetError();
                 }
                 if (x.GetValueType() == 4) {
-                    throw FormulaError.@try;
+                    throw FormulaError.ValueError;
                 }
                 if (alpha.IsError()) {
                     throw alpha.GetError();
                 }
                 if (alpha.GetValueType() == 4) {
-                    throw FormulaError.@try;
+                    throw FormulaError.ValueError;
                 }
                 if (beta.IsError()) {
                     throw beta.GetError();
                 }
                 if (beta.GetValueType() == 4) {
-                    throw FormulaError.@try;
+                    throw FormulaError.ValueError;
                 }
                 if (lower.IsError()) {
                     throw lower.GetError();
                 }
                 if (lower.GetValueType() == 4) {
-                    throw FormulaError.@try;
+                    throw FormulaError.ValueError;
                 }
                 if (upper.IsError()) {
                     throw upper.GetError();
                 }
                 if (upper.GetValueType() == 4) {
-                    throw FormulaError.@try;
+                    throw FormulaError.ValueError;
                 }
                 double value = x.AsNumber();
                 double lowerBound = lower.AsNumber();
@@ -375,7 +375,7 @@ namespace Spreadsheet.calc {
                 // Rejects non-positive shape values, x outside the bounds and a zero-width
                 // interval, the last avoiding division by zero below.
                 if (alphaValue <= 0.0 || betaValue <= 0.0 || value < lowerBound || value > upperBound || lowerBound == upperBound) {
-                    throw FormulaError.d;
+                    throw FormulaError.NumError;
                 }
                 // Rescales x into [0,1]; for x=3 on [2,6] the value is 0.25.
                 value = (value - lowerBound) / (upperBound - lowerBound);
@@ -388,17 +388,17 @@ namespace Spreadsheet.calc {
         }
 
         /// <summary>
-        /// Geometric mean; any zero or negative number gives the d error, checked after the whole
+        /// Geometric mean; any zero or negative number gives the NumError error, checked after the whole
         /// list is read.
         /// </summary>
         protected internal static CalcValue GeometricMean(Workbook workbook, CalcValue result, IEvaluator[] args) {
-            ItemList items = workbook.a(args);
+            ItemList items = workbook.EvaluateOperands(args);
             double product = 1.0;
             int count = 0;
             int invalid = 0;
             try {
                 for (int itemCount = items.GetCount(), index = 0; index < itemCount; ++index) {
-                    CalcValue value = items.a(index);
+                    CalcValue value = items.Get(index);
                     // AsNumber is called before the type check, so a value that cannot convert
                     // raises its error here.
                     double number = value.AsNumber();
@@ -411,7 +411,7 @@ namespace Spreadsheet.calc {
                     }
                 }
                 if (invalid != 0 || count == 0) {
-                    result.SetError(FormulaError.d);
+                    result.SetError(FormulaError.NumError);
                 } else {
                     // Product of all values then an nth root; a long list of large numbers can
                     // overflow to infinity before the root.
@@ -438,14 +438,14 @@ namespace Spreadsheet.calc {
         }
 
         protected internal static CalcValue Median(Workbook workbook, CalcValue result, IEvaluator[] args) {
-            ItemList items = workbook.a(args);
+            ItemList items = workbook.EvaluateOperands(args);
             int itemCount = items.GetCount();
             double[] values = new double[itemCount];
             try {
                 // values is sized to the list length, so CollectNumbers never returns -1 here.
                 int count = CollectNumbers(items, values);
                 if (count == 0) {
-                    throw FormulaError.d;
+                    throw FormulaError.NumError;
                 }
                 Sort(values, count);
                 // Odd count takes the middle value; even count averages the two middle ones. For 4
@@ -463,7 +463,7 @@ namespace Spreadsheet.calc {
         }
 
         protected internal static CalcValue Mode(Workbook workbook, CalcValue result, IEvaluator[] args) {
-            ItemList items = workbook.a(args);
+            ItemList items = workbook.EvaluateOperands(args);
             int itemCount = items.GetCount();
             double[] distinct = new double[itemCount];
             int[] counts = new int[itemCount];
@@ -472,12 +472,12 @@ namespace Spreadsheet.calc {
             try {
                 int index;
                 for (index = 0; index < itemCount; ++index) {
-                    CalcValue value = items.a(index);
+                    CalcValue value = items.Get(index);
                     if (value.IsError()) {
                         throw value.GetError();
                     }
                     if (value.GetValueType() != 2) {
-                        throw FormulaError.@try;
+                        throw FormulaError.ValueError;
                     }
                     double number = value.AsNumber();
                     found = 0;
@@ -508,7 +508,7 @@ namespace Spreadsheet.calc {
                 // No value repeats: bi error. An empty list also leaves highest at 0 and returns
                 // 0.
                 if (highest == 1) {
-                    result.SetError(FormulaError.bi);
+                    result.SetError(FormulaError.NotAvailable);
                 } else {
                     result.SetNumber(mode);
                 }
@@ -585,23 +585,23 @@ namespace Spreadsheet.calc {
                     throw total.GetError();
                 }
                 if (total.GetValueType() == 4) {
-                    throw FormulaError.@try;
+                    throw FormulaError.ValueError;
                 }
                 if (chosen.IsError()) {
                     throw chosen.GetError();
                 }
                 if (chosen.GetValueType() == 4) {
-                    throw FormulaError.@try;
+                    throw FormulaError.ValueError;
                 }
                 int n = com.ms.vjsharp.util.Utilities.doubleToInt(total.AsNumber());
                 int k = com.ms.vjsharp.util.Utilities.doubleToInt(chosen.AsNumber());
                 if (n < k || n < 0 || k < 0) {
-                    throw FormulaError.d;
+                    throw FormulaError.NumError;
                 }
                 int factor = n;
                 double numerator = 1.0;
                 // Builds n! in full; beyond about 170 the double overflows, which the infinity
-                // check turns into the d error.
+                // check turns into the NumError error.
                 for (; factor > 0; --factor) {
                     numerator = numerator * factor;
                 }
@@ -613,7 +613,7 @@ namespace Spreadsheet.calc {
                 // Only the numerator is tested; when it is finite the denominator, being no
                 // larger, is finite too.
                 if (java.lang.Double.isInfinite(numerator)) {
-                    throw FormulaError.d;
+                    throw FormulaError.NumError;
                 }
                 result.SetNumber(numerator / denominator);
             }
@@ -752,7 +752,7 @@ namespace Spreadsheet.calc {
                     value = PopulationVariance(workbook, result, args);
                     break;
                 default:
-                    result.SetError(FormulaError.bi);
+                    result.SetError(FormulaError.NotAvailable);
                     return result;
                 }
                 return value;
@@ -773,25 +773,25 @@ namespace Spreadsheet.calc {
                     throw x.GetError();
                 }
                 if (x.GetValueType() == 4) {
-                    throw FormulaError.@try;
+                    throw FormulaError.ValueError;
                 }
                 if (degreesOfFreedom.IsError()) {
                     throw degreesOfFreedom.GetError();
                 }
                 if (degreesOfFreedom.GetValueType() == 4) {
-                    throw FormulaError.@try;
+                    throw FormulaError.ValueError;
                 }
                 if (tails.IsError()) {
                     throw tails.GetError();
                 }
                 if (tails.GetValueType() == 4) {
-                    throw FormulaError.@try;
+                    throw FormulaError.ValueError;
                 }
                 double value = x.AsNumber();
                 int degrees = com.ms.vjsharp.util.Utilities.doubleToInt(java.lang.Math.floor(degreesOfFreedom.AsNumber()));
                 int tailCount = com.ms.vjsharp.util.Utilities.doubleToInt(java.lang.Math.floor(tails.AsNumber()));
                 if (degrees < 1 || tailCount != 1 && tailCount != 2) {
-                    throw FormulaError.d;
+                    throw FormulaError.NumError;
                 }
                 // x enters squared, so the sign of x is ignored.
                 double oneTail = 0.5 * IncompleteBeta(degrees / (degrees + value * value), degrees / 2.0, 0.5);
@@ -810,7 +810,7 @@ namespace Spreadsheet.calc {
             if (first is Range && second is Range) {
                 return TTestRange(workbook, result, (Range)first, (Range)second, tails, type);
             }
-            result.SetError(FormulaError.bi);
+            result.SetError(FormulaError.NotAvailable);
             return result;
         }
 
@@ -819,7 +819,7 @@ namespace Spreadsheet.calc {
         /// the h error.
         /// </summary>
         protected internal static CalcValue SampleVariance(Workbook workbook, CalcValue result, IEvaluator[] args) {
-            ItemList items = workbook.a(args);
+            ItemList items = workbook.EvaluateOperands(args);
             int itemCount = items.GetCount();
             double squareSum = 0.0;
             int count = 0;
@@ -827,7 +827,7 @@ namespace Spreadsheet.calc {
                 // The average is taken first so each pass subtracts the same mean.
                 double mean = MathFunctions.DispatchCode2(workbook, result, args).AsNumber();
                 for (int index = 0; index < itemCount; ++index) {
-                    CalcValue value = items.a(index);
+                    CalcValue value = items.Get(index);
                     if (value.IsError()) {
                         throw value.GetError();
                     }
@@ -839,10 +839,10 @@ namespace Spreadsheet.calc {
                     }
                 }
                 if (java.lang.Double.isInfinite(squareSum)) {
-                    throw FormulaError.d;
+                    throw FormulaError.NumError;
                 }
                 if (count < 2) {
-                    result.SetError(FormulaError.h);
+                    result.SetError(FormulaError.DivZero);
                 } else {
                     result.SetNumber(squareSum / (count - 1));
                 }
@@ -874,17 +874,17 @@ namespace Spreadsheet.calc {
                     throw k.GetError();
                 }
                 if (k.GetValueType() == 4) {
-                    throw FormulaError.@try;
+                    throw FormulaError.ValueError;
                 }
                 if (value.IsError()) {
                     throw value.GetError();
                 }
                 if (value.IsEmpty() || value.GetValueType() != 2) {
-                    throw FormulaError.d;
+                    throw FormulaError.NumError;
                 }
                 double fraction = k.AsNumber();
                 if (fraction < 0.0 || fraction > 1.0) {
-                    throw FormulaError.d;
+                    throw FormulaError.NumError;
                 }
                 result.CopyFrom(value);
             }
@@ -906,11 +906,11 @@ namespace Spreadsheet.calc {
                     throw k.GetError();
                 }
                 if (k.GetValueType() == 4) {
-                    throw FormulaError.@try;
+                    throw FormulaError.ValueError;
                 }
                 double fraction = k.AsNumber();
                 if (fraction < 0.0 || fraction > 1.0) {
-                    throw FormulaError.d;
+                    throw FormulaError.NumError;
                 }
                 int count = CollectNumbers(workbook, result, range, values);
                 Sort(values, count);
@@ -943,21 +943,21 @@ namespace Spreadsheet.calc {
                     throw value.GetError();
                 }
                 if (x.GetValueType() == 4 || significance.GetValueType() == 4) {
-                    throw FormulaError.@try;
+                    throw FormulaError.ValueError;
                 }
                 if (x.IsEmpty() || x.IsBool()) {
-                    throw FormulaError.bi;
+                    throw FormulaError.NotAvailable;
                 }
                 // An empty significance falls back to 3 digits.
                 int digits = com.ms.vjsharp.util.Utilities.doubleToInt(java.lang.Math.floor(!significance.IsEmpty() ? significance.AsNumber() : 3.0));
                 if (digits <= 0) {
-                    throw FormulaError.d;
+                    throw FormulaError.NumError;
                 }
                 if (value.AsNumber() == x.AsNumber()) {
                     result.SetNumber(1.0);
                 }
                 else {
-                    throw FormulaError.bi;
+                    throw FormulaError.NotAvailable;
                 }
             }
             catch (FormulaError error) {
@@ -981,21 +981,21 @@ namespace Spreadsheet.calc {
                     throw significance.GetError();
                 }
                 if (x.GetValueType() == 4 || significance.GetValueType() == 4) {
-                    throw FormulaError.@try;
+                    throw FormulaError.ValueError;
                 }
                 int count = CollectNumbers(workbook, result, range, values);
                 if (x.IsEmpty()) {
-                    throw FormulaError.bi;
+                    throw FormulaError.NotAvailable;
                 }
                 Sort(values, count);
                 double target = x.AsNumber();
                 // x outside the smallest to largest value gives the bi error.
                 if (target < values[0] || target > values[count - 1]) {
-                    throw FormulaError.bi;
+                    throw FormulaError.NotAvailable;
                 }
                 int digits = com.ms.vjsharp.util.Utilities.doubleToInt(java.lang.Math.floor(significance.AsNumber()));
                 if (digits <= 0) {
-                    throw FormulaError.d;
+                    throw FormulaError.NumError;
                 }
                 double rank = 0.0;
                 int index;
@@ -1035,16 +1035,16 @@ namespace Spreadsheet.calc {
                     throw quart.GetError();
                 }
                 if (quart.GetValueType() == 4) {
-                    throw FormulaError.@try;
+                    throw FormulaError.ValueError;
                 }
                 if (value.IsError()) {
                     throw value.GetError();
                 }
                 if (value.IsEmpty()) {
-                    throw FormulaError.d;
+                    throw FormulaError.NumError;
                 }
                 if (value.GetValueType() != 2) {
-                    throw FormulaError.d;
+                    throw FormulaError.NumError;
                 }
                 result.SetNumber(value.AsNumber());
             }
@@ -1064,7 +1064,7 @@ namespace Spreadsheet.calc {
                     throw quart.GetError();
                 }
                 if (quart.GetValueType() == 4) {
-                    throw FormulaError.@try;
+                    throw FormulaError.ValueError;
                 }
                 // Floored, so 1.9 selects quartile 1.
                 int quartNumber = com.ms.vjsharp.util.Utilities.doubleToInt(java.lang.Math.floor(quart.AsNumber()));
@@ -1092,7 +1092,7 @@ namespace Spreadsheet.calc {
                     fraction = 1.0;
                     break;
                 default:
-                    throw FormulaError.d;
+                    throw FormulaError.NumError;
                 }
                 Sort(values, count);
                 double position = (count - 1) * fraction;
@@ -1147,19 +1147,19 @@ namespace Spreadsheet.calc {
                     throw value.GetError();
                 }
                 if (value.GetValueType() == 4) {
-                    throw FormulaError.@try;
+                    throw FormulaError.ValueError;
                 }
                 if (order.IsError()) {
                     throw order.GetError();
                 }
                 if (order.GetValueType() == 4) {
-                    throw FormulaError.@try;
+                    throw FormulaError.ValueError;
                 }
                 if (value.AsNumber() == reference.AsNumber()) {
                     result.SetNumber(1.0);
                 }
                 else {
-                    throw FormulaError.bi;
+                    throw FormulaError.NotAvailable;
                 }
             }
             catch (FormulaError error) {
@@ -1180,20 +1180,20 @@ namespace Spreadsheet.calc {
                     throw value.GetError();
                 }
                 if (value.GetValueType() == 4) {
-                    throw FormulaError.@try;
+                    throw FormulaError.ValueError;
                 }
                 if (order.IsError()) {
                     throw order.GetError();
                 }
                 if (order.GetValueType() == 4) {
-                    throw FormulaError.@try;
+                    throw FormulaError.ValueError;
                 }
                 // Order is read before cells are collected, so its error takes precedence over
                 // cell errors.
                 int ascending = (order.IsEmpty() || order.AsNumber() == 0.0) ? 0 : 1;
                 int count = CollectNumbers(workbook, result, range, values);
                 if (value.IsEmpty()) {
-                    throw FormulaError.bi;
+                    throw FormulaError.NotAvailable;
                 }
                 Sort(values, count);
                 double target = value.AsNumber();
@@ -1209,7 +1209,7 @@ namespace Spreadsheet.calc {
                     }
                 }
                 if (rank > count) {
-                    throw FormulaError.bi;
+                    throw FormulaError.NotAvailable;
                 }
                 result.SetNumber(rank);
             }
@@ -1258,19 +1258,19 @@ namespace Spreadsheet.calc {
                     throw tails.GetError();
                 }
                 if (tails.GetValueType() == 4) {
-                    throw FormulaError.@try;
+                    throw FormulaError.ValueError;
                 }
                 if (type.IsError()) {
                     throw type.GetError();
                 }
                 if (type.GetValueType() == 4) {
-                    throw FormulaError.@try;
+                    throw FormulaError.ValueError;
                 }
                 int tailCount = com.ms.vjsharp.util.Utilities.doubleToInt(java.lang.Math.floor(tails.AsNumber()));
                 int testType = com.ms.vjsharp.util.Utilities.doubleToInt(java.lang.Math.floor(type.AsNumber()));
                 // Tails and type are floored, then must be 1-2 and 1-3.
                 if ((tailCount != 1 && tailCount != 2) || (testType != 1 && testType != 2 && testType != 3)) {
-                    throw FormulaError.d;
+                    throw FormulaError.NumError;
                 }
                 int firstSize = (first.getEndRow() - first.getStartRow() + 1) * (first.getEndCol() - first.getStartCol() + 1);
                 int secondSize = (second.getEndRow() - second.getStartRow() + 1) * (second.getEndCol() - second.getStartCol() + 1);
@@ -1280,7 +1280,7 @@ namespace Spreadsheet.calc {
                     // Paired test needs equal range sizes; pairs with a non-numeric side on either
                     // range are skipped together.
                     if (firstSize != secondSize) {
-                        throw FormulaError.bi;
+                        throw FormulaError.NotAvailable;
                     }
                     CalcValue[] firstValues = CollectValues(workbook, result, first);
                     CalcValue[] secondValues = CollectValues(workbook, result, second);
@@ -1372,7 +1372,7 @@ namespace Spreadsheet.calc {
         /// non-numeric values that ListProcessor accepts, converted by ToNumber.
         /// </summary>
         private static CalcValue Variance(Workbook workbook, CalcValue result, IEvaluator[] args, bool population, bool includeAll) {
-            ItemList items = workbook.a(args);
+            ItemList items = workbook.EvaluateOperands(args);
             int itemCount = items.GetCount();
             double squareSum = 0.0;
             int count = 0;
@@ -1382,7 +1382,7 @@ namespace Spreadsheet.calc {
                 CalcValue average = ListProcessor.EvaluateArguments(workbook, result, 2, args, includeAll);
                 double mean = average.AsNumber();
                 for (int index = 0; index < itemCount; ++index) {
-                    CalcValue value = items.a(index);
+                    CalcValue value = items.Get(index);
                     if (value.IsError()) {
                         throw value.GetError();
                     }
@@ -1394,13 +1394,13 @@ namespace Spreadsheet.calc {
                     }
                 }
                 if (java.lang.Double.isInfinite(squareSum)) {
-                    throw FormulaError.d;
+                    throw FormulaError.NumError;
                 }
                 // The population case does not check for zero count; 0/0 gives NaN.
                 if (population) {
                     result.SetNumber(squareSum / count);
                 } else if (count < 2) {
-                    result.SetError(FormulaError.h);
+                    result.SetError(FormulaError.DivZero);
                 } else {
                     result.SetNumber(squareSum / (count - 1));
                 }

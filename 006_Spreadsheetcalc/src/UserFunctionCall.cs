@@ -118,7 +118,7 @@ namespace Spreadsheet.calc
                     }
                     index++;
                 }
-                Descriptor descriptor = (Descriptor)Workbook.FunctionDescriptors.Get(num);
+                Descriptor descriptor = (Descriptor)Workbook.formatList.Get(num);
                 object obj = UserFunctionLib.evaluate(descriptor.name, descriptor.description, descriptor.signature, array);
                 if (obj is java.lang.Double)
                 {

@@ -28,17 +28,17 @@ namespace Spreadsheet.calc
 			// dereference the workbook field.
 			if(StringImpl.equals("workbook",tag))
          {
-				workbook=new Workbook(attributes.a(110),attributes.a(108));
-				FormulaParser.a(workbook);
-				string versionText=attributes.a(118);
-				string dateText=attributes.a(100);
-				workbook.@int(versionText);
-				workbook.@if(dateText);
+				workbook=new Workbook(attributes.GetString(110),attributes.GetString(108));
+				FormulaParser.SetContext(workbook);
+				string versionText=attributes.GetString(118);
+				string dateText=attributes.GetString(100);
+				workbook.SetFileVersion(versionText);
+				workbook.SetFileDate(dateText);
 			}
 			else if(StringImpl.equals("n",tag)||StringImpl.equals("name",tag))
          {
-				string name=attributes.a(110);
-				string value=attributes.a(118);
+				string name=attributes.GetString(110);
+				string value=attributes.GetString(118);
 				// These two names are echoed to standard output and then stored like any other
 				// name.
 				if(StringImpl.equals(name,"zKDDispTemplate")||StringImpl.equals(name,"zPrilaTroOutputDir"))
@@ -47,31 +47,31 @@ namespace Spreadsheet.calc
 					java.lang.StringBuffer line=new java.lang.StringBuffer(StringImpl.valueOf(name));
 					output.println(line.append(": ").append(value).ToString());
 				}
-				workbook.a(name,value);
+				workbook.AddNameValue(name,value);
 			}
 			else if(StringImpl.equals("nc",tag)||StringImpl.equals("namedCell",tag))
          {
-				string name=attributes.a(110);
+				string name=attributes.GetString(110);
 				// When attribute 112 is absent, the sheet index defaults to 1.
-				int sheetIndex=attributes.a(112,1);
-				int row=attributes.@if(114);
-				int column=attributes.@if(99);
-				workbook.a(name,sheetIndex,row,column);
+				int sheetIndex=attributes.GetInt(112,1);
+				int row=attributes.GetInt(114);
+				int column=attributes.GetInt(99);
+				workbook.AddCellEntry(name,sheetIndex,row,column);
 			}
 			else if(StringImpl.equals("nr",tag)||StringImpl.equals("namedRange",tag))
          {
-				string name=attributes.a(110);
-				int sheetIndex=attributes.a(112,1);
-				int row=attributes.@if(114);
-				int column=attributes.@if(99);
-				int endRow=attributes.@if(115);
-				int endColumn=attributes.@if(100);
-				workbook.a(name,sheetIndex,row,column,endRow,endColumn);
+				string name=attributes.GetString(110);
+				int sheetIndex=attributes.GetInt(112,1);
+				int row=attributes.GetInt(114);
+				int column=attributes.GetInt(99);
+				int endRow=attributes.GetInt(115);
+				int endColumn=attributes.GetInt(100);
+				workbook.AddRangeName(name,sheetIndex,row,column,endRow,endColumn);
 			}
 			else if(StringImpl.equals("udf",tag))
          {
-				int id=attributes.@if(105);
-				string language=attributes.a(108);
+				int id=attributes.GetInt(105);
+				string language=attributes.GetString(108);
 				bool isDotNet=false;
 				if(StringImpl.equals("DotNet",language))
             {
@@ -79,65 +79,65 @@ namespace Spreadsheet.calc
 				}
 				// Only the exact string "DotNet" marks a function as .NET; every other language
 				// value leaves the flag false.
-				Descriptor descriptor=new Descriptor(attributes.a(97),attributes.a(99),attributes.a(102),id,attributes.@if(112),isDotNet);
-				workbook.a(id,descriptor);
+				Descriptor descriptor=new Descriptor(attributes.GetString(97),attributes.GetString(99),attributes.GetString(102),id,attributes.GetInt(112),isDotNet);
+				workbook.SetFormat(id,descriptor);
 			}
 			else if(StringImpl.equals("style",tag))
          {
-				int id=attributes.@if(105);
+				int id=attributes.GetInt(105);
 				// Font defaults are size 10 and 0 for attributes 103 and 111; the colour below
 				// defaults to 16777215 (0xFFFFFF).
-				KDFont font=new KDFont(attributes.a(110),attributes.a(115,10),attributes.a(103,0),attributes.a(111,0));
-				Style style=new Style(id,attributes.a(102),new java.awt.Color(attributes.a(99,16777215)),font);
-				workbook.a(id,style);
+				KDFont font=new KDFont(attributes.GetString(110),attributes.GetInt(115,10),attributes.GetInt(103,0),attributes.GetInt(111,0));
+				Style style=new Style(id,attributes.GetString(102),new java.awt.Color(attributes.GetInt(99,16777215)),font);
+				workbook.SetStyle(id,style);
 			}
 			else if(StringImpl.equals("sheet",tag))
          {
-				string name=attributes.a(110);
-				int position=attributes.@if(112);
+				string name=attributes.GetString(110);
+				int position=attributes.GetInt(112);
 				// Later c and r elements go into the most recently read sheet, so a sheet element
 				// must precede its cells.
-				sheet=workbook.a(position,name,attributes.@if(114),attributes.@if(99),attributes.@if(115),attributes.@if(100));
-				workbook.a(sheet);
+				sheet=workbook.AddSheet(position,name,attributes.GetInt(114),attributes.GetInt(99),attributes.GetInt(115),attributes.GetInt(100));
+				workbook.SetActiveSheet(sheet);
 			}
 			else if(StringImpl.equals("sf",tag))
          {
-				int id=attributes.@if(105);
-				string value=attributes.a(118);
-				workbook.a(id,value);
+				int id=attributes.GetInt(105);
+				string value=attributes.GetString(118);
+				workbook.AddRowDefinition(id,value);
 			}
 			else if(StringImpl.equals("c",tag))
          {
-				int row=attributes.@if(114);
-				int column=attributes.@if(99);
+				int row=attributes.GetInt(114);
+				int column=attributes.GetInt(99);
 				int type=0;
 				// Cell type defaults to 0 when attribute 116 is missing.
-				if(attributes.@do(116)!=null)
+				if(attributes.Get(116)!=null)
             {
-					type=attributes.@if(116);
+					type=attributes.GetInt(116);
 				}
-				string value=attributes.a(118);
+				string value=attributes.GetString(118);
 				Cell cell=sheet.AddCell(row,column,type,value);
-				if(attributes.@do(115)!=null)
+				if(attributes.Get(115)!=null)
             {
 					// Style ids refer to style elements that have already been read; an unknown id
 					// yields null.
-					cell.SetStyle((Style)workbook.f.Get(attributes.@if(115)));
+					cell.SetStyle((Style)workbook.styleList.Get(attributes.GetInt(115)));
 				}
 			}
 			else if(StringImpl.equals("r",tag)||StringImpl.equals("range",tag))
          {
-				int row=attributes.@if(114);
-				int column=attributes.@if(99);
+				int row=attributes.GetInt(114);
+				int column=attributes.GetInt(99);
 				string bound;
 				// A range with no end attributes covers just the single cell at row, column.
 				int endRow=row;
-				if((bound=(string)attributes.@do(115))!=null)
+				if((bound=(string)attributes.Get(115))!=null)
             {
 					endRow=java.lang.Integer.parseInt(bound);
 				}
 				int endColumn=column;
-				if((bound=(string)attributes.@do(100))!=null)
+				if((bound=(string)attributes.Get(100))!=null)
             {
 					endColumn=java.lang.Integer.parseInt(bound);
 				}
@@ -145,23 +145,23 @@ namespace Spreadsheet.calc
 				string content;
 				// Content attributes are checked in a fixed priority order; the first one present
 				// decides the kind (8, 2, 1, 4, 16).
-				if((content=(string)attributes.@do(111))!=null)
+				if((content=(string)attributes.Get(111))!=null)
             {
 					kind=8;
 				}
-				else if((content=(string)attributes.@do(110))!=null)
+				else if((content=(string)attributes.Get(110))!=null)
             {
 					kind=2;
 				}
-				else if((content=(string)attributes.@do(103))!=null)
+				else if((content=(string)attributes.Get(103))!=null)
             {
 					kind=1;
 				}
-				else if((content=(string)attributes.@do(98))!=null)
+				else if((content=(string)attributes.Get(98))!=null)
             {
 					kind=4;
 				}
-				else if((content=(string)attributes.@do(101))!=null)
+				else if((content=(string)attributes.Get(101))!=null)
             {
 					kind=16;
 				}
@@ -170,9 +170,9 @@ namespace Spreadsheet.calc
 					throw new PrilaTroException("corrupt .kdc file");
 				}
 				Style style=null;
-				if(attributes.@do(102)!=null)
+				if(attributes.Get(102)!=null)
             {
-					style=(Style)workbook.f.Get(attributes.@if(102));
+					style=(Style)workbook.styleList.Get(attributes.GetInt(102));
 				}
 				sheet.FillCells(row,column,endRow,endColumn,kind,content,style);
 			}

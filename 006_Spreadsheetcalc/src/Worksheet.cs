@@ -366,12 +366,12 @@ protected internal Range CreateRange(Cell first, Cell last)
 
 protected internal Worksheet GetSheet(int index)
 {
-				return workbook.GetSheet(index);
+				return workbook.GetSheetByIndex(index);
 		}
 
 protected internal Worksheet GetSheet(System.String sheetName)
 {
-				return workbook.GetSheet(sheetName);
+				return workbook.GetSheetByName(sheetName);
 		}
 
 public int Index()
@@ -474,7 +474,7 @@ protected internal void SetBoolean(int row, int column, bool value)
 			// Unless the workbook ignores formula overwrites, the formula is still cleared and the
 			// value still written before the exception. The caller gets a changed cell, and
 			// OnCellChanged is not called.
-			if (!workbook.ignoreFormulaOverwrite && cell.HasFormula())
+			if (!workbook.allowFormulaOverwrite && cell.HasFormula())
 			{
 				cell.ClearFormula();
 				cell.SetBoolResult(value);
@@ -484,7 +484,7 @@ protected internal void SetBoolean(int row, int column, bool value)
 			}
 				cell.ClearFormula();
 				cell.SetBoolResult(value);
-				workbook.OnCellChanged();
+				workbook.IncrementRevision();
 		}
 
 protected internal void SetNumber(int row, int column, double value)
@@ -494,7 +494,7 @@ protected internal void SetNumber(int row, int column, double value)
 				{
 						originalCells.put(cell, cell.GetMarkedValue().MemberwiseClone());
 				}
-			if (!workbook.ignoreFormulaOverwrite && cell.HasFormula())
+			if (!workbook.allowFormulaOverwrite && cell.HasFormula())
 			{
 				cell.ClearFormula();
 				cell.SetNumberResult(value);
@@ -504,7 +504,7 @@ protected internal void SetNumber(int row, int column, double value)
 			}
 				cell.ClearFormula();
 				cell.SetNumberResult(value);
-				workbook.OnCellChanged();
+				workbook.IncrementRevision();
 		}
 
 protected internal virtual void SetDimensions(int index, System.String sheetName, int rows, int cols, int rowOff, int colOff)
@@ -524,7 +524,7 @@ protected internal void SetText(int row, int column, System.String text)
 				{
 						originalCells.put(cell, cell.GetMarkedValue().MemberwiseClone());
 				}
-			if (!workbook.ignoreFormulaOverwrite && cell.HasFormula())
+			if (!workbook.allowFormulaOverwrite && cell.HasFormula())
 			{
 				cell.ClearFormula();
 				cell.SetTextResult(text);
@@ -534,7 +534,7 @@ protected internal void SetText(int row, int column, System.String text)
 			}
 				cell.ClearFormula();
 				cell.SetTextResult(text);
-				workbook.OnCellChanged();
+				workbook.IncrementRevision();
 		}
 
 protected internal void SetValue(int row, int column, System.String text)
@@ -544,7 +544,7 @@ protected internal void SetValue(int row, int column, System.String text)
 				{
 						originalCells.put(cell, cell.GetMarkedValue().MemberwiseClone());
 				}
-			if (!workbook.ignoreFormulaOverwrite && cell.HasFormula())
+			if (!workbook.allowFormulaOverwrite && cell.HasFormula())
 			{
 				cell.ClearFormula();
 				cell.SetValue(text);
@@ -554,7 +554,7 @@ protected internal void SetValue(int row, int column, System.String text)
 			}
 				cell.ClearFormula();
 				cell.SetValue(text);
-				workbook.OnCellChanged();
+				workbook.IncrementRevision();
 		}
 
 /// <summary>
@@ -568,7 +568,7 @@ protected internal void SetCell(int row, int column, CalcValue value)
 						originalCells.put(cell, cell.GetMarkedValue().MemberwiseClone());
 				}
 				cell.SetValueResult(value);
-				workbook.OnCellChanged();
+				workbook.IncrementRevision();
 		}
 }
 }

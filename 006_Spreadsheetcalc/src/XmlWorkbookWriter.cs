@@ -162,7 +162,7 @@ namespace Spreadsheet.calc
 			else if ("sheet".Equals(element))
 			{
 				int index = attributes.GetInt('p');
-				currentSheet = ((Workbook)engine).GetSheet(index);
+				currentSheet = ((Workbook)engine).GetSheetByIndex(index);
 				if (!inputMode)
 				{
 					if (!firstSheet)
@@ -235,7 +235,7 @@ namespace Spreadsheet.calc
 			{
 				string name = attributes.GetString('n');
 				Range range = engine.getRangeFromName(name);
-				Worksheet sheet = ((Workbook)engine).GetSheet(range.getSheetIndex());
+				Worksheet sheet = ((Workbook)engine).GetSheetByIndex(range.getSheetIndex());
 				int type = StoredCellType;
 				if (attributes.Get('t') != null)
 				{

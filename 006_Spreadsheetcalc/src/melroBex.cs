@@ -377,7 +377,7 @@ namespace Spreadsheet.calc
 					{
 						Range range = (Range)reference;
 
-						Worksheet sheet = workbook.@if(range.getSheetIndex());
+						Worksheet sheet = workbook.GetSheetByIndex(range.getSheetIndex());
 
 						int startCol = range.getStartCol();
 
@@ -473,7 +473,7 @@ namespace Spreadsheet.calc
 						// zero.
 						if (stats.@new == 0)
 						{
-							result.SetError(FormulaError.h);
+							result.SetError(FormulaError.DivZero);
 						}
 						else
 						{
