@@ -57,7 +57,7 @@ namespace Spreadsheet.calc
 			{
 				HashEntry e = this.currentEntry;
 				this.currentEntry = e.next;
-				return this.returnKeys ? ((System.Object) new java.lang.Integer(e.key)) : e.@do;
+				return this.returnKeys ? ((System.Object) new java.lang.Integer(e.key)) : e.value;
 			}
 			throw new java.util.NoSuchElementException("IntHashtableEnumerator");
 		}

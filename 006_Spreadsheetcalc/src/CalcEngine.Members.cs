@@ -45,5 +45,47 @@ namespace Spreadsheet.calc {
         public abstract void SetActiveSheet(Worksheet sheet);
 
         public abstract void SetFileDate(string date);
+
+        /// <summary>
+        /// The values of a named range row by row: element [r][c] is the cell at the range's
+        /// start row + r and start column + c.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+        public virtual double[][] getNumberArrayFrom2DRange(string name) {
+            Range range = this.getRangeFromName(name);
+            int sheet = range.getSheetIndex();
+            int startRow = range.getStartRow();
+            int startCol = range.getStartCol();
+            int rowCount = range.getEndRow() - startRow + 1;
+            int colCount = range.getEndCol() - startCol + 1;
+            double[][] values = new double[rowCount][];
+            for(int row = 0; row < rowCount; ++row) {
+                values[row] = new double[colCount];
+                for(int col = 0; col < colCount; ++col) {
+                    values[row][col] = this.getNumber(sheet, startRow + row, startCol + col);
+                }
+            }
+
+            return values;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+        public virtual string[][] getTextArrayFrom2DRange(string name) {
+            Range range = this.getRangeFromName(name);
+            int sheet = range.getSheetIndex();
+            int startRow = range.getStartRow();
+            int startCol = range.getStartCol();
+            int rowCount = range.getEndRow() - startRow + 1;
+            int colCount = range.getEndCol() - startCol + 1;
+            string[][] values = new string[rowCount][];
+            for(int row = 0; row < rowCount; ++row) {
+                values[row] = new string[colCount];
+                for(int col = 0; col < colCount; ++col) {
+                    values[row][col] = this.getText(sheet, startRow + row, startCol + col);
+                }
+            }
+
+            return values;
+        }
     }
 }

@@ -23,6 +23,64 @@ protected internal int Operator;
 
 protected internal CalcValue Operand;
 
+/// <summary>
+/// A text criterion may start with =, <>, <, <=, > or >=; the rest is the operand, compared as a
+/// number when it reads as one. Any other criterion (a number, a boolean, text without an
+/// operator) is matched for equality.
+/// </summary>
+protected internal Criterion(CalcValue criteria)
+{
+				Operator = Equal;
+				Operand = criteria;
+				if (criteria.GetValueType() == 4)
+				{
+						string text = criteria.AsText();
+						int length = 0;
+						if (text.StartsWith("<>", StringComparison.Ordinal))
+						{
+								Operator = NotEqual;
+								length = 2;
+						}
+						else if (text.StartsWith("<=", StringComparison.Ordinal))
+						{
+								Operator = LessOrEqual;
+								length = 2;
+						}
+						else if (text.StartsWith(">=", StringComparison.Ordinal))
+						{
+								Operator = GreaterOrEqual;
+								length = 2;
+						}
+						else if (text.StartsWith("<", StringComparison.Ordinal))
+						{
+								Operator = LessThan;
+								length = 1;
+						}
+						else if (text.StartsWith(">", StringComparison.Ordinal))
+						{
+								Operator = GreaterThan;
+								length = 1;
+						}
+						else if (text.StartsWith("=", StringComparison.Ordinal))
+						{
+								length = 1;
+						}
+						if (length > 0)
+						{
+								string rest = text.Substring(length);
+								double number;
+								if (double.TryParse(rest, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out number))
+								{
+										Operand = new CalcValue(number);
+								}
+								else
+								{
+										Operand = new CalcValue(rest);
+								}
+						}
+				}
+}
+
 public bool Evaluate(CalcValue value)
 {
 return this.Evaluate(value, false);

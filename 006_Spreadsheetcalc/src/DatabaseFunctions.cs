@@ -469,11 +469,11 @@ namespace Spreadsheet.calc {
 							CriteriaEntry entry = (CriteriaEntry)entries.nextElement();
 							for (int dataColumn = firstColumn; dataColumn <= lastColumn && allMatch; dataColumn++)
 							{
-								if (entry.FieldName.Equals(databaseSheet.GetFormula(headerRow, dataColumn)))
+								if (entry.Name.Equals(databaseSheet.GetFormula(headerRow, dataColumn)))
 								{
 									result.CopyFrom(databaseSheet.GetCell(row, dataColumn));
 									CalcValue targetValue = databaseSheet.GetCell(row, fieldColumn);
-									if (Matches(function, accumulated, targetValue, entry.Condition, result))
+									if (Matches(function, accumulated, targetValue, entry.Context, result))
 									{
 										rowMatches = true;
 									}

@@ -205,7 +205,7 @@ namespace Spreadsheet.calc
 		
 		protected internal virtual double SerialFromString(System.String str)
 		{
-			EDate.parseCalendar.setTime(EDate.dateParser.a(str));
+			EDate.parseCalendar.setTime(EDate.dateParser.Parse(str));
 			return this.SerialFromCalendar(EDate.parseCalendar);
 		}
 		

@@ -69,7 +69,7 @@ namespace Spreadsheet.calc
 			{
 				if (entry.hash == key)
 				{
-					return entry.@do;
+					return entry.value;
 				}
 				
 			}
@@ -107,8 +107,8 @@ namespace Spreadsheet.calc
 			{
 				if (entry.hash == key)
 				{
-					previous = entry.@do;
-					entry.@do = value;
+					previous = entry.value;
+					entry.value = value;
 					return previous;
 				}
 				
@@ -124,7 +124,7 @@ namespace Spreadsheet.calc
 			
 			entry = new BucketEntry();
 			entry.hash = key;
-			entry.@do = value;
+			entry.value = value;
 			entry.next = table[index];
 			table[index] = entry;
 			count++;
@@ -179,7 +179,7 @@ namespace Spreadsheet.calc
 					}
 					
 					count--;
-					return entry.@do;
+					return entry.value;
 				}
 				
 				previous = entry;

@@ -90,6 +90,25 @@ namespace Spreadsheet.calc
 			return val1;
 		}
 
+		/// <summary>
+		/// True when the text is one or more decimal digits and nothing else.
+		/// </summary>
+		public static bool isNumber(string text)
+		{
+			if (text == null || text.Length == 0)
+			{
+				return false;
+			}
+			for (int i = 0; i < text.Length; i++)
+			{
+				if (text[i] < '0' || text[i] > '9')
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
 	}
 
 }

@@ -16,7 +16,7 @@ namespace Spreadsheet.calc
 			this.id = id;
 			try
 			{
-				formula = FormulaParser.a(text, true);
+				formula = FormulaParser.Parse(text, true);
 			}
 			catch (PrilaTroException error)
 			{

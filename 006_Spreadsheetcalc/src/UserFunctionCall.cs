@@ -119,7 +119,7 @@ namespace Spreadsheet.calc
                     index++;
                 }
                 Descriptor descriptor = (Descriptor)Workbook.formatList.Get(num);
-                object obj = UserFunctionLib.evaluate(descriptor.name, descriptor.description, descriptor.signature, array);
+                object obj = UserFunctionLib.evaluate(descriptor.name, descriptor.description, descriptor.details, array);
                 if (obj is java.lang.Double)
                 {
                     double num5 = ((java.lang.Double)obj).doubleValue();

@@ -19,6 +19,14 @@ namespace Spreadsheet.calc
         private static java.text.SimpleDateFormat DateFormat;
         private java.util.Date parsedDate;
 
+        /// <summary>
+        /// Reads typed date and time text, such as "1/1/2004 12:23:03.23", into a date.
+        /// </summary>
+        public java.util.Date Parse(string text)
+        {
+            throw new NotImplementedException();
+        }
+
         private int NormalizeYear(java.util.Calendar calendar, string text, string pattern)
         {
             // Calendar field 1 is the year; a result of NoYear means the text gave no year.
