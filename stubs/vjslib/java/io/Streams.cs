@@ -1,0 +1,699 @@
+// Stand-in for the J# class library (vjslib): java.io's byte streams, readers and writers, File, PrintStream and
+// StreamTokenizer, over .NET streams and files. Java's byte is sbyte here, as in J#.
+using System.Text;
+using java.lang;
+
+namespace java.io
+{
+    public interface Serializable { }
+
+    public class IOException : java.lang.Exception
+    {
+        public IOException() { }
+        public IOException(string message) : base(message) { }
+        public IOException(string message, global::System.Exception cause) : base(message, cause) { }
+    }
+
+    public class FileNotFoundException : IOException
+    {
+        public FileNotFoundException() { }
+        public FileNotFoundException(string message) : base(message) { }
+    }
+
+    public class EOFException : IOException
+    {
+        public EOFException() { }
+        public EOFException(string message) : base(message) { }
+    }
+
+    public class File
+    {
+        private readonly string path;
+
+        public File(string path)
+        {
+            if (path == null) throw new NullPointerException();
+            this.path = path;
+        }
+        public File(string parent, string child) : this(parent == null ? child : global::System.IO.Path.Combine(parent, child)) { }
+        public File(File parent, string child) : this(parent == null ? null : parent.path, child) { }
+
+        public string getName() { return global::System.IO.Path.GetFileName(path); }
+        public string getPath() { return path; }
+        public string getAbsolutePath() { return global::System.IO.Path.GetFullPath(path); }
+        public string getCanonicalPath() { return global::System.IO.Path.GetFullPath(path); }
+        public string getParent()
+        {
+            string parent = global::System.IO.Path.GetDirectoryName(path);
+            return string.IsNullOrEmpty(parent) ? null : parent;
+        }
+        public bool exists() { return global::System.IO.File.Exists(path) || global::System.IO.Directory.Exists(path); }
+        public bool isDirectory() { return global::System.IO.Directory.Exists(path); }
+        public bool isFile() { return global::System.IO.File.Exists(path); }
+        public long length() { return isFile() ? new global::System.IO.FileInfo(path).Length : 0; }
+        public bool delete()
+        {
+            try
+            {
+                if (isDirectory()) global::System.IO.Directory.Delete(path);
+                else if (isFile()) global::System.IO.File.Delete(path);
+                else return false;
+                return true;
+            }
+            catch (global::System.Exception)
+            {
+                return false;
+            }
+        }
+        public override string ToString() { return path; }
+    }
+
+    public abstract class InputStream
+    {
+        public abstract int read();
+        public int read(sbyte[] b) { return read(b, 0, b.Length); }
+        public virtual int read(sbyte[] b, int off, int len)
+        {
+            if (len == 0) return 0;
+            int c = read();
+            if (c == -1) return -1;
+            b[off] = (sbyte)c;
+            int i = 1;
+            for (; i < len && available() > 0; i++)
+            {
+                c = read();
+                if (c == -1) break;
+                b[off + i] = (sbyte)c;
+            }
+            return i;
+        }
+        public virtual int available() { return 0; }
+        public virtual long skip(long n)
+        {
+            long i = 0;
+            while (i < n && read() != -1) i++;
+            return i;
+        }
+        public virtual void close() { }
+        public virtual bool markSupported() { return false; }
+        public virtual void mark(int readLimit) { }
+        public virtual void reset() { throw new IOException("mark/reset not supported"); }
+
+        /// <summary>A java.io.InputStream reading a .NET stream.</summary>
+        public class Wrapper : InputStream
+        {
+            private readonly global::System.IO.Stream stream;
+            private readonly byte[] one = new byte[1];
+
+            public Wrapper(global::System.IO.Stream stream) { this.stream = stream; }
+
+            public override int read() { return stream.Read(one, 0, 1) == 1 ? one[0] : -1; }
+            public override int read(sbyte[] b, int off, int len)
+            {
+                if (len == 0) return 0;
+                byte[] buffer = new byte[len];
+                int n = stream.Read(buffer, 0, len);
+                if (n <= 0) return -1;
+                global::System.Buffer.BlockCopy(buffer, 0, b, off, n);
+                return n;
+            }
+            public override int available()
+            {
+                return stream.CanSeek ? (int)global::System.Math.Min(int.MaxValue, stream.Length - stream.Position) : 0;
+            }
+            public override void close() { stream.Dispose(); }
+        }
+    }
+
+    public class FileInputStream : InputStream.Wrapper
+    {
+        public FileInputStream(string name) : base(Open(name)) { }
+        public FileInputStream(File file) : this(file.getPath()) { }
+
+        private static global::System.IO.Stream Open(string name)
+        {
+            try
+            {
+                return new global::System.IO.FileStream(name, global::System.IO.FileMode.Open, global::System.IO.FileAccess.Read, global::System.IO.FileShare.Read);
+            }
+            catch (global::System.Exception e)
+            {
+                if (e is global::System.IO.IOException || e is global::System.UnauthorizedAccessException || e is global::System.ArgumentException || e is global::System.NotSupportedException)
+                    throw new FileNotFoundException(name + " (" + e.Message + ")");
+                throw;
+            }
+        }
+    }
+
+    public class ByteArrayInputStream : InputStream
+    {
+        protected sbyte[] buf;
+        protected int pos, count, markPos;
+
+        public ByteArrayInputStream(sbyte[] buf) : this(buf, 0, buf.Length) { }
+        public ByteArrayInputStream(sbyte[] buf, int offset, int length)
+        {
+            this.buf = buf;
+            pos = markPos = offset;
+            count = global::System.Math.Min(offset + length, buf.Length);
+        }
+
+        public override int read() { return pos < count ? buf[pos++] & 0xFF : -1; }
+        public override int read(sbyte[] b, int off, int len)
+        {
+            if (pos >= count) return -1;
+            int n = global::System.Math.Min(len, count - pos);
+            global::System.Array.Copy(buf, pos, b, off, n);
+            pos += n;
+            return n;
+        }
+        public override int available() { return count - pos; }
+        public override bool markSupported() { return true; }
+        public override void mark(int readLimit) { markPos = pos; }
+        public override void reset() { pos = markPos; }
+    }
+
+    public class FilterInputStream : InputStream
+    {
+        protected InputStream @in;
+
+        protected FilterInputStream(InputStream @in) { this.@in = @in; }
+
+        public override int read() { return @in.read(); }
+        public override int read(sbyte[] b, int off, int len) { return @in.read(b, off, len); }
+        public override int available() { return @in.available(); }
+        public override void close() { @in.close(); }
+    }
+
+    public class BufferedInputStream : FilterInputStream
+    {
+        private sbyte[] buffer = new sbyte[8192];
+        private int pos, count, markPos = -1;
+
+        public BufferedInputStream(InputStream @in) : base(@in) { }
+        public BufferedInputStream(InputStream @in, int size) : base(@in) { buffer = new sbyte[size]; }
+
+        private bool Fill()
+        {
+            if (markPos < 0) { pos = 0; count = 0; }
+            else if (count == buffer.Length)
+            {
+                sbyte[] bigger = new sbyte[buffer.Length * 2];
+                global::System.Array.Copy(buffer, bigger, count);
+                buffer = bigger;
+            }
+            int n = @in.read(buffer, count, buffer.Length - count);
+            if (n <= 0) return false;
+            count += n;
+            return true;
+        }
+        public override int read()
+        {
+            if (pos >= count && !Fill()) return -1;
+            return buffer[pos++] & 0xFF;
+        }
+        public override int read(sbyte[] b, int off, int len)
+        {
+            if (len == 0) return 0;
+            if (pos >= count && !Fill()) return -1;
+            int n = global::System.Math.Min(len, count - pos);
+            global::System.Array.Copy(buffer, pos, b, off, n);
+            pos += n;
+            return n;
+        }
+        public override int available() { return count - pos + @in.available(); }
+        public override bool markSupported() { return true; }
+        public override void mark(int readLimit)
+        {
+            global::System.Array.Copy(buffer, pos, buffer, 0, count - pos);
+            count -= pos;
+            pos = 0;
+            markPos = 0;
+        }
+        public override void reset()
+        {
+            if (markPos < 0) throw new IOException("Resetting to invalid mark");
+            pos = markPos;
+        }
+    }
+
+    public class DataInputStream : FilterInputStream
+    {
+        public DataInputStream(InputStream @in) : base(@in) { }
+
+        public int readInt()
+        {
+            int a = @in.read(), b = @in.read(), c = @in.read(), d = @in.read();
+            if ((a | b | c | d) < 0) throw new EOFException();
+            return (a << 24) | (b << 16) | (c << 8) | d;
+        }
+        public void readFully(sbyte[] b)
+        {
+            for (int done = 0; done < b.Length;)
+            {
+                int n = @in.read(b, done, b.Length - done);
+                if (n < 0) throw new EOFException();
+                done += n;
+            }
+        }
+        /// <summary>A line of bytes as Latin-1 text, without its end; null at the end of the stream.</summary>
+        public string readLine()
+        {
+            StringBuilder line = new StringBuilder();
+            int c = @in.read();
+            if (c == -1) return null;
+            while (c != -1 && c != '\n')
+            {
+                if (c != '\r') line.Append((char)c);
+                c = @in.read();
+            }
+            return line.ToString();
+        }
+    }
+
+    public abstract class OutputStream
+    {
+        public abstract void write(int b);
+        public void write(sbyte[] b) { write(b, 0, b.Length); }
+        public virtual void write(sbyte[] b, int off, int len)
+        {
+            for (int i = 0; i < len; i++)
+                write(b[off + i]);
+        }
+        public virtual void flush() { }
+        public virtual void close() { }
+
+        /// <summary>A java.io.OutputStream writing to a .NET stream.</summary>
+        public class Wrapper : OutputStream
+        {
+            private readonly global::System.IO.Stream stream;
+
+            public Wrapper(global::System.IO.Stream stream) { this.stream = stream; }
+
+            public override void write(int b) { stream.WriteByte((byte)b); }
+            public override void write(sbyte[] b, int off, int len)
+            {
+                byte[] bytes = new byte[len];
+                global::System.Buffer.BlockCopy(b, off, bytes, 0, len);
+                stream.Write(bytes, 0, len);
+            }
+            public override void flush() { stream.Flush(); }
+            public override void close() { stream.Dispose(); }
+        }
+    }
+
+    public class FileOutputStream : OutputStream.Wrapper
+    {
+        public FileOutputStream(string name) : base(Open(name)) { }
+        public FileOutputStream(File file) : this(file.getPath()) { }
+
+        private static global::System.IO.Stream Open(string name)
+        {
+            try
+            {
+                return new global::System.IO.FileStream(name, global::System.IO.FileMode.Create, global::System.IO.FileAccess.Write);
+            }
+            catch (global::System.Exception e)
+            {
+                if (e is global::System.IO.IOException || e is global::System.UnauthorizedAccessException || e is global::System.ArgumentException || e is global::System.NotSupportedException)
+                    throw new FileNotFoundException(name + " (" + e.Message + ")");
+                throw;
+            }
+        }
+    }
+
+    public class ByteArrayOutputStream : OutputStream
+    {
+        protected sbyte[] buf;
+        protected int count;
+
+        public ByteArrayOutputStream() : this(32) { }
+        public ByteArrayOutputStream(int size) { buf = new sbyte[size]; }
+
+        private void Ensure(int needed)
+        {
+            if (needed > buf.Length)
+                global::System.Array.Resize(ref buf, global::System.Math.Max(needed, buf.Length * 2));
+        }
+        public override void write(int b)
+        {
+            Ensure(count + 1);
+            buf[count++] = (sbyte)b;
+        }
+        public override void write(sbyte[] b, int off, int len)
+        {
+            Ensure(count + len);
+            global::System.Array.Copy(b, off, buf, count, len);
+            count += len;
+        }
+        public sbyte[] toByteArray()
+        {
+            sbyte[] copy = new sbyte[count];
+            global::System.Array.Copy(buf, copy, count);
+            return copy;
+        }
+        public int size() { return count; }
+        public void reset() { count = 0; }
+        public override string ToString() { return com.ms.vjsharp.lang.StringImpl.createString(buf, 0, count); }
+    }
+
+    public class BufferedOutputStream : OutputStream
+    {
+        private readonly OutputStream @out;
+
+        public BufferedOutputStream(OutputStream @out) { this.@out = @out; }
+
+        public override void write(int b) { @out.write(b); }
+        public override void write(sbyte[] b, int off, int len) { @out.write(b, off, len); }
+        public override void flush() { @out.flush(); }
+        public override void close() { @out.close(); }
+    }
+
+    /// <summary>Prints text as UTF-8 bytes; numbers and booleans are spelled as Java spells them.</summary>
+    public class PrintStream : OutputStream
+    {
+        private readonly global::System.IO.Stream stream;
+        private readonly OutputStream target;
+
+        public PrintStream(global::System.IO.Stream stream) { this.stream = stream; }
+        public PrintStream(OutputStream target) { this.target = target; }
+
+        public override void write(int b)
+        {
+            if (target != null) target.write(b);
+            else stream.WriteByte((byte)b);
+        }
+        private void Text(string s)
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes(s);
+            if (target != null)
+            {
+                sbyte[] signed = new sbyte[bytes.Length];
+                global::System.Buffer.BlockCopy(bytes, 0, signed, 0, bytes.Length);
+                target.write(signed, 0, signed.Length);
+            }
+            else
+            {
+                stream.Write(bytes, 0, bytes.Length);
+                stream.Flush();
+            }
+        }
+        public void print(string s) { Text(s ?? "null"); }
+        public void print(object o) { Text(com.ms.vjsharp.lang.StringImpl.valueOf(o)); }
+        public void print(char c) { Text(c.ToString()); }
+        public void print(int i) { Text(com.ms.vjsharp.lang.StringImpl.valueOf(i)); }
+        public void print(long l) { Text(com.ms.vjsharp.lang.StringImpl.valueOf(l)); }
+        public void print(double d) { Text(java.lang.Double.toString(d)); }
+        public void print(bool b) { Text(b ? "true" : "false"); }
+        public void println() { Text("\n"); }
+        public void println(string s) { Text((s ?? "null") + "\n"); }
+        public void println(object o) { Text(com.ms.vjsharp.lang.StringImpl.valueOf(o) + "\n"); }
+        public void println(char c) { Text(c + "\n"); }
+        public void println(int i) { Text(com.ms.vjsharp.lang.StringImpl.valueOf(i) + "\n"); }
+        public void println(long l) { Text(com.ms.vjsharp.lang.StringImpl.valueOf(l) + "\n"); }
+        public void println(double d) { Text(java.lang.Double.toString(d) + "\n"); }
+        public void println(bool b) { Text((b ? "true" : "false") + "\n"); }
+        public override void flush()
+        {
+            if (target != null) target.flush();
+            else stream.Flush();
+        }
+        public override void close()
+        {
+            if (target != null) target.close();
+        }
+    }
+
+    public abstract class Reader
+    {
+        public abstract int read(char[] cbuf, int off, int len);
+        public virtual int read()
+        {
+            char[] one = new char[1];
+            return read(one, 0, 1) == 1 ? one[0] : -1;
+        }
+        public virtual void close() { }
+    }
+
+    public class StringReader : Reader
+    {
+        private readonly string text;
+        private int next;
+
+        public StringReader(string text) { this.text = text; }
+
+        public override int read() { return next < text.Length ? text[next++] : -1; }
+        public override int read(char[] cbuf, int off, int len)
+        {
+            if (next >= text.Length) return -1;
+            int n = global::System.Math.Min(len, text.Length - next);
+            text.CopyTo(next, cbuf, off, n);
+            next += n;
+            return n;
+        }
+    }
+
+    public class FileReader : Reader
+    {
+        private readonly global::System.IO.StreamReader reader;
+
+        public FileReader(string name)
+        {
+            try
+            {
+                reader = new global::System.IO.StreamReader(name, Encoding.UTF8);
+            }
+            catch (global::System.IO.IOException e)
+            {
+                throw new FileNotFoundException(name + " (" + e.Message + ")");
+            }
+        }
+        public FileReader(File file) : this(file.getPath()) { }
+
+        public override int read(char[] cbuf, int off, int len)
+        {
+            int n = reader.Read(cbuf, off, len);
+            return n <= 0 ? -1 : n;
+        }
+        public override void close() { reader.Dispose(); }
+    }
+
+    public class BufferedReader : Reader
+    {
+        private readonly Reader @in;
+        private int peeked = -2;
+
+        public BufferedReader(Reader @in) { this.@in = @in; }
+
+        public override int read()
+        {
+            if (peeked != -2)
+            {
+                int c = peeked;
+                peeked = -2;
+                return c;
+            }
+            return @in.read();
+        }
+        public override int read(char[] cbuf, int off, int len)
+        {
+            if (len == 0) return 0;
+            int c = read();
+            if (c == -1) return -1;
+            cbuf[off] = (char)c;
+            return 1;
+        }
+        /// <summary>A line without its end (\n, \r or \r\n); null at the end of the stream.</summary>
+        public string readLine()
+        {
+            int c = read();
+            if (c == -1) return null;
+            StringBuilder line = new StringBuilder();
+            while (c != -1 && c != '\n' && c != '\r')
+            {
+                line.Append((char)c);
+                c = read();
+            }
+            if (c == '\r')
+            {
+                int next = @in.read();
+                if (next != '\n') peeked = next;
+            }
+            return line.ToString();
+        }
+        public override void close() { @in.close(); }
+    }
+
+    public abstract class Writer
+    {
+        public abstract void write(char[] cbuf, int off, int len);
+        public virtual void write(string s) { write(s.ToCharArray(), 0, s.Length); }
+        public virtual void write(int c) { write(new char[] { (char)c }, 0, 1); }
+        public virtual void flush() { }
+        public virtual void close() { }
+    }
+
+    public class StringWriter : Writer
+    {
+        private readonly StringBuilder text = new StringBuilder();
+
+        public override void write(char[] cbuf, int off, int len) { text.Append(cbuf, off, len); }
+        public override void write(string s) { text.Append(s); }
+        public StringBuffer getBuffer() { return new StringBuffer(text.ToString()); }
+        public override string ToString() { return text.ToString(); }
+    }
+
+    public class FileWriter : Writer
+    {
+        private readonly global::System.IO.StreamWriter writer;
+
+        public FileWriter(string name) : this(name, false) { }
+        public FileWriter(string name, bool append)
+        {
+            try
+            {
+                writer = new global::System.IO.StreamWriter(name, append, new UTF8Encoding(false));
+            }
+            catch (global::System.Exception e)
+            {
+                throw new IOException(name + " (" + e.Message + ")");
+            }
+        }
+        public FileWriter(File file) : this(file.getPath()) { }
+
+        public override void write(char[] cbuf, int off, int len) { writer.Write(cbuf, off, len); }
+        public override void write(string s) { writer.Write(s); }
+        public override void flush() { writer.Flush(); }
+        public override void close() { writer.Dispose(); }
+    }
+
+    /// <summary>Java's StreamTokenizer: each character is whitespace, word, ordinary, digit or quote.</summary>
+    public class StreamTokenizer
+    {
+        public const int TT_EOF = -1, TT_EOL = 10, TT_NUMBER = -2, TT_WORD = -3;
+        private const byte WHITESPACE = 1, DIGIT = 2, ALPHA = 4, QUOTE = 8, COMMENT = 16;
+        private readonly byte[] types = new byte[256];
+        private readonly Reader reader;
+        private bool eolSignificant, pushedBack;
+        private int peek = -2;
+        public int ttype = -4;
+        public string sval;
+        public double nval;
+
+        public StreamTokenizer(Reader reader)
+        {
+            this.reader = reader;
+            wordChars('a', 'z');
+            wordChars('A', 'Z');
+            wordChars(128 + 32, 255);
+            whitespaceChars(0, ' ');
+            types['/'] = COMMENT;
+            types['"'] = QUOTE;
+            types['\''] = QUOTE;
+            for (int c = '0'; c <= '9'; c++) types[c] |= DIGIT;
+            types['.'] |= DIGIT;
+            types['-'] |= DIGIT;
+        }
+
+        public void resetSyntax() { global::System.Array.Clear(types, 0, types.Length); }
+        public void wordChars(int low, int high) { for (int c = low; c <= high && c < 256; c++) types[c] |= ALPHA; }
+        public void whitespaceChars(int low, int high) { for (int c = low; c <= high && c < 256; c++) types[c] = WHITESPACE; }
+        public void ordinaryChars(int low, int high) { for (int c = low; c <= high && c < 256; c++) types[c] = 0; }
+        public void ordinaryChar(int c) { if (c >= 0 && c < 256) types[c] = 0; }
+        public void eolIsSignificant(bool flag) { eolSignificant = flag; }
+        public void pushBack() { pushedBack = true; }
+
+        private int Read()
+        {
+            if (peek != -2)
+            {
+                int c = peek;
+                peek = -2;
+                return c;
+            }
+            return reader.read();
+        }
+        private byte Type(int c) { return c < 256 ? types[c] : ALPHA; }
+
+        public int nextToken()
+        {
+            if (pushedBack)
+            {
+                pushedBack = false;
+                return ttype;
+            }
+            sval = null;
+            int c = Read();
+            while (c >= 0 && (Type(c) & WHITESPACE) != 0)
+            {
+                if ((c == '\n' || c == '\r') && eolSignificant)
+                {
+                    if (c == '\r')
+                    {
+                        int next = Read();
+                        if (next != '\n') peek = next;
+                    }
+                    return ttype = TT_EOL;
+                }
+                c = Read();
+            }
+            if (c < 0) return ttype = TT_EOF;
+            byte type = Type(c);
+            if ((type & DIGIT) != 0)
+            {
+                StringBuilder number = new StringBuilder();
+                bool negative = c == '-';
+                if (negative)
+                {
+                    c = Read();
+                    if (c < '0' && c != '.' || c > '9')
+                    {
+                        peek = c;
+                        return ttype = '-';
+                    }
+                }
+                while (c >= 0 && (c >= '0' && c <= '9' || c == '.' && number.ToString().IndexOf('.') < 0))
+                {
+                    number.Append((char)c);
+                    c = Read();
+                }
+                peek = c;
+                double v;
+                double.TryParse(number.ToString(), global::System.Globalization.NumberStyles.Float, global::System.Globalization.CultureInfo.InvariantCulture, out v);
+                nval = negative ? -v : v;
+                return ttype = TT_NUMBER;
+            }
+            if ((type & ALPHA) != 0)
+            {
+                StringBuilder word = new StringBuilder();
+                while (c >= 0 && (Type(c) & (ALPHA | DIGIT)) != 0)
+                {
+                    word.Append((char)c);
+                    c = Read();
+                }
+                peek = c;
+                sval = word.ToString();
+                return ttype = TT_WORD;
+            }
+            if ((type & QUOTE) != 0)
+            {
+                StringBuilder text = new StringBuilder();
+                int d = Read();
+                while (d >= 0 && d != c && d != '\n' && d != '\r')
+                {
+                    text.Append((char)d);
+                    d = Read();
+                }
+                sval = text.ToString();
+                return ttype = c;
+            }
+            if ((type & COMMENT) != 0)
+            {
+                while ((c = Read()) >= 0 && c != '\n' && c != '\r') { }
+                peek = c;
+                return nextToken();
+            }
+            return ttype = c;
+        }
+    }
+}

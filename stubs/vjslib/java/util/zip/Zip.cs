@@ -1,0 +1,165 @@
+// Stand-in for the J# class library (vjslib): java.util.zip's ZipInputStream, ZipOutputStream and ZipEntry, over
+// System.IO.Compression's zip archives.
+using System.IO;
+using System.IO.Compression;
+using java.io;
+
+namespace java.util.zip
+{
+    public class ZipException : java.io.IOException
+    {
+        public ZipException(string message) : base(message) { }
+    }
+
+    public class ZipEntry
+    {
+        private readonly string name;
+        private long size = -1;
+
+        public ZipEntry(string name) { this.name = name; }
+
+        public string getName() { return name; }
+        public long getSize() { return size; }
+        public void setSize(long size) { this.size = size; }
+        public bool isDirectory() { return name.EndsWith("/"); }
+        public override string ToString() { return name; }
+    }
+
+    /// <summary>Reads the whole archive on the first getNextEntry, then hands out the entries in order.</summary>
+    public class ZipInputStream : InputStream
+    {
+        private readonly InputStream source;
+        private ZipArchive archive;
+        private int next;
+        private Stream current;
+
+        public ZipInputStream(InputStream source) { this.source = source; }
+
+        public ZipEntry getNextEntry()
+        {
+            closeEntry();
+            if (archive == null)
+            {
+                MemoryStream all = new MemoryStream();
+                sbyte[] buffer = new sbyte[8192];
+                int n;
+                while ((n = source.read(buffer, 0, buffer.Length)) > 0)
+                {
+                    byte[] bytes = new byte[n];
+                    global::System.Buffer.BlockCopy(buffer, 0, bytes, 0, n);
+                    all.Write(bytes, 0, n);
+                }
+                all.Position = 0;
+                try
+                {
+                    archive = new ZipArchive(all, ZipArchiveMode.Read);
+                }
+                catch (InvalidDataException e)
+                {
+                    throw new ZipException(e.Message);
+                }
+            }
+            if (next >= archive.Entries.Count)
+                return null;
+            ZipArchiveEntry entry = archive.Entries[next++];
+            current = entry.Open();
+            ZipEntry result = new ZipEntry(entry.FullName);
+            result.setSize(entry.Length);
+            return result;
+        }
+        public override int read()
+        {
+            return current == null ? -1 : current.ReadByte();
+        }
+        public override int read(sbyte[] b, int off, int len)
+        {
+            if (current == null) return -1;
+            if (len == 0) return 0;
+            byte[] bytes = new byte[len];
+            int n;
+            try
+            {
+                n = current.Read(bytes, 0, len);
+            }
+            catch (InvalidDataException e)
+            {
+                throw new ZipException(e.Message);
+            }
+            if (n <= 0) return -1;
+            global::System.Buffer.BlockCopy(bytes, 0, b, off, n);
+            return n;
+        }
+        public void closeEntry()
+        {
+            if (current != null)
+            {
+                current.Dispose();
+                current = null;
+            }
+        }
+        public override void close()
+        {
+            closeEntry();
+            if (archive != null) archive.Dispose();
+            source.close();
+        }
+    }
+
+    /// <summary>Collects the entries in memory and writes the archive to the target stream on finish or close.</summary>
+    public class ZipOutputStream : OutputStream
+    {
+        private readonly OutputStream target;
+        private readonly MemoryStream buffer = new MemoryStream();
+        private ZipArchive archive;
+        private Stream current;
+
+        public ZipOutputStream(OutputStream target)
+        {
+            this.target = target;
+            archive = new ZipArchive(buffer, ZipArchiveMode.Create, true);
+        }
+
+        public void putNextEntry(ZipEntry entry)
+        {
+            closeEntry();
+            current = archive.CreateEntry(entry.getName()).Open();
+        }
+        public override void write(int b)
+        {
+            if (current == null) throw new ZipException("no current ZIP entry");
+            current.WriteByte((byte)b);
+        }
+        public override void write(sbyte[] b, int off, int len)
+        {
+            if (current == null) throw new ZipException("no current ZIP entry");
+            byte[] bytes = new byte[len];
+            global::System.Buffer.BlockCopy(b, off, bytes, 0, len);
+            current.Write(bytes, 0, len);
+        }
+        public void closeEntry()
+        {
+            if (current != null)
+            {
+                current.Dispose();
+                current = null;
+            }
+        }
+        public void finish()
+        {
+            if (archive == null) return;
+            closeEntry();
+            archive.Dispose();
+            archive = null;
+            byte[] bytes = buffer.ToArray();
+            sbyte[] signed = new sbyte[bytes.Length];
+            global::System.Buffer.BlockCopy(bytes, 0, signed, 0, bytes.Length);
+            target.write(signed, 0, signed.Length);
+        }
+        public override void flush() { target.flush(); }
+        public override void close()
+        {
+            finish();
+            target.close();
+        }
+    }
+}
