@@ -1,0 +1,41 @@
+// Stand-in for the J# class library (vjslib): java.applet.Applet and AppletStub. An applet is a Panel whose
+// parameters come from its stub (set by the host); without a stub every parameter is null.
+namespace java.applet
+{
+	public interface AppletStub
+	{
+		bool isActive();
+		string getParameter(string name);
+	}
+
+	public class Applet : java.awt.Panel
+	{
+		private AppletStub stub;
+
+		public Applet()
+		{
+		}
+
+		public void setStub(AppletStub stub) { this.stub = stub; }
+
+		public virtual bool isActive() { return stub != null && stub.isActive(); }
+
+		public virtual string getParameter(string name) { return stub == null ? null : stub.getParameter(name); }
+
+		public virtual void init()
+		{
+		}
+
+		public virtual void start()
+		{
+		}
+
+		public virtual void stop()
+		{
+		}
+
+		public virtual void destroy()
+		{
+		}
+	}
+}
