@@ -47,6 +47,23 @@ namespace Spreadsheet.calc {
         public abstract void SetFileDate(string date);
 
         /// <summary>
+        /// Loads an engine from the workbook a URL points at, under the same class-wide lock as
+        /// the other loaders; the URL's text becomes the file name.
+        /// </summary>
+        public static CalcEngine getCalcEngine(java.net.URL url) {
+            object lockObject = classLock;
+            __n3dd5e814ad6b667eca28007b.Enter(lockObject);
+            try {
+                java.io.BufferedInputStream buffered = new java.io.BufferedInputStream(url.openStream());
+                CalcEngine engine = LoadFrom(buffered, url.toExternalForm());
+                return engine;
+            }
+            finally {
+                System.Threading.Monitor.Exit(lockObject);
+            }
+        }
+
+        /// <summary>
         /// The values of a named range row by row: element [r][c] is the cell at the range's
         /// start row + r and start column + c.
         /// </summary>

@@ -245,8 +245,8 @@ namespace Spreadsheet.calc {
                 workbook = loader.GetWorkbook(text);
                 // Both calls run on the freshly parsed workbook before it is handed out, so the
                 // engine returned to callers has already been through them.
-                workbook.@byte();
-                workbook.@do();
+                workbook.LockAllSheets();
+                workbook.UnlockNonProtectedSheets();
             }
             catch(java.io.IOException) {
                 java.lang.StringBuffer message = new java.lang.StringBuffer(@"Difficulty opening: ");
@@ -579,7 +579,7 @@ namespace Spreadsheet.calc {
 
         public static string getVersion() {
             // The " Server" suffix is appended whenever the workbook flag checked here is set.
-            return VERSION + (!Workbook.@if() ? emptyText : @" Server");
+            return VERSION + (!Workbook.IsServerRuntime() ? emptyText : @" Server");
         }
 
         /// <summary>

@@ -25,6 +25,12 @@ namespace Spreadsheet.calc
 		[com.ms.vjsharp.cor.JavaFlags(0)]
 		internal double step;
 
+		/// <summary>
+		/// How many values were taken in.
+		/// </summary>
+		[com.ms.vjsharp.cor.JavaFlags(0)]
+		internal int count;
+
 		[com.ms.vjsharp.cor.JavaFlags(0)]
 		internal NumericBounds()
          {

@@ -90,7 +90,7 @@ namespace Spreadsheet.calc
 		{
 			// Replaces the applet's engine; the cached adapter from getPrilaTroJSAdapter still
 			// refers to the previous one.
-			this.calcEngine = this.a(fileName);
+			this.calcEngine = this.LoadEngine(fileName);
 			PrilaTroJSAdapter jsAdapter;
 			if (this.calcEngine == null)
 			{
@@ -111,7 +111,7 @@ namespace Spreadsheet.calc
 			System.String fileName = this.getParameter("FileName");
 			if (fileName != null)
 			{
-				this.calcEngine = this.a(fileName);
+				this.calcEngine = this.LoadEngine(fileName);
 			}
 		}
 	}

@@ -6,6 +6,27 @@ namespace Spreadsheet.calc {
     /// the active sheet, names, recalculation and state save/load.
     /// </summary>
     public partial class Workbook {
+        /// <summary>
+        /// True when the engine runs under a server licence; getVersion then reports " Server".
+        /// </summary>
+        protected internal static bool IsServerRuntime() {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
+        /// Run on every freshly loaded workbook, before UnlockNonProtectedSheets. The 006 engine
+        /// keeps no sheet or cell protection, so there is no lock to set.
+        /// </summary>
+        protected internal void LockAllSheets() {
+        }
+
+        /// <summary>
+        /// Run on every freshly loaded workbook, after LockAllSheets. With no protection kept,
+        /// every sheet is unprotected and there is no lock to lift.
+        /// </summary>
+        protected internal void UnlockNonProtectedSheets() {
+        }
+
         public override void clearCell(int row, int col) {
             throw new NotImplementedException();
         }

@@ -164,9 +164,9 @@ public partial class Workbook : CalcEngine {
    
    public override void dispose() {
       base.subdispose();
-      System.Collections.IEnumerator sheets = sheetsByName.Keys();
-      while (sheets.MoveNext()) {
-         Worksheet sheet = (Worksheet)sheets.Current;
+      java.util.Enumeration sheets = sheetsByName.Keys();
+      while (sheets.hasMoreElements()) {
+         Worksheet sheet = (Worksheet)sheets.nextElement();
          sheet.ReleaseCells();
       }
       activeSheet = null;
@@ -256,9 +256,9 @@ public partial class Workbook : CalcEngine {
          int count = names.Size();
          nameCache = new String[count];
          int index = 0;
-         System.Collections.IEnumerator entries = names.Elements();
-         while (entries.MoveNext()) {
-            nameCache[index] = (String)entries.Current;
+         java.util.Enumeration entries = names.Elements();
+         while (entries.hasMoreElements()) {
+            nameCache[index] = (String)entries.nextElement();
             index = index + 1;
          }
       }
@@ -354,7 +354,7 @@ public partial class Workbook : CalcEngine {
       return activeSheet.GetRowCount();
    }
    
-   private String ReadFile(System.IO.FileInfo file) {
+   protected internal static String ReadFile(System.IO.FileInfo file) {
       int length = (int)file.Length;
       char[] buffer = new char[length];
       System.IO.StreamReader reader = new System.IO.StreamReader(file.FullName);
@@ -430,9 +430,9 @@ public partial class Workbook : CalcEngine {
    }
    
    public override void reset() {
-      System.Collections.IEnumerator sheets = sheetsByName.Keys();
-      while (sheets.MoveNext()) {
-         Worksheet sheet = (Worksheet)sheets.Current;
+      java.util.Enumeration sheets = sheetsByName.Keys();
+      while (sheets.hasMoreElements()) {
+         Worksheet sheet = (Worksheet)sheets.nextElement();
          sheet.RestoreCells();
       }
       ++revision;

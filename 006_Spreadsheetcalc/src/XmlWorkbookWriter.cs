@@ -50,7 +50,9 @@ namespace Spreadsheet.calc
 			if (type == StoredCellType)
 			{
 				cell.GetMarkedValue();
-				cell.AppendXml(output, false);
+				java.lang.StringBuffer buffer = new java.lang.StringBuffer();
+				cell.AppendXml(buffer, false);
+				output.Append(buffer.toString());
 			}
 			else
 			{

@@ -8,7 +8,7 @@ namespace Spreadsheet.calc
 	{
 		internal static java.lang.Class getClass(System.Type type)
 		{
-			return java.lang.Class.getClassFromType(type);
+			return java.lang.Class.forName(type.FullName);
 		}
 		
 		internal static void Enter(object lockObject)

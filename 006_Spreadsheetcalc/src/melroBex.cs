@@ -344,7 +344,7 @@ namespace Spreadsheet.calc
 
 			int argumentCount = arguments.Length;
 
-			int stackIndex = workbook.n.@do();
+			int stackIndex = workbook.formulaStack.Position();
 
 			try
 			{
@@ -367,7 +367,7 @@ namespace Spreadsheet.calc
 					{
 						// Non-reference arguments read their operand from the evaluator stack
 						// counted back from the top; argument i uses slot stackIndex - i - 1.
-						CalcValue stackValue = workbook.n.@if(stackIndex - i - 1);
+						CalcValue stackValue = workbook.formulaStack.ItemAt(stackIndex - i - 1);
 
 						reference = arguments[i].evaluate(stackValue);
 					}
@@ -471,13 +471,13 @@ namespace Spreadsheet.calc
 					{
 						// Average of no accepted values yields an error instead of dividing by
 						// zero.
-						if (stats.@new == 0)
+						if (stats.count == 0)
 						{
 							result.SetError(FormulaError.DivZero);
 						}
 						else
 						{
-							result.SetNumber(stats.minimum / stats.@new);
+							result.SetNumber(stats.minimum / stats.count);
 						}
 
 						break;
@@ -487,7 +487,7 @@ namespace Spreadsheet.calc
 				case 4:
 				case 5:
 					{
-						result.SetNumber(stats.@new);
+						result.SetNumber(stats.count);
 
 						break;
 					}
@@ -563,7 +563,7 @@ namespace Spreadsheet.calc
 						{
 							stats.minimum += value.ToNumber();
 
-							stats.@new += 1;
+							stats.count += 1;
 						}
 						else if (value.IsError())
 						{
@@ -577,7 +577,7 @@ namespace Spreadsheet.calc
 					{
 						if (value.HasBeenEvaluated() && value.GetValueType() == 2 || !value.HasBeenEvaluated() && value.IsValidNumber())
 						{
-							stats.@new += 1;
+							stats.count += 1;
 						}
 
 						break;
@@ -587,7 +587,7 @@ namespace Spreadsheet.calc
 					{
 						if (!value.IsEmpty())
 						{
-							stats.@new += 1;
+							stats.count += 1;
 						}
 
 						break;
@@ -599,7 +599,7 @@ namespace Spreadsheet.calc
 						// string.
 						if (value.IsEmpty() || value.GetValueType() == 4 && com.ms.vjsharp.lang.StringImpl.equals(value.AsText(), (object)""))
 						{
-							stats.@new += 1;
+							stats.count += 1;
 						}
 
 						break;

@@ -15,7 +15,7 @@ namespace Spreadsheet.calc
         protected internal static void RunBasicTests(CalcEngine engine)
         {
             bool expectedBool = true;
-            ((EvalContext)(object)engine).@for();
+            ((Workbook)(object)engine).reset();
             string fileName = engine.getFileName();
             java.lang.System.@out.println("ceng.getFileName(): " + fileName);
             java.lang.System.@out.println("version: " + engine.getFileVersion());

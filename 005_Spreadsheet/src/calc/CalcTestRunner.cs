@@ -191,7 +191,7 @@ namespace Spreadsheet.calc
 			java.io.File stateFile = new java.io.File(statePath);
 			// Prints whatever the context returns for the state file before processing, so it can
 			// be compared with the processing result.
-			java.lang.System.@out.println(EvalContext.a(stateFile));
+			java.lang.System.@out.println(Workbook.ReadFile(new System.IO.FileInfo(stateFile.getPath())));
 			long processStart = java.lang.System.currentTimeMillis();
 			String result = engine.processXMLState(stateFile);
 			java.lang.System.@out.println(new java.lang.StringBuffer().append("XML process time: ").append(java.lang.System.currentTimeMillis() - processStart).append("ms").ToString());
