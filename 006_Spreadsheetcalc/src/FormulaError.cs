@@ -40,6 +40,17 @@ namespace Spreadsheet.calc {
 		public static FormulaError NotAvailable;
 		private sbyte code;
 		
+		static FormulaError() {
+			Empty = new FormulaError(CodeEmpty);
+			NullRef = new FormulaError(CodeNull);
+			DivZero = new FormulaError(CodeDivZero);
+			ValueError = new FormulaError(CodeValue);
+			RefError = new FormulaError(CodeRef);
+			NameError = new FormulaError(CodeName);
+			NumError = new FormulaError(CodeNum);
+			NotAvailable = new FormulaError(CodeNotAvailable);
+		}
+		
 		private FormulaError(sbyte code) {
 			this.code = code;
 		}
