@@ -5,6 +5,8 @@ namespace java.applet
 	public interface AppletStub
 	{
 		bool isActive();
+		java.net.URL getDocumentBase();
+		java.net.URL getCodeBase();
 		string getParameter(string name);
 	}
 
@@ -21,6 +23,23 @@ namespace java.applet
 		public virtual bool isActive() { return stub != null && stub.isActive(); }
 
 		public virtual string getParameter(string name) { return stub == null ? null : stub.getParameter(name); }
+		public virtual java.net.URL getDocumentBase() { return stub == null ? null : stub.getDocumentBase(); }
+		public virtual java.net.URL getCodeBase() { return stub == null ? null : stub.getCodeBase(); }
+
+		public virtual java.awt.Image getImage(java.net.URL url) { return getToolkit().getImage(url); }
+
+		/// <summary>The name is resolved against the URL (usually the document or code base).</summary>
+		public virtual java.awt.Image getImage(java.net.URL url, string name)
+		{
+			try
+			{
+				return getImage(new java.net.URL(url, name));
+			}
+			catch (java.net.MalformedURLException)
+			{
+				return null;
+			}
+		}
 
 		public virtual void init()
 		{

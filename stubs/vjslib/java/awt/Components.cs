@@ -1,5 +1,5 @@
 // Stand-in for the J# class library (vjslib): java.awt components (Component, Container, Panel, Window, Frame,
-// Dialog, Label, Button). They keep their state and paint through java.awt.Graphics; no native window is opened.
+// Dialog, Label, Button, Scrollbar). They keep their state and paint through java.awt.Graphics; no native window is opened.
 using System.Collections.Generic;
 using java.awt.@event;
 
@@ -63,6 +63,11 @@ namespace java.awt
 		public virtual Image createImage(int width, int height)
 		{
 			return BitmapImage.CreateOffscreen(width, height, getBackground());
+		}
+
+		public virtual Image createImage(java.awt.image.ImageProducer producer)
+		{
+			return getToolkit().createImage(producer);
 		}
 
 		/// <summary>
@@ -430,6 +435,108 @@ namespace java.awt
 				return;
 			FontMetrics fm = g.getFontMetrics();
 			g.drawString(label, (d.width - fm.stringWidth(label)) / 2, (d.height - fm.getHeight()) / 2 + fm.getAscent());
+		}
+	}
+
+	public interface Adjustable
+	{
+		int getOrientation();
+		void setMinimum(int min);
+		int getMinimum();
+		void setMaximum(int max);
+		int getMaximum();
+		void setUnitIncrement(int u);
+		int getUnitIncrement();
+		void setBlockIncrement(int b);
+		int getBlockIncrement();
+		void setVisibleAmount(int v);
+		int getVisibleAmount();
+		void setValue(int v);
+		int getValue();
+		void addAdjustmentListener(AdjustmentListener l);
+		void removeAdjustmentListener(AdjustmentListener l);
+	}
+
+	/// <summary>The value stays within minimum .. maximum - visible amount, as in AWT.</summary>
+	public class Scrollbar : Component, Adjustable
+	{
+		public const int HORIZONTAL = 0;
+		public const int VERTICAL = 1;
+		private int orientation, value, visibleAmount, minimum, maximum;
+		private int unitIncrement = 1, blockIncrement = 10;
+		private readonly List<AdjustmentListener> adjustmentListeners = new List<AdjustmentListener>();
+
+		public Scrollbar() : this(VERTICAL) { }
+		public Scrollbar(int orientation) : this(orientation, 0, 10, 0, 100) { }
+
+		public Scrollbar(int orientation, int value, int visible, int minimum, int maximum)
+		{
+			this.orientation = orientation;
+			setValues(value, visible, minimum, maximum);
+		}
+
+		public virtual void setValues(int value, int visible, int minimum, int maximum)
+		{
+			if (maximum <= minimum)
+				maximum = minimum + 1;
+			if (visible > maximum - minimum)
+				visible = maximum - minimum;
+			if (visible < 1)
+				visible = 1;
+			if (value < minimum)
+				value = minimum;
+			if (value > maximum - visible)
+				value = maximum - visible;
+			this.value = value;
+			visibleAmount = visible;
+			this.minimum = minimum;
+			this.maximum = maximum;
+		}
+
+		public virtual int getOrientation() { return orientation; }
+		public virtual int getValue() { return value; }
+		public virtual void setValue(int v) { setValues(v, visibleAmount, minimum, maximum); }
+		public virtual int getMinimum() { return minimum; }
+		public virtual void setMinimum(int min) { setValues(value, visibleAmount, min, maximum); }
+		public virtual int getMaximum() { return maximum; }
+		public virtual void setMaximum(int max) { setValues(value, visibleAmount, minimum, max); }
+		public virtual int getVisibleAmount() { return visibleAmount; }
+		public virtual void setVisibleAmount(int v) { setValues(value, v, minimum, maximum); }
+		public virtual int getUnitIncrement() { return unitIncrement; }
+		public virtual void setUnitIncrement(int u) { unitIncrement = u; }
+		public virtual int getBlockIncrement() { return blockIncrement; }
+		public virtual void setBlockIncrement(int b) { blockIncrement = b; }
+
+		public virtual void addAdjustmentListener(AdjustmentListener l) { if (l != null) adjustmentListeners.Add(l); }
+		public virtual void removeAdjustmentListener(AdjustmentListener l) { adjustmentListeners.Remove(l); }
+
+		protected override void processEvent(AWTEvent e)
+		{
+			if (e is AdjustmentEvent)
+				processAdjustmentEvent((AdjustmentEvent)e);
+			else
+				base.processEvent(e);
+		}
+
+		protected virtual void processAdjustmentEvent(AdjustmentEvent e)
+		{
+			foreach (AdjustmentListener l in adjustmentListeners.ToArray())
+				l.adjustmentValueChanged(e);
+		}
+
+		/// <summary>A track with the thumb sized and placed by the visible amount and value.</summary>
+		public override void paint(Graphics g)
+		{
+			Dimension d = getSize();
+			g.drawRect(0, 0, d.width - 1, d.height - 1);
+			int range = maximum - minimum;
+			int length = orientation == HORIZONTAL ? d.width : d.height;
+			int start = (int)((long)(value - minimum) * length / range);
+			int size = System.Math.Max(1, (int)((long)visibleAmount * length / range));
+			if (orientation == HORIZONTAL)
+				g.fillRect(start, 0, size, d.height);
+			else
+				g.fillRect(0, start, d.width, size);
 		}
 	}
 }

@@ -102,12 +102,39 @@ namespace java.awt.@event
 		public virtual Window getWindow() { return source as Window; }
 	}
 
-	public interface ActionListener
+	public class AdjustmentEvent : AWTEvent
+	{
+		public const int ADJUSTMENT_VALUE_CHANGED = 601;
+		public const int UNIT_INCREMENT = 1;
+		public const int UNIT_DECREMENT = 2;
+		public const int BLOCK_DECREMENT = 3;
+		public const int BLOCK_INCREMENT = 4;
+		public const int TRACK = 5;
+		private int adjustmentType;
+		private int value;
+
+		public AdjustmentEvent(Adjustable source, int id, int type, int value) : base(source, id)
+		{
+			adjustmentType = type;
+			this.value = value;
+		}
+
+		public virtual Adjustable getAdjustable() { return source as Adjustable; }
+		public virtual int getAdjustmentType() { return adjustmentType; }
+		public virtual int getValue() { return value; }
+	}
+
+	public interface AdjustmentListener : java.util.EventListener
+	{
+		void adjustmentValueChanged(AdjustmentEvent e);
+	}
+
+	public interface ActionListener : java.util.EventListener
 	{
 		void actionPerformed(ActionEvent e);
 	}
 
-	public interface MouseListener
+	public interface MouseListener : java.util.EventListener
 	{
 		void mouseClicked(MouseEvent e);
 		void mousePressed(MouseEvent e);
@@ -116,7 +143,7 @@ namespace java.awt.@event
 		void mouseExited(MouseEvent e);
 	}
 
-	public interface WindowListener
+	public interface WindowListener : java.util.EventListener
 	{
 		void windowOpened(WindowEvent e);
 		void windowClosing(WindowEvent e);

@@ -1,0 +1,383 @@
+// Stand-in for the J# class library (vjslib): the java.awt.image producer/consumer model (ImageProducer,
+// ImageConsumer, MemoryImageSource, PixelGrabber, FilteredImageSource and the image filters). Producers deliver
+// synchronously on the caller's thread; PixelGrabber still waits for imageComplete as AWT's does.
+using System.Collections.Generic;
+
+namespace java.awt.image
+{
+	public interface ImageProducer
+	{
+		void addConsumer(ImageConsumer ic);
+		bool isConsumer(ImageConsumer ic);
+		void removeConsumer(ImageConsumer ic);
+		void startProduction(ImageConsumer ic);
+		void requestTopDownLeftRightResend(ImageConsumer ic);
+	}
+
+	/// <summary>
+	/// Hints: RANDOMPIXELORDER 1, TOPDOWNLEFTRIGHT 2, COMPLETESCANLINES 4, SINGLEPASS 8, SINGLEFRAME 16.
+	/// imageComplete status: IMAGEERROR 1, SINGLEFRAMEDONE 2, STATICIMAGEDONE 3, IMAGEABORTED 4.
+	/// </summary>
+	public interface ImageConsumer
+	{
+		void setDimensions(int width, int height);
+		void setProperties(java.util.Hashtable props);
+		void setColorModel(ColorModel model);
+		void setHints(int hintflags);
+		void setPixels(int x, int y, int w, int h, ColorModel model, sbyte[] pixels, int off, int scansize);
+		void setPixels(int x, int y, int w, int h, ColorModel model, int[] pixels, int off, int scansize);
+		void imageComplete(int status);
+	}
+
+	/// <summary>Produces an image from an array of pixels in a colour model.</summary>
+	public class MemoryImageSource : ImageProducer
+	{
+		private readonly int width, height, offset, scan;
+		private readonly ColorModel model;
+		private readonly int[] intPixels;
+		private readonly sbyte[] bytePixels;
+		private readonly java.util.Hashtable properties;
+		private readonly List<ImageConsumer> consumers = new List<ImageConsumer>();
+
+		public MemoryImageSource(int w, int h, ColorModel cm, int[] pix, int off, int scan)
+			: this(w, h, cm, pix, null, off, scan, null) { }
+
+		public MemoryImageSource(int w, int h, ColorModel cm, sbyte[] pix, int off, int scan)
+			: this(w, h, cm, null, pix, off, scan, null) { }
+
+		public MemoryImageSource(int w, int h, int[] pix, int off, int scan)
+			: this(w, h, ColorModel.getRGBdefault(), pix, null, off, scan, null) { }
+
+		private MemoryImageSource(int w, int h, ColorModel cm, int[] ints, sbyte[] bytes, int off, int scan, java.util.Hashtable props)
+		{
+			width = w;
+			height = h;
+			model = cm;
+			intPixels = ints;
+			bytePixels = bytes;
+			offset = off;
+			this.scan = scan;
+			properties = props ?? new java.util.Hashtable();
+		}
+
+		public virtual void addConsumer(ImageConsumer ic)
+		{
+			if (!consumers.Contains(ic))
+				consumers.Add(ic);
+			Produce(ic);
+		}
+
+		public virtual bool isConsumer(ImageConsumer ic) { return consumers.Contains(ic); }
+		public virtual void removeConsumer(ImageConsumer ic) { consumers.Remove(ic); }
+		public virtual void startProduction(ImageConsumer ic) { addConsumer(ic); }
+		public virtual void requestTopDownLeftRightResend(ImageConsumer ic) { Produce(ic); }
+
+		private void Produce(ImageConsumer ic)
+		{
+			ic.setDimensions(width, height);
+			ic.setProperties(properties);
+			ic.setColorModel(model);
+			ic.setHints(2 | 4 | 8 | 16);
+			if (intPixels != null)
+				ic.setPixels(0, 0, width, height, model, intPixels, offset, scan);
+			else
+				ic.setPixels(0, 0, width, height, model, bytePixels, offset, scan);
+			ic.imageComplete(3);
+			consumers.Remove(ic);
+		}
+	}
+
+	/// <summary>Collects a rectangle of an image's pixels as default-RGB (0xAARRGGBB) ints.</summary>
+	public class PixelGrabber : ImageConsumer
+	{
+		private readonly ImageProducer producer;
+		private readonly int dstX, dstY, dstOff;
+		private int dstW, dstH, dstScan;
+		private int[] pixels;
+		private readonly object sync = new object();
+		private bool done;
+		private int status;
+
+		public PixelGrabber(Image img, int x, int y, int w, int h, int[] pix, int off, int scansize)
+			: this(img.getSource(), x, y, w, h, pix, off, scansize) { }
+
+		public PixelGrabber(ImageProducer ip, int x, int y, int w, int h, int[] pix, int off, int scansize)
+		{
+			producer = ip;
+			dstX = x;
+			dstY = y;
+			dstW = w;
+			dstH = h;
+			pixels = pix;
+			dstOff = off;
+			dstScan = scansize;
+		}
+
+		/// <summary>Grabs the whole image, sized when the producer reports its dimensions.</summary>
+		internal PixelGrabber(ImageProducer ip) : this(ip, 0, 0, -1, -1, null, 0, 0) { }
+
+		/// <summary>Starts production and waits for it to finish; true when all pixels arrived.</summary>
+		public virtual bool grabPixels()
+		{
+			producer.startProduction(this);
+			lock (sync)
+			{
+				while (!done)
+					System.Threading.Monitor.Wait(sync);
+			}
+			return (status & (1 | 4)) == 0;
+		}
+
+		internal int[] getPixels() { return pixels; }
+		internal int getWidth() { return dstW; }
+		internal int getHeight() { return dstH; }
+
+		public virtual void setDimensions(int width, int height)
+		{
+			if (dstW < 0)
+				dstW = width - dstX;
+			if (dstH < 0)
+				dstH = height - dstY;
+			if (pixels == null)
+			{
+				dstScan = System.Math.Max(dstW, 0);
+				pixels = new int[System.Math.Max(dstW, 0) * System.Math.Max(dstH, 0)];
+			}
+		}
+
+		public virtual void setProperties(java.util.Hashtable props) { }
+		public virtual void setColorModel(ColorModel model) { }
+		public virtual void setHints(int hintflags) { }
+
+		public virtual void setPixels(int x, int y, int w, int h, ColorModel model, sbyte[] pix, int off, int scansize)
+		{
+			for (int row = System.Math.Max(y, dstY); row < System.Math.Min(y + h, dstY + dstH); row++)
+				for (int col = System.Math.Max(x, dstX); col < System.Math.Min(x + w, dstX + dstW); col++)
+					pixels[dstOff + (row - dstY) * dstScan + (col - dstX)] = model.getRGB(pix[off + (row - y) * scansize + (col - x)] & 0xFF);
+		}
+
+		public virtual void setPixels(int x, int y, int w, int h, ColorModel model, int[] pix, int off, int scansize)
+		{
+			for (int row = System.Math.Max(y, dstY); row < System.Math.Min(y + h, dstY + dstH); row++)
+				for (int col = System.Math.Max(x, dstX); col < System.Math.Min(x + w, dstX + dstW); col++)
+					pixels[dstOff + (row - dstY) * dstScan + (col - dstX)] = model.getRGB(pix[off + (row - y) * scansize + (col - x)]);
+		}
+
+		public virtual void imageComplete(int status)
+		{
+			producer.removeConsumer(this);
+			lock (sync)
+			{
+				this.status = status;
+				done = true;
+				System.Threading.Monitor.PulseAll(sync);
+			}
+		}
+	}
+
+	/// <summary>A producer that runs another producer's pixels through a filter, one filter instance per consumer.</summary>
+	public class FilteredImageSource : ImageProducer
+	{
+		private readonly ImageProducer src;
+		private readonly ImageFilter filter;
+		private readonly Dictionary<ImageConsumer, ImageFilter> proxies = new Dictionary<ImageConsumer, ImageFilter>();
+
+		public FilteredImageSource(ImageProducer orig, ImageFilter imgf)
+		{
+			src = orig;
+			filter = imgf;
+		}
+
+		private ImageFilter Proxy(ImageConsumer ic)
+		{
+			ImageFilter f;
+			if (!proxies.TryGetValue(ic, out f))
+			{
+				f = filter.getFilterInstance(ic);
+				proxies[ic] = f;
+			}
+			return f;
+		}
+
+		public virtual void addConsumer(ImageConsumer ic) { src.addConsumer(Proxy(ic)); }
+		public virtual bool isConsumer(ImageConsumer ic) { return proxies.ContainsKey(ic); }
+
+		public virtual void removeConsumer(ImageConsumer ic)
+		{
+			ImageFilter f;
+			if (proxies.TryGetValue(ic, out f))
+			{
+				src.removeConsumer(f);
+				proxies.Remove(ic);
+			}
+		}
+
+		public virtual void startProduction(ImageConsumer ic) { src.startProduction(Proxy(ic)); }
+		public virtual void requestTopDownLeftRightResend(ImageConsumer ic) { src.requestTopDownLeftRightResend(Proxy(ic)); }
+	}
+
+	/// <summary>Passes everything through to its consumer; subclasses change what they override.</summary>
+	public class ImageFilter : ImageConsumer, java.lang.Cloneable
+	{
+		protected ImageConsumer consumer;
+
+		public virtual ImageFilter getFilterInstance(ImageConsumer ic)
+		{
+			ImageFilter instance = (ImageFilter)MemberwiseClone();
+			instance.consumer = ic;
+			return instance;
+		}
+
+		public virtual void setDimensions(int width, int height) { consumer.setDimensions(width, height); }
+		public virtual void setProperties(java.util.Hashtable props) { consumer.setProperties(props); }
+		public virtual void setColorModel(ColorModel model) { consumer.setColorModel(model); }
+		public virtual void setHints(int hints) { consumer.setHints(hints); }
+
+		public virtual void setPixels(int x, int y, int w, int h, ColorModel model, sbyte[] pixels, int off, int scansize)
+		{
+			consumer.setPixels(x, y, w, h, model, pixels, off, scansize);
+		}
+
+		public virtual void setPixels(int x, int y, int w, int h, ColorModel model, int[] pixels, int off, int scansize)
+		{
+			consumer.setPixels(x, y, w, h, model, pixels, off, scansize);
+		}
+
+		public virtual void imageComplete(int status) { consumer.imageComplete(status); }
+	}
+
+	/// <summary>Scales by repeating or dropping rows and columns (the nearest source pixel).</summary>
+	public class ReplicateScaleFilter : ImageFilter
+	{
+		protected int srcWidth;
+		protected int srcHeight;
+		protected int destWidth;
+		protected int destHeight;
+		protected int[] srcrows;
+		protected int[] srccols;
+		protected object outpixbuf;
+
+		/// <summary>A negative width or height keeps the source's aspect for that side.</summary>
+		public ReplicateScaleFilter(int width, int height)
+		{
+			destWidth = width;
+			destHeight = height;
+		}
+
+		public override void setDimensions(int w, int h)
+		{
+			srcWidth = w;
+			srcHeight = h;
+			if (destWidth < 0)
+			{
+				if (destHeight < 0)
+				{
+					destWidth = srcWidth;
+					destHeight = srcHeight;
+				}
+				else
+					destWidth = srcWidth * destHeight / srcHeight;
+			}
+			else if (destHeight < 0)
+				destHeight = srcHeight * destWidth / srcWidth;
+			consumer.setDimensions(destWidth, destHeight);
+		}
+
+		/// <summary>For each destination row and column, the source row and column at its centre.</summary>
+		private void calculateMaps()
+		{
+			srcrows = new int[destHeight + 1];
+			for (int y = 0; y <= destHeight; y++)
+				srcrows[y] = (2 * y * srcHeight + srcHeight) / (2 * destHeight);
+			srccols = new int[destWidth + 1];
+			for (int x = 0; x <= destWidth; x++)
+				srccols[x] = (2 * x * srcWidth + srcWidth) / (2 * destWidth);
+		}
+
+		public override void setPixels(int x, int y, int w, int h, ColorModel model, sbyte[] pixels, int off, int scansize)
+		{
+			if (srcrows == null || srccols == null)
+				calculateMaps();
+			sbyte[] outpix = outpixbuf as sbyte[];
+			if (outpix == null || outpix.Length < destWidth)
+				outpixbuf = outpix = new sbyte[destWidth];
+			for (int dy = 0; dy < destHeight; dy++)
+			{
+				int sy = srcrows[dy];
+				if (sy < y || sy >= y + h)
+					continue;
+				int dx1 = -1, n = 0;
+				for (int dx = 0; dx < destWidth; dx++)
+				{
+					int sx = srccols[dx];
+					if (sx < x || sx >= x + w)
+						continue;
+					if (dx1 < 0)
+						dx1 = dx;
+					outpix[n++] = pixels[off + (sy - y) * scansize + (sx - x)];
+				}
+				if (n > 0)
+					consumer.setPixels(dx1, dy, n, 1, model, outpix, 0, n);
+			}
+		}
+
+		public override void setPixels(int x, int y, int w, int h, ColorModel model, int[] pixels, int off, int scansize)
+		{
+			if (srcrows == null || srccols == null)
+				calculateMaps();
+			int[] outpix = outpixbuf as int[];
+			if (outpix == null || outpix.Length < destWidth)
+				outpixbuf = outpix = new int[destWidth];
+			for (int dy = 0; dy < destHeight; dy++)
+			{
+				int sy = srcrows[dy];
+				if (sy < y || sy >= y + h)
+					continue;
+				int dx1 = -1, n = 0;
+				for (int dx = 0; dx < destWidth; dx++)
+				{
+					int sx = srccols[dx];
+					if (sx < x || sx >= x + w)
+						continue;
+					if (dx1 < 0)
+						dx1 = dx;
+					outpix[n++] = pixels[off + (sy - y) * scansize + (sx - x)];
+				}
+				if (n > 0)
+					consumer.setPixels(dx1, dy, n, 1, model, outpix, 0, n);
+			}
+		}
+	}
+
+	/// <summary>Passes on only the pixels inside a rectangle, moved so the rectangle starts at (0, 0).</summary>
+	public class CropImageFilter : ImageFilter
+	{
+		private readonly int cropX, cropY, cropW, cropH;
+
+		public CropImageFilter(int x, int y, int w, int h)
+		{
+			cropX = x;
+			cropY = y;
+			cropW = w;
+			cropH = h;
+		}
+
+		public override void setDimensions(int w, int h) { consumer.setDimensions(cropW, cropH); }
+
+		public override void setPixels(int x, int y, int w, int h, ColorModel model, sbyte[] pixels, int off, int scansize)
+		{
+			int x1 = System.Math.Max(x, cropX), y1 = System.Math.Max(y, cropY);
+			int x2 = System.Math.Min(x + w, cropX + cropW), y2 = System.Math.Min(y + h, cropY + cropH);
+			if (x2 > x1 && y2 > y1)
+				consumer.setPixels(x1 - cropX, y1 - cropY, x2 - x1, y2 - y1, model, pixels, off + (y1 - y) * scansize + (x1 - x), scansize);
+		}
+
+		public override void setPixels(int x, int y, int w, int h, ColorModel model, int[] pixels, int off, int scansize)
+		{
+			int x1 = System.Math.Max(x, cropX), y1 = System.Math.Max(y, cropY);
+			int x2 = System.Math.Min(x + w, cropX + cropW), y2 = System.Math.Min(y + h, cropY + cropH);
+			if (x2 > x1 && y2 > y1)
+				consumer.setPixels(x1 - cropX, y1 - cropY, x2 - x1, y2 - y1, model, pixels, off + (y1 - y) * scansize + (x1 - x), scansize);
+		}
+	}
+}
