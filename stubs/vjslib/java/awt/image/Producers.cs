@@ -116,7 +116,7 @@ namespace java.awt.image
 		/// <summary>Grabs the whole image, sized when the producer reports its dimensions.</summary>
 		internal PixelGrabber(ImageProducer ip) : this(ip, 0, 0, -1, -1, null, 0, 0) { }
 
-		/// <summary>Starts production and waits for it to finish; true when all pixels arrived.</summary>
+		/// <summary>Starts production and waits for it to finish; true when a frame or the whole image arrived.</summary>
 		public virtual bool grabPixels()
 		{
 			producer.startProduction(this);
@@ -125,7 +125,7 @@ namespace java.awt.image
 				while (!done)
 					System.Threading.Monitor.Wait(sync);
 			}
-			return (status & (1 | 4)) == 0;
+			return status == 2 || status == 3;
 		}
 
 		internal int[] getPixels() { return pixels; }
