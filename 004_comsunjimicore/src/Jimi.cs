@@ -27,6 +27,7 @@ namespace com.sun.jimi.core
 		{
 			RasterImageBuilder builder = new RasterImageBuilder();
 			producer.startProduction(builder);
+			producer.removeConsumer(builder);
 			if (builder.image == null || builder.status == 1 || builder.status == 4)
 			{
 				JimiException ex = new JimiException("Error creating raster image.");
@@ -70,7 +71,15 @@ namespace com.sun.jimi.core
 		{
 			try
 			{
-				return getImageProducer((InputStream)new FileInputStream(fileName), hints);
+				InputStream input = new FileInputStream(fileName);
+				try
+				{
+					return getImageProducer(input, hints);
+				}
+				finally
+				{
+					input.close();
+				}
 			}
 			catch (IOException)
 			{
@@ -82,7 +91,15 @@ namespace com.sun.jimi.core
 		{
 			try
 			{
-				return getImageProducer(url.openStream(), hints);
+				InputStream input = url.openStream();
+				try
+				{
+					return getImageProducer(input, hints);
+				}
+				finally
+				{
+					input.close();
+				}
 			}
 			catch (IOException)
 			{
