@@ -18,7 +18,7 @@ namespace Spreadsheet.calc
 		private static int[] sizes;
 
 		[com.ms.vjsharp.cor.JavaFlags(26)]
-		private static int probeStep;
+		private static int probeStep = 1;
 
 		public IRecordSource(int capacity)
 		{

@@ -90,6 +90,7 @@ namespace java.lang
         }
         public static Integer valueOf(string s) { return new Integer(parseInt(s)); }
         public static Integer valueOf(int i) { return new Integer(i); }
+        public static Integer valueOf(string s, int radix) { return new Integer(parseInt(s, radix)); }
         public static string toString(int i) { return i.ToString(CultureInfo.InvariantCulture); }
         public static string toHexString(int i) { return global::System.Convert.ToString(i, 16); }
 

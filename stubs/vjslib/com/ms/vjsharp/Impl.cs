@@ -91,6 +91,7 @@ namespace com.ms.vjsharp.lang
             return new string(chars);
         }
         public static string createString(char[] chars) { return new string(chars); }
+        public static string createString(string s) { return s; }
         public static string createString(char[] chars, int offset, int count) { return new string(chars, offset, count); }
 
         public static string valueOf(object o) { return o == null ? "null" : ObjectImpl.toString(o); }
