@@ -4,11 +4,40 @@ namespace Spreadsheet.calc
 	public partial class Cell
 	{
 		/// <summary>
-		/// A cell read from a workbook: the text is stored as a value of the given type.
+		/// A cell read from a workbook: the text is stored as a value of the given type. The
+		/// loader's types are 1 text, 2 number, 4 boolean, 8 formula and 16 error; any other type
+		/// (0 when the file gives none) stores the text as typed text.
 		/// </summary>
 		protected internal Cell(Worksheet owner, int rowIndex, int columnIndex, int type, string text) : this(owner, rowIndex, columnIndex)
 		{
-			throw new NotImplementedException();
+			switch (type)
+			{
+				case 1:
+					value.SetText(text);
+					break;
+				
+				case 2:
+					value.SetNumber(java.lang.Double.parseDouble(text));
+					break;
+				
+				case 4:
+					value.SetBool(com.ms.vjsharp.lang.StringImpl.equalsIgnoreCase(text, "true"));
+					break;
+				
+				case 8:
+					formula = FormulaParser.Parse(text);
+					break;
+				
+				case 16:
+					value.SetError(FormulaError.FromText(text));
+					break;
+				
+				default:
+					SetValue(text);
+					// A loaded cell is not a change, so it keeps no pending mark.
+					pendingEvaluations = 0;
+					break;
+			}
 		}
 		
 		/// <summary>
@@ -24,7 +53,21 @@ namespace Spreadsheet.calc
 		/// </summary>
 		protected internal void SetValue(string text)
 		{
-			throw new NotImplementedException();
+			pendingEvaluations = (short) (pendingEvaluations - 1);
+			try
+			{
+				value.SetNumber(java.lang.Double.parseDouble(text));
+				return;
+			}
+			catch (java.lang.NumberFormatException)
+			{
+			}
+			if (com.ms.vjsharp.lang.StringImpl.equalsIgnoreCase(text, "true") || com.ms.vjsharp.lang.StringImpl.equalsIgnoreCase(text, "false"))
+			{
+				value.SetBool(com.ms.vjsharp.lang.StringImpl.equalsIgnoreCase(text, "true"));
+				return;
+			}
+			value.SetText(text);
 		}
 	}
 }

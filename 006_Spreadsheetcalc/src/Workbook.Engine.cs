@@ -26,40 +26,59 @@ public partial class Workbook {
    protected internal void UnlockNonProtectedSheets() {
    }
 
+   /// <summary>
+   /// Drops the cell's formula and empties its value; the value from before the first change is
+   /// kept for reset, as the setters keep it.
+   /// </summary>
+   private void ClearCellOf(Worksheet sheet, int row, int col) {
+      Cell cell = sheet.GetOrCreateCell(row, col);
+      if (!sheet.originalCells.containsKey(cell)) {
+         sheet.originalCells.put(cell, cell.GetMarkedValue().MemberwiseClone());
+      }
+      cell.ClearFormula();
+      cell.ResetValue();
+      this.IncrementRevision();
+   }
+
    public override void clearCell(int row, int col) {
-      throw new NotImplementedException();
+      ClearCellOf(activeSheet, row, col);
    }
 
    public override void clearCell(int sheet, int row, int col) {
-      throw new NotImplementedException();
+      ClearCellOf(this.GetSheetByIndex(sheet), row, col);
    }
 
    public override void clearCell(string sheetName, int row, int col) {
-      throw new NotImplementedException();
+      ClearCellOf(this.GetSheetByName(sheetName), row, col);
    }
 
    public override void clearRange(Range range) {
-      throw new NotImplementedException();
+      Worksheet sheet = this.GetSheetByIndex(range.getSheetIndex());
+      for (int row = range.getStartRow(); row <= range.getEndRow(); ++row) {
+         for (int col = range.getStartCol(); col <= range.getEndCol(); ++col) {
+            ClearCellOf(sheet, row, col);
+         }
+      }
    }
 
    public override int getActiveSheetIndex() {
-      throw new NotImplementedException();
+      return activeSheet.Index();
    }
 
    public override string getActiveSheetName() {
-      throw new NotImplementedException();
+      return activeSheet.Name();
    }
 
    public override bool getBoolean(int row, int col) {
-      throw new NotImplementedException();
+      return activeSheet.GetOrCreateCell(row, col).IsTrue();
    }
 
    public override bool getBoolean(int sheet, int row, int col) {
-      throw new NotImplementedException();
+      return this.GetSheetByIndex(sheet).GetOrCreateCell(row, col).IsTrue();
    }
 
    public override bool getBoolean(string sheetName, int row, int col) {
-      throw new NotImplementedException();
+      return this.GetSheetByName(sheetName).GetOrCreateCell(row, col).IsTrue();
    }
 
    public override string getCellName(int sheet, int row, int col) {
@@ -67,15 +86,15 @@ public partial class Workbook {
    }
 
    public override int getCellType(int row, int col) {
-      throw new NotImplementedException();
+      return activeSheet.GetCellType(row, col);
    }
 
    public override int getCellType(int sheet, int row, int col) {
-      throw new NotImplementedException();
+      return this.GetSheetByIndex(sheet).GetCellType(row, col);
    }
 
    public override int getCellType(string sheetName, int row, int col) {
-      throw new NotImplementedException();
+      return this.GetSheetByName(sheetName).GetCellType(row, col);
    }
 
    public override EDate getDate(int row, int col) {
@@ -103,31 +122,39 @@ public partial class Workbook {
    }
 
    public override bool getLogicalValue(int row, int col) {
-      throw new NotImplementedException();
+      return getBoolean(row, col);
    }
 
    public override double getNumber(int row, int col) {
-      throw new NotImplementedException();
+      return activeSheet.GetNumber(row, col);
    }
 
    public override double getNumber(int sheet, int row, int col) {
-      throw new NotImplementedException();
+      return this.GetSheetByIndex(sheet).GetNumber(row, col);
    }
 
    public override double getNumber(string sheetName, int row, int col) {
-      throw new NotImplementedException();
+      return this.GetSheetByName(sheetName).GetNumber(row, col);
    }
 
    public override Range getRangeFromName(string name) {
-      throw new NotImplementedException();
+      Object entry = names.Get(name);
+      if (entry is Range) {
+         return (Range)entry;
+      }
+      if (entry is Cell) {
+         return new Range((Cell)entry, (Cell)entry);
+      }
+      System.Text.StringBuilder message = new System.Text.StringBuilder(@"not a named cell or range: ");
+      throw new PrilaTroException(message.Append(name).ToString());
    }
 
    public override int getSheetIndex(string sheetName) {
-      throw new NotImplementedException();
+      return this.GetSheetByName(sheetName).Index();
    }
 
    public override string getSheetName(int sheet) {
-      throw new NotImplementedException();
+      return this.GetSheetByIndex(sheet).Name();
    }
 
    public override string getState() {
@@ -147,15 +174,15 @@ public partial class Workbook {
    }
 
    public override string getText(int row, int col) {
-      throw new NotImplementedException();
+      return activeSheet.GetOrCreateCell(row, col).GetText();
    }
 
    public override string getText(int sheet, int row, int col) {
-      throw new NotImplementedException();
+      return this.GetSheetByIndex(sheet).GetOrCreateCell(row, col).GetText();
    }
 
    public override string getText(string sheetName, int row, int col) {
-      throw new NotImplementedException();
+      return this.GetSheetByName(sheetName).GetOrCreateCell(row, col).GetText();
    }
 
    public override void loadEncodedState(string state) {
@@ -207,23 +234,23 @@ public partial class Workbook {
    }
 
    public override void setActiveSheet(int sheet) {
-      throw new NotImplementedException();
+      SetActiveSheet(this.GetSheetByIndex(sheet));
    }
 
    public override void setActiveSheet(string sheetName) {
-      throw new NotImplementedException();
+      SetActiveSheet(this.GetSheetByName(sheetName));
    }
 
    public override void setBoolean(int sheet, int row, int col, bool value) {
-      throw new NotImplementedException();
+      this.GetSheetByIndex(sheet).SetBoolean(row, col, value);
    }
 
    public override void setBoolean(int row, int col, bool value) {
-      throw new NotImplementedException();
+      activeSheet.SetBoolean(row, col, value);
    }
 
    public override void setBoolean(string sheetName, int row, int col, bool value) {
-      throw new NotImplementedException();
+      this.GetSheetByName(sheetName).SetBoolean(row, col, value);
    }
 
    public override void setDate(int sheet, int row, int col, string value) {
@@ -251,42 +278,42 @@ public partial class Workbook {
    }
 
    public override void setLogicalValue(int row, int col, bool value) {
-      throw new NotImplementedException();
+      setBoolean(row, col, value);
    }
 
    public override void setNumber(int row, int col, double value) {
-      throw new NotImplementedException();
+      activeSheet.SetNumber(row, col, value);
    }
 
    public override void setNumber(int sheet, int row, int col, double value) {
-      throw new NotImplementedException();
+      this.GetSheetByIndex(sheet).SetNumber(row, col, value);
    }
 
    public override void setNumber(string sheetName, int row, int col, double value) {
-      throw new NotImplementedException();
+      this.GetSheetByName(sheetName).SetNumber(row, col, value);
    }
 
    public override void setText(int sheet, int row, int col, string value) {
-      throw new NotImplementedException();
+      this.GetSheetByIndex(sheet).SetText(row, col, value);
    }
 
    public override void setText(int row, int col, string value) {
-      throw new NotImplementedException();
+      activeSheet.SetText(row, col, value);
    }
 
    public override void setText(string sheetName, int row, int col, string value) {
-      throw new NotImplementedException();
+      this.GetSheetByName(sheetName).SetText(row, col, value);
    }
 
    public override void setValue(int sheet, int row, int col, string value) {
-      throw new NotImplementedException();
+      this.GetSheetByIndex(sheet).SetValue(row, col, value);
    }
 
    public override void setValue(int row, int col, string value) {
-      throw new NotImplementedException();
+      activeSheet.SetValue(row, col, value);
    }
 
    public override void setValue(string sheetName, int row, int col, string value) {
-      throw new NotImplementedException();
+      this.GetSheetByName(sheetName).SetValue(row, col, value);
    }
 }}
