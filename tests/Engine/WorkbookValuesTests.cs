@@ -57,5 +57,20 @@ namespace Tests
             book.clearRange(block);
             Assert.Equal(CalcEngine.EMPTY, book.getCellType(1, 1, 2));
         }
+
+        [Fact(Skip = "writing a formula cell first evaluates it, and Cell.evaluate is not written yet (issue 3)")]
+        public void WritingAFormulaCellIsRefusedUnlessOverwriteIsAllowed()
+        {
+            Workbook book = new WorkbookRecordLoader().GetWorkbook(Xml);
+            book.setActiveSheet(1);
+
+            Assert.Throws<OverwriteCellFormulaException>(() => book.setNumber(2, 1, 3.0));
+            Assert.Equal(CalcEngine.NUM, book.getCellType(2, 1));
+
+            book = new WorkbookRecordLoader().GetWorkbook(Xml);
+            book.setAllowCellFormulaOverwrite(true);
+            book.setText(1, 2, 1, "text");
+            Assert.Equal("text", book.getText(1, 2, 1));
+        }
     }
 }
