@@ -13,18 +13,18 @@ namespace Spreadsheet.calc
         /// Right-aligns text within width characters using the shared padding string. A width
         /// smaller than the text, or one that is not a number (counted as 0), gives an error.
         /// </summary>
-        private static void PadLeft(FormulaValue result, string text, FormulaValue width)
+        private static void PadLeft(CalcValue result, string text, CalcValue width)
         {
             int num = 0;
             try
             {
-                if (width.IsNumber())
+                if (width.IsValidNumber())
                 {
-                    num = com.ms.vjsharp.util.Utilities.doubleToInt(width.GetNumber());
+                    num = com.ms.vjsharp.util.Utilities.doubleToInt(width.AsNumber());
                 }
                 if (num < text.Length)
                 {
-                    result.SetError(EvalException.g);
+                    result.SetError(FormulaError.NumError);
                 }
                 else
                 {
@@ -36,7 +36,7 @@ namespace Spreadsheet.calc
                     result.SetText(text);
                 }
             }
-            catch (EvalException error)
+            catch (FormulaError error)
             {
                 result.SetError(error);
                 return;

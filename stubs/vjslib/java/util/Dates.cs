@@ -127,6 +127,8 @@ namespace java.util
 
     public abstract class Calendar : Cloneable
     {
+        /// <summary>Milliseconds since 1970 UTC, as Java's protected field.</summary>
+        protected long time;
         public const int ERA = 0, YEAR = 1, MONTH = 2, WEEK_OF_YEAR = 3, WEEK_OF_MONTH = 4, DATE = 5, DAY_OF_MONTH = 5,
             DAY_OF_YEAR = 6, DAY_OF_WEEK = 7, DAY_OF_WEEK_IN_MONTH = 8, AM_PM = 9, HOUR = 10, HOUR_OF_DAY = 11,
             MINUTE = 12, SECOND = 13, MILLISECOND = 14, ZONE_OFFSET = 15, DST_OFFSET = 16;
@@ -149,6 +151,9 @@ namespace java.util
         public abstract void setTimeZone(TimeZone zone);
 
         public Date getTime() { return new Date(getTimeInMillis()); }
+        /// <summary>Java computes the fields lazily; here they are always computed from time, so nothing is left to do.</summary>
+        protected void complete() { }
+        protected int internalGet(int field) { return get(field); }
         public void setTime(Date date) { setTimeInMillis(date.getTime()); }
         public void set(int year, int month, int date)
         {
@@ -179,19 +184,18 @@ namespace java.util
     public class GregorianCalendar : Calendar
     {
         private TimeZone zone = TimeZone.getDefault();
-        private long millis;
 
-        public GregorianCalendar() { millis = java.lang.System.currentTimeMillis(); }
+        public GregorianCalendar() { time = java.lang.System.currentTimeMillis(); }
         public GregorianCalendar(int year, int month, int date) : this(year, month, date, 0, 0, 0) { }
         public GregorianCalendar(int year, int month, int date, int hour, int minute) : this(year, month, date, hour, minute, 0) { }
         public GregorianCalendar(int year, int month, int date, int hour, int minute, int second)
         {
-            millis = FromLocal(Compose(year, month, date, hour, minute, second, 0));
+            time = FromLocal(Compose(year, month, date, hour, minute, second, 0));
         }
 
         private global::System.DateTime LocalTime()
         {
-            global::System.DateTime utc = Date.ToDateTime(millis);
+            global::System.DateTime utc = Date.ToDateTime(time);
             return global::System.TimeZoneInfo.ConvertTimeFromUtc(utc, zone.info);
         }
         private long FromLocal(global::System.DateTime local)
@@ -229,7 +233,7 @@ namespace java.util
                 case SECOND: return t.Second;
                 case MILLISECOND: return t.Millisecond;
                 case ZONE_OFFSET: return zone.getRawOffset();
-                case DST_OFFSET: return zone.getOffset(millis) - zone.getRawOffset();
+                case DST_OFFSET: return zone.getOffset(time) - zone.getRawOffset();
                 default: throw new ArrayIndexOutOfBoundsException(field);
             }
         }
@@ -240,6 +244,9 @@ namespace java.util
             int year = t.Year, month = t.Month - 1, day = t.Day, hour = t.Hour, minute = t.Minute, second = t.Second, milli = t.Millisecond;
             switch (field)
             {
+                case ERA:
+                    if (value != 1) throw new IllegalArgumentException("dates before year 1 are not supported");
+                    break;
                 case YEAR: year = value; break;
                 case MONTH: month = value; break;
                 case DATE: day = value; break;
@@ -257,10 +264,10 @@ namespace java.util
             {
                 // A day past the end of the new month rolls over, as in Java's lenient mode.
                 global::System.DateTime first = Compose(year, month, 1, hour, minute, second, milli);
-                millis = FromLocal(first.AddDays(day - 1));
+                time = FromLocal(first.AddDays(day - 1));
             }
             else
-                millis = FromLocal(Compose(year, month, day, hour, minute, second, milli));
+                time = FromLocal(Compose(year, month, day, hour, minute, second, milli));
         }
 
         public override void add(int field, int amount)
@@ -268,20 +275,20 @@ namespace java.util
             global::System.DateTime t = LocalTime();
             switch (field)
             {
-                case YEAR: millis = FromLocal(t.AddYears(amount)); break;
-                case MONTH: millis = FromLocal(t.AddMonths(amount)); break;
-                case WEEK_OF_YEAR: case WEEK_OF_MONTH: millis = FromLocal(t.AddDays(7 * amount)); break;
-                case DATE: case DAY_OF_YEAR: case DAY_OF_WEEK: millis = FromLocal(t.AddDays(amount)); break;
-                case HOUR: case HOUR_OF_DAY: millis += amount * 3600000L; break;
-                case MINUTE: millis += amount * 60000L; break;
-                case SECOND: millis += amount * 1000L; break;
-                case MILLISECOND: millis += amount; break;
+                case YEAR: time = FromLocal(t.AddYears(amount)); break;
+                case MONTH: time = FromLocal(t.AddMonths(amount)); break;
+                case WEEK_OF_YEAR: case WEEK_OF_MONTH: time = FromLocal(t.AddDays(7 * amount)); break;
+                case DATE: case DAY_OF_YEAR: case DAY_OF_WEEK: time = FromLocal(t.AddDays(amount)); break;
+                case HOUR: case HOUR_OF_DAY: time += amount * 3600000L; break;
+                case MINUTE: time += amount * 60000L; break;
+                case SECOND: time += amount * 1000L; break;
+                case MILLISECOND: time += amount; break;
                 default: throw new IllegalArgumentException("field " + field);
             }
         }
 
-        public override long getTimeInMillis() { return millis; }
-        public override void setTimeInMillis(long millis) { this.millis = millis; }
+        public override long getTimeInMillis() { return time; }
+        public override void setTimeInMillis(long millis) { time = millis; }
         public override TimeZone getTimeZone() { return zone; }
         public override void setTimeZone(TimeZone zone) { this.zone = zone; }
         public bool isLeapYear(int year) { return global::System.DateTime.IsLeapYear(year); }
