@@ -1083,6 +1083,21 @@ namespace valrinex.kavachart.chart
 		/// <summary>
 		/// Returns the actual period length of the magnitude passed in. </summary>
 		[com.ms.vjsharp.cor.JavaFlags(0)]
+		/// <summary>
+		/// The day, hour and minute steps for a span in milliseconds (the form SimpleDateAxis
+		/// overrides), through the forms above.</summary>
+		public virtual long getDayIncrement(long diff)
+		{
+			return this.getDayIncrement(new java.util.Date(0), new java.util.Date(diff));
+		}
+		public virtual long getHourIncrement(long diff)
+		{
+			return this.getHourIncrement((int)(diff / DateAxis.oneHour));
+		}
+		public virtual long getMinuteIncrement(long diff)
+		{
+			return this.getMinuteIncrement((int)(diff / DateAxis.oneMinute));
+		}
 		public virtual long getMsIncrement(long diff, long magnitude)
 		{
 			double temp;

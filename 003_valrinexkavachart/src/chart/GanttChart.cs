@@ -11,7 +11,7 @@ namespace valrinex.kavachart.chart {
     public class GanttChart : HorizHiLoBarChart {
         
         [JavaFlags(0)]
-        public HiLoDateAxis timeAxis;
+        public valrinex.kavachart.parts.SimpleHiLoDateAxis timeAxis;
         
         [JavaFlags(0)]
         public GanttBar ganttBar;
@@ -130,7 +130,7 @@ namespace valrinex.kavachart.chart {
             base.xAxis.setSide(1);
             base.xAxis.setBarScaling(true);
             this.setXAxis(base.xAxis);
-            this.timeAxis = new HiLoDateAxis(this.getDatasets(), false, this.getPlotarea());
+            this.timeAxis = new valrinex.kavachart.parts.SimpleHiLoDateAxis(this.getDatasets(), false, this.getPlotarea());
             this.timeAxis.setBarScaling(false);
             this.timeAxis.setSide(Axis.BOTTOM);
             this.ganttBar = new GanttBar(this.getDatasets(), this.getXAxis(), this.timeAxis, this.getPlotarea());

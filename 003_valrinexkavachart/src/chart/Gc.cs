@@ -434,6 +434,19 @@ namespace valrinex.kavachart.chart
 		/// <summary> Fills an arc about a specific center point (i.e., a pac-man mouth) in the 
 		/// polar coordinates, which would translate to pizza slices
 		/// </summary>
+		/// <summary> Draws a string with its baseline at (x, y), y up from the bottom.</summary>
+		public virtual void  drawString(java.awt.Graphics g, int x, int y, System.String str)
+		{
+			GcHelper.drawString(g, x, y, str, globals);
+		}
+		
+		/// <summary> Draws a string placed against (x, y) by alignment (keepBELOW, keepLEFT, keepABOVE,
+		/// keepRIGHT).</summary>
+		public virtual void  drawSmartString(java.awt.Graphics g, int x, int y, int alignment, int angle, java.awt.FontMetrics fm, System.String str)
+		{
+			GcHelper.drawSmartString(g, x, y, alignment, angle, fm, str, globals);
+		}
+		
 		public virtual void  fillArc(java.awt.Graphics g, java.awt.Point center, java.awt.Point heightWidth, int startAngle, int endAngle)
 		{
 			if (fillColor == TRANSPARENT)

@@ -78,12 +78,30 @@ namespace valrinex.kavachart.chart
 		{
 		}
 		
+		/// <summary> Draws str next to (startx, starty), y up from the bottom: centred below it
+		/// (Gc.keepBELOW), to its left (keepLEFT), centred above it (keepABOVE) or to its right
+		/// (keepRIGHT), centred vertically for the sides. Plain Graphics does not rotate text, so the
+		/// angle is not applied.</summary>
 		public static void  drawSmartString(java.awt.Graphics g, int startx, int starty, int alignment, int angle, java.awt.FontMetrics fm, System.String str, Globals globals)
 		{
+			if (str == null)
+				return;
+			int w = fm.stringWidth(str);
+			int y = globals.maxY - starty;
+			switch (alignment)
+			{
+				case Gc.keepBELOW: g.drawString(str, startx - w / 2, y + fm.getAscent()); break;
+				case Gc.keepLEFT: g.drawString(str, startx - w, y + fm.getAscent() / 2); break;
+				case Gc.keepABOVE: g.drawString(str, startx - w / 2, y - fm.getDescent()); break;
+				default: g.drawString(str, startx, y + fm.getAscent() / 2); break;
+			}
 		}
 		
+		/// <summary> Draws str with its baseline at (x, y), y up from the bottom.</summary>
 		public static void  drawString(java.awt.Graphics g, int x, int y, System.String str, Globals globals)
 		{
+			if (str != null)
+				g.drawString(str, x, globals.maxY - y);
 		}
 		
 		/* Filling Methods */

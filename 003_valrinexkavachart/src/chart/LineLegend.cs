@@ -67,7 +67,7 @@ namespace valrinex.kavachart.chart {
                     }
                     g.setColor(labelColor);
                     // A '|' in a series name becomes a space so the label stays on one line.
-                    backgroundGc.drawString(g, point2.x + num22, point.y, datasets[i].ah.Replace('|', ' '));
+                    backgroundGc.drawString(g, point2.x + num22, point.y, datasets[i].getName().Replace('|', ' '));
                     point.translate(num3, 0);
                     point2.translate(num3, 0);
                 }
@@ -89,7 +89,7 @@ namespace valrinex.kavachart.chart {
                         globals.displayList.addRectangle(datasets[j], point, point2);
                     }
                     g.setColor(labelColor);
-                    backgroundGc.drawString(g, point2.x + num22, point.y, datasets[j].ah.Replace('|', ' '));
+                    backgroundGc.drawString(g, point2.x + num22, point.y, datasets[j].getName().Replace('|', ' '));
                     point.translate(num3, 0);
                     point2.translate(num3, 0);
                 }
@@ -120,7 +120,7 @@ namespace valrinex.kavachart.chart {
                         globals.displayList.addRectangle(datasets[i], point, point2);
                     }
                     g.setColor(labelColor);
-                    backgroundGc.drawString(g, point2.x + 2, point.y, datasets[i].ah.Replace('|', ' '));
+                    backgroundGc.drawString(g, point2.x + 2, point.y, datasets[i].getName().Replace('|', ' '));
                     point.translate(0, num4);
                     point2.translate(0, num4);
                     // After passing the top limit, restart at the first row in the next column to
@@ -158,7 +158,7 @@ namespace valrinex.kavachart.chart {
                         globals.displayList.addRectangle(datasets[j], point, point2);
                     }
                     g.setColor(labelColor);
-                    backgroundGc.drawString(g, point2.x + 2, point.y, datasets[j].ah.Replace('|', ' '));
+                    backgroundGc.drawString(g, point2.x + 2, point.y, datasets[j].getName().Replace('|', ' '));
                     point.translate(0, -num4);
                     point2.translate(0, -num4);
                     // Falling below the starting row wraps back to the top row of the next column.

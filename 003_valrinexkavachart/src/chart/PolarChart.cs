@@ -3,7 +3,6 @@ namespace valrinex.kavachart.chart
 	using System;
 	using com.ms.vjsharp.cor;
 	using com.ms.vjsharp.lang;
-	using com.ms.win32;
 	using java.awt;
 	
 	/// <summary>
@@ -145,7 +144,7 @@ namespace valrinex.kavachart.chart
 				}
 			}
 		}
-		[System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
+		[global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
 		[JavaFlags(32770)]
 		private void  initFields()
 		{

@@ -3,10 +3,8 @@ namespace valrinex.kavachart.chart
 	using System;
 	using com.ms.vjsharp.cor;
 	using com.ms.vjsharp.lang;
-	using com.ms.win32;
 	using java.awt;
 	using java.lang;
-	using java.lang.reflect;
 	using java.util;
 	
 	/// <summary>
@@ -107,7 +105,7 @@ namespace valrinex.kavachart.chart
 			intercept = (Sy * Sxx - Sxy * Sx) / (n * Sxx - Sx * Sx);
 			return true;
 		}
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		[JavaFlags(36)]
 		override public void  doLines(java.awt.Graphics g, bool markersOnly)
 		{

@@ -3,7 +3,6 @@ namespace valrinex.kavachart.chart
 	using System;
 	using com.ms.vjsharp.cor;
 	using com.ms.vjsharp.lang;
-	using com.ms.win32;
 	using java.awt;
 	using java.awt.image;
 	using java.util;

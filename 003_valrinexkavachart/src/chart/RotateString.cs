@@ -4,7 +4,6 @@ namespace valrinex.kavachart.chart
 	using com.ms.vjsharp.cor;
 	using com.ms.vjsharp.lang;
 	using com.ms.vjsharp.util;
-	using com.ms.win32;
 	using java.awt;
 	using java.awt.image;
 	

@@ -144,6 +144,17 @@ namespace valrinex.kavachart.parts
             drawLastObservation(g, (Datum)datasets[whichSet].getData().lastElement(),
                 whichSet);
         }
+        /// <summary>
+        /// Computes the ranges (rescaling the y axis when it scales itself), then draws a box per
+        /// dataset up to the first null one.
+        /// </summary>
+        public override void draw(java.awt.Graphics g)
+        {
+            calculateRanges();
+            buildDataXfm();
+            for (int i = 0; datasets[i] != null; i++)
+                doBox(g, i);
+        }
         public virtual void drawLastObservation(java.awt.Graphics g, Datum dat, int whichSet)
         {
             g.setColor(lastObservationColor);

@@ -6,7 +6,6 @@ namespace valrinex.kavachart.parts
 	using com.ms.vjsharp.lang;
 	using com.ms.vjsharp.util;
 	using java.awt;
-	using java.beans;
 	using java.io;
 	using java.lang;
 	using java.util;

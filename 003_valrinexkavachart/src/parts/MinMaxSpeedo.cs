@@ -5,7 +5,6 @@ namespace valrinex.kavachart.parts
 	using com.ms.vjsharp.cor;
 	using com.ms.vjsharp.util;
 	using java.awt;
-	using java.beans;
 	using java.io;
 	using java.lang;
 	using java.text;
@@ -100,7 +99,7 @@ namespace valrinex.kavachart.parts
         }
 
         [JavaFlags(32770)]
-        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+        [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
         private void unusedInitializeMethodName()
         {
             this.minVal = double.NegativeInfinity;

@@ -4,7 +4,6 @@ namespace valrinex.kavachart.parts
 	using com.ms.vjsharp.cor;
 	using com.ms.vjsharp.util;
 	using java.awt;
-	using java.beans;
 	using java.io;
 	using java.lang;
 	using java.text;

@@ -1,0 +1,437 @@
+using System;
+using java.awt;
+using java.util;
+using com.ms.vjsharp.util;
+namespace valrinex.kavachart.chart
+{
+	/// <summary> A value axis on one side of the plot area. scale() finds a round range and step from
+	/// the datasets (x values for an X axis, y for a Y axis; including zero with bar scaling; whole
+	/// decades with log scaling); draw() draws the line, ticks, grids, labels and title. Positions
+	/// count elements: 1 labels, 2 grids, 3 minor ticks, 4 major ticks.</summary>
+	public class Axis : AxisInterface, java.io.Serializable
+	{
+		public const int BOTTOM = 0;
+		public const int LEFT = 1;
+		public const int TOP = 2;
+		public const int RIGHT = 3;
+
+		public Globals globals;
+		public Dataset[] datasets;
+		public Plotarea plotarea;
+		public bool isXAxis;
+		public int side = LEFT;
+		public double axisStart = 0;
+		public double axisEnd = 1;
+		public java.lang.Double userAxisStart;
+		public java.lang.Double userAxisEnd;
+		public bool autoScale = true;
+		public bool logScaling;
+		public bool barScaling;
+		public int numLabels = 6;
+		public int numMajTicks = 5;
+		public int numMinTicks = 10;
+		public int numGrids = 5;
+		public java.awt.Point startPoint = new java.awt.Point(0, 0);
+		public java.awt.Point endPoint = new java.awt.Point(0, 0);
+		public float increment;
+		public bool lineVis = true;
+		public bool labelVis = true;
+		public bool gridVis;
+		public bool majTickVis = true;
+		public bool minTickVis;
+		public int majTickLength = 6;
+		public int minTickLength = 3;
+		public int labelAngle;
+		public int titleGap = 4;
+		public bool useDisplayList = true;
+		public System.String titleString;
+		public java.awt.Font titleFont;
+		public java.awt.Font labelFont;
+		public java.awt.Font userLabelFont;
+		public java.awt.Font userTitleFont;
+		public java.awt.Color labelColor = java.awt.Color.black;
+		public java.awt.Color titleColor = java.awt.Color.black;
+		public java.text.Format labelFormat;
+		public java.text.NumberFormat numberFormat;
+		public Gc lineGc;
+		public Gc gridGc;
+		public Gc tickGc;
+
+		public Axis()
+		{
+		}
+
+		public Axis(Dataset[] dsets, bool xAxis, Plotarea plt)
+		{
+			datasets = dsets;
+			isXAxis = xAxis;
+			side = xAxis ? BOTTOM : LEFT;
+			setPlotarea(plt);
+		}
+
+		public virtual void setPlotarea(Plotarea p)
+		{
+			plotarea = p;
+			if (p == null)
+				return;
+			globals = p.globals;
+			lineGc = new Gc(java.awt.Color.black, globals);
+			tickGc = new Gc(java.awt.Color.black, globals);
+			gridGc = new Gc(java.awt.Color.lightGray, globals);
+		}
+
+		public virtual Plotarea getPlotarea() { return plotarea; }
+		public virtual Globals getGlobals() { return globals; }
+		public virtual void setDatasets(Dataset[] d) { datasets = d; }
+		public virtual Dataset[] getDatasets() { return datasets; }
+		public virtual void setIsXAxis(bool yesNo) { isXAxis = yesNo; }
+		public virtual double getAxisStart() { return axisStart; }
+		public virtual double getAxisEnd() { return axisEnd; }
+		/// <summary> A start set by hand also stops the automatic choice of that end.</summary>
+		public virtual void setAxisStart(double num) { axisStart = num; userAxisStart = new java.lang.Double(num); }
+		public virtual void setAxisEnd(double num) { axisEnd = num; userAxisEnd = new java.lang.Double(num); }
+		public virtual bool getAutoScale() { return autoScale; }
+		public virtual void setAutoScale(bool yesNo) { autoScale = yesNo; }
+		public virtual bool getLogScaling() { return logScaling; }
+		public virtual void setLogScaling(bool yesNo) { logScaling = yesNo; }
+		public virtual bool getBarScaling() { return barScaling; }
+		public virtual void setBarScaling(bool yesNo) { barScaling = yesNo; }
+		public virtual int getSide() { return side; }
+		public virtual void setSide(int s) { side = s; }
+		public virtual bool getLineVis() { return lineVis; }
+		public virtual void setLineVis(bool b) { lineVis = b; }
+		public virtual bool getLabelVis() { return labelVis; }
+		public virtual void setLabelVis(bool b) { labelVis = b; }
+		public virtual bool getGridVis() { return gridVis; }
+		public virtual void setGridVis(bool b) { gridVis = b; }
+		public virtual bool getMajTickVis() { return majTickVis; }
+		public virtual void setMajTickVis(bool b) { majTickVis = b; }
+		public virtual int getMajTickLength() { return majTickLength; }
+		public virtual int getLabelAngle() { return labelAngle; }
+		public virtual void setLabelAngle(int a) { labelAngle = a; }
+		public virtual java.awt.Color getLabelColor() { return labelColor; }
+		public virtual void setLabelColor(java.awt.Color c) { labelColor = c; }
+		public virtual java.awt.Font getLabelFont() { return labelFont; }
+		public virtual void setLabelFont(java.awt.Font f) { userLabelFont = f; labelFont = f; }
+		public virtual System.String getTitleString() { return titleString; }
+		public virtual void setTitleString(System.String s) { titleString = s; }
+		public virtual Gc getLineGc() { return lineGc; }
+		public virtual Gc getGridGc() { return gridGc; }
+		public virtual Gc getTickGc() { return tickGc; }
+		public virtual java.text.Format getLabelFormat() { return labelFormat; }
+		public virtual void setLabelFormat(java.text.Format f) { labelFormat = f; }
+
+		/// <summary> The number of datasets before the first empty slot.</summary>
+		public virtual int datasetsInUse()
+		{
+			if (datasets == null)
+				return 0;
+			int i = 0;
+			while (i < datasets.Length && datasets[i] != null)
+				i++;
+			return i;
+		}
+
+		public virtual double getMaxValsFromData(int nmsets)
+		{
+			if (userAxisEnd != null)
+				return userAxisEnd.doubleValue();
+			double max = -9E35;
+			for (int set = 0; set < nmsets; set++)
+				max = System.Math.Max(max, isXAxis ? datasets[set].maxX() : datasets[set].maxY());
+			return max;
+		}
+
+		public virtual double getMinValsFromData(int nmsets)
+		{
+			if (userAxisStart != null)
+				return userAxisStart.doubleValue();
+			double min = 9E35;
+			for (int set = 0; set < nmsets; set++)
+				min = System.Math.Min(min, isXAxis ? datasets[set].minX() : datasets[set].minY());
+			return min;
+		}
+
+		/// <summary> Fits a round range to the data: a step of 1, 2 or 5 times a power of ten giving at
+		/// most ten intervals, ends on whole steps (user ends kept), zero included with bar scaling.
+		/// With log scaling the ends are whole decades, one label per decade.</summary>
+		public virtual void scale()
+		{
+			int nmsets = datasetsInUse();
+			if (nmsets == 0 && (userAxisStart == null || userAxisEnd == null))
+				return;
+			double max = getMaxValsFromData(nmsets);
+			double min = getMinValsFromData(nmsets);
+			if (barScaling && !logScaling)
+			{
+				if (userAxisStart == null && min > 0) min = 0;
+				if (userAxisEnd == null && max < 0) max = 0;
+			}
+			if (logScaling)
+			{
+				if (min <= 0) min = 1;
+				if (max <= min) max = min * 10;
+				double lo = System.Math.Floor(System.Math.Log10(min));
+				double hi = System.Math.Ceiling(System.Math.Log10(max));
+				if (hi <= lo) hi = lo + 1;
+				axisStart = System.Math.Pow(10, lo);
+				axisEnd = System.Math.Pow(10, hi);
+				setCounts((int) (hi - lo));
+				return;
+			}
+			if (max == min)
+			{
+				max = max + (max == 0 ? 1 : System.Math.Abs(max) * 0.5);
+				if (userAxisStart == null) min = min - (min == 0 ? 0 : System.Math.Abs(min) * 0.5);
+			}
+			double step = niceStep((max - min) / 10);
+			axisStart = userAxisStart != null ? min : System.Math.Floor(min / step + 1e-9) * step;
+			axisEnd = userAxisEnd != null ? max : System.Math.Ceiling(max / step - 1e-9) * step;
+			int intervals = (int) System.Math.Round((axisEnd - axisStart) / step);
+			if (intervals < 1) intervals = 1;
+			setCounts(intervals);
+		}
+
+		/// <summary> The smallest of 1, 2, 5 times a power of ten not below raw.</summary>
+		public static double niceStep(double raw)
+		{
+			double mag = System.Math.Pow(10, System.Math.Floor(System.Math.Log10(raw)));
+			double[] mults = new double[]{1, 2, 5, 10};
+			foreach (double m in mults)
+				if (m * mag >= raw * (1 - 1e-9))
+					return m * mag;
+			return 10 * mag;
+		}
+
+		private void setCounts(int intervals)
+		{
+			numLabels = intervals + 1;
+			numMajTicks = intervals;
+			numGrids = intervals;
+			numMinTicks = intervals * 2;
+		}
+
+		/// <summary> The pixel length of one of n steps between two pixel positions.</summary>
+		public virtual float getIncrement(int end, int start, int n)
+		{
+			if (n <= 0)
+				return 0;
+			return (float) (end - start) / n;
+		}
+
+		/// <summary> Sets startPoint and endPoint (pixels, y up) at the plot area edge of this side.</summary>
+		public virtual void setEnds()
+		{
+			java.awt.Point ll = plotarea.transform.point(plotarea.llX, plotarea.llY);
+			java.awt.Point ur = plotarea.transform.point(plotarea.urX, plotarea.urY);
+			switch (side)
+			{
+				case BOTTOM: startPoint = new java.awt.Point(ll.x, ll.y); endPoint = new java.awt.Point(ur.x, ll.y); break;
+				case TOP: startPoint = new java.awt.Point(ll.x, ur.y); endPoint = new java.awt.Point(ur.x, ur.y); break;
+				case RIGHT: startPoint = new java.awt.Point(ur.x, ll.y); endPoint = new java.awt.Point(ur.x, ur.y); break;
+				default: startPoint = new java.awt.Point(ll.x, ll.y); endPoint = new java.awt.Point(ll.x, ur.y); break;
+			}
+		}
+
+		private int countOf(int whichElement)
+		{
+			switch (whichElement)
+			{
+				case 1: return numLabels - 1;
+				case 2: return numGrids;
+				case 3: return numMinTicks;
+				default: return numMajTicks;
+			}
+		}
+
+		/// <summary> The pixel position (x for sides 0 and 2, y otherwise) of step whichStep of an
+		/// element, the steps dividing the axis evenly.</summary>
+		public virtual int whereOnAxis(int whichStep, int whichElement)
+		{
+			bool horiz = side == BOTTOM || side == TOP;
+			int s = horiz ? startPoint.x : startPoint.y;
+			int e = horiz ? endPoint.x : endPoint.y;
+			increment = getIncrement(e, s, countOf(whichElement));
+			return s + Utilities.floatToInt(increment * whichStep);
+		}
+
+		/// <summary> The value at label number which (evenly spaced; in decades for log scaling).</summary>
+		public virtual double labelValue(int which)
+		{
+			int n = numLabels - 1;
+			if (n <= 0)
+				return axisStart;
+			if (logScaling)
+				return System.Math.Pow(10, System.Math.Log10(axisStart) + which * (System.Math.Log10(axisEnd) - System.Math.Log10(axisStart)) / n);
+			return axisStart + which * (axisEnd - axisStart) / n;
+		}
+
+		/// <summary> The label text of a value: through the label format, or the locale's number
+		/// format.</summary>
+		public virtual System.String getLabel(double value, int which)
+		{
+			if (labelFormat != null)
+				return labelFormat.format(new java.lang.Double(value));
+			if (numberFormat == null)
+				numberFormat = java.text.NumberFormat.getInstance(globals.locale);
+			if (System.Math.Abs(value) < 1e-12 * System.Math.Max(1, System.Math.Abs(axisEnd - axisStart)))
+				value = 0;
+			return numberFormat.format(value);
+		}
+
+		public virtual void initFonts()
+		{
+			if (globals == null)
+				return;
+			labelFont = userLabelFont != null ? userLabelFont : globals.getDefaultFont();
+			titleFont = userTitleFont != null ? userTitleFont : globals.getDefaultFont();
+		}
+
+		public virtual void calculateElementCount()
+		{
+		}
+
+		public virtual void draw(java.awt.Graphics g)
+		{
+			if (autoScale)
+				scale();
+			if (globals.threeD && (side == TOP || side == RIGHT))
+			{
+				g = g.create();
+				g.translate(globals.xOffset, -globals.yOffset);
+			}
+			if (lineVis)
+				drawLine(g);
+			drawTicks(g);
+			if (gridVis)
+			{
+				if (!globals.threeD)
+					drawGrids(g);
+				else
+					draw3Dgrids(g);
+			}
+			initFonts();
+			if (labelVis)
+				drawLabels(g);
+			if (titleString != null)
+				drawTitle(g, titleGap);
+		}
+
+		public virtual void drawLine(java.awt.Graphics g)
+		{
+			setEnds();
+			lineGc.drawLine(g, startPoint, endPoint);
+		}
+
+		/// <summary> Major ticks (and minor ones when visible) outward from the plot area.</summary>
+		public virtual void drawTicks(java.awt.Graphics g)
+		{
+			setEnds();
+			if (majTickVis)
+				tickRow(g, numMajTicks, 4, majTickLength);
+			if (minTickVis)
+				tickRow(g, numMinTicks, 3, minTickLength);
+		}
+
+		private void tickRow(java.awt.Graphics g, int count, int element, int len)
+		{
+			int dir = (side == BOTTOM || side == LEFT) ? -1 : 1;
+			for (int i = 0; i <= count; i++)
+			{
+				int p = whereOnAxis(i, element);
+				if (p == 32767)
+					continue;
+				if (side == BOTTOM || side == TOP)
+					tickGc.drawLine(g, p, startPoint.y, p, startPoint.y + dir * len);
+				else
+					tickGc.drawLine(g, startPoint.x, p, startPoint.x + dir * len, p);
+			}
+		}
+
+		/// <summary> Grid lines across the plot area at each grid step.</summary>
+		public virtual void drawGrids(java.awt.Graphics g)
+		{
+			setEnds();
+			java.awt.Point ll = plotarea.transform.point(plotarea.llX, plotarea.llY);
+			java.awt.Point ur = plotarea.transform.point(plotarea.urX, plotarea.urY);
+			for (int i = 0; i <= numGrids; i++)
+			{
+				int p = whereOnAxis(i, 2);
+				if (p == 32767)
+					continue;
+				if (side == BOTTOM || side == TOP)
+					gridGc.drawLine(g, p, ll.y, p, ur.y);
+				else
+					gridGc.drawLine(g, ll.x, p, ur.x, p);
+			}
+		}
+
+		/// <summary> 3D grids: on the back wall (offset), with the floor/side segment to it.</summary>
+		public virtual void draw3Dgrids(java.awt.Graphics g)
+		{
+			setEnds();
+			java.awt.Point ll = plotarea.transform.point(plotarea.llX, plotarea.llY);
+			java.awt.Point ur = plotarea.transform.point(plotarea.urX, plotarea.urY);
+			int dx = globals.xOffset, dy = globals.yOffset;
+			for (int i = 0; i <= numGrids; i++)
+			{
+				int p = whereOnAxis(i, 2);
+				if (p == 32767)
+					continue;
+				if (side == BOTTOM || side == TOP)
+				{
+					gridGc.drawLine(g, p, ll.y, p + dx, ll.y + dy);
+					gridGc.drawLine(g, p + dx, ll.y + dy, p + dx, ur.y + dy);
+				}
+				else
+				{
+					gridGc.drawLine(g, ll.x, p, ll.x + dx, p + dy);
+					gridGc.drawLine(g, ll.x + dx, p + dy, ur.x + dx, p + dy);
+				}
+			}
+		}
+
+		/// <summary> Labels outside the ticks: below/above the axis centred, left/right aligned.</summary>
+		public virtual void drawLabels(java.awt.Graphics g)
+		{
+			setEnds();
+			g.setFont(labelFont);
+			g.setColor(labelColor);
+			java.awt.FontMetrics fm = g.getFontMetrics();
+			int gap = (majTickVis ? majTickLength : 0) + 2;
+			for (int i = 0; i < numLabels; i++)
+			{
+				int p = whereOnAxis(i, 1);
+				if (p == 32767)
+					continue;
+				System.String label = getLabel(labelValue(i), i);
+				if (label == null)
+					continue;
+				switch (side)
+				{
+					case BOTTOM: lineGc.drawSmartString(g, p, startPoint.y - gap, Gc.keepBELOW, labelAngle, fm, label); break;
+					case TOP: lineGc.drawSmartString(g, p, startPoint.y + gap, Gc.keepABOVE, labelAngle, fm, label); break;
+					case RIGHT: lineGc.drawSmartString(g, startPoint.x + gap, p, Gc.keepRIGHT, labelAngle, fm, label); break;
+					default: lineGc.drawSmartString(g, startPoint.x - gap, p, Gc.keepLEFT, labelAngle, fm, label); break;
+				}
+			}
+		}
+
+		/// <summary> The title centred along the axis, past the labels by offset pixels.</summary>
+		public virtual void drawTitle(java.awt.Graphics g, int offset)
+		{
+			g.setFont(titleFont);
+			g.setColor(titleColor);
+			java.awt.FontMetrics fm = g.getFontMetrics();
+			int lab = fm.getHeight() + (majTickVis ? majTickLength : 0) + offset;
+			int midX = (startPoint.x + endPoint.x) / 2, midY = (startPoint.y + endPoint.y) / 2;
+			switch (side)
+			{
+				case BOTTOM: lineGc.drawSmartString(g, midX, startPoint.y - lab - 2, Gc.keepBELOW, 0, fm, titleString); break;
+				case TOP: lineGc.drawSmartString(g, midX, startPoint.y + lab + 2, Gc.keepABOVE, 0, fm, titleString); break;
+				case RIGHT: lineGc.drawSmartString(g, startPoint.x + lab + 30, midY, Gc.keepRIGHT, 90, fm, titleString); break;
+				default: lineGc.drawSmartString(g, startPoint.x - lab - 30, midY, Gc.keepLEFT, 90, fm, titleString); break;
+			}
+		}
+	}
+}

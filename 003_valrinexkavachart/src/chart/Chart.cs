@@ -1,0 +1,216 @@
+using System;
+using java.awt;
+using java.util;
+namespace valrinex.kavachart.chart
+{
+	/// <summary> The base of every chart: holds the globals, plot area, background, datasets, axes,
+	/// data representation and legend, adds datasets, and sizes the parts. Each chart type builds its
+	/// parts in initChart and draws them in drawGraph(Graphics).</summary>
+	public abstract class Chart : ChartInterface, java.io.Serializable
+	{
+		public const int MAX_DATASETS = 20;
+		public System.String name;
+		public Globals globals;
+		public Plotarea plotarea;
+		public Background background;
+		public Dataset[] datasets;
+		public int numberOfDatasets;
+		public AxisInterface xAxis;
+		public AxisInterface yAxis;
+		public DataRepresentation dataRepresentation;
+		public LegendInterface legend;
+		[NonSerialized]
+		public java.awt.Graphics canvas;
+		public bool xAxisVisible = true;
+		public bool yAxisVisible = true;
+		public bool legendVisible;
+		public java.util.Vector annotations = new java.util.Vector();
+		public java.util.Locale userLocale;
+
+		public Chart()
+		{
+			initChart();
+		}
+
+		public Chart(System.String s)
+		{
+			name = s;
+			initChart();
+		}
+
+		public Chart(System.String s, java.util.Locale locale)
+		{
+			name = s;
+			userLocale = locale;
+			initChart();
+		}
+
+		public Chart(java.util.Locale locale)
+		{
+			userLocale = locale;
+			initChart();
+		}
+
+		public abstract void initChart();
+
+		public virtual void initGlobals()
+		{
+			globals = new Globals();
+			if (userLocale != null)
+				globals.locale = userLocale;
+		}
+
+		public virtual void initDatasets()
+		{
+			datasets = new Dataset[MAX_DATASETS];
+			numberOfDatasets = 0;
+		}
+
+		/// <summary> Prepares a drawing pass: the display list starts empty.</summary>
+		public virtual void drawGraph()
+		{
+			if (globals.useDisplayList)
+				globals.displayList.clear();
+		}
+
+		public virtual void drawGraph(java.awt.Graphics g)
+		{
+			if (globals.useDisplayList)
+				globals.displayList.clear();
+		}
+
+		/// <summary> Draws what goes over the axes once the data is drawn: the annotations.</summary>
+		public virtual void drawAxisOverlays(java.awt.Graphics g)
+		{
+			drawAnnotation(g);
+		}
+
+		/// <summary> Draws each annotation string at its pixel position (y up) in the chart's font.</summary>
+		public virtual void drawAnnotation(java.awt.Graphics g)
+		{
+			for (int i = 0; i < annotations.size(); i++)
+			{
+				object[] a = (object[]) annotations.elementAt(i);
+				g.setColor(java.awt.Color.black);
+				g.setFont(globals.defaultFont);
+				g.drawString((System.String) a[0], (int) a[1], globals.maxY - (int) a[2]);
+			}
+		}
+
+		/// <summary> Sets the drawing size: the globals, background, plot area and, for images, a new
+		/// canvas.</summary>
+		public virtual void resize(int width, int height)
+		{
+			globals.maxX = width;
+			globals.maxY = height;
+			if (background != null)
+				background.resize(width, height);
+			if (plotarea != null)
+				plotarea.resize(width, height);
+		}
+
+		/// <summary> Colours each dataset from the palette and its labels in the foreground colour.</summary>
+		public virtual void applyPaletteToDatasets(Dataset[] sets)
+		{
+			for (int i = 0; i < sets.Length && sets[i] != null; i++)
+			{
+				sets[i].getGc().setFillColor(globals.colorPalette.getItemColor(i));
+				sets[i].getGc().setLineColor(globals.colorPalette.getItemColor(i));
+				sets[i].setLabelColor(globals.colorPalette.getPrimaryForegroundColor());
+			}
+		}
+
+		public virtual void addDataset(System.String s, double[] y)
+		{
+			addDataset(s, null, y);
+		}
+
+		public virtual void addDataset(System.String s, double[] x, double[] y)
+		{
+			addDataset(s, x, y, (System.String[]) null);
+		}
+
+		/// <summary> Adds a dataset in the next free slot (past MAX_DATASETS it is dropped with a
+		/// message); its colour follows its slot.</summary>
+		public virtual void addDataset(System.String s, double[] x, double[] y, System.String[] labels)
+		{
+			if (numberOfDatasets < MAX_DATASETS)
+			{
+				datasets[numberOfDatasets] = new Dataset(s, x, y, null, labels, numberOfDatasets, globals);
+				numberOfDatasets++;
+			}
+			else
+				java.lang.System.@out.println("too many datasets, max is " + MAX_DATASETS);
+		}
+
+		public virtual Dataset[] getDatasets() { return datasets; }
+		public virtual Globals getGlobals() { return globals; }
+		public virtual bool getUseDisplayList() { return globals.useDisplayList; }
+		public virtual void setUseDisplayList(bool b) { globals.useDisplayList = b; }
+		public virtual Plotarea getPlotarea() { return plotarea; }
+		public virtual Background getBackground() { return background; }
+		public virtual LegendInterface getLegend() { return legend; }
+		public virtual DataRepresentation getDataRepresentation() { return dataRepresentation; }
+		public virtual AxisInterface getXAxis() { return xAxis; }
+		public virtual AxisInterface getYAxis() { return yAxis; }
+		public virtual java.awt.Graphics getGraphics() { return canvas; }
+		public virtual void setGraphics(java.awt.Graphics g) { canvas = g; }
+		public virtual bool isLegendVisible() { return legendVisible; }
+		public virtual void setLegendVisible(bool b) { legendVisible = b; }
+		public virtual void setXAxisVisible(bool b) { xAxisVisible = b; }
+		public virtual void setYAxisVisible(bool b) { yAxisVisible = b; }
+		public virtual System.String getName() { return name; }
+
+		/// <summary> Adds a text at a pixel position (y up from the bottom).</summary>
+		public virtual void addAnnotation(System.String text, int x, int y)
+		{
+			annotations.addElement(new object[]{text, x, y});
+		}
+
+		public virtual void setPlotarea(Plotarea p)
+		{
+			plotarea = p;
+			p.setGlobals(globals);
+		}
+
+		public virtual void setBackground(Background b)
+		{
+			background = b;
+			b.globals = globals;
+			b.initFonts();
+		}
+
+		public virtual void setXAxis(AxisInterface a)
+		{
+			xAxis = a;
+			a.setDatasets(datasets);
+			a.setPlotarea(plotarea);
+			a.setIsXAxis(true);
+		}
+
+		public virtual void setYAxis(AxisInterface a)
+		{
+			yAxis = a;
+			a.setDatasets(datasets);
+			a.setPlotarea(plotarea);
+			a.setIsXAxis(false);
+		}
+
+		public virtual void setDataRepresentation(DataRepresentation d)
+		{
+			dataRepresentation = d;
+			d.datasets = datasets;
+			d.xAxis = xAxis;
+			d.yAxis = yAxis;
+			d.plotarea = plotarea;
+			d.globals = globals;
+		}
+
+		public virtual void setLegend(LegendInterface l)
+		{
+			legend = l;
+			l.setDatasets(datasets);
+			l.setGlobals(globals);
+		}
+	}
+}

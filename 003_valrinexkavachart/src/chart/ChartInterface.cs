@@ -1,0 +1,23 @@
+using System;
+using java.awt;
+using java.util;
+namespace valrinex.kavachart.chart
+{
+	/// <summary> What every chart offers its users: data, parts and drawing.</summary>
+	public interface ChartInterface
+	{
+		Dataset[] getDatasets();
+		Globals getGlobals();
+		AxisInterface getXAxis();
+		AxisInterface getYAxis();
+		Plotarea getPlotarea();
+		Background getBackground();
+		LegendInterface getLegend();
+		DataRepresentation getDataRepresentation();
+		void addDataset(System.String name, double[] y);
+		void addDataset(System.String name, double[] x, double[] y);
+		void drawGraph();
+		void drawGraph(java.awt.Graphics g);
+		void resize(int width, int height);
+	}
+}
