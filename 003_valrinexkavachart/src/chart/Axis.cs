@@ -56,6 +56,11 @@ namespace valrinex.kavachart.chart
 		public Gc lineGc;
 		public Gc gridGc;
 		public Gc tickGc;
+		public int labelPrecision = 2;
+		/// <summary> ThresholdLine objects marking values on this axis.</summary>
+		public java.util.Vector thresholdLines;
+		/// <summary> A Datum reused to convert positions through a DataTransform.</summary>
+		public Datum datum;
 
 		public Axis()
 		{
@@ -94,6 +99,8 @@ namespace valrinex.kavachart.chart
 		public virtual void setAutoScale(bool yesNo) { autoScale = yesNo; }
 		public virtual bool getLogScaling() { return logScaling; }
 		public virtual void setLogScaling(bool yesNo) { logScaling = yesNo; }
+		/// <summary> Sets log scaling; the chart's representation follows the axis when it draws next.</summary>
+		public virtual void setLogScaling(bool yesNo, Chart c) { logScaling = yesNo; }
 		public virtual bool getBarScaling() { return barScaling; }
 		public virtual void setBarScaling(bool yesNo) { barScaling = yesNo; }
 		public virtual int getSide() { return side; }
@@ -266,6 +273,22 @@ namespace valrinex.kavachart.chart
 			return axisStart + which * (axisEnd - axisStart) / n;
 		}
 
+		/// <summary> The label text of label number which.</summary>
+		public virtual System.String getLabel(int which)
+		{
+			return getLabel(labelValue(which), which);
+		}
+
+		/// <summary> Registers the axis, from its line out past its labels, in the display list.</summary>
+		public virtual void buildDisplayList()
+		{
+			int reach = (majTickVis ? majTickLength : 0) + 20;
+			bool horiz = side == BOTTOM || side == TOP;
+			int dir = (side == BOTTOM || side == LEFT) ? -1 : 1;
+			java.awt.Point outer = horiz ? new java.awt.Point(endPoint.x, endPoint.y + dir * reach) : new java.awt.Point(endPoint.x + dir * reach, endPoint.y);
+			globals.displayList.addRectangle(this, startPoint, outer);
+		}
+
 		/// <summary> The label text of a value: through the label format, or the locale's number
 		/// format.</summary>
 		public virtual System.String getLabel(double value, int which)
@@ -315,6 +338,8 @@ namespace valrinex.kavachart.chart
 				drawLabels(g);
 			if (titleString != null)
 				drawTitle(g, titleGap);
+			if (useDisplayList && globals.useDisplayList)
+				buildDisplayList();
 		}
 
 		public virtual void drawLine(java.awt.Graphics g)

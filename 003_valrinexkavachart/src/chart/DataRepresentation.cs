@@ -16,6 +16,7 @@ namespace valrinex.kavachart.chart
 		public int labelAngle;
 		public java.text.Format labelFormat;
 		public bool useDisplayList = true;
+		public java.text.NumberFormat numberFormat;
 
 		public DataRepresentation()
 		{
@@ -46,7 +47,9 @@ namespace valrinex.kavachart.chart
 		{
 			if (labelFormat != null)
 				return labelFormat.format(new java.lang.Double(value));
-			return java.text.NumberFormat.getInstance(globals.locale).format(value);
+			if (numberFormat == null)
+				numberFormat = java.text.NumberFormat.getInstance(globals.locale);
+			return numberFormat.format(value);
 		}
 
 		/// <summary> The smallest x distance between neighbouring points of a dataset (1 when it has

@@ -447,6 +447,11 @@ namespace valrinex.kavachart.chart
 			GcHelper.drawSmartString(g, x, y, alignment, angle, fm, str, globals);
 		}
 		
+		public virtual void  drawSmartString(java.awt.Graphics g, int x, int y, int alignment, double angle, java.awt.FontMetrics fm, System.String str)
+		{
+			drawSmartString(g, x, y, alignment, (int) angle, fm, str);
+		}
+		
 		public virtual void  fillArc(java.awt.Graphics g, java.awt.Point center, java.awt.Point heightWidth, int startAngle, int endAngle)
 		{
 			if (fillColor == TRANSPARENT)

@@ -13,6 +13,7 @@ namespace valrinex.kavachart.chart
 		public bool individualMarkers;
 		public int numDatasets;
 		public bool doClip;
+		public double xAxisStart, xAxisEnd, yAxisStart, yAxisEnd;
 
 		public Line()
 		{
@@ -29,7 +30,11 @@ namespace valrinex.kavachart.chart
 
 		public virtual void buildDataXfm()
 		{
-			dataXfm = new Transform(xAxis.getAxisStart(), yAxis.getAxisStart(), xAxis.getAxisEnd(), yAxis.getAxisEnd(), plotarea.transform.point(plotarea.llX, plotarea.llY), plotarea.transform.point(plotarea.urX, plotarea.urY));
+			xAxisStart = xAxis.getAxisStart();
+			xAxisEnd = xAxis.getAxisEnd();
+			yAxisStart = yAxis.getAxisStart();
+			yAxisEnd = yAxis.getAxisEnd();
+			dataXfm = new Transform(xAxisStart, yAxisStart, xAxisEnd, yAxisEnd, plotarea.transform.point(plotarea.llX, plotarea.llY), plotarea.transform.point(plotarea.urX, plotarea.urY));
 			dataXfm.logXScaling = xAxis.getLogScaling();
 			dataXfm.logYScaling = yAxis.getLogScaling();
 		}
@@ -74,9 +79,15 @@ namespace valrinex.kavachart.chart
 			for (i = 0; i < numDatasets; i++)
 				doMarkers(g, i);
 			if (labelsOn)
-				for (i = 0; i < numDatasets; i++)
-					for (j = 0; j < datasets[i].data.size(); j++)
-						doElementLabel(g, i, j);
+				doLabels(g);
+		}
+
+		/// <summary> A label at every point of every set.</summary>
+		public virtual void doLabels(java.awt.Graphics g)
+		{
+			for (int i = 0; i < numDatasets; i++)
+				for (int j = 0; j < datasets[i].data.size(); j++)
+					doElementLabel(g, i, j);
 		}
 
 		public virtual void doLine(java.awt.Graphics g, int whichSet)

@@ -46,8 +46,8 @@ namespace valrinex.kavachart.chart
 			}
 			else
 			{
-				x[0] = System.Math.Pow(10, xAxisStart);
-				x[1] = System.Math.Pow(10, xAxisEnd);
+				x[0] = global::System.Math.Pow(10, xAxisStart);
+				x[1] = global::System.Math.Pow(10, xAxisEnd);
 			}
 			y[0] = slope * xAxisStart + intercept;
 			y[1] = y[0] + (x[1] - x[0]) * slope;

@@ -9,6 +9,7 @@ namespace valrinex.kavachart.chart
 	/// </summary>
 	public class SimpleDateAxis:DateAxis
 	{
+		public bool ce;
 		[com.ms.vjsharp.cor.JavaFlags(24)]
 		public const long oneMinute = 60000;
 		[com.ms.vjsharp.cor.JavaFlags(24)]

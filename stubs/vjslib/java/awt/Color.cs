@@ -25,6 +25,11 @@ namespace java.awt
 			value = unchecked((int)0xFF000000) | ((r & 0xFF) << 16) | ((g & 0xFF) << 8) | (b & 0xFF);
 		}
 
+		/// <summary>Each component is 0.0-1.0, rounded to 0-255.</summary>
+		public Color(float r, float g, float b) : this((int)(r * 255 + 0.5f), (int)(g * 255 + 0.5f), (int)(b * 255 + 0.5f))
+		{
+		}
+
 		/// <summary>Reads rgb as 0xRRGGBB; the top byte is ignored and the colour is opaque.</summary>
 		public Color(int rgb)
 		{

@@ -113,6 +113,14 @@ namespace java.util
         public int getHours() { return Local().get(Calendar.HOUR_OF_DAY); }
         public int getMinutes() { return Local().get(Calendar.MINUTE); }
         public int getSeconds() { return Local().get(Calendar.SECOND); }
+        // Java's deprecated local-time setters: year from 1900, month from 0; out-of-range values roll over.
+        private void SetLocal(int field, int value) { GregorianCalendar c = Local(); c.set(field, value); millis = c.getTimeInMillis(); }
+        public void setYear(int year) { SetLocal(Calendar.YEAR, year + 1900); }
+        public void setMonth(int month) { SetLocal(Calendar.MONTH, month); }
+        public void setDate(int date) { SetLocal(Calendar.DATE, date); }
+        public void setHours(int hours) { SetLocal(Calendar.HOUR_OF_DAY, hours); }
+        public void setMinutes(int minutes) { SetLocal(Calendar.MINUTE, minutes); }
+        public void setSeconds(int seconds) { SetLocal(Calendar.SECOND, seconds); }
         public bool before(Date when) { return millis < when.millis; }
         public bool after(Date when) { return millis > when.millis; }
         public int compareTo(object o) { return millis.CompareTo(((Date)o).millis); }
@@ -169,6 +177,11 @@ namespace java.util
         }
         public bool before(object when) { return when is Calendar && getTimeInMillis() < ((Calendar)when).getTimeInMillis(); }
         public bool after(object when) { return when is Calendar && getTimeInMillis() > ((Calendar)when).getTimeInMillis(); }
+        private static readonly int[] Minimums = { 0, 1, 0, 1, 0, 1, 1, 1, -1, 0, 0, 0, 0, 0, 0 };
+        private static readonly int[] Maximums = { 1, 292278994, 11, 53, 6, 31, 366, 7, 6, 1, 11, 23, 59, 59, 999 };
+        /// <summary>The Gregorian calendar's smallest and largest value of a field (ERA to MILLISECOND).</summary>
+        public int getMinimum(int field) { return Minimums[field]; }
+        public int getMaximum(int field) { return Maximums[field]; }
         public virtual object clone() { return MemberwiseClone(); }
     }
 
