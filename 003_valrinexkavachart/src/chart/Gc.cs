@@ -740,6 +740,11 @@ namespace valrinex.kavachart.chart
 			return maxheight;
 		}
 		
+		static Gc()
+		{
+			init();
+		}
+		
 		private static void  init()
 		{
 			lock(typeof(Gc))

@@ -17,7 +17,7 @@ namespace valrinex.kavachart.chart
 		public Locale locale = Locale.getDefault();
 		public DisplayList displayList;
 		public bool useDisplayList;
-		public java.awt.Font defaultFont = new java.awt.Font("Serif", java.awt.Font.PLAIN, 12);
+		public java.awt.Font defaultFont = Gc.defaultFont;
 		public ColorPalette colorPalette = new ColorPalette();
 		[NonSerialized]
 		public java.awt.Image image;
