@@ -15,6 +15,8 @@ namespace valrinex.kavachart.chart
 		public Background background;
 		public Dataset[] datasets;
 		public int numberOfDatasets;
+		/// <summary> The datasets split out per representation by combination charts.</summary>
+		public Dataset[] lineData, stickData, hlocData, barData, areaData;
 		public AxisInterface xAxis;
 		public AxisInterface yAxis;
 		public DataRepresentation dataRepresentation;
@@ -141,6 +143,33 @@ namespace valrinex.kavachart.chart
 			}
 			else
 				java.lang.System.@out.println("too many datasets, max is " + MAX_DATASETS);
+		}
+
+		/// <summary> The largest y of the sets before the first null one; stacked, the largest sum of
+		/// the y values at one index.</summary>
+		public virtual double getMaxValsFromData(Dataset[] d, bool stacked)
+		{
+			double max = -9e+35;
+			if (!stacked)
+			{
+				for (int i = 0; i < d.Length && d[i] != null; i++)
+					max = System.Math.Max(max, d[i].maxY());
+				return max;
+			}
+			for (int j = 0; ; j++)
+			{
+				bool any = false;
+				double sum = 0;
+				for (int i = 0; i < d.Length && d[i] != null; i++)
+					if (j < d[i].getData().size())
+					{
+						any = true;
+						sum += d[i].getDataElementAt(j).y;
+					}
+				if (!any)
+					return max;
+				max = System.Math.Max(max, sum);
+			}
 		}
 
 		public virtual Dataset[] getDatasets() { return datasets; }

@@ -211,6 +211,25 @@ namespace valrinex.kavachart.parts
 			lastLabel = -1;
 			lastIteration = -1;
 		}
+		/// <summary>
+		/// Coarsens labelFrequency (up to YEAR_LABELS) until the second label clears the first one
+		/// by half its width again, as OriginalFinanceAxis does.
+		/// </summary>
+		private void refineLabelFrequency(FontMetrics fm)
+		{
+			int firstIndex = getFirstTransition(labelFrequency);
+			string label = getLabel(firstIndex);
+			int first_w = whereOnAxis(firstIndex, 1) + Utilities.doubleToInt(fm.stringWidth(label) * 1.5);
+			int nextx = whereOnAxis(getNextIndex(firstIndex), 1);
+			while ((nextx < first_w) && (labelFrequency < YEAR_LABELS))
+			{
+				labelFrequency++;
+				firstIndex = getFirstTransition(labelFrequency);
+				nextx = whereOnAxis(getNextIndex(firstIndex), 1);
+				first_w = whereOnAxis(firstIndex, 1) + fm.stringWidth(label);
+			}
+			lastLabel = -1;
+		}
 		public override void drawTicks(Graphics g)
 		{
 			if (this.getMajTickVis())
