@@ -176,6 +176,41 @@ namespace valrinex.kavachart.chart {
             return stackValues;
         }
 
+        /// <summary>
+        /// With stacked values the range covers the sums at each index: positive values stack up
+        /// to the maximum, negative ones down to the minimum.
+        /// </summary>
+        public override double getMaxValsFromData(int nmsets) {
+            if (!stackValues || userAxisEnd != null)
+                return base.getMaxValsFromData(nmsets);
+            return stackedExtreme(nmsets, true);
+        }
+
+        public override double getMinValsFromData(int nmsets) {
+            if (!stackValues || userAxisStart != null)
+                return base.getMinValsFromData(nmsets);
+            return stackedExtreme(nmsets, false);
+        }
+
+        private double stackedExtreme(int nmsets, bool up) {
+            double result = System.Double.NegativeInfinity;
+            for (int j = 0; ; j++) {
+                bool any = false;
+                double sum = 0;
+                for (int set = 0; set < nmsets; set++) {
+                    if (j < datasets[set].getData().size()) {
+                        any = true;
+                        double y = datasets[set].getDataElementAt(j).y;
+                        if ((y > 0) == up)
+                            sum += y;
+                    }
+                }
+                if (!any)
+                    return result == System.Double.NegativeInfinity ? 0 : result;
+                result = up ? Math.Max(result == System.Double.NegativeInfinity ? sum : result, sum) : min(result, sum);
+            }
+        }
+
         public virtual void setStackValues(bool stack) {
             stackValues = stack;
         }
@@ -390,6 +425,28 @@ namespace valrinex.kavachart.chart {
             // The label is placed at the centre of the bar segment.
             p1 = dataXfm.point(x1 + ((x2 - x1) / 2), y1 + ((y2 - y1) / 2));
             datasets[whichSet].gc.drawSmartString(g, p1.x, p1.y, 2, labelAngle, fm, label);
+        }
+
+        /// <summary>
+        /// Draws one segment of a stacked column: from the top of the earlier sets' segments (see
+        /// getBaseY) up by this point's value, across the whole cluster width.
+        /// </summary>
+        public override void doBar(java.awt.Graphics g, double howWide, int whichSet, int whichBar, bool individualColors) {
+            double middle = 0.5 * clusterWidth * observationDelta;
+            Datum d = datasets[whichSet].getDataElementAt(whichBar);
+            double x1 = unitScaling ? whichBar - middle : d.x - middle;
+            double x2 = x1 + clusterWidth * observationDelta;
+            double y1 = getBaseY(whichSet, whichBar);
+            java.awt.Point p1 = dataXfm.point(x1, y1);
+            java.awt.Point p2 = dataXfm.point(x2, y1 + d.y);
+            if (!individualColors)
+                datasets[whichSet].gc.fillRect(g, p1, p2);
+            else
+                d.gc.fillRect(g, p1, p2);
+            if (useDisplayList && globals.useDisplayList) {
+                globals.displayList.addRectangle(datasets[whichSet], p1, p2);
+                globals.displayList.addRectangle(d, p1, p2);
+            }
         }
 
         /// <summary>
