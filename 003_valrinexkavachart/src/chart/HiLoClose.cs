@@ -19,6 +19,14 @@ namespace valrinex.kavachart.chart
 		{
 		}
 
+		public virtual bool getUnitScaling() { return unitScaling; }
+		public virtual void setUnitScaling(bool b) { unitScaling = b; }
+
+		/// <summary> Draws what goes with one point besides its hi-lo line and close tick.</summary>
+		public virtual void doExtra(java.awt.Graphics g, int whichSet, Datum d, double x)
+		{
+		}
+
 		public override void draw(java.awt.Graphics g)
 		{
 			if (g == null)
@@ -39,6 +47,7 @@ namespace valrinex.kavachart.chart
 						java.awt.Point close = dataXfm.point(x, d.y3);
 						datasets[i].gc.drawLine(g, close.x, close.y, close.x + tickWidth, close.y);
 					}
+					doExtra(g, i, d, x);
 					if (useDisplayList && globals.useDisplayList)
 					{
 						globals.displayList.addRectangle(datasets[i], new java.awt.Point(lo.x - 2, lo.y), new java.awt.Point(hi.x + 2, hi.y));
