@@ -251,15 +251,22 @@ namespace valrinex.kavachart.chart
 			}
 		}
 
-		/// <summary> The pixel position (x for sides 0 and 2, y otherwise) of step whichStep of an
-		/// element, the steps dividing the axis evenly.</summary>
-		public virtual int whereOnAxis(int whichStep, int whichElement)
+		/// <summary> Sets increment to the pixel length of one step of an element along the axis;
+		/// the drawing methods call it before asking whereOnAxis for that element.</summary>
+		public virtual void setIncrement(int whichElement)
 		{
 			bool horiz = side == BOTTOM || side == TOP;
 			int s = horiz ? startPoint.x : startPoint.y;
 			int e = horiz ? endPoint.x : endPoint.y;
 			increment = getIncrement(e, s, countOf(whichElement));
-			return s + Utilities.floatToInt(increment * whichStep);
+		}
+
+		/// <summary> The pixel position (x for sides 0 and 2, y otherwise) of step whichStep of an
+		/// element, the steps dividing the axis evenly.</summary>
+		public virtual int whereOnAxis(int whichStep, int whichElement)
+		{
+			setIncrement(whichElement);
+			return ((side == BOTTOM || side == TOP) ? startPoint.x : startPoint.y) + Utilities.floatToInt(increment * whichStep);
 		}
 
 		/// <summary> The value at label number which (evenly spaced; in decades for log scaling).</summary>
@@ -361,6 +368,7 @@ namespace valrinex.kavachart.chart
 		private void tickRow(java.awt.Graphics g, int count, int element, int len)
 		{
 			int dir = (side == BOTTOM || side == LEFT) ? -1 : 1;
+			setIncrement(element);
 			for (int i = 0; i <= count; i++)
 			{
 				int p = whereOnAxis(i, element);
@@ -379,6 +387,7 @@ namespace valrinex.kavachart.chart
 			setEnds();
 			java.awt.Point ll = plotarea.transform.point(plotarea.llX, plotarea.llY);
 			java.awt.Point ur = plotarea.transform.point(plotarea.urX, plotarea.urY);
+			setIncrement(2);
 			for (int i = 0; i <= numGrids; i++)
 			{
 				int p = whereOnAxis(i, 2);
@@ -398,6 +407,7 @@ namespace valrinex.kavachart.chart
 			java.awt.Point ll = plotarea.transform.point(plotarea.llX, plotarea.llY);
 			java.awt.Point ur = plotarea.transform.point(plotarea.urX, plotarea.urY);
 			int dx = globals.xOffset, dy = globals.yOffset;
+			setIncrement(2);
 			for (int i = 0; i <= numGrids; i++)
 			{
 				int p = whereOnAxis(i, 2);
@@ -424,6 +434,7 @@ namespace valrinex.kavachart.chart
 			g.setColor(labelColor);
 			java.awt.FontMetrics fm = g.getFontMetrics();
 			int gap = (majTickVis ? majTickLength : 0) + 2;
+			setIncrement(1);
 			for (int i = 0; i < numLabels; i++)
 			{
 				int p = whereOnAxis(i, 1);
