@@ -57,6 +57,14 @@ namespace valrinex.kavachart.chart
 		public Gc gridGc;
 		public Gc tickGc;
 		public int labelPrecision = 2;
+		/// <summary> Gc.DEFAULT_FORMAT, COMMA_FORMAT or EURO_FORMAT, used without a label Format.</summary>
+		public int labelFormatCode = -1;
+		public java.lang.Double userStepSize;
+		public bool titleRotated = true;
+		/// <summary> Labels given by the user, in place of computed ones.</summary>
+		public System.String[] userLabels;
+		public bool sciLogScaling;
+		public bool sciLogMinorGrids;
 		/// <summary> ThresholdLine objects marking values on this axis.</summary>
 		public java.util.Vector thresholdLines;
 		/// <summary> A Datum reused to convert positions through a DataTransform.</summary>
@@ -125,6 +133,27 @@ namespace valrinex.kavachart.chart
 		public virtual Gc getLineGc() { return lineGc; }
 		public virtual Gc getGridGc() { return gridGc; }
 		public virtual Gc getTickGc() { return tickGc; }
+		public virtual void setMinTickVis(bool b) { minTickVis = b; }
+		public virtual void setMajTickLength(int n) { majTickLength = n; }
+		public virtual void setMinTickLength(int n) { minTickLength = n; }
+		/// <summary> The element counts, as used when the axis does not scale itself.</summary>
+		public virtual void setNumLabels(int n) { numLabels = n; }
+		public virtual void setNumGrids(int n) { numGrids = n; }
+		public virtual void setNumMajTicks(int n) { numMajTicks = n; }
+		public virtual void setNumMinTicks(int n) { numMinTicks = n; }
+		/// <summary> A step (in data units) that scale() uses instead of choosing one.</summary>
+		public virtual void setAxisStepSize(double d) { userStepSize = new java.lang.Double(d); }
+		public virtual void setLabelPrecision(int p) { labelPrecision = p; }
+		public virtual void setLabelFormat(int format) { labelFormatCode = format; }
+		public virtual void setTitleFont(java.awt.Font f) { userTitleFont = f; titleFont = f; }
+		public virtual void setTitleColor(java.awt.Color c) { titleColor = c; }
+		public virtual void setTitleRotated(bool b) { titleRotated = b; }
+		public virtual void addLabels(System.String[] labels) { userLabels = labels; }
+		/// <summary> Scientific log scaling: log scaling with labels as powers of ten.</summary>
+		public virtual void setSciLogScaling(bool b) { sciLogScaling = b; logScaling = b; }
+		public virtual void setSciLogUseMajorGrids(bool b) { gridVis = b; }
+		/// <summary> Grid lines also at 2 to 9 times each power of ten.</summary>
+		public virtual void setSciLogUseMinorGrids(bool b) { sciLogMinorGrids = b; }
 		public virtual java.text.Format getLabelFormat() { return labelFormat; }
 		public virtual void setLabelFormat(java.text.Format f) { labelFormat = f; }
 
@@ -191,7 +220,7 @@ namespace valrinex.kavachart.chart
 				max = max + (max == 0 ? 1 : System.Math.Abs(max) * 0.5);
 				if (userAxisStart == null) min = min - (min == 0 ? 0 : System.Math.Abs(min) * 0.5);
 			}
-			double step = niceStep((max - min) / 10);
+			double step = userStepSize != null ? userStepSize.doubleValue() : niceStep((max - min) / 10);
 			axisStart = userAxisStart != null ? min : System.Math.Floor(min / step + 1e-9) * step;
 			axisEnd = userAxisEnd != null ? max : System.Math.Ceiling(max / step - 1e-9) * step;
 			int intervals = (int) System.Math.Round((axisEnd - axisStart) / step);
@@ -300,12 +329,18 @@ namespace valrinex.kavachart.chart
 		/// format.</summary>
 		public virtual System.String getLabel(double value, int which)
 		{
+			if (userLabels != null)
+				return which < userLabels.Length ? userLabels[which] : null;
+			if (sciLogScaling && value > 0)
+				return "1E" + (int) System.Math.Round(System.Math.Log10(value));
 			if (labelFormat != null)
 				return labelFormat.format(new java.lang.Double(value));
 			if (numberFormat == null)
 				numberFormat = java.text.NumberFormat.getInstance(globals.locale);
 			if (System.Math.Abs(value) < 1e-12 * System.Math.Max(1, System.Math.Abs(axisEnd - axisStart)))
 				value = 0;
+			if (labelFormatCode >= 0)
+				return Gc.formattedLabel(java.lang.Double.toString(value), labelFormatCode, labelPrecision);
 			return numberFormat.format(value);
 		}
 
@@ -345,6 +380,7 @@ namespace valrinex.kavachart.chart
 				drawLabels(g);
 			if (titleString != null)
 				drawTitle(g, titleGap);
+			drawThresholdLines(g);
 			if (useDisplayList && globals.useDisplayList)
 				buildDisplayList();
 		}
@@ -397,6 +433,45 @@ namespace valrinex.kavachart.chart
 					gridGc.drawLine(g, p, ll.y, p, ur.y);
 				else
 					gridGc.drawLine(g, ll.x, p, ur.x, p);
+			}
+			if (sciLogMinorGrids && logScaling)
+			{
+				double lo = System.Math.Log10(axisStart), span = System.Math.Log10(axisEnd) - lo;
+				bool horiz = side == BOTTOM || side == TOP;
+				int s0 = horiz ? startPoint.x : startPoint.y, s1 = horiz ? endPoint.x : endPoint.y;
+				for (double dec = System.Math.Pow(10, lo); dec < axisEnd; dec *= 10)
+					for (int m = 2; m < 10; m++)
+					{
+						int p = s0 + (int) System.Math.Round((System.Math.Log10(dec * m) - lo) / span * (s1 - s0));
+						if (horiz)
+							gridGc.drawLine(g, p, ll.y, p, ur.y);
+						else
+							gridGc.drawLine(g, ll.x, p, ur.x, p);
+					}
+			}
+		}
+
+		/// <summary> Each threshold line inside the range, across the plot area in its Gc.</summary>
+		public virtual void drawThresholdLines(java.awt.Graphics g)
+		{
+			if (thresholdLines == null)
+				return;
+			java.awt.Point ll = plotarea.transform.point(plotarea.llX, plotarea.llY);
+			java.awt.Point ur = plotarea.transform.point(plotarea.urX, plotarea.urY);
+			bool horiz = side == BOTTOM || side == TOP;
+			int s0 = horiz ? startPoint.x : startPoint.y, s1 = horiz ? endPoint.x : endPoint.y;
+			for (int i = 0; i < thresholdLines.size(); i++)
+			{
+				ThresholdLine t = (ThresholdLine) thresholdLines.elementAt(i);
+				if (t.value < axisStart || t.value > axisEnd)
+					continue;
+				double f = logScaling ? (System.Math.Log10(t.value) - System.Math.Log10(axisStart)) / (System.Math.Log10(axisEnd) - System.Math.Log10(axisStart)) : (t.value - axisStart) / (axisEnd - axisStart);
+				int p = s0 + (int) System.Math.Round(f * (s1 - s0));
+				t.gc.globals = globals;
+				if (horiz)
+					t.gc.drawLine(g, p, ll.y, p, ur.y);
+				else
+					t.gc.drawLine(g, ll.x, p, ur.x, p);
 			}
 		}
 
@@ -465,8 +540,8 @@ namespace valrinex.kavachart.chart
 			{
 				case BOTTOM: lineGc.drawSmartString(g, midX, startPoint.y - lab - 2, Gc.keepBELOW, 0, fm, titleString); break;
 				case TOP: lineGc.drawSmartString(g, midX, startPoint.y + lab + 2, Gc.keepABOVE, 0, fm, titleString); break;
-				case RIGHT: lineGc.drawSmartString(g, startPoint.x + lab + 30, midY, Gc.keepRIGHT, 90, fm, titleString); break;
-				default: lineGc.drawSmartString(g, startPoint.x - lab - 30, midY, Gc.keepLEFT, 90, fm, titleString); break;
+				case RIGHT: lineGc.drawSmartString(g, startPoint.x + lab + 30, midY, Gc.keepRIGHT, titleRotated ? 90 : 0, fm, titleString); break;
+				default: lineGc.drawSmartString(g, startPoint.x - lab - 30, midY, Gc.keepLEFT, titleRotated ? 90 : 0, fm, titleString); break;
 			}
 		}
 	}

@@ -87,16 +87,11 @@ namespace valrinex.kavachart.chart
 			drawAnnotation(g);
 		}
 
-		/// <summary> Draws each annotation string at its pixel position (y up) in the chart's font.</summary>
+		/// <summary> Draws the annotations.</summary>
 		public virtual void drawAnnotation(java.awt.Graphics g)
 		{
 			for (int i = 0; i < annotations.size(); i++)
-			{
-				object[] a = (object[]) annotations.elementAt(i);
-				g.setColor(java.awt.Color.black);
-				g.setFont(globals.defaultFont);
-				g.drawString((System.String) a[0], (int) a[1], globals.maxY - (int) a[2]);
-			}
+				((Annotation) annotations.elementAt(i)).draw(g);
 		}
 
 		/// <summary> Sets the drawing size: the globals, background, plot area and, for images, a new
@@ -124,21 +119,46 @@ namespace valrinex.kavachart.chart
 
 		public virtual void addDataset(System.String s, double[] y)
 		{
-			addDataset(s, null, y);
+			addDataset(s, null, y, null, null, null);
+		}
+
+		public virtual void addDataset(System.String s, double[] y, System.String[] labels)
+		{
+			addDataset(s, null, y, null, null, labels);
 		}
 
 		public virtual void addDataset(System.String s, double[] x, double[] y)
 		{
-			addDataset(s, x, y, (System.String[]) null);
+			addDataset(s, x, y, null, null, null);
+		}
+
+		public virtual void addDataset(System.String s, double[] x, double[] y, System.String[] labels)
+		{
+			addDataset(s, x, y, null, null, labels);
+		}
+
+		public virtual void addDataset(System.String s, double[] x, double[] y, double[] y2)
+		{
+			addDataset(s, x, y, y2, null, null);
+		}
+
+		public virtual void addDataset(System.String s, double[] x, double[] y, double[] y2, System.String[] labels)
+		{
+			addDataset(s, x, y, y2, null, labels);
+		}
+
+		public virtual void addDataset(System.String s, double[] x, double[] y, double[] y2, double[] y3)
+		{
+			addDataset(s, x, y, y2, y3, null);
 		}
 
 		/// <summary> Adds a dataset in the next free slot (past MAX_DATASETS it is dropped with a
 		/// message); its colour follows its slot.</summary>
-		public virtual void addDataset(System.String s, double[] x, double[] y, System.String[] labels)
+		public virtual void addDataset(System.String s, double[] x, double[] y, double[] y2, double[] y3, System.String[] labels)
 		{
 			if (numberOfDatasets < MAX_DATASETS)
 			{
-				datasets[numberOfDatasets] = new Dataset(s, x, y, null, labels, numberOfDatasets, globals);
+				datasets[numberOfDatasets] = new Dataset(s, x, y, y2, y3, labels, numberOfDatasets, globals);
 				numberOfDatasets++;
 			}
 			else
@@ -190,10 +210,9 @@ namespace valrinex.kavachart.chart
 		public virtual void setYAxisVisible(bool b) { yAxisVisible = b; }
 		public virtual System.String getName() { return name; }
 
-		/// <summary> Adds a text at a pixel position (y up from the bottom).</summary>
-		public virtual void addAnnotation(System.String text, int x, int y)
+		public virtual void addAnnotation(Annotation a)
 		{
-			annotations.addElement(new object[]{text, x, y});
+			annotations.addElement(a);
 		}
 
 		public virtual void setPlotarea(Plotarea p)

@@ -16,6 +16,11 @@ namespace valrinex.kavachart.chart
 		DataRepresentation getDataRepresentation();
 		void addDataset(System.String name, double[] y);
 		void addDataset(System.String name, double[] x, double[] y);
+		void addDataset(System.String name, double[] y, System.String[] labels);
+		void addDataset(System.String name, double[] x, double[] y, System.String[] labels);
+		void addDataset(System.String name, double[] x, double[] y, double[] y2);
+		void addDataset(System.String name, double[] x, double[] y, double[] y2, System.String[] labels);
+		void addDataset(System.String name, double[] x, double[] y, double[] y2, double[] y3);
 		void drawGraph();
 		void drawGraph(java.awt.Graphics g);
 		void resize(int width, int height);

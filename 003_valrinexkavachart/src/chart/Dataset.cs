@@ -35,8 +35,12 @@ namespace valrinex.kavachart.chart
 		{
 		}
 
-		/// <summary> Builds one Datum per y value; x defaults to the index, y2 to none.</summary>
-		public Dataset(System.String name, double[] x, double[] y, double[] y2, System.String[] labels, int setNum, Globals g)
+		public Dataset(System.String name, double[] x, double[] y, double[] y2, System.String[] labels, int setNum, Globals g) : this(name, x, y, y2, null, labels, setNum, g)
+		{
+		}
+
+		/// <summary> Builds one Datum per y value; x defaults to the index, y2 and y3 to none.</summary>
+		public Dataset(System.String name, double[] x, double[] y, double[] y2, double[] y3, System.String[] labels, int setNum, Globals g)
 		{
 			this.name = name;
 			setNumber = setNum;
@@ -47,6 +51,8 @@ namespace valrinex.kavachart.chart
 				Datum d = new Datum(x != null ? x[i] : i, y[i], setNum, g);
 				if (y2 != null)
 					d.y2 = y2[i];
+				if (y3 != null)
+					d.y3 = y3[i];
 				if (labels != null && i < labels.Length)
 					d.label = labels[i];
 				data.addElement(d);

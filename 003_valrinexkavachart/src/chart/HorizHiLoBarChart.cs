@@ -39,20 +39,14 @@ namespace valrinex.kavachart.chart
 		}
 
 		/// <summary> Adds a dataset of highs y and lows y2.</summary>
-		public virtual void addDataset(System.String s, double[] y, double[] y2)
+		public override void addDataset(System.String s, double[] y, double[] y2)
 		{
-			addDataset(s, y, y2, (System.String[]) null);
+			addDataset(s, null, y, y2, null, null);
 		}
 
-		public virtual void addDataset(System.String s, double[] y, double[] y2, System.String[] dataLabels)
+		public override void addDataset(System.String s, double[] y, double[] y2, System.String[] dataLabels)
 		{
-			if (numberOfDatasets < MAX_DATASETS)
-			{
-				datasets[numberOfDatasets] = new Dataset(s, null, y, y2, dataLabels, numberOfDatasets, globals);
-				numberOfDatasets++;
-			}
-			else
-				java.lang.System.@out.println("too many datasets, max is " + MAX_DATASETS);
+			addDataset(s, null, y, y2, null, dataLabels);
 		}
 	}
 }

@@ -43,6 +43,8 @@ namespace valrinex.kavachart.chart
 
 		public override System.String getLabel(double value, int which)
 		{
+			if (userLabels != null)
+				return base.getLabel(value, which);
 			Datum d = datasets[0] != null && which < datasets[0].getData().size() ? datasets[0].getDataElementAt(which) : null;
 			if (d != null && d.label != null)
 				return d.label;

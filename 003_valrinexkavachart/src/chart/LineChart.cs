@@ -52,9 +52,9 @@ namespace valrinex.kavachart.chart
 				datasets[i].getGc().setLineWidth(1);
 		}
 
-		public override void addDataset(System.String s, double[] x, double[] y, System.String[] labels)
+		public override void addDataset(System.String s, double[] x, double[] y, double[] y2, double[] y3, System.String[] labels)
 		{
-			base.addDataset(s, x, y, labels);
+			base.addDataset(s, x, y, y2, y3, labels);
 			setDefaultLineWidths();
 		}
 
