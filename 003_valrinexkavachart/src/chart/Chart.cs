@@ -195,7 +195,6 @@ namespace valrinex.kavachart.chart
 		public virtual Dataset[] getDatasets() { return datasets; }
 		public virtual Globals getGlobals() { return globals; }
 		public virtual bool getUseDisplayList() { return globals.useDisplayList; }
-		public virtual void setUseDisplayList(bool b) { globals.useDisplayList = b; }
 		public virtual Plotarea getPlotarea() { return plotarea; }
 		public virtual Background getBackground() { return background; }
 		public virtual LegendInterface getLegend() { return legend; }
@@ -203,11 +202,8 @@ namespace valrinex.kavachart.chart
 		public virtual AxisInterface getXAxis() { return xAxis; }
 		public virtual AxisInterface getYAxis() { return yAxis; }
 		public virtual java.awt.Graphics getGraphics() { return canvas; }
-		public virtual void setGraphics(java.awt.Graphics g) { canvas = g; }
 		public virtual bool isLegendVisible() { return legendVisible; }
 		public virtual void setLegendVisible(bool b) { legendVisible = b; }
-		public virtual void setXAxisVisible(bool b) { xAxisVisible = b; }
-		public virtual void setYAxisVisible(bool b) { yAxisVisible = b; }
 		public virtual System.String getName() { return name; }
 
 		public virtual void addAnnotation(Annotation a)

@@ -35,7 +35,6 @@ namespace valrinex.kavachart.chart
 
 		public virtual void setXAxis(AxisInterface a) { xAxis = a; }
 		public virtual void setYAxis(AxisInterface a) { yAxis = a; }
-		public virtual bool getLabelsOn() { return labelsOn; }
 		public virtual void setLabelsOn(bool b) { labelsOn = b; }
 		public virtual int getLabelAngle() { return labelAngle; }
 		public virtual void setLabelAngle(int a) { labelAngle = a; }

@@ -69,7 +69,6 @@ namespace valrinex.kavachart.chart
 		public virtual void setLabelFont(java.awt.Font f) { labelFont = f; }
 		public virtual java.util.Vector getData() { return data; }
 		public virtual Datum getDataElementAt(int i) { return (Datum) data.elementAt(i); }
-		public virtual void addDatum(Datum d) { data.addElement(d); }
 		public virtual int size() { return data.size(); }
 
 		public virtual double[] getXValues()

@@ -70,7 +70,6 @@ namespace valrinex.kavachart.chart
 		public virtual void setX(double d) { x = d; }
 		public virtual void setY(double d) { y = d; }
 		public virtual void setY2(double d) { y2 = d; }
-		public virtual void setY3(double d) { y3 = d; }
 		public virtual System.String getLabel() { return label; }
 		/// <summary> The point's text (its label).</summary>
 		public virtual System.String getString() { return label; }

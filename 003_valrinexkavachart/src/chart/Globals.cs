@@ -40,11 +40,9 @@ namespace valrinex.kavachart.chart
 		{
 			public java.awt.Color[] itemColors = Gc.colors;
 			public java.awt.Color primaryForeground = java.awt.Color.black;
-			public java.awt.Color primaryBackground = java.awt.Color.white;
 
 			public virtual java.awt.Color getItemColor(int i) { return itemColors[i % itemColors.Length]; }
 			public virtual java.awt.Color getPrimaryForegroundColor() { return primaryForeground; }
-			public virtual java.awt.Color getPrimaryBackgroundColor() { return primaryBackground; }
 		}
 	}
 }

@@ -19,7 +19,6 @@ namespace valrinex.kavachart.chart
 		{
 		}
 
-		public virtual bool getUnitScaling() { return unitScaling; }
 		public virtual void setUnitScaling(bool b) { unitScaling = b; }
 
 		/// <summary> Draws what goes with one point besides its hi-lo line and close tick.</summary>

@@ -20,9 +20,7 @@ namespace valrinex.kavachart.chart
 		}
 
 		public virtual void setHistoryVal(double d) { historyVal = d; }
-		public virtual double getHistoryVal() { return historyVal; }
 		public virtual Gc getHistoryGc() { return historyGc; }
-		public virtual void setHistoryGc(Gc g) { historyGc = g; }
 
 		public override void draw(java.awt.Graphics g)
 		{

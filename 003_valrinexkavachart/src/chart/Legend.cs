@@ -47,8 +47,6 @@ namespace valrinex.kavachart.chart
 
 		public virtual java.awt.Font getLabelFont() { return labelFont; }
 		public virtual void setLabelFont(java.awt.Font f) { userLabelFont = f; labelFont = f; }
-		public virtual bool getVerticalLayout() { return verticalLayout; }
-		public virtual void setVerticalLayout(bool b) { verticalLayout = b; }
 		public virtual void setLlX(double d) { llX = d; }
 		public virtual void setLlY(double d) { llY = d; }
 

@@ -23,9 +23,7 @@ namespace valrinex.kavachart.chart
 		{
 		}
 
-		public virtual bool getScatterPlot() { return scatterPlot; }
 		public virtual void setScatterPlot(bool b) { scatterPlot = b; }
-		public virtual bool getIndividualMarkers() { return individualMarkers; }
 		public virtual void setIndividualMarkers(bool b) { individualMarkers = b; }
 
 		public virtual void buildDataXfm()

@@ -25,6 +25,11 @@ namespace valrinex.kavachart.chart
 		{
 		}
 
+		public virtual Line getLine()
+		{
+			return (Line) dataRepresentation;
+		}
+
 		public virtual void initAxes()
 		{
 			setXAxis(new Axis());

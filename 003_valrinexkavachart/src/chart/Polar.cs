@@ -13,7 +13,6 @@ namespace valrinex.kavachart.chart
 		{
 		}
 
-		public virtual bool getScatterPlot() { return scatterPlot; }
 		public virtual void setScatterPlot(bool b) { scatterPlot = b; }
 
 		public override void draw(java.awt.Graphics g)
