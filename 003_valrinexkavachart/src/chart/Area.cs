@@ -21,7 +21,7 @@ namespace valrinex.kavachart.chart
 				return;
 			buildDataXfm();
 			numDatasets = datasetsInUse();
-			double floor = yAxis.getAxisStart() < 0 && yAxis.getAxisEnd() > 0 ? 0 : yAxis.getAxisStart();
+			double floor = yAxis.getLogScaling() ? System.Math.Pow(10, yAxis.getAxisStart()) : yAxis.getAxisStart() < 0 && yAxis.getAxisEnd() > 0 ? 0 : yAxis.getAxisStart();
 			for (int i = numDatasets - 1; i >= 0; i--)
 			{
 				double[] x = datasets[i].getXValues();

@@ -190,7 +190,8 @@ namespace valrinex.kavachart.chart
 
 		/// <summary> Fits a round range to the data: a step of 1, 2 or 5 times a power of ten giving at
 		/// most ten intervals, ends on whole steps (user ends kept), zero included with bar scaling.
-		/// With log scaling the ends are whole decades, one label per decade.</summary>
+		/// With log scaling the ends are whole decades, held as their exponents, one label per
+		/// decade.</summary>
 		public virtual void scale()
 		{
 			int nmsets = datasetsInUse();
@@ -210,8 +211,8 @@ namespace valrinex.kavachart.chart
 				double lo = System.Math.Floor(System.Math.Log10(min));
 				double hi = System.Math.Ceiling(System.Math.Log10(max));
 				if (hi <= lo) hi = lo + 1;
-				axisStart = System.Math.Pow(10, lo);
-				axisEnd = System.Math.Pow(10, hi);
+				axisStart = lo;
+				axisEnd = hi;
 				setCounts((int) (hi - lo));
 				return;
 			}
@@ -305,7 +306,7 @@ namespace valrinex.kavachart.chart
 			if (n <= 0)
 				return axisStart;
 			if (logScaling)
-				return System.Math.Pow(10, System.Math.Log10(axisStart) + which * (System.Math.Log10(axisEnd) - System.Math.Log10(axisStart)) / n);
+				return System.Math.Pow(10, axisStart + which * (axisEnd - axisStart) / n);
 			return axisStart + which * (axisEnd - axisStart) / n;
 		}
 
@@ -436,10 +437,10 @@ namespace valrinex.kavachart.chart
 			}
 			if (sciLogMinorGrids && logScaling)
 			{
-				double lo = System.Math.Log10(axisStart), span = System.Math.Log10(axisEnd) - lo;
+				double lo = axisStart, span = axisEnd - lo;
 				bool horiz = side == BOTTOM || side == TOP;
 				int s0 = horiz ? startPoint.x : startPoint.y, s1 = horiz ? endPoint.x : endPoint.y;
-				for (double dec = System.Math.Pow(10, lo); dec < axisEnd; dec *= 10)
+				for (double dec = System.Math.Pow(10, lo); dec < System.Math.Pow(10, axisEnd); dec *= 10)
 					for (int m = 2; m < 10; m++)
 					{
 						int p = s0 + (int) System.Math.Round((System.Math.Log10(dec * m) - lo) / span * (s1 - s0));
@@ -463,9 +464,10 @@ namespace valrinex.kavachart.chart
 			for (int i = 0; i < thresholdLines.size(); i++)
 			{
 				ThresholdLine t = (ThresholdLine) thresholdLines.elementAt(i);
-				if (t.value < axisStart || t.value > axisEnd)
+				double v = logScaling ? System.Math.Log10(t.value) : t.value;
+				if (v < axisStart || v > axisEnd)
 					continue;
-				double f = logScaling ? (System.Math.Log10(t.value) - System.Math.Log10(axisStart)) / (System.Math.Log10(axisEnd) - System.Math.Log10(axisStart)) : (t.value - axisStart) / (axisEnd - axisStart);
+				double f = (v - axisStart) / (axisEnd - axisStart);
 				int p = s0 + (int) System.Math.Round(f * (s1 - s0));
 				t.gc.globals = globals;
 				if (horiz)

@@ -16,7 +16,7 @@ namespace valrinex.kavachart.chart
 			saveBuffer.addElement(new java.lang.Integer(whichSet));
 			saveBuffer.addElement(new java.lang.Integer(whichElement));
 			saveBuffer.addElement(new java.lang.Double(d.y));
-			d.y = yAxis.getAxisStart() < 0 && yAxis.getAxisEnd() > 0 ? 0 : yAxis.getAxisStart();
+			d.y = yAxis.getLogScaling() ? System.Math.Pow(10, yAxis.getAxisStart()) : yAxis.getAxisStart() < 0 && yAxis.getAxisEnd() > 0 ? 0 : yAxis.getAxisStart();
 		}
 	}
 }

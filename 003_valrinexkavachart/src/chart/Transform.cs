@@ -3,8 +3,9 @@ using java.awt;
 using java.util;
 namespace valrinex.kavachart.chart
 {
-	/// <summary> A linear (or logarithmic) mapping from a data rectangle (x1,y1)-(x2,y2) onto a pixel
-	/// rectangle between two points, y pointing up.</summary>
+	/// <summary> A linear mapping from a data rectangle (x1,y1)-(x2,y2) onto a pixel rectangle between
+	/// two points, y pointing up. With log scaling on a direction, its two ends are powers of ten
+	/// (as log axes hold them) and values are mapped by their logarithm.</summary>
 	public class Transform : java.io.Serializable
 	{
 		public double x1, y1, x2, y2;
@@ -18,7 +19,9 @@ namespace valrinex.kavachart.chart
 			this.p1 = p1; this.p2 = p2;
 		}
 
-		private static double scaled(double v, bool log) { return log ? System.Math.Log10(v) : v; }
+		// Under log scaling a value maps by its logarithm; one at or below zero has none and maps
+		// to the low end.
+		private static double scaled(double v, bool log, double low) { return !log ? v : v > 0 ? System.Math.Log10(v) : low; }
 
 		public virtual java.awt.Point point(double x, double y)
 		{
@@ -27,16 +30,16 @@ namespace valrinex.kavachart.chart
 
 		private int xPixel(double x)
 		{
-			double a = scaled(x1, logXScaling), b = scaled(x2, logXScaling);
+			double a = x1, b = x2;
 			if (b == a) return p1.x;
-			return (int) System.Math.Round(p1.x + (scaled(x, logXScaling) - a) / (b - a) * (p2.x - p1.x));
+			return (int) System.Math.Round(p1.x + (scaled(x, logXScaling, a) - a) / (b - a) * (p2.x - p1.x));
 		}
 
 		private int yPixel(double y)
 		{
-			double a = scaled(y1, logYScaling), b = scaled(y2, logYScaling);
+			double a = y1, b = y2;
 			if (b == a) return p1.y;
-			return (int) System.Math.Round(p1.y + (scaled(y, logYScaling) - a) / (b - a) * (p2.y - p1.y));
+			return (int) System.Math.Round(p1.y + (scaled(y, logYScaling, a) - a) / (b - a) * (p2.y - p1.y));
 		}
 
 		/// <summary> The pixel points of paired x and y values.</summary>
@@ -50,14 +53,14 @@ namespace valrinex.kavachart.chart
 
 		public virtual double xValue(int px)
 		{
-			double a = scaled(x1, logXScaling), b = scaled(x2, logXScaling);
+			double a = x1, b = x2;
 			double v = a + (double) (px - p1.x) / (p2.x - p1.x) * (b - a);
 			return logXScaling ? System.Math.Pow(10, v) : v;
 		}
 
 		public virtual double yValue(int py)
 		{
-			double a = scaled(y1, logYScaling), b = scaled(y2, logYScaling);
+			double a = y1, b = y2;
 			double v = a + (double) (py - p1.y) / (p2.y - p1.y) * (b - a);
 			return logYScaling ? System.Math.Pow(10, v) : v;
 		}
