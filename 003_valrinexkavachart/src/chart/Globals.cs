@@ -19,8 +19,6 @@ namespace valrinex.kavachart.chart
 		public bool useDisplayList;
 		public java.awt.Font defaultFont = Gc.defaultFont;
 		public ColorPalette colorPalette = new ColorPalette();
-		[NonSerialized]
-		public java.awt.Image image;
 
 		public Globals()
 		{
