@@ -240,9 +240,10 @@ namespace valrinex.kavachart.chart
 			return 10 * mag;
 		}
 
+		// The counts are of intervals: numLabels intervals give numLabels + 1 labels.
 		private void setCounts(int intervals)
 		{
-			numLabels = intervals + 1;
+			numLabels = intervals;
 			numMajTicks = intervals;
 			numGrids = intervals;
 			numMinTicks = intervals * 2;
@@ -274,7 +275,7 @@ namespace valrinex.kavachart.chart
 		{
 			switch (whichElement)
 			{
-				case 1: return numLabels - 1;
+				case 1: return numLabels;
 				case 2: return numGrids;
 				case 3: return numMinTicks;
 				default: return numMajTicks;
@@ -299,15 +300,24 @@ namespace valrinex.kavachart.chart
 			return ((side == BOTTOM || side == TOP) ? startPoint.x : startPoint.y) + Utilities.floatToInt(increment * whichStep);
 		}
 
-		/// <summary> The value at label number which (evenly spaced; in decades for log scaling).</summary>
+		/// <summary> Whether the labels name categories: bar scaling on an X axis, where numLabels
+		/// labels sit inside the range, one step in from each end.</summary>
+		public virtual bool categoryLabels()
+		{
+			return barScaling && isXAxis;
+		}
+
+		/// <summary> The value at label number which: evenly spaced over numLabels intervals (in
+		/// decades for log scaling), or category which for category labels.</summary>
 		public virtual double labelValue(int which)
 		{
-			int n = numLabels - 1;
-			if (n <= 0)
+			if (categoryLabels())
+				return axisStart + (which + 1) * (axisEnd - axisStart) / (numLabels + 1);
+			if (numLabels <= 0)
 				return axisStart;
 			if (logScaling)
-				return System.Math.Pow(10, axisStart + which * (axisEnd - axisStart) / n);
-			return axisStart + which * (axisEnd - axisStart) / n;
+				return System.Math.Pow(10, axisStart + which * (axisEnd - axisStart) / numLabels);
+			return axisStart + which * (axisEnd - axisStart) / numLabels;
 		}
 
 		/// <summary> The label text of label number which.</summary>
@@ -512,7 +522,8 @@ namespace valrinex.kavachart.chart
 			java.awt.FontMetrics fm = g.getFontMetrics();
 			int gap = (majTickVis ? majTickLength : 0) + 2;
 			setIncrement(1);
-			for (int i = 0; i < numLabels; i++)
+			int last = categoryLabels() ? numLabels - 1 : numLabels;
+			for (int i = 0; i <= last; i++)
 			{
 				int p = whereOnAxis(i, 1);
 				if (p == 32767)

@@ -24,13 +24,13 @@ namespace valrinex.kavachart.chart
 				return;
 			axisStart = userAxisStart != null ? userAxisStart.doubleValue() : -0.5;
 			axisEnd = userAxisEnd != null ? userAxisEnd.doubleValue() : n - 0.5;
-			numLabels = n;
+			numLabels = barScaling ? n : n - 1;
 			numMajTicks = n;
 			numGrids = n;
 			numMinTicks = n;
 		}
 
-		/// <summary> Label k sits at the centre of slot k.</summary>
+		/// <summary> Label k sits at the centre of slot k (for categories), or at k.</summary>
 		public override int whereOnAxis(int whichStep, int whichElement)
 		{
 			if (whichElement != 1)

@@ -45,7 +45,7 @@ namespace valrinex.kavachart.chart
 				lineGc.drawLine(g, c, polarPoint(deg, axisEnd));
 			g.setFont(labelFont);
 			java.awt.FontMetrics fm = g.getFontMetrics();
-			for (int i = 1; i < numLabels; i++)
+			for (int i = 1; i <= numLabels; i++)
 			{
 				double v = labelValue(i);
 				int ri = (int) System.Math.Round((v - axisStart) / (axisEnd - axisStart) * r);
