@@ -3,7 +3,7 @@
 set -u
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
-dotnet build PrilaTro.slnx -nologo -v q || { echo "0 passed, 1 failed"; exit 1; }
+dotnet build PrilaTro.slnx -nologo -v q -clp:ErrorsOnly || { echo "0 passed, 1 failed"; exit 1; }
 runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 out=$(mktemp)
 xvfb-run -a mono "$runner" tests/bin/Debug/net48/Tests.dll -noshadow -parallel none 2>&1 | tee "$out"
