@@ -5,14 +5,15 @@ namespace Spreadsheet.calc
 	public partial class PrilaTroApplet
 	{
 		/// <summary>
-		/// Loads the workbook named by the page (a path or a URL); a workbook that cannot be read
-		/// gives null, and the reason is printed.
+		/// Loads the workbook named by the page, a name relative to the page's document base (or
+		/// a full URL); a workbook that cannot be read gives null, and the reason is printed.
 		/// </summary>
 		private CalcEngine LoadEngine(System.String fileName)
 		{
 			try
 			{
-				return CalcEngine.getCalcEngine(fileName);
+				java.net.URL url = new java.net.URL(this.getDocumentBase(), fileName);
+				return CalcEngine.getCalcEngine(url.toExternalForm());
 			}
 			catch (java.io.IOException e)
 			{

@@ -23,10 +23,60 @@ namespace Spreadsheet.calc
       /// </summary>
       private static System.Int32 poolLimit;
 
+      static PrilaTroPool()
+      {
+          _freeze = new object();
+      }
       private PrilaTroPool()
       {
           prilaTroPresence = new java.util.Hashtable();
           prilaTroAbsence = new java.util.Hashtable();
+      }
+      /// <summary>
+      /// The one pool, made on first use under _freeze.
+      /// </summary>
+      public static PrilaTroPool getInstance()
+      {
+          __n3dd5e814ad6b667eca28007b.Enter(_freeze);
+          try
+          {
+              if (prilaTroPool == null)
+                  prilaTroPool = new PrilaTroPool();
+              return prilaTroPool;
+          }
+          finally
+          {
+              System.Threading.Monitor.Exit(_freeze);
+          }
+      }
+      /// <summary>
+      /// Takes the engine checked in last for the template, or loads the template when none is
+      /// checked in, and counts it as checked out.
+      /// </summary>
+      [JavaThrownExceptions("1;java/io/IOException;")]
+      [MethodImpl(MethodImplOptions.Synchronized)]
+      virtual public CalcEngine checkOut(System.String pathToTemplate)
+      {
+          java.util.Stack presence = getPresenceStack(pathToTemplate);
+          CalcEngine calcEngine;
+          if (presence.empty())
+              calcEngine = CalcEngine.getCalcEngine(pathToTemplate);
+          else
+              calcEngine = (CalcEngine)presence.pop();
+          getAbsenceStack(pathToTemplate).push(calcEngine);
+          return calcEngine;
+      }
+      /// <summary>
+      /// Gives a checked-out engine back. With a limit set, at most that many engines stay checked
+      /// in per template; an engine over the limit is let go.
+      /// </summary>
+      [MethodImpl(MethodImplOptions.Synchronized)]
+      virtual public void checkIn(System.String pathToTemplate, CalcEngine calcEngine)
+      {
+          getAbsenceStack(pathToTemplate).removeElement(calcEngine);
+          java.util.Stack presence = getPresenceStack(pathToTemplate);
+          if (poolLimit == 0 || presence.size() < poolLimit)
+              presence.push(calcEngine);
       }
       /// <summary>
       /// Sums the checked-in engines over every key; with no keys the result is 0.
