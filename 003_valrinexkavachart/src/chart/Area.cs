@@ -3,8 +3,9 @@ using java.awt;
 using java.util;
 namespace valrinex.kavachart.chart
 {
-	/// <summary> A line whose area down to the axis start (or zero, if inside the range) is filled in
-	/// the set's fill colour; sets are filled last to first so the first stays in front.</summary>
+	/// <summary> Areas stacked in the sets' fill colours: the first set fills down to the axis start (or
+	/// zero, if inside the range), each next set from the top of the one before (as BarAreaChart scales
+	/// them, stacked on a StackAxis).</summary>
 	public class Area : Line
 	{
 		public Area()
@@ -22,18 +23,23 @@ namespace valrinex.kavachart.chart
 			buildDataXfm();
 			numDatasets = datasetsInUse();
 			double floor = yAxis.getLogScaling() ? System.Math.Pow(10, yAxis.getAxisStart()) : yAxis.getAxisStart() < 0 && yAxis.getAxisEnd() > 0 ? 0 : yAxis.getAxisStart();
-			for (int i = numDatasets - 1; i >= 0; i--)
+			double[] below = null;
+			for (int i = 0; i < numDatasets; i++)
 			{
 				double[] x = datasets[i].getXValues();
 				double[] y = datasets[i].getYValues();
 				if (x.Length == 0)
 					continue;
-				java.awt.Point[] pts = new java.awt.Point[x.Length + 2];
-				java.awt.Point[] line = dataXfm.pointList(x, y);
-				System.Array.Copy(line, 0, pts, 1, line.Length);
-				pts[0] = dataXfm.point(x[0], floor);
-				pts[pts.Length - 1] = dataXfm.point(x[x.Length - 1], floor);
+				java.awt.Point[] pts = new java.awt.Point[2 * x.Length];
+				for (int j = 0; j < x.Length; j++)
+				{
+					double b = below != null && j < below.Length ? below[j] : floor;
+					y[j] += below != null && j < below.Length ? below[j] : 0;
+					pts[j] = dataXfm.point(x[j], y[j]);
+					pts[pts.Length - 1 - j] = dataXfm.point(x[j], b);
+				}
 				datasets[i].gc.drawPolygon(g, pts);
+				below = y;
 			}
 			doLines(g, true);
 		}

@@ -45,7 +45,7 @@ namespace valrinex.kavachart.chart {
         }
         
         /// <summary>
-        /// X values are the row indices 0 to n-1. Y holds task starts and Y2 holds task ends, with
+        /// X values are the row indices 0 to n-1. Y holds task ends and Y2 holds task starts (as GanttBar draws them), with
         /// a negative Y marking an open end. Past MAX_DATASETS, the dataset is dropped with a
         /// console message.
         /// </summary>
