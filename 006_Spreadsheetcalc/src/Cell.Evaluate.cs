@@ -41,11 +41,42 @@ namespace Spreadsheet.calc
 		}
 		
 		/// <summary>
-		/// Evaluates the cell's formula, if any, and returns the cell's value.
+		/// Evaluates the cell's formula, if any, and returns the cell's value. The result is kept
+		/// in the cell's value and marked with the workbook's revision, so the formula runs again
+		/// only after a change to the workbook. While the formula runs the cell is on the
+		/// workbook's registry (the cell being evaluated, for relative references); meeting it
+		/// there again is a circular reference.
 		/// </summary>
 		public Reference evaluate(CalcValue target)
 		{
-			throw new NotImplementedException();
+			Workbook workbook = sheet.workbook;
+			if (formula == null || pendingEvaluations == workbook.revision)
+			{
+				return value;
+			}
+			ElementStack registry = workbook.registry;
+			for (int index = 0; index < registry.Size(); index++)
+			{
+				if ((object) registry.GetItem(index) == (object) this)
+				{
+					throw new CircularReferenceException("Circular reference: " + ToString());
+				}
+			}
+			registry.Push(this);
+			try
+			{
+				value.CopyFrom(formula.evalValue(target));
+			}
+			catch (FormulaError error)
+			{
+				value.SetError(error);
+			}
+			finally
+			{
+				registry.Pop();
+			}
+			pendingEvaluations = workbook.revision;
+			return value;
 		}
 		
 		/// <summary>

@@ -27,6 +27,19 @@ namespace Spreadsheet.calc
        [JavaFlags(28)]
         protected internal static CalcValue SharedResultH;
 
+        /// <summary>
+        /// The shared constants the functions read as default arguments: D is 0, E is 1, F is 10
+        /// (the base of LOG), G is true and H is false (IF without a false branch).
+        /// </summary>
+        static FormulaOperators()
+        {
+            SharedResultD = new CalcValue(0.0);
+            SharedResultE = new CalcValue(1.0);
+            SharedResultF = new CalcValue(10.0);
+            SharedResultG = new CalcValue(true);
+            SharedResultH = new CalcValue(false);
+        }
+
        [JavaFlags(0)]
             internal FormulaOperators()
             {

@@ -213,8 +213,30 @@ public partial class Workbook {
       throw new NotImplementedException();
    }
 
+   /// <summary>
+   /// Starts a new revision, so every formula is computed again, and computes each formula cell
+   /// of every sheet at once.
+   /// </summary>
    public override void recalc() {
-      throw new NotImplementedException();
+      this.IncrementRevision();
+      // Keys() yields the sheets themselves (LookupTable's naming is reversed).
+      java.util.Enumeration sheets = sheetsByName.Keys();
+      while (sheets.hasMoreElements()) {
+         Worksheet sheet = (Worksheet)sheets.nextElement();
+         for (int column = 0; column < sheet.columns.Length; ++column) {
+            KdHashtable columnCells = sheet.columns[column];
+            if (columnCells == null) {
+               continue;
+            }
+            java.util.Enumeration cells = columnCells.GetKeys();
+            while (cells.hasMoreElements()) {
+               Cell cell = (Cell)cells.nextElement();
+               if (cell.HasFormula()) {
+                  cell.GetEvaluatedValue();
+               }
+            }
+         }
+      }
    }
 
    public override string saveEncodedState() {

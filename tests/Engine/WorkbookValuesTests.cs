@@ -58,7 +58,7 @@ namespace Tests
             Assert.Equal(CalcEngine.EMPTY, book.getCellType(1, 1, 2));
         }
 
-        [Fact(Skip = "writing a formula cell first evaluates it, and Cell.evaluate is not written yet (issue 3)")]
+        [Fact]
         public void WritingAFormulaCellIsRefusedUnlessOverwriteIsAllowed()
         {
             Workbook book = new WorkbookRecordLoader().GetWorkbook(Xml);

@@ -1,0 +1,157 @@
+using Spreadsheet.calc;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Formulas in their stored form (FormulaParser's prefix tree: c(row,col) a cell, r(r1,c1,r2,c2)
+    /// a range, v(x) a value, e(n) an error, a bare number a function by its FunctionNumbers number)
+    /// evaluated through the dispatcher.
+    /// </summary>
+    public class FormulaTests
+    {
+        // Sheet1: A1 2, B1 3, A2 4, A3 6; E1:F4 a small database (Name, Qty) and E6:E7 its criteria.
+        private const string Head =
+            "<workbook n=\"Book\" v=\"5.1\">" +
+            "<sheet n=\"Sheet1\" p=\"1\" r=\"1\" c=\"1\" s=\"20\" d=\"10\"/>" +
+            "<c r=\"1\" c=\"1\" t=\"2\" v=\"2\"/>" +
+            "<c r=\"1\" c=\"2\" t=\"2\" v=\"3\"/>" +
+            "<c r=\"2\" c=\"1\" t=\"2\" v=\"4\"/>" +
+            "<c r=\"3\" c=\"1\" t=\"2\" v=\"6\"/>" +
+            "<c r=\"1\" c=\"5\" t=\"1\" v=\"Name\"/><c r=\"1\" c=\"6\" t=\"1\" v=\"Qty\"/>" +
+            "<c r=\"2\" c=\"5\" t=\"1\" v=\"a\"/><c r=\"2\" c=\"6\" t=\"2\" v=\"5\"/>" +
+            "<c r=\"3\" c=\"5\" t=\"1\" v=\"b\"/><c r=\"3\" c=\"6\" t=\"2\" v=\"7\"/>" +
+            "<c r=\"4\" c=\"5\" t=\"1\" v=\"a\"/><c r=\"4\" c=\"6\" t=\"2\" v=\"1\"/>" +
+            "<c r=\"6\" c=\"5\" t=\"1\" v=\"Name\"/><c r=\"7\" c=\"5\" t=\"1\" v=\"a\"/>";
+
+        /// <summary>
+        /// Loads the sheet above with the given stored formulas in column 1 from row 10 down.
+        /// </summary>
+        private static Workbook Load(params string[] formulas)
+        {
+            System.Text.StringBuilder xml = new System.Text.StringBuilder(Head);
+            for (int index = 0; index < formulas.Length; index++)
+            {
+                xml.Append("<c r=\"").Append(10 + index).Append("\" c=\"1\" t=\"8\" v=\"")
+                    .Append(formulas[index].Replace("\"", "&quot;")).Append("\"/>");
+            }
+            Workbook book = new WorkbookRecordLoader().GetWorkbook(xml.Append("</workbook>").ToString());
+            book.setActiveSheet(1);
+            return book;
+        }
+
+        [Fact]
+        public void OperatorsAndListFunctions()
+        {
+            Workbook book = Load(
+                "1(3(c(1,1),v(2)),c(1,2))",   // =A1*2+B1
+                "157(r(1,1,3,1))",            // =SUM(A1:A3)
+                "150(r(1,1,3,1))",            // =AVERAGE(A1:A3)
+                "154(r(1,1,3,1),v(9))",       // =MAX(A1:A3,9)
+                "155(r(1,1,3,1))",            // =MIN(A1:A3)
+                "5(c(1,2),v(2))",             // =B1^2
+                "7(2(c(1,1),c(1,2)))");       // =-(A1-B1)
+
+            Assert.Equal(7.0, book.getNumber(10, 1));
+            Assert.Equal(12.0, book.getNumber(11, 1));
+            Assert.Equal(4.0, book.getNumber(12, 1));
+            Assert.Equal(9.0, book.getNumber(13, 1));
+            Assert.Equal(2.0, book.getNumber(14, 1));
+            Assert.Equal(9.0, book.getNumber(15, 1));
+            Assert.Equal(1.0, book.getNumber(16, 1));
+        }
+
+        [Fact]
+        public void LogicalInformationAndTextFunctions()
+        {
+            Workbook book = Load(
+                "30(12(c(1,1),v(1)),v(\"big\"),v(\"small\"))",   // =IF(A1>1,"big","small")
+                "30(10(c(1,1),v(1)),v(1))",                       // =IF(A1<1,1) gives FALSE
+                "31(8(c(1,1),v(2)),13(c(1,2),v(3)))",             // =AND(A1=2,B1>=3)
+                "47(c(1,1))",                                     // =ISNUMBER(A1)
+                "6(v(\"n=\"),c(2,5))",                            // ="n="&E2
+                "60(c(1,5),v(\"-\"),c(1,6))");                    // =CONCATENATE(E1,"-",F1)
+
+            Assert.Equal("big", book.getText(10, 1));
+            Assert.False(book.getBoolean(11, 1));
+            Assert.True(book.getBoolean(12, 1));
+            Assert.True(book.getBoolean(13, 1));
+            Assert.Equal("n=a", book.getText(14, 1));
+            Assert.Equal("Name-Qty", book.getText(15, 1));
+        }
+
+        [Fact]
+        public void MathStatisticalAndFinancialFunctions()
+        {
+            Workbook book = Load(
+                "130(125(),v(2))",                 // =ROUND(PI(),2)
+                "122(v(7),v(3))",                  // =MOD(7,3)
+                "206(r(1,1,3,1))",                 // =MEDIAN(A1:A3)
+                "217(r(1,1,3,1))",                 // =STDEV(A1:A3)
+                "309(v(0.01),v(12),v(1000))",      // =PMT(1%,12,1000)
+                "311(v(0.1),v(2),v(-100))");       // =PV(10%,2,-100)
+
+            Assert.Equal(3.14, book.getNumber(10, 1));
+            Assert.Equal(1.0, book.getNumber(11, 1));
+            Assert.Equal(4.0, book.getNumber(12, 1));
+            Assert.Equal(2.0, book.getNumber(13, 1), 9);
+            Assert.Equal(-88.8488, book.getNumber(14, 1), 4);
+            Assert.Equal(173.5537, book.getNumber(15, 1), 4);
+        }
+
+        [Fact]
+        public void DatabaseConversionAndDateFunctions()
+        {
+            Workbook book = Load(
+                "409(r(1,5,4,6),v(\"Qty\"),r(6,5,7,5))",   // =DSUM(E1:F4,"Qty",E6:E7)
+                "506(v(\"FF\"))",                            // =HEX2DEC("FF")
+                "604(v(38061))");                          // =WEEKDAY(38061), a Monday
+
+            Assert.Equal(6.0, book.getNumber(10, 1));
+            Assert.Equal(255.0, book.getNumber(11, 1));
+            Assert.Equal(2.0, book.getNumber(12, 1));
+        }
+
+        [Fact]
+        public void ErrorValues()
+        {
+            Workbook book = Load(
+                "4(c(1,1),v(0))",          // =A1/0
+                "1(c(1,5),v(1))",          // =E1+1 with E1 the text Name
+                "52()",                    // =NA()
+                "999(c(1,1))",             // a number that names no function
+                "1(e(2),v(1))");           // =#DIV/0!+1
+
+            Assert.Equal("#DIV/0!", book.getText(10, 1));
+            Assert.Equal("#VALUE!", book.getText(11, 1));
+            Assert.Equal("#N/A", book.getText(12, 1));
+            Assert.Equal("#NAME?", book.getText(13, 1));
+            Assert.Equal("#DIV/0!", book.getText(14, 1));
+            Assert.Equal(CalcEngine.FORMULA, book.getCellType(10, 1));
+        }
+
+        [Fact]
+        public void ACircularReferenceIsReported()
+        {
+            // A10 = A11 + 1 and A11 = A10 * 2.
+            Workbook book = Load("1(c(11,1),v(1))", "3(c(10,1),v(2))");
+
+            Assert.Throws<CircularReferenceException>(() => book.getNumber(10, 1));
+        }
+
+        [Fact]
+        public void SettingAnInputRecomputesTheDependentFormula()
+        {
+            Workbook book = Load("1(3(c(1,1),v(2)),c(1,2))", "157(r(1,1,3,1))");
+            Assert.Equal(7.0, book.getNumber(10, 1));
+
+            book.setNumber(1, 1, 10.0);
+            Assert.Equal(23.0, book.getNumber(10, 1));
+            Assert.Equal(20.0, book.getNumber(11, 1));
+
+            book.setNumber(1, 2, 1.0);
+            book.recalc();
+            Assert.Equal(21.0, book.getNumber(10, 1));
+        }
+    }
+}
