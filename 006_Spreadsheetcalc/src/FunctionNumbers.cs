@@ -199,6 +199,11 @@ namespace Spreadsheet.calc
 		internal const int Now = 608;
 		internal const int Today = 609;
 
+		// Lookups (LookupFunctions).
+		internal const int VLookup = 650;
+		internal const int HLookup = 651;
+		internal const int Match = 652;
+
 		// Sheet scripts (SheetScriptFunctions).
 		internal const int HideColumn = 700;
 		internal const int HideRow = 701;

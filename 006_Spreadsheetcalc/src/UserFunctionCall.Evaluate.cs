@@ -592,6 +592,25 @@ namespace Spreadsheet.calc
                     context.SetNumber(Math.Floor(new EDate().getSerialNum()));
                     return context;
 
+                case FunctionNumbers.VLookup:
+                    if (count == 3)
+                    {
+                        return LookupFunctions.VerticalLookup(workbook, context, ValueAt(pool, top, 0), ReferenceAt(pool, top, 1), ValueAt(pool, top, 2));
+                    }
+                    return LookupFunctions.VerticalLookup(workbook, context, ValueAt(pool, top, 0), ReferenceAt(pool, top, 1), ValueAt(pool, top, 2), ValueAt(pool, top, 3));
+                case FunctionNumbers.HLookup:
+                    if (count == 3)
+                    {
+                        return LookupFunctions.HorizontalLookup(workbook, context, ValueAt(pool, top, 0), ReferenceAt(pool, top, 1), ValueAt(pool, top, 2));
+                    }
+                    return LookupFunctions.HorizontalLookup(workbook, context, ValueAt(pool, top, 0), ReferenceAt(pool, top, 1), ValueAt(pool, top, 2), ValueAt(pool, top, 3));
+                case FunctionNumbers.Match:
+                    if (count == 2)
+                    {
+                        return LookupFunctions.Match(workbook, context, ValueAt(pool, top, 0), ReferenceAt(pool, top, 1));
+                    }
+                    return LookupFunctions.Match(workbook, context, ValueAt(pool, top, 0), ReferenceAt(pool, top, 1), ValueAt(pool, top, 2));
+
                 case FunctionNumbers.HideColumn:
                     return SheetScriptFunctions.HideColumn(context, ReferenceAt(pool, top, 0), ValueAt(pool, top, 1));
                 case FunctionNumbers.HideRow:

@@ -113,6 +113,50 @@ namespace Tests
         }
 
         [Fact]
+        public void LookupFunctions()
+        {
+            Workbook book = Load(
+                "650(v(b),r(2,5,4,6),v(2),v(false))",   // =VLOOKUP("b",E2:F4,2,FALSE)
+                "650(v(5),r(1,1,3,1),v(1))",            // =VLOOKUP(5,A1:A3,1), sorted: 4
+                "652(v(6),r(1,1,3,1),v(0))",            // =MATCH(6,A1:A3,0)
+                "650(v(z),r(2,5,4,6),v(2),v(false))");  // no match
+
+            Assert.Equal(7.0, book.getNumber(10, 1));
+            Assert.Equal(4.0, book.getNumber(11, 1));
+            Assert.Equal(3.0, book.getNumber(12, 1));
+            Assert.Equal("#N/A", book.getText(13, 1));
+        }
+
+        private class TwiceLib : IDotNetUserDefinedFunctionLib
+        {
+            public object evaluate(string name, string description, string details, object[] arguments)
+            {
+                return new java.lang.Double(2 * ((java.lang.Double)arguments[0]).doubleValue());
+            }
+        }
+
+        [Fact]
+        public void UserFunctionsGoToTheDotNetLibrary()
+        {
+            const string xml = "<workbook n=\"Book\" v=\"5.1\">" +
+                "<udf i=\"1000\" l=\"DotNet\" a=\"Twice\" c=\"\" f=\"\" p=\"1\"/>" +
+                "<sheet n=\"Sheet1\" p=\"1\" r=\"1\" c=\"1\" s=\"5\" d=\"5\"/>" +
+                "<c r=\"1\" c=\"1\" t=\"2\" v=\"21\"/>" +
+                "<c r=\"2\" c=\"1\" t=\"8\" v=\"1000(c(1,1))\"/>" +
+                "</workbook>";
+            UserFunctionCall.UserFunctionLib = new TwiceLib();
+            try
+            {
+                Workbook book = new WorkbookRecordLoader().GetWorkbook(xml);
+                Assert.Equal(42.0, book.getNumber(2, 1));
+            }
+            finally
+            {
+                UserFunctionCall.UserFunctionLib = null;
+            }
+        }
+
+        [Fact]
         public void ErrorValues()
         {
             Workbook book = Load(
