@@ -124,6 +124,10 @@ namespace Spreadsheet.calc
                     return FormulaOperators.IntersectRanges(context, ReferenceAt(pool, top, 0), ReferenceAt(pool, top, 1));
 
                 case FunctionNumbers.If:
+                    if (count < 2)
+                    {
+                        throw FormulaError.ValueError;
+                    }
                     if (count == 2)
                     {
                         return OperatorHelpers.EvaluateConditional(workbook, context, ValueAt(pool, top, 0), Arguments[1]);
