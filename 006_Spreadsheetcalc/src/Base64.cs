@@ -20,6 +20,20 @@ namespace Spreadsheet.calc
 		private static sbyte[] decodeTable;
 		private static char[] alphabet;
 		
+		/// <summary>
+		/// The standard alphabet (A-Z, a-z, 0-9, '+', '/'); decodeTable maps each character back
+		/// to its 6-bit value and holds -1 for every other character.
+		/// </summary>
+		static Base64()
+		{
+			alphabet = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789+/".ToCharArray();
+			decodeTable = new sbyte[65536];
+			for (int index = 0; index < decodeTable.Length; index++)
+				decodeTable[index] = -1;
+			for (int index = 0; index < BaseLength; index++)
+				decodeTable[alphabet[index]] = (sbyte) index;
+		}
+		
 		public Base64()
 		{
 		}

@@ -14,6 +14,10 @@ namespace Spreadsheet.calc {
         private static string fileExtension;
         private static string emptyText;
         private static string quoteText;
+        /// <summary>
+        /// The key a .kdc file's bytes are XOR-encoded with (ReadEngine, Workbook.SaveKdc).
+        /// </summary>
+        protected internal const string FileKey = @"Encoder.WriteCode FileSystemObject err ";
         private const bool defaultFlag = false;
         private string fileName;
         private java.util.Date timestamp;
@@ -234,7 +238,7 @@ namespace Spreadsheet.calc {
             // Order matters: the raw bytes are first XOR-decoded with this fixed key and only then
             // unzipped. Swapping the steps, or changing the key string by even one character,
             // makes the zip reader see garbage and the load fail.
-            data = Encoder.XorWithKey(data, @"Encoder.WriteCode FileSystemObject err ");
+            data = Encoder.XorWithKey(data, FileKey);
             Workbook workbook;
             try {
                 // Only IOExceptions from unzipping or parsing are rewrapped with the file name;

@@ -27,7 +27,10 @@ namespace Spreadsheet.calc
 		
 		private const bool BoolFalse = false;
 		
-		private static java.text.NumberFormat numberFormat;
+		/// <summary>
+		/// Writes a number as text: no grouping, up to ten decimals, a point as separator.
+		/// </summary>
+		private static java.text.NumberFormat numberFormat = new java.text.DecimalFormat("0.##########");
 		
 		private double number;
 		

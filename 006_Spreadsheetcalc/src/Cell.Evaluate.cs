@@ -67,6 +67,14 @@ namespace Spreadsheet.calc
 				value.SetBool(com.ms.vjsharp.lang.StringImpl.equalsIgnoreCase(text, "true"));
 				return;
 			}
+			try
+			{
+				value.SetNumber(new EDate(text).getSerialNum());
+				return;
+			}
+			catch (java.text.ParseException)
+			{
+			}
 			value.SetText(text);
 		}
 	}

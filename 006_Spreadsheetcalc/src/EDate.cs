@@ -35,6 +35,19 @@ namespace Spreadsheet.calc
 		private bool needsSplit;
 		private static ExpressionParser dateParser;
 		private static java.util.Calendar parseCalendar;
+		/// <summary>
+		/// The serial conversions run on a GMT calendar set at serial day 0, the instant that
+		/// SplitDate also leaves it at; typed dates are read in the local time zone.
+		/// </summary>
+		static EDate()
+		{
+			EDate.DaysInMonth = new int[] { 31, 28, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31 };
+			EDate.calendar = java.util.Calendar.getInstance(java.util.TimeZone.getTimeZone("GMT"));
+			EDate.calendar.setTime(new java.util.Date(EDate.SerialZeroMillis));
+			EDate.parseCalendar = new java.util.GregorianCalendar();
+			EDate.dateParser = new ExpressionParser();
+		}
+		
 		public EDate()
 		{
 			this.needsSplit = true;

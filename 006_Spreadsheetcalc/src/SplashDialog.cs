@@ -9,7 +9,7 @@ namespace Spreadsheet.calc {
 	/// </summary>
 	internal class SplashDialog: java.awt.Dialog {
 		private static SplashDialog instance;
-		private static bool detected;
+		internal static bool detected;
 		internal java.awt.Panel mainPanel;
 		internal LogoPanel logo;
 		internal java.awt.Label versionLabel;

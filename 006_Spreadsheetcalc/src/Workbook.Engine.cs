@@ -6,10 +6,36 @@ using System;
 /// </summary>
 public partial class Workbook {
    /// <summary>
-   /// True when the engine runs under a server licence; getVersion then reports " Server".
+   /// True once SplashDialog's server detection has found a server; getVersion then reports
+   /// " Server".
    /// </summary>
    protected internal static bool IsServerRuntime() {
-      throw new NotImplementedException();
+      return SplashDialog.detected;
+   }
+
+   /// <summary>
+   /// Writes workbook XML (WorkbookRecordLoader's elements) as the bytes of a .kdc file and closes
+   /// the stream: the XML is zipped as the first entry, then XOR-encoded with the file key, the
+   /// inverse of CalcEngine.ReadEngine.
+   /// </summary>
+   public static void SaveKdc(string workbookXml, java.io.OutputStream output) {
+      sbyte[] data = Encoder.ZipToBytes(workbookXml);
+      output.write(Encoder.XorWithKey(data, FileKey));
+      output.close();
+   }
+
+   /// <summary>
+   /// Reads a stream to its end as text and closes it.
+   /// </summary>
+   private static string ReadText(java.io.InputStream input) {
+      java.io.ByteArrayOutputStream buffer = new java.io.ByteArrayOutputStream();
+      sbyte[] chunk = new sbyte[4096];
+      int count;
+      while ((count = input.read(chunk, 0, chunk.Length)) != -1) {
+         buffer.write(chunk, 0, count);
+      }
+      input.close();
+      return com.ms.vjsharp.lang.StringImpl.createString(buffer.toByteArray());
    }
 
    /// <summary>
@@ -36,7 +62,8 @@ public partial class Workbook {
          sheet.originalCells.put(cell, cell.GetMarkedValue().MemberwiseClone());
       }
       cell.ClearFormula();
-      cell.ResetValue();
+      // Set as a result, so that the emptied cell counts as changed and saveState keeps it.
+      cell.SetValueResult(new CalcValue());
       this.IncrementRevision();
    }
 
@@ -81,8 +108,19 @@ public partial class Workbook {
       return this.GetSheetByName(sheetName).GetOrCreateCell(row, col).IsTrue();
    }
 
+   /// <summary>
+   /// The name that points at the cell, or its address (such as Sheet1!B3) when none does.
+   /// </summary>
    public override string getCellName(int sheet, int row, int col) {
-      throw new NotImplementedException();
+      Cell cell = this.GetSheetByIndex(sheet).GetOrCreateCell(row, col);
+      java.util.Enumeration entries = names.Elements();
+      while (entries.hasMoreElements()) {
+         String name = (String)entries.nextElement();
+         if (cell.Equals(names.Get(name))) {
+            return name;
+         }
+      }
+      return cell.ToString();
    }
 
    public override int getCellType(int row, int col) {
@@ -98,27 +136,27 @@ public partial class Workbook {
    }
 
    public override EDate getDate(int row, int col) {
-      throw new NotImplementedException();
+      return new EDate(activeSheet.GetNumber(row, col));
    }
 
    public override EDate getDate(int sheet, int row, int col) {
-      throw new NotImplementedException();
+      return new EDate(this.GetSheetByIndex(sheet).GetNumber(row, col));
    }
 
    public override EDate getDate(string sheetName, int row, int col) {
-      throw new NotImplementedException();
+      return new EDate(this.GetSheetByName(sheetName).GetNumber(row, col));
    }
 
    public override string getFormattedText(int row, int col) {
-      throw new NotImplementedException();
+      return activeSheet.GetText(row, col);
    }
 
    public override string getFormattedText(int sheet, int row, int col) {
-      throw new NotImplementedException();
+      return this.GetSheetByIndex(sheet).GetText(row, col);
    }
 
    public override string getFormattedText(string sheetName, int row, int col) {
-      throw new NotImplementedException();
+      return this.GetSheetByName(sheetName).GetText(row, col);
    }
 
    public override bool getLogicalValue(int row, int col) {
@@ -157,20 +195,32 @@ public partial class Workbook {
       return this.GetSheetByIndex(sheet).Name();
    }
 
+   /// <summary>
+   /// The cells changed since loading, sheet by sheet, as XmlWorkbookWriter reads them back; cells
+   /// with a formula are left out.
+   /// </summary>
    public override string getState() {
-      throw new NotImplementedException();
+      java.lang.StringBuffer buffer = new java.lang.StringBuffer();
+      buffer.append("<workbook n=\"").append(workbookName).append("\" v=\"").append(VERSION).append("\">\r\n");
+      for (int index = 0; index < sheetNames.Length; ++index) {
+         if (sheetNames[index] != null) {
+            this.GetSheetByName(sheetNames[index]).AppendXml(buffer);
+         }
+      }
+      buffer.append("</workbook>\r\n");
+      return buffer.toString();
    }
 
    public override Style getStyle(int row, int col) {
-      throw new NotImplementedException();
+      return activeSheet.GetOrCreateCell(row, col).GetStyle();
    }
 
    public override Style getStyle(int sheet, int row, int col) {
-      throw new NotImplementedException();
+      return this.GetSheetByIndex(sheet).GetOrCreateCell(row, col).GetStyle();
    }
 
    public override Style getStyle(string sheetName, int row, int col) {
-      throw new NotImplementedException();
+      return this.GetSheetByName(sheetName).GetOrCreateCell(row, col).GetStyle();
    }
 
    public override string getText(int row, int col) {
@@ -185,52 +235,71 @@ public partial class Workbook {
       return this.GetSheetByName(sheetName).GetOrCreateCell(row, col).GetText();
    }
 
+   /// <summary>
+   /// Reads a state written by saveEncodedState: Base64 text of the zipped state XML.
+   /// </summary>
    public override void loadEncodedState(string state) {
-      throw new NotImplementedException();
+      loadState(Encoder.UnzipToString(Base64.Decode(state)));
    }
 
    public override void loadState(java.io.File file) {
-      throw new NotImplementedException();
+      loadState(new java.io.FileInputStream(file));
    }
 
+   /// <summary>
+   /// Reads the state to the end of the stream and closes it.
+   /// </summary>
    public override void loadState(java.io.InputStream input) {
-      throw new NotImplementedException();
+      loadState(ReadText(input));
    }
 
    public override void loadState(string state) {
-      throw new NotImplementedException();
+      XmlWorkbookWriter reader = new XmlWorkbookWriter();
+      reader.Load(this, state);
    }
 
    public override string processXMLState(java.io.File file) {
-      throw new NotImplementedException();
+      return processXMLState(new java.io.FileInputStream(file));
    }
 
    public override string processXMLState(java.io.InputStream input) {
-      throw new NotImplementedException();
+      return processXMLState(ReadText(input));
    }
 
+   /// <summary>
+   /// Stores the cells of the request's input element, then returns the cells, ranges and names
+   /// that its outputSpec element asks for.
+   /// </summary>
    public override string processXMLState(string state) {
-      throw new NotImplementedException();
+      XmlWorkbookWriter writer = new XmlWorkbookWriter();
+      return writer.ToXml(this, state);
    }
 
    public override void recalc() {
       throw new NotImplementedException();
    }
 
+   /// <summary>
+   /// The state XML zipped and written as Base64 text, for keeping in a page or a cookie.
+   /// </summary>
    public override string saveEncodedState() {
-      throw new NotImplementedException();
+      return Base64.Encode(Encoder.ZipToBytes(getState()));
    }
 
    public override string saveState() {
-      throw new NotImplementedException();
+      return getState();
    }
 
    public override void saveState(java.io.File file) {
-      throw new NotImplementedException();
+      saveState(new java.io.FileOutputStream(file));
    }
 
+   /// <summary>
+   /// Writes the state XML to the stream and closes it.
+   /// </summary>
    public override void saveState(java.io.OutputStream output) {
-      throw new NotImplementedException();
+      output.write(com.ms.vjsharp.lang.StringImpl.getBytes(getState()));
+      output.close();
    }
 
    public override void setActiveSheet(int sheet) {
@@ -253,28 +322,32 @@ public partial class Workbook {
       this.GetSheetByName(sheetName).SetBoolean(row, col, value);
    }
 
+   /// <summary>
+   /// Stores typed date text, such as "1/15/2004" or "1/15/2004 10:30", as its date serial number;
+   /// text that is no date throws java.text.ParseException.
+   /// </summary>
    public override void setDate(int sheet, int row, int col, string value) {
-      throw new NotImplementedException();
+      this.GetSheetByIndex(sheet).SetNumber(row, col, new EDate(value).getSerialNum());
    }
 
    public override void setDate(int sheet, int row, int col, EDate value) {
-      throw new NotImplementedException();
+      this.GetSheetByIndex(sheet).SetNumber(row, col, value.getSerialNum());
    }
 
    public override void setDate(int row, int col, string value) {
-      throw new NotImplementedException();
+      activeSheet.SetNumber(row, col, new EDate(value).getSerialNum());
    }
 
    public override void setDate(int row, int col, EDate value) {
-      throw new NotImplementedException();
+      activeSheet.SetNumber(row, col, value.getSerialNum());
    }
 
    public override void setDate(string sheetName, int row, int col, string value) {
-      throw new NotImplementedException();
+      this.GetSheetByName(sheetName).SetNumber(row, col, new EDate(value).getSerialNum());
    }
 
    public override void setDate(string sheetName, int row, int col, EDate value) {
-      throw new NotImplementedException();
+      this.GetSheetByName(sheetName).SetNumber(row, col, value.getSerialNum());
    }
 
    public override void setLogicalValue(int row, int col, bool value) {

@@ -20,11 +20,94 @@ namespace Spreadsheet.calc
         private java.util.Date parsedDate;
 
         /// <summary>
+        /// PrimaryPatterns read the date part of the tokens, year first only at index 0, then
+        /// month first, day first and without a year; the longer pattern of each form comes first,
+        /// since the first pattern that parses wins. SecondaryPatterns read the time part.
+        /// </summary>
+        static ExpressionParser()
+        {
+            PrimaryPatterns = new string[] { "yyyy MM dd", "MM dd yyyy", "MMMM dd yyyy", "MMM dd yyyy", "dd MMMM yyyy", "dd MMM yyyy", "MMMM dd", "MMM dd", "dd MMMM", "dd MMM" };
+            SecondaryPatterns = new string[] { "hh:mm:ss a", "hh:mm a", "HH:mm:ss.SSS", "HH:mm:ss", "HH:mm" };
+            DefaultChar = new java.lang.Character(':');
+            Prefix = " ";
+            Delimiter = " ";
+            DateFormat = new java.text.SimpleDateFormat(PrimaryPatterns[0]);
+        }
+
+        /// <summary>
         /// Reads typed date and time text, such as "1/1/2004 12:23:03.23", into a date.
         /// </summary>
         public java.util.Date Parse(string text)
         {
-            throw new NotImplementedException();
+            java.util.Vector tokens = Tokenize(text.Trim());
+            // The time part starts at the number just before the first ':' (DefaultChar); the
+            // tokens before it are the date part.
+            int timeStart = tokens.size();
+            for (int i = 1; i < tokens.size(); i++)
+            {
+                if (tokens.elementAt(i) is java.lang.Character && ((java.lang.Character)tokens.elementAt(i)).charValue() == DefaultChar.charValue())
+                {
+                    timeStart = i - 1;
+                    break;
+                }
+            }
+            java.util.Vector dateTokens = new java.util.Vector();
+            System.Text.StringBuilder dateText = new System.Text.StringBuilder();
+            System.Text.StringBuilder timeText = new System.Text.StringBuilder();
+            for (int i = 0; i < tokens.size(); i++)
+            {
+                object token = tokens.elementAt(i);
+                string part = token is java.lang.Character ? ((java.lang.Character)token).charValue().ToString() : token.ToString();
+                if (i < timeStart)
+                {
+                    dateTokens.addElement(token);
+                    dateText.Append(part);
+                }
+                else
+                {
+                    timeText.Append(part);
+                }
+            }
+            string date = dateText.ToString().Trim();
+            string time = timeText.ToString().Trim();
+            string pattern = "";
+            if (date.Length > 0)
+            {
+                pattern = FindPattern(dateTokens, date);
+                if (pattern.Length == 0)
+                {
+                    throw new java.text.ParseException("Unparseable date: " + text, 0);
+                }
+            }
+            if (time.Length > 0)
+            {
+                string timePattern = FindSecondaryPattern(time);
+                if (timePattern.Length == 0)
+                {
+                    throw new java.text.ParseException("Unparseable time: " + text, date.Length);
+                }
+                pattern = pattern.Length == 0 ? timePattern : pattern + Delimiter + timePattern;
+            }
+            if (pattern.Length == 0)
+            {
+                throw new java.text.ParseException("Unparseable date: " + text, 0);
+            }
+            // The date and time parts are read again with the joined pattern, which has to take in
+            // the whole text.
+            string expression = (date + Delimiter + time).Trim();
+            DateFormat.applyPattern(pattern);
+            java.text.ParsePosition position = new java.text.ParsePosition(0);
+            parsedDate = DateFormat.parse(expression, position);
+            if (parsedDate == null || position.getIndex() != expression.Length)
+            {
+                throw new java.text.ParseException("Unparseable date: " + text, position.getIndex());
+            }
+            java.util.Calendar calendar = new java.util.GregorianCalendar();
+            calendar.setTime(parsedDate);
+            // Prefix and Delimiter pad the text so that the checks for " 0" and " 29 " also see
+            // the first and the last number.
+            calendar.set(1, NormalizeYear(calendar, Prefix + expression + Delimiter, pattern));
+            return calendar.getTime();
         }
 
         private int NormalizeYear(java.util.Calendar calendar, string text, string pattern)

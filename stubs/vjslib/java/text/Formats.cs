@@ -566,6 +566,8 @@ namespace java.text
                     case 'D': month = 0; day = value; break;
                 }
             }
+            // Year 0 is 1 BC, whose YEAR field Java gives as 1.
+            if (year < 1) year = 1 - year;
             if (ampm == 1) hour += 12;
             if (!lenient && (month < 0 || month > 11 || day < 1 || day > global::System.DateTime.DaysInMonth(global::System.Math.Max(1, year), month + 1)
                 || hour > 23 || minute > 59 || second > 59))

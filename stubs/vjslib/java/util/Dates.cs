@@ -152,6 +152,9 @@ namespace java.util
         public void setTime(Date date) { setTimeInMillis(date.getTime()); }
         public void set(int year, int month, int date)
         {
+            // As Java sets the three fields together: a day of 29-31 kept from before must not roll
+            // the new month over.
+            set(DATE, 1);
             set(YEAR, year);
             set(MONTH, month);
             set(DATE, date);

@@ -33,12 +33,49 @@ namespace java.util.zip
         private int next;
         private Stream current;
 
+        private global::System.Collections.Generic.List<LocalEntry> localEntries;
+
+        private class LocalEntry
+        {
+            internal string Name;
+            internal byte[] Bytes;
+            internal int Offset, Length, Method;
+            internal long Size;
+        }
+
         public ZipInputStream(InputStream source) { this.source = source; }
+
+        /// <summary>Reads the local file headers (signature PK 3 4) from the start; false when there is none.</summary>
+        private bool ReadLocalEntries(byte[] bytes)
+        {
+            global::System.Collections.Generic.List<LocalEntry> found = new global::System.Collections.Generic.List<LocalEntry>();
+            int at = 0;
+            while (at + 30 <= bytes.Length && global::System.BitConverter.ToUInt32(bytes, at) == 0x04034b50)
+            {
+                LocalEntry entry = new LocalEntry();
+                entry.Method = global::System.BitConverter.ToUInt16(bytes, at + 8);
+                entry.Length = (int)global::System.BitConverter.ToUInt32(bytes, at + 18);
+                entry.Size = global::System.BitConverter.ToUInt32(bytes, at + 22);
+                int nameLength = global::System.BitConverter.ToUInt16(bytes, at + 26);
+                int extraLength = global::System.BitConverter.ToUInt16(bytes, at + 28);
+                entry.Name = global::System.Text.Encoding.UTF8.GetString(bytes, at + 30, global::System.Math.Min(nameLength, bytes.Length - at - 30));
+                entry.Bytes = bytes;
+                entry.Offset = at + 30 + nameLength + extraLength;
+                if (entry.Offset + entry.Length > bytes.Length)
+                    break;
+                found.Add(entry);
+                at = entry.Offset + entry.Length;
+            }
+            if (found.Count == 0)
+                return false;
+            localEntries = found;
+            return true;
+        }
 
         public ZipEntry getNextEntry()
         {
             closeEntry();
-            if (archive == null)
+            if (archive == null && localEntries == null)
             {
                 MemoryStream all = new MemoryStream();
                 sbyte[] buffer = new sbyte[8192];
@@ -56,8 +93,22 @@ namespace java.util.zip
                 }
                 catch (InvalidDataException e)
                 {
-                    throw new ZipException(e.Message);
+                    // As Java's reader, which reads the local entry headers in order, a zip cut
+                    // before its central directory still gives its entries.
+                    if (!ReadLocalEntries(all.ToArray()))
+                        throw new ZipException(e.Message);
                 }
+            }
+            if (localEntries != null)
+            {
+                if (next >= localEntries.Count)
+                    return null;
+                LocalEntry local = localEntries[next++];
+                Stream data = new MemoryStream(local.Bytes, local.Offset, local.Length);
+                current = local.Method == 8 ? new DeflateStream(data, CompressionMode.Decompress) : data;
+                ZipEntry found = new ZipEntry(local.Name);
+                found.setSize(local.Size);
+                return found;
             }
             if (next >= archive.Entries.Count)
                 return null;
@@ -105,13 +156,17 @@ namespace java.util.zip
         }
     }
 
-    /// <summary>Collects the entries in memory and writes the archive to the target stream on finish or close.</summary>
+    /// <summary>
+    /// Builds the archive in memory; each closed entry is passed on to the target at once, as Java's stream does,
+    /// and the central directory on finish or close.
+    /// </summary>
     public class ZipOutputStream : OutputStream
     {
         private readonly OutputStream target;
         private readonly MemoryStream buffer = new MemoryStream();
         private ZipArchive archive;
         private Stream current;
+        private int passedOn;
 
         public ZipOutputStream(OutputStream target)
         {
@@ -142,7 +197,16 @@ namespace java.util.zip
             {
                 current.Dispose();
                 current = null;
+                PassOn();
             }
+        }
+        private void PassOn()
+        {
+            byte[] bytes = buffer.ToArray();
+            sbyte[] signed = new sbyte[bytes.Length - passedOn];
+            global::System.Buffer.BlockCopy(bytes, passedOn, signed, 0, signed.Length);
+            passedOn = bytes.Length;
+            target.write(signed, 0, signed.Length);
         }
         public void finish()
         {
@@ -150,10 +214,7 @@ namespace java.util.zip
             closeEntry();
             archive.Dispose();
             archive = null;
-            byte[] bytes = buffer.ToArray();
-            sbyte[] signed = new sbyte[bytes.Length];
-            global::System.Buffer.BlockCopy(bytes, 0, signed, 0, bytes.Length);
-            target.write(signed, 0, signed.Length);
+            PassOn();
         }
         public override void flush() { target.flush(); }
         public override void close()
