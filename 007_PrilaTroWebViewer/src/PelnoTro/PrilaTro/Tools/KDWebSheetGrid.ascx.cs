@@ -101,7 +101,7 @@ namespace PelnoTro.PrilaTro.Tools
             // cells, cols is 4.
             int cols = e.Item.Cells.Count - 2;
             bool[] b = new bool[cols];
-            for (int i = 1; i < cols; i++)
+            for (int i = 1; i <= cols; i++)
             {
                 if (calcEngine1.GetCellType(theRow, i) == PrilaTroCellProtection.Unprotected)
                 {
@@ -160,7 +160,7 @@ namespace PelnoTro.PrilaTro.Tools
                 // If UNPROTECTED then allow them to be edited
                 // by rendering the cells in italic and black text.
                 int totcells = e.Item.Cells.Count - 2;
-                for (int i = 1; i < totcells; i++)
+                for (int i = 1; i <= totcells; i++)
                 {
                     if (calcEngine1.GetCellType(currentRow, i) == PrilaTroCellProtection.Unprotected)
                     {

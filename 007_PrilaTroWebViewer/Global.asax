@@ -1,0 +1,1 @@
+<%@ Application Inherits="PrilaTroWebViewer.Global" Language="C#" %>
