@@ -6,7 +6,7 @@
 	</head>
 	<body>
 		<form id="Form1" method="post" runat="server">
-			<asp:DataGrid id="DataGrid1" runat="server" CellPadding="3" BorderWidth="1px"></asp:DataGrid>
+			<asp:DataGrid id="DataGrid1" runat="server" DataSource="<%# dataSet1 %>" CellPadding="3" BorderWidth="1px"></asp:DataGrid>
 		</form>
 	</body>
 </html>

@@ -26,6 +26,10 @@ free_port() {
 web_port="${WEB_PORT:-$(free_port)}"
 fcgi_port="${FASTCGI_PORT:-$(free_port)}"
 
+# The app's page: the viewer's host page or the WebForm1 of the other two.
+page=Default.aspx
+[ -f "$app/$page" ] || page=WebForm1.aspx
+
 tmp="$(mktemp -d)"
 fcgi_pid=""
 nginx_pid=""
@@ -59,7 +63,9 @@ http {
     server {
         listen 127.0.0.1:$web_port;
         root $app;
-        index Default.aspx WebForm1.aspx;
+        location = / {
+            rewrite ^ /$page last;
+        }
         location / {
             fastcgi_pass 127.0.0.1:$fcgi_port;
             include /etc/nginx/fastcgi_params;
@@ -83,5 +89,5 @@ for port in "$fcgi_port" "$web_port"; do
         sleep 0.2
     done
 done
-echo "http://127.0.0.1:$web_port/"
+echo "http://127.0.0.1:$web_port/$page"
 wait
