@@ -9,7 +9,7 @@ set -eu
 app="$(cd "$1" && pwd)"
 
 if [ -z "${SERVE_NO_BUILD:-}" ]; then
-    dotnet build "$app"/*.csproj -nologo -v q >&2
+    dotnet build "$app"/*.csproj -nologo -v q -clp:ErrorsOnly >&2
 fi
 
 # A port is free when nothing answers on it.
@@ -25,6 +25,7 @@ free_port() {
 }
 web_port="${WEB_PORT:-$(free_port)}"
 fcgi_port="${FASTCGI_PORT:-$(free_port)}"
+while [ "$fcgi_port" = "$web_port" ]; do fcgi_port="$(free_port)"; done
 
 # The app's page: the viewer's host page or the WebForm1 of the other two.
 page=Default.aspx
