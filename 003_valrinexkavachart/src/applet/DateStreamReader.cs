@@ -231,6 +231,57 @@ public class DateStreamReader : valrinex.kavachart.utility.ParameterParser {
         this.incrementalUrl = s;
     }
 
+    /// <summary>
+    /// A date as milliseconds: by inputDateFormat when one is set, otherwise as a number of
+    /// milliseconds. Text that is neither throws.
+    /// </summary>
+    [com.ms.vjsharp.cor.JavaFlags(0x4)]
+    public virtual long dateParse(string s) {
+        s = s.Trim();
+        if (this.dateFormat == null) {
+            return java.lang.Long.parseLong(s);
+        }
+        return this.dateFormat.parse(s).getTime();
+    }
+
+    /// <summary>
+    /// The next field of a row as a date in milliseconds.
+    /// </summary>
+    [com.ms.vjsharp.cor.JavaFlags(0x4)]
+    public virtual double getTimeElement(int row) {
+        java.util.StringTokenizer colValue = (java.util.StringTokenizer) this.dataBlockStrings.elementAt(row);
+        return (double) this.dateParse(colValue.nextToken());
+    }
+
+    /// <summary>
+    /// The next field of a row as a number; a field that is not a number is a gap (negative
+    /// infinity), as in getVals.
+    /// </summary>
+    [com.ms.vjsharp.cor.JavaFlags(0x4)]
+    public virtual double getDoubleElement(int row) {
+        java.util.StringTokenizer colValue = (java.util.StringTokenizer) this.dataBlockStrings.elementAt(row);
+        return this.getVals(colValue.nextToken())[0];
+    }
+
+    /// <summary>
+    /// Fills the y arrays of dataset m from the next fields of each row: high, low and close for
+    /// an HLOC set of a FinComboChart, otherwise one value with y2 and y3 left as gaps. False
+    /// once the first row has no fields left.
+    /// </summary>
+    [com.ms.vjsharp.cor.JavaFlags(0x4)]
+    public virtual bool getYElements(int colSize, int m, double[] y, double[] y2, double[] y3) {
+        if (colSize == 0 || !((java.util.StringTokenizer) this.dataBlockStrings.elementAt(0)).hasMoreTokens()) {
+            return false;
+        }
+        bool hloc = (this.chart is FinComboChart) && ((FinComboChart) this.chart).dataAllocation[m] == FinComboChart.HLOC;
+        for (int row = 0; row < colSize; row++) {
+            y[row] = this.getDoubleElement(row);
+            y2[row] = hloc ? this.getDoubleElement(row) : double.NegativeInfinity;
+            y3[row] = hloc ? this.getDoubleElement(row) : double.NegativeInfinity;
+        }
+        return true;
+    }
+
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
     [com.ms.vjsharp.cor.JavaFlags(0x8002)]
     private void initializeInstance() {

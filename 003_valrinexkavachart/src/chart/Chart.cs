@@ -256,5 +256,55 @@ namespace valrinex.kavachart.chart
 			l.setDatasets(datasets);
 			l.setGlobals(globals);
 		}
+
+		/// <summary> Adds a dataset made elsewhere in the next free slot (past MAX_DATASETS it is
+		/// dropped with a message); one without a Gc takes its slot's.</summary>
+		public virtual void addDataset(Dataset d)
+		{
+			if (numberOfDatasets < MAX_DATASETS)
+			{
+				d.setNumber = numberOfDatasets;
+				if (d.gc == null)
+					d.gc = new Gc(numberOfDatasets, globals);
+				datasets[numberOfDatasets] = d;
+				numberOfDatasets++;
+			}
+			else
+				java.lang.System.@out.println("too many datasets, max is " + MAX_DATASETS);
+		}
+
+		/// <summary> Removes a dataset; the later ones move down a slot.</summary>
+		public virtual void deleteDataset(Dataset d)
+		{
+			for (int i = 0; i < numberOfDatasets; i++)
+			{
+				if (datasets[i] == d)
+				{
+					for (int j = i; j < MAX_DATASETS - 1; j++)
+						datasets[j] = datasets[j + 1];
+					datasets[MAX_DATASETS - 1] = null;
+					numberOfDatasets--;
+					return;
+				}
+			}
+		}
+
+		/// <summary> The image the chart was last drawn into, as its painter set it.</summary>
+		public java.awt.Image image;
+		/// <summary> The rotator its painter gives the chart for text at an angle.</summary>
+		public IRotateString stringRotator;
+
+		public virtual java.awt.Image getImage() { return image; }
+		public virtual void setImage(java.awt.Image img) { image = img; }
+		public virtual IRotateString getStringRotator() { return stringRotator; }
+		public virtual void setStringRotator(IRotateString r) { stringRotator = r; }
+		public virtual int getWidth() { return globals.maxX; }
+		public virtual int getHeight() { return globals.maxY; }
+
+		/// <summary> Draws the whole chart on g.</summary>
+		public virtual void paint(java.awt.Graphics g)
+		{
+			drawGraph(g);
+		}
 	}
 }

@@ -24,5 +24,9 @@ namespace valrinex.kavachart.chart
 		void drawGraph();
 		void drawGraph(java.awt.Graphics g);
 		void resize(int width, int height);
+		int getWidth();
+		int getHeight();
+		void setStringRotator(IRotateString r);
+		void paint(java.awt.Graphics g);
 	}
 }

@@ -63,6 +63,7 @@ namespace valrinex.kavachart.chart
 		public virtual void setName(System.String s) { name = s; }
 		public virtual Gc getGc() { return gc; }
 		public virtual void setGc(Gc g) { gc = g; }
+		public virtual void setGlobals(Globals g) { globals = g; }
 		public virtual java.awt.Color getLabelColor() { return labelColor; }
 		public virtual void setLabelColor(java.awt.Color c) { labelColor = c; }
 		public virtual java.awt.Font getLabelFont() { return labelFont != null ? labelFont : (globals != null ? globals.defaultFont : Gc.defaultFont); }
@@ -102,6 +103,34 @@ namespace valrinex.kavachart.chart
 			}
 			return r;
 		}
+
+		/// <summary> Replaces one coordinate of the points in order (field 0 x, 1 y, 2 y2, 3 label):
+		/// extra values add points, points past the last value are removed.</summary>
+		private void replace(int field, double[] vals, System.String[] labels)
+		{
+			int n = vals != null ? vals.Length : labels.Length;
+			while (data.size() > n)
+				data.removeElementAt(data.size() - 1);
+			for (int i = 0; i < n; i++)
+			{
+				if (i == data.size())
+					data.addElement(new Datum(i, 0, setNumber, globals));
+				Datum d = (Datum) data.elementAt(i);
+				if (field == 0)
+					d.x = vals[i];
+				else if (field == 1)
+					d.y = vals[i];
+				else if (field == 2)
+					d.y2 = vals[i];
+				else
+					d.label = labels[i];
+			}
+		}
+
+		public virtual void replaceXData(double[] x) { replace(0, x, null); }
+		public virtual void replaceYData(double[] y) { replace(1, y, null); }
+		public virtual void replaceY2Data(double[] y2) { replace(2, y2, null); }
+		public virtual void replaceLabels(System.String[] labels) { replace(3, null, labels); }
 
 		public virtual double maxX() { return extreme(0, true); }
 		public virtual double minX() { return extreme(0, false); }

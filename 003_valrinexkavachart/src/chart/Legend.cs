@@ -26,6 +26,7 @@ namespace valrinex.kavachart.chart
 		public Transform transform;
 		public double gWidth;
 		public double gHeight;
+		public double urY;
 
 		public Legend()
 		{
@@ -49,6 +50,29 @@ namespace valrinex.kavachart.chart
 		public virtual void setLabelFont(java.awt.Font f) { userLabelFont = f; labelFont = f; }
 		public virtual void setLlX(double d) { llX = d; }
 		public virtual void setLlY(double d) { llY = d; }
+		public virtual double getLlY() { return llY; }
+		/// <summary> The top of the legend as recalculateSize last found it.</summary>
+		public virtual double getUrY() { return urY; }
+		public virtual void setLabelColor(java.awt.Color c) { labelColor = c; }
+
+		/// <summary> Finds the legend's top (urY) for its entries and font: horizontal entries wrap
+		/// at the chart's width as draw wraps them, vertical ones take a row each.</summary>
+		public virtual void recalculateSize(java.awt.Graphics g)
+		{
+			gWidth = globals.maxX;
+			gHeight = globals.maxY;
+			labelFont = userLabelFont != null ? userLabelFont : globals.getDefaultFont();
+			int n = datasetsInUse();
+			int rows = n;
+			if (!verticalLayout)
+			{
+				int cw = System.Math.Max(1, cellWidth(n, g.getFontMetrics(labelFont)));
+				int startX = Utilities.doubleToInt((llX + iconGap) * gWidth);
+				int perRow = System.Math.Max(1, (globals.maxX - startX + Utilities.doubleToInt(iconGap * gWidth)) / cw);
+				rows = (n + perRow - 1) / perRow;
+			}
+			urY = llY + (rows * cellHeight() + 2 * iconGap * gHeight) / gHeight;
+		}
 
 		public virtual int datasetsInUse()
 		{

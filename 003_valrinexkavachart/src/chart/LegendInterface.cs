@@ -9,5 +9,9 @@ namespace valrinex.kavachart.chart
 		void draw(java.awt.Graphics g);
 		void setDatasets(Dataset[] d);
 		void setGlobals(Globals g);
+		void setLabelColor(java.awt.Color c);
+		double getLlY();
+		double getUrY();
+		void setLlY(double d);
 	}
 }

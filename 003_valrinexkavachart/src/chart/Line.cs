@@ -25,6 +25,10 @@ namespace valrinex.kavachart.chart
 
 		public virtual void setScatterPlot(bool b) { scatterPlot = b; }
 		public virtual void setIndividualMarkers(bool b) { individualMarkers = b; }
+		/// <summary> Labels each point with its own label, or its value when it has none.</summary>
+		public virtual void setUseValueLabels(bool b) { labelsOn = b; }
+		/// <summary> Clips the lines to the plot area.</summary>
+		public virtual void setClip(bool b) { doClip = b; }
 
 		public virtual void buildDataXfm()
 		{

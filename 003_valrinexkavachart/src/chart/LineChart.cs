@@ -30,6 +30,12 @@ namespace valrinex.kavachart.chart
 			return (Line) dataRepresentation;
 		}
 
+		/// <summary> Hidden lines leave the markers alone, as in a scatter plot.</summary>
+		public virtual void setLineVisible(bool b)
+		{
+			getLine().setScatterPlot(!b);
+		}
+
 		public virtual void initAxes()
 		{
 			setXAxis(new Axis());

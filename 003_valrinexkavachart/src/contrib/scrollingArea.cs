@@ -30,7 +30,7 @@ namespace valrinex.kavachart.contrib
         /**
          * Every time the user adjusts the scrollbar, re-paint.
          */
-        public override void  adjustmentValueChanged(AdjustmentEvent e)
+        public virtual void  adjustmentValueChanged(AdjustmentEvent e)
         {
             repaint();
         }

@@ -84,6 +84,12 @@ namespace valrinex.kavachart.finance
 		[JavaFlags(4)]
 		public java.lang.Integer userTopMargin;
 
+		/**
+		* The datasets shown in the legend, packed from slot 0 by synchronize.
+		*/
+		[JavaFlags(4)]
+		public Dataset[] legendDatasets;
+
 		public CandlestickComboChart()
 		{
 			CandlestickComboChart _this = this;
@@ -185,6 +191,14 @@ namespace valrinex.kavachart.finance
 				chartWindows.addElement(new ChartWindow(globals, (Axis)xAxis));
 			}
 			chartWindow(window).addDataset(datasets[set], chartTypes[set]);
+		}
+
+		/**
+		* The shared x axis, a FinanceAxis (or InsetDateAxis).
+		*/
+		public new Axis getXAxis()
+		{
+			return (Axis)xAxis;
 		}
 
 		public virtual ChartWindow chartWindow(int i)

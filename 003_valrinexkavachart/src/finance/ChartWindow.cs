@@ -56,6 +56,16 @@ namespace valrinex.kavachart.finance
 		[JavaFlags(0)]
 		public java.util.Vector thresholdLines;
 
+		/// <summary>
+		/// The window's datasets by representation, each packed from slot 0.
+		/// </summary>
+		[JavaFlags(0)]
+		public Dataset[] lineDatasets;
+		[JavaFlags(0)]
+		public Dataset[] stickDatasets;
+		[JavaFlags(0)]
+		public Dataset[] hlocDatasets;
+
 		[JavaFlags(0)]
 		public bool endValueDisplay;
 
@@ -72,7 +82,7 @@ namespace valrinex.kavachart.finance
 		/// <summary>
 		/// Unknown type codes are ignored without adding the dataset anywhere.
 		/// </summary>
-		public override void addDataset(Dataset d, int type)
+		public virtual void addDataset(Dataset d, int type)
 		{
 			int thisCase = type;
 			switch (thisCase)

@@ -34,4 +34,11 @@ namespace com.ms.vjsharp.cor
         public JavaThrownExceptionsAttribute(string exceptions) { this.exceptions = exceptions; }
         public string Exceptions { get { return exceptions; } }
     }
+
+    /// <summary>Marks a class the J# compiler emitted for a Java inner (nested) class.</summary>
+    [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = false)]
+    public sealed class InnerAttribute : Attribute
+    {
+        public InnerAttribute() { }
+    }
 }
