@@ -28,6 +28,33 @@ namespace valrinex.kavachart.contrib
         [JavaFlags(4)] public Graphics offScreenGraphics;
 
         /**
+         * Builds the area chart, then the horizontal scrollbar along the bottom with one position
+         * per window, registered so that each adjustment repaints. PARAMs: scrollWindows (the
+         * number of positions), scrollIncrement (the x width of a window; by default the first
+         * dataset's x range over scrollWindows) and scrollStart (the x of the first window; by
+         * default the first dataset's smallest x).
+         */
+        public override void init()
+        {
+            base.init();
+            string option = getParameter("scrollWindows");
+            if (option != null)
+            {
+                scrollWindows = Integer.parseInt(option);
+            }
+            Dataset first = this.chart.getDatasets()[0];
+            option = getParameter("scrollStart");
+            baseStartingValue = (option != null) ? java.lang.Double.valueOf(option).doubleValue() : first.minX();
+            option = getParameter("scrollIncrement");
+            scrollIncrement = (option != null) ? java.lang.Double.valueOf(option).doubleValue() : (first.maxX() - first.minX()) / scrollWindows;
+            this.chart.getXAxis().setAutoScale(false);
+            myScrollbar = new Scrollbar(Scrollbar.HORIZONTAL, 0, 1, 0, scrollWindows);
+            myScrollbar.setBounds(0, getSize().height - 16, getSize().width, 16);
+            myScrollbar.addAdjustmentListener(this);
+            add(myScrollbar);
+        }
+
+        /**
          * Every time the user adjusts the scrollbar, re-paint.
          */
         public virtual void  adjustmentValueChanged(AdjustmentEvent e)
