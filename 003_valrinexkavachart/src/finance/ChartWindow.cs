@@ -314,6 +314,10 @@ namespace valrinex.kavachart.finance
 		[JavaFlags(36), System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		public override void initChart()
 		{
+			// Chart's constructor calls this before the window has its globals; the window's own
+			// constructor calls it again once they are set.
+			if (globals == null)
+				return;
 			setPlotarea(new Plotarea());
 			initDatasets();
 			initAxes();

@@ -217,7 +217,15 @@ namespace valrinex.kavachart.parts
 		/// </summary>
 		private void refineLabelFrequency(FontMetrics fm)
 		{
+			int size = datasets[0].getData().size();
 			int firstIndex = getFirstTransition(labelFrequency);
+			// No transition inside the data at this frequency (e.g. no year change in a month of
+			// days): there is no second label to space out.
+			if (firstIndex >= size)
+			{
+				lastLabel = -1;
+				return;
+			}
 			string label = getLabel(firstIndex);
 			int first_w = whereOnAxis(firstIndex, 1) + Utilities.doubleToInt(fm.stringWidth(label) * 1.5);
 			int nextx = whereOnAxis(getNextIndex(firstIndex), 1);
@@ -225,6 +233,8 @@ namespace valrinex.kavachart.parts
 			{
 				labelFrequency++;
 				firstIndex = getFirstTransition(labelFrequency);
+				if (firstIndex >= size)
+					break;
 				nextx = whereOnAxis(getNextIndex(firstIndex), 1);
 				first_w = whereOnAxis(firstIndex, 1) + fm.stringWidth(label);
 			}
