@@ -88,8 +88,8 @@ namespace valrinex.kavachart.chart
 			return v;
 		}
 
-		// Extremes over the data; an empty set gives the opposite infinity. Missing y2 values
-		// (negative infinity) are skipped.
+		// Extremes over the data; an empty set gives the opposite infinity. Missing values
+		// (negative infinity: gaps, padding points and absent y2 values) are skipped.
 		private double extreme(int which, bool max)
 		{
 			double r = max ? System.Double.NegativeInfinity : System.Double.PositiveInfinity;
@@ -97,7 +97,7 @@ namespace valrinex.kavachart.chart
 			{
 				Datum d = getDataElementAt(i);
 				double v = which == 0 ? d.x : which == 1 ? d.y : d.y2;
-				if (which == 2 && System.Double.IsNegativeInfinity(v))
+				if (System.Double.IsNegativeInfinity(v))
 					continue;
 				r = max ? System.Math.Max(r, v) : System.Math.Min(r, v);
 			}
