@@ -69,14 +69,21 @@ namespace ChartHost
 			return (java.applet.Applet) Activator.CreateInstance(type);
 		}
 
-		/// <summary>Creates, sets up and initialises the applet, then paints it into a bitmap.</summary>
-		public static Bitmap PaintApplet(string className, Dictionary<string, string> parameters, string dataFolder, int width, int height)
+		/// <summary>Creates the applet, gives it its stub and size, and calls init.</summary>
+		public static java.applet.Applet InitApplet(string className, Dictionary<string, string> parameters, string dataFolder, int width, int height)
 		{
 			java.applet.Applet applet = CreateApplet(className);
 			applet.setStub(new Stub(parameters, FolderURL(dataFolder)));
 			applet.setSize(width, height);
 			applet.init();
-			Bitmap bitmap = new Bitmap(width, height);
+			return applet;
+		}
+
+		/// <summary>Paints the applet into a white bitmap of its size.</summary>
+		public static Bitmap PaintApplet(java.applet.Applet applet)
+		{
+			java.awt.Dimension size = applet.getSize();
+			Bitmap bitmap = new Bitmap(size.width, size.height);
 			using (Graphics g = Graphics.FromImage(bitmap))
 			{
 				g.Clear(Color.White);
@@ -89,7 +96,7 @@ namespace ChartHost
 
 		public static void RenderApplet(string className, Dictionary<string, string> parameters, string dataFolder, int width, int height, string png)
 		{
-			using (Bitmap bitmap = PaintApplet(className, parameters, dataFolder, width, height))
+			using (Bitmap bitmap = PaintApplet(InitApplet(className, parameters, dataFolder, width, height)))
 				bitmap.Save(png, ImageFormat.Png);
 			Console.WriteLine("wrote " + png);
 		}
