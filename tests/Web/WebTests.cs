@@ -94,8 +94,69 @@ namespace Tests.Web
             this.host = host;
         }
 
+        private const string TabStrip = "KDWebViewerControl1$TabStrip1";
+
+        /// <summary>The postback target of the link with the given text in the row with the given number.</summary>
+        private static string RowTarget(string page, string linkText, int row)
+        {
+            return Regex.Match(page, "__doPostBack\\(&#39;([^&]+)&#39;,&#39;&#39;\\)\">" + linkText + "</a>(&nbsp;<a[^>]*>Cancel</a>)?</td><td>" + row + "</td>").Groups[1].Value;
+        }
+
+        private static string Click(HttpClient client, string url, string page, string target)
+        {
+            return WebHost.PostBack(client, url, page,
+                new Dictionary<string, string> { { "__EVENTTARGET", target }, { "__EVENTARGUMENT", "" } });
+        }
+
+        [Fact]
+        public void ATabPerSheetAndChoosingATabShowsThatSheet()
+        {
+            using (HttpClient client = host.NewClient())
+            {
+                string url = host.PageUrl + "?fileName=TestBook.kdc";
+                string page = WebHost.Get(client, url);
+                // The selected tab is bold, the others are postback links.
+                Assert.Contains("<td><b>Sheet1</b></td>", page);
+                Assert.Contains("__doPostBack(&#39;" + TabStrip + "&#39;,&#39;1&#39;)\">Sheet2</a>", page);
+                Assert.Contains("<span>Apples</span>", page);
+
+                page = WebHost.PostBack(client, url, page,
+                    new Dictionary<string, string> { { "__EVENTTARGET", TabStrip }, { "__EVENTARGUMENT", "1" } });
+
+                Assert.Contains("<td><b>Sheet2</b></td>", page);
+                Assert.Contains("__doPostBack(&#39;" + TabStrip + "&#39;,&#39;0&#39;)\">Sheet1</a>", page);
+                Assert.Contains("<span>Rates as of January 2004</span>", page);
+                Assert.DoesNotContain("<span>Apples</span>", page);
+            }
+        }
+
+        [Fact]
+        public void UpdateOfARowShowsTheRecomputedFormulasAndCancelLeavesEditMode()
+        {
+            using (HttpClient client = host.NewClient())
+            {
+                string url = host.PageUrl + "?fileName=TestBook.kdc";
+                string page = WebHost.Get(client, url);
+
+                page = Click(client, url, page, RowTarget(page, "Edit", 2));
+                Assert.Contains(">Update</a>", page);
+                page = Click(client, url, page, RowTarget(page, "Cancel", 2));
+                Assert.DoesNotContain("type=\"text\"", page);
+
+                // Apples: quantity 10 becomes 20; its Total (B2*C2) and the Sums of row 5 follow.
+                page = Click(client, url, page, RowTarget(page, "Edit", 2));
+                string quantity = Regex.Match(page, "<input type=\"text\" value=\"10\" name=\"([^\"]+)\"").Groups[1].Value;
+                page = WebHost.PostBack(client, url, page, new Dictionary<string, string>
+                    { { "__EVENTTARGET", RowTarget(page, "Update", 2) }, { "__EVENTARGUMENT", "" }, { quantity, "20" } });
+
+                Assert.DoesNotContain("type=\"text\"", page);
+                Assert.Matches("<td>2</td><td><span>Apples</span></td><td><span>20</span></td><td><span>0.50</span></td><td><span[^>]*>10.00</span></td>", page);
+                Assert.Matches("<td>5</td><td><span>Sum</span></td><td><span[^>]*>36</span></td><td><span></span></td><td><span[^>]*>24.00</span></td>", page);
+            }
+        }
+
         [Theory]
-        [InlineData("../x.kdc")]
+        [InlineData("../009_PelnoTroPrilaTroSamples/TestBook.kdc")]
         [InlineData("Missing.kdc")]
         public void AWorkbookOutsideTheSiteOrMissingShowsErrorLoading(string fileName)
         {
