@@ -23,6 +23,27 @@ namespace Tests
         }
 
         [Fact]
+        public void LoadsItsFileNameFromTheDocumentBase()
+        {
+            string path = PartsBook.SaveKdc();
+            Host host = new Host();
+            host.DocumentBase = new java.net.URL(new System.Uri(System.IO.Path.GetDirectoryName(path) + "/").AbsoluteUri);
+            host.Parameters["FileName"] = "Parts.kdc";
+            PrilaTroApplet applet = new PrilaTroApplet();
+            applet.setStub(host);
+
+            applet.init();
+            PrilaTroJSAdapter adapter = applet.getPrilaTroJSAdapter();
+            Assert.Equal("Parts", adapter.getWorkbookName());
+            adapter.setNumberInNamedCellD("Rate", 6);
+            Assert.Equal(6.0, applet.getCalcEngine().getNumber(1, 1, 1));
+            Assert.Equal(1.5, applet.getNewPrilaTroJSAdapter("Parts.kdc").getNumberFromNamedCell("Rate"));
+
+            PrilaTroException error = Assert.Throws<PrilaTroException>(() => applet.displayKDSpreadSheet());
+            Assert.Equal("Error displaying SpreadSheet, please include the prilaTroTools.jar in the classpath.", error.getMessage());
+        }
+
+        [Fact]
         public void AWorkbookThatCannotBeReadLeavesNoEngine()
         {
             Host host = new Host();

@@ -25,6 +25,16 @@ namespace Tests
             "<nc n=\"Rate\" p=\"1\" r=\"1\" c=\"1\"/>" +
             "</workbook>";
 
+        /// <summary>Saves the workbook as Parts.kdc, through the engine's save path, in a new folder; gives the file's path.</summary>
+        internal static string SaveKdc()
+        {
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "parts-" + System.Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            string path = System.IO.Path.Combine(folder, "Parts.kdc");
+            Workbook.SaveKdc(Xml, new java.io.FileOutputStream(path));
+            return path;
+        }
+
         internal static Workbook Load()
         {
             Workbook book = new WorkbookRecordLoader().GetWorkbook(Xml);

@@ -36,6 +36,16 @@ namespace Tests
         public void AnEmptyPoolLoadsTheTemplate()
         {
             PrilaTroPool pool = PrilaTroPool.getInstance();
+            string template = PartsBook.SaveKdc();
+
+            CalcEngine first = pool.checkOut(template);
+            CalcEngine second = pool.checkOut(template);
+            Assert.NotSame(first, second);
+            Assert.Equal(1.5, second.getNumberFromNamedCell("Rate"));
+            Assert.Equal(2, pool.countCheckedOut(template));
+            pool.checkIn(template, first);
+            Assert.Same(first, pool.checkOut(template));
+
             string missing = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "pool-missing-template.kdc");
 
             Assert.Throws<java.io.FileNotFoundException>(() => pool.checkOut(missing));

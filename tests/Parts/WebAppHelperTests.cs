@@ -17,5 +17,21 @@ namespace Tests
             Assert.Equal("", helper.GetChecked(1, 3, 3));
             Assert.Equal("CHECKED", helper.GetOptionChecked(1, 2, 1, 3.0));
         }
+
+        [Fact]
+        public void TextGoesIntoTheHtmlEscaped()
+        {
+            WebAppHelper helper = new WebAppHelper(PartsBook.Load());
+
+            Assert.Equal("&lt;b&gt;Tom&#39;s&lt;/b&gt;", helper.GetWebSafeText(1, 3, 1));
+            Assert.Equal("<option value='north'>north</option>\r\n<option value='east'>east</option>\r\n",
+                helper.GetOptions("list", 1, 1, 3, 1, 4, false));
+            // A "ddl" name carries the selected cell: sheet 01, row 00002, column 003 (south).
+            Assert.Equal("<option value='1'>north</option>\r\n<option value='2'>east</option>\r\n" +
+                "<option value='3'>south</option>\r\n<option value='4'>west</option>\r\n",
+                helper.GetOptions("ddl_01_00002_003", 1, 1, 3, 2, 4, true));
+            Assert.Contains("<option SELECTED value='south'>south</option>",
+                helper.GetOptions("ddl_01_00002_003", 1, 1, 3, 2, 4, false));
+        }
     }
 }
