@@ -388,11 +388,11 @@ namespace valrinex.kavachart.chart
 			}
 			if (span > 2)
 			{
-				if (months <= 12)
+				if (span <= 3)
 				{
 					span = 3;
 				}
-				else if (months <= 24)
+				else if (span <= 6)
 				{
 					span = 6;
 				}
