@@ -219,14 +219,17 @@ namespace Tests.Charts
 		public void ScrollingAreaScrollBarMovesTheVisibleWindow()
 		{
 			Write("area.txt", "1,2,3,4,5,6,7,8,9,10,11,12\n");
-			scrollingArea app = Init<scrollingArea>("dataURL=area.txt|scrollWindows=3|scrollStart=0|scrollIncrement=4");
+			scrollingArea app = Init<scrollingArea>("dataURL=area.txt|scrollWindows=3|scrollStart=0|scrollIncrement=5");
 			Assert.Equal(new[] { 1.0, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12 }, app.chart.getDatasets()[0].getYValues());
 			Assert.Same(app, app.getComponent(0).getParent());
-			app.myScrollbar.setValue(2);
-			app.myScrollbar.dispatchEvent(new java.awt.@event.AdjustmentEvent(app.myScrollbar, java.awt.@event.AdjustmentEvent.ADJUSTMENT_VALUE_CHANGED, java.awt.@event.AdjustmentEvent.TRACK, 2));
-			Paint(app);
-			Assert.Equal(8.0, app.chart.getXAxis().getAxisStart());
-			Assert.Equal(12.0, app.chart.getXAxis().getAxisEnd());
+			app.myScrollbar.setValue(1);
+			app.myScrollbar.dispatchEvent(new java.awt.@event.AdjustmentEvent(app.myScrollbar, java.awt.@event.AdjustmentEvent.ADJUSTMENT_VALUE_CHANGED, java.awt.@event.AdjustmentEvent.TRACK, 1));
+			Bitmap bmp = Paint(app);
+			Assert.Equal(5.0, app.chart.getXAxis().getAxisStart());
+			Assert.Equal(10.0, app.chart.getXAxis().getAxisEnd());
+			// The labels fall on the ticks, one per x unit; the area past x 10 is clipped at the plot's right edge.
+			Assert.Equal("6", ((Axis) app.chart.getXAxis()).getLabel(1));
+			Assert.Equal(0, Count(bmp, Gc.colors[0], 516, 60, 640, 340));
 		}
 
 		[Fact]

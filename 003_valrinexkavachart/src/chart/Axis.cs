@@ -27,7 +27,7 @@ namespace valrinex.kavachart.chart
 		public bool autoScale = true;
 		public bool logScaling;
 		public bool barScaling;
-		public int numLabels = 6;
+		public int numLabels = 5;
 		public int numMajTicks = 5;
 		public int numMinTicks = 10;
 		public int numGrids = 5;
