@@ -103,7 +103,11 @@ namespace Tests.Charts
 			StickBarChart sticks = new StickBarChart();
 			sticks.addDataset("East", Days(0, 1, 2, 3), East);
 			sticks.addDataset("West", Days(0, 1, 2, 3), West);
-			AssertLegend(Draw(sticks));
+			Bitmap st = Draw(sticks);
+			AssertLegend(st);
+			// Sticks are one-pixel lines, the second set's over the first's: the taller of each pair
+			// (5+7+12+8 = 32 of 12 units) covers about 770 pixels; bars would cover thousands.
+			Assert.InRange(Count(st, First, 128, 96, 513, 385) + Count(st, Second, 128, 96, 513, 385), 500, 1400);
 			Assert.True(sticks.getXAxis().getAxisStart() <= Days(0)[0]);
 			Assert.True(sticks.getXAxis().getAxisEnd() >= Days(3)[0]);
 		}

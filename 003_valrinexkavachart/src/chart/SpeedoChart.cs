@@ -590,6 +590,27 @@ namespace valrinex.kavachart.chart {
         }
 
         /// <summary>
+        /// A stick from the baseline to the value at the datum's x (its index under unit scaling):
+        /// a line, or a bar width pixels wide.
+        /// </summary>
+        public override void doBar(java.awt.Graphics g, double howWide, int whichSet, int whichBar, bool individualColors) {
+            Datum d = datasets[whichSet].getDataElementAt(whichBar);
+            java.awt.Point p1 = dataXfm.point(unitScaling ? whichBar : d.x, baseline);
+            java.awt.Point p2 = dataXfm.point(unitScaling ? whichBar : d.x, d.y);
+            Gc gc = individualColors && d.gc != null ? d.gc : datasets[whichSet].gc;
+            if (width <= 0) {
+                gc.drawLine(g, p1, p2);
+            } else {
+                p1.x -= width / 2;
+                p2.x = p1.x + width;
+                gc.fillRect(g, p1, p2);
+            }
+            if (useDisplayList && globals.useDisplayList) {
+                globals.displayList.addRectangle(d, p1, p2);
+            }
+        }
+
+        /// <summary>
         /// Drawn the same way as a flat bar.
         /// </summary>
         public override void doDBar(java.awt.Graphics g, double howWide, int whichSet, int whichBar, bool individualColors) {
