@@ -180,11 +180,20 @@ namespace valrinex.kavachart.parts
 					{
 						lineGc.drawSmartString(g, tcol, xoffset, 3, this.getLabelAngle(), fm, label);
 					}
+					else
+					{
+						endcol = 0;
+					}
 					while (startIndex < datasets[0].getData().size())
 					{
 						label = getLabel(startIndex);
 						tcol = whereOnAxis(startIndex, 1);
-						lineGc.drawSmartString(g, tcol, xoffset, 3, this.getLabelAngle(), fm, label);
+						// A label that would crowd the one before it (by the same clearance) is skipped.
+						if ((tcol - endcol) > 5)
+						{
+							lineGc.drawSmartString(g, tcol, xoffset, 3, this.getLabelAngle(), fm, label);
+							endcol = tcol + Utilities.doubleToInt(fm.stringWidth(label) * 1.5);
+						}
 						// getNextIndex relies on lastIteration from the previous call, so labels
 						// must be walked strictly forward from getFirstTransition.
 						startIndex = getNextIndex(startIndex);
@@ -233,9 +242,15 @@ namespace valrinex.kavachart.parts
 			{
 				labelFrequency++;
 				firstIndex = getFirstTransition(labelFrequency);
-				if (firstIndex >= size)
+				int nextIndex = firstIndex < size ? getNextIndex(firstIndex) : size;
+				// Fewer than two labels at the coarser frequency (a short span): the finer one
+				// stays, its crowded labels skipped as drawLabels draws them.
+				if (nextIndex >= size)
+				{
+					labelFrequency--;
 					break;
-				nextx = whereOnAxis(getNextIndex(firstIndex), 1);
+				}
+				nextx = whereOnAxis(nextIndex, 1);
 				first_w = whereOnAxis(firstIndex, 1) + fm.stringWidth(label);
 			}
 			lastLabel = -1;
