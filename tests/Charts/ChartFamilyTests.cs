@@ -103,7 +103,11 @@ namespace Tests.Charts
 			StickBarChart sticks = new StickBarChart();
 			sticks.addDataset("East", Days(0, 1, 2, 3), East);
 			sticks.addDataset("West", Days(0, 1, 2, 3), West);
-			AssertLegend(Draw(sticks));
+			Bitmap st = Draw(sticks);
+			AssertLegend(st);
+			// Sticks are one-pixel lines, the second set's over the first's: the taller of each pair
+			// (5+7+12+8 = 32 of 12 units) covers about 770 pixels; bars would cover thousands.
+			Assert.InRange(Count(st, First, 128, 96, 513, 385) + Count(st, Second, 128, 96, 513, 385), 500, 1400);
 			Assert.True(sticks.getXAxis().getAxisStart() <= Days(0)[0]);
 			Assert.True(sticks.getXAxis().getAxisEnd() >= Days(3)[0]);
 		}
@@ -159,6 +163,21 @@ namespace Tests.Charts
 			Assert.Equal(12, bars.getYAxis().getAxisEnd());
 			Assert.True(bars.getXAxis().getAxisStart() < Days(0)[0]);
 			Assert.Equal(25, columns.getYAxis().getAxisEnd());
+
+			// A year of monthly columns is padded a month each side and labelled by quarters, so
+			// the columns span most of the axis.
+			DateColumnChart monthly = new DateColumnChart();
+			double[] firsts = new double[12], values = new double[12];
+			for (int m = 0; m < 12; m++)
+			{
+				firsts[m] = new System.DateTimeOffset(new System.DateTime(2003, m + 1, 1, 0, 0, 0, System.DateTimeKind.Local)).ToUnixTimeMilliseconds();
+				values[m] = m + 1;
+			}
+			monthly.addDataset("Up", firsts, values);
+			Draw(monthly);
+			DateAxis months = (DateAxis) monthly.getXAxis();
+			Assert.Equal(3, months.stepSize);
+			Assert.True((firsts[11] - months.getAxisStart()) / (months.getAxisEnd() - months.getAxisStart()) > 0.8);
 		}
 
 		[Fact]
