@@ -29,11 +29,11 @@ namespace SoftwareFX.ChartFX.Lite
 			BackColor = Color.White;
 		}
 
-		/// <summary>Whether the tool bar strip is drawn above the chart.</summary>
+		/// <summary>Whether the chart's tool bar is shown; kept only, this stand-in has no tool bar.</summary>
 		public bool ToolBar
 		{
 			get { return toolBar; }
-			set { toolBar = value; Invalidate(); }
+			set { toolBar = value; }
 		}
 
 		/// <summary>The series legends, by series number.</summary>
@@ -75,9 +75,7 @@ namespace SoftwareFX.ChartFX.Lite
 			base.OnPaint(e);
 			Graphics g = e.Graphics;
 			int series = values.GetLength(0), points = values.GetLength(1);
-			Rectangle plot = new Rectangle(40, toolBar ? 28 : 10, Width - 50, Height - (toolBar ? 28 : 10) - 20 - 16 * series);
-			if (toolBar)
-				g.FillRectangle(SystemBrushes.Control, 0, 0, Width, 22);
+			Rectangle plot = new Rectangle(40, 10, Width - 50, Height - 30 - 16 * series);
 			g.DrawRectangle(Pens.Black, plot);
 			if (plot.Width <= 0 || plot.Height <= 0)
 				return;
