@@ -113,6 +113,14 @@ namespace java.util
         public int getHours() { return Local().get(Calendar.HOUR_OF_DAY); }
         public int getMinutes() { return Local().get(Calendar.MINUTE); }
         public int getSeconds() { return Local().get(Calendar.SECOND); }
+        // Java's deprecated local-time setters: year from 1900, month from 0; out-of-range values roll over.
+        private void SetLocal(int field, int value) { GregorianCalendar c = Local(); c.set(field, value); millis = c.getTimeInMillis(); }
+        public void setYear(int year) { SetLocal(Calendar.YEAR, year + 1900); }
+        public void setMonth(int month) { SetLocal(Calendar.MONTH, month); }
+        public void setDate(int date) { SetLocal(Calendar.DATE, date); }
+        public void setHours(int hours) { SetLocal(Calendar.HOUR_OF_DAY, hours); }
+        public void setMinutes(int minutes) { SetLocal(Calendar.MINUTE, minutes); }
+        public void setSeconds(int seconds) { SetLocal(Calendar.SECOND, seconds); }
         public bool before(Date when) { return millis < when.millis; }
         public bool after(Date when) { return millis > when.millis; }
         public int compareTo(object o) { return millis.CompareTo(((Date)o).millis); }
@@ -127,6 +135,8 @@ namespace java.util
 
     public abstract class Calendar : Cloneable
     {
+        /// <summary>Milliseconds since 1970 UTC, as Java's protected field.</summary>
+        protected long time;
         public const int ERA = 0, YEAR = 1, MONTH = 2, WEEK_OF_YEAR = 3, WEEK_OF_MONTH = 4, DATE = 5, DAY_OF_MONTH = 5,
             DAY_OF_YEAR = 6, DAY_OF_WEEK = 7, DAY_OF_WEEK_IN_MONTH = 8, AM_PM = 9, HOUR = 10, HOUR_OF_DAY = 11,
             MINUTE = 12, SECOND = 13, MILLISECOND = 14, ZONE_OFFSET = 15, DST_OFFSET = 16;
@@ -149,6 +159,9 @@ namespace java.util
         public abstract void setTimeZone(TimeZone zone);
 
         public Date getTime() { return new Date(getTimeInMillis()); }
+        /// <summary>Java computes the fields lazily; here they are always computed from time, so nothing is left to do.</summary>
+        protected void complete() { }
+        protected int internalGet(int field) { return get(field); }
         public void setTime(Date date) { setTimeInMillis(date.getTime()); }
         public void set(int year, int month, int date)
         {
@@ -169,6 +182,11 @@ namespace java.util
         }
         public bool before(object when) { return when is Calendar && getTimeInMillis() < ((Calendar)when).getTimeInMillis(); }
         public bool after(object when) { return when is Calendar && getTimeInMillis() > ((Calendar)when).getTimeInMillis(); }
+        private static readonly int[] Minimums = { 0, 1, 0, 1, 0, 1, 1, 1, -1, 0, 0, 0, 0, 0, 0 };
+        private static readonly int[] Maximums = { 1, 292278994, 11, 53, 6, 31, 366, 7, 6, 1, 11, 23, 59, 59, 999 };
+        /// <summary>The Gregorian calendar's smallest and largest value of a field (ERA to MILLISECOND).</summary>
+        public int getMinimum(int field) { return Minimums[field]; }
+        public int getMaximum(int field) { return Maximums[field]; }
         public virtual object clone() { return MemberwiseClone(); }
     }
 
@@ -179,19 +197,18 @@ namespace java.util
     public class GregorianCalendar : Calendar
     {
         private TimeZone zone = TimeZone.getDefault();
-        private long millis;
 
-        public GregorianCalendar() { millis = java.lang.System.currentTimeMillis(); }
+        public GregorianCalendar() { time = java.lang.System.currentTimeMillis(); }
         public GregorianCalendar(int year, int month, int date) : this(year, month, date, 0, 0, 0) { }
         public GregorianCalendar(int year, int month, int date, int hour, int minute) : this(year, month, date, hour, minute, 0) { }
         public GregorianCalendar(int year, int month, int date, int hour, int minute, int second)
         {
-            millis = FromLocal(Compose(year, month, date, hour, minute, second, 0));
+            time = FromLocal(Compose(year, month, date, hour, minute, second, 0));
         }
 
         private global::System.DateTime LocalTime()
         {
-            global::System.DateTime utc = Date.ToDateTime(millis);
+            global::System.DateTime utc = Date.ToDateTime(time);
             return global::System.TimeZoneInfo.ConvertTimeFromUtc(utc, zone.info);
         }
         private long FromLocal(global::System.DateTime local)
@@ -229,7 +246,7 @@ namespace java.util
                 case SECOND: return t.Second;
                 case MILLISECOND: return t.Millisecond;
                 case ZONE_OFFSET: return zone.getRawOffset();
-                case DST_OFFSET: return zone.getOffset(millis) - zone.getRawOffset();
+                case DST_OFFSET: return zone.getOffset(time) - zone.getRawOffset();
                 default: throw new ArrayIndexOutOfBoundsException(field);
             }
         }
@@ -240,6 +257,9 @@ namespace java.util
             int year = t.Year, month = t.Month - 1, day = t.Day, hour = t.Hour, minute = t.Minute, second = t.Second, milli = t.Millisecond;
             switch (field)
             {
+                case ERA:
+                    if (value != 1) throw new IllegalArgumentException("dates before year 1 are not supported");
+                    break;
                 case YEAR: year = value; break;
                 case MONTH: month = value; break;
                 case DATE: day = value; break;
@@ -257,10 +277,10 @@ namespace java.util
             {
                 // A day past the end of the new month rolls over, as in Java's lenient mode.
                 global::System.DateTime first = Compose(year, month, 1, hour, minute, second, milli);
-                millis = FromLocal(first.AddDays(day - 1));
+                time = FromLocal(first.AddDays(day - 1));
             }
             else
-                millis = FromLocal(Compose(year, month, day, hour, minute, second, milli));
+                time = FromLocal(Compose(year, month, day, hour, minute, second, milli));
         }
 
         public override void add(int field, int amount)
@@ -268,20 +288,20 @@ namespace java.util
             global::System.DateTime t = LocalTime();
             switch (field)
             {
-                case YEAR: millis = FromLocal(t.AddYears(amount)); break;
-                case MONTH: millis = FromLocal(t.AddMonths(amount)); break;
-                case WEEK_OF_YEAR: case WEEK_OF_MONTH: millis = FromLocal(t.AddDays(7 * amount)); break;
-                case DATE: case DAY_OF_YEAR: case DAY_OF_WEEK: millis = FromLocal(t.AddDays(amount)); break;
-                case HOUR: case HOUR_OF_DAY: millis += amount * 3600000L; break;
-                case MINUTE: millis += amount * 60000L; break;
-                case SECOND: millis += amount * 1000L; break;
-                case MILLISECOND: millis += amount; break;
+                case YEAR: time = FromLocal(t.AddYears(amount)); break;
+                case MONTH: time = FromLocal(t.AddMonths(amount)); break;
+                case WEEK_OF_YEAR: case WEEK_OF_MONTH: time = FromLocal(t.AddDays(7 * amount)); break;
+                case DATE: case DAY_OF_YEAR: case DAY_OF_WEEK: time = FromLocal(t.AddDays(amount)); break;
+                case HOUR: case HOUR_OF_DAY: time += amount * 3600000L; break;
+                case MINUTE: time += amount * 60000L; break;
+                case SECOND: time += amount * 1000L; break;
+                case MILLISECOND: time += amount; break;
                 default: throw new IllegalArgumentException("field " + field);
             }
         }
 
-        public override long getTimeInMillis() { return millis; }
-        public override void setTimeInMillis(long millis) { this.millis = millis; }
+        public override long getTimeInMillis() { return time; }
+        public override void setTimeInMillis(long millis) { time = millis; }
         public override TimeZone getTimeZone() { return zone; }
         public override void setTimeZone(TimeZone zone) { this.zone = zone; }
         public bool isLeapYear(int year) { return global::System.DateTime.IsLeapYear(year); }
