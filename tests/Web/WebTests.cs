@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Tests.Web
+{
+    /// <summary>
+    /// One web app served by web/serve.sh (nginx in front of fastcgi-mono-server4, both on 127.0.0.1 and free ports)
+    /// for the tests of one class; test.sh has built the app's bin/ already. Disposing stops the script, which stops
+    /// both servers.
+    /// </summary>
+    public abstract class WebHost : IDisposable
+    {
+        private readonly Process script;
+
+        /// <summary>The URL of the app's page, as the script prints it.</summary>
+        public readonly string PageUrl;
+
+        protected WebHost(string appFolder)
+        {
+            string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
+            ProcessStartInfo info = new ProcessStartInfo("bash", "web/serve.sh " + appFolder);
+            info.WorkingDirectory = root;
+            info.UseShellExecute = false;
+            info.RedirectStandardOutput = true;
+            info.EnvironmentVariables["SERVE_NO_BUILD"] = "1";
+            script = Process.Start(info);
+            PageUrl = script.StandardOutput.ReadLine();
+            if (PageUrl == null)
+            {
+                throw new InvalidOperationException("web/serve.sh " + appFolder + " did not start the host");
+            }
+        }
+
+        /// <summary>A client with its own cookies, so its requests share one session.</summary>
+        public HttpClient NewClient()
+        {
+            HttpClientHandler handler = new HttpClientHandler();
+            handler.CookieContainer = new CookieContainer();
+            return new HttpClient(handler);
+        }
+
+        public void Dispose()
+        {
+            // The script stops nginx and fastcgi-mono-server4 when it is terminated.
+            using (Process kill = Process.Start("kill", "-TERM " + script.Id))
+            {
+                kill.WaitForExit();
+            }
+            script.WaitForExit(10000);
+            script.Dispose();
+        }
+
+        public static string Get(HttpClient client, string url)
+        {
+            return client.GetStringAsync(url).Result;
+        }
+
+        /// <summary>Posts the page back with its hidden fields (__VIEWSTATE and the rest) and the given fields.</summary>
+        public static string PostBack(HttpClient client, string url, string page, IDictionary<string, string> fields)
+        {
+            Dictionary<string, string> form = new Dictionary<string, string>();
+            foreach (Match hidden in Regex.Matches(page, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+            {
+                form[hidden.Groups[1].Value] = WebUtility.HtmlDecode(hidden.Groups[2].Value);
+            }
+            foreach (KeyValuePair<string, string> field in fields)
+            {
+                form[field.Key] = field.Value;
+            }
+            HttpResponseMessage response = client.PostAsync(url, new FormUrlEncodedContent(form)).Result;
+            return response.Content.ReadAsStringAsync().Result;
+        }
+    }
+
+    public class ViewerHost : WebHost
+    {
+        public ViewerHost() : base("007_PrilaTroWebViewer")
+        {
+        }
+    }
+
+    public class WebViewerTests : IClassFixture<ViewerHost>
+    {
+        private readonly ViewerHost host;
+
+        public WebViewerTests(ViewerHost host)
+        {
+            this.host = host;
+        }
+
+        private const string TabStrip = "KDWebViewerControl1$TabStrip1";
+
+        /// <summary>The postback target of the link with the given text in the row with the given number.</summary>
+        private static string RowTarget(string page, string linkText, int row)
+        {
+            return Regex.Match(page, "__doPostBack\\(&#39;([^&]+)&#39;,&#39;&#39;\\)\">" + linkText + "</a>(&nbsp;<a[^>]*>Cancel</a>)?</td><td>" + row + "</td>").Groups[1].Value;
+        }
+
+        private static string Click(HttpClient client, string url, string page, string target)
+        {
+            return WebHost.PostBack(client, url, page,
+                new Dictionary<string, string> { { "__EVENTTARGET", target }, { "__EVENTARGUMENT", "" } });
+        }
+
+        [Fact]
+        public void ATabPerSheetAndChoosingATabShowsThatSheet()
+        {
+            using (HttpClient client = host.NewClient())
+            {
+                string url = host.PageUrl + "?fileName=TestBook.kdc";
+                string page = WebHost.Get(client, url);
+                // The selected tab is bold, the others are postback links.
+                Assert.Contains("<td><b>Sheet1</b></td>", page);
+                Assert.Contains("__doPostBack(&#39;" + TabStrip + "&#39;,&#39;1&#39;)\">Sheet2</a>", page);
+                Assert.Contains("<span>Apples</span>", page);
+
+                page = WebHost.PostBack(client, url, page,
+                    new Dictionary<string, string> { { "__EVENTTARGET", TabStrip }, { "__EVENTARGUMENT", "1" } });
+
+                Assert.Contains("<td><b>Sheet2</b></td>", page);
+                Assert.Contains("__doPostBack(&#39;" + TabStrip + "&#39;,&#39;0&#39;)\">Sheet1</a>", page);
+                Assert.Contains("<span>Rates as of January 2004</span>", page);
+                Assert.DoesNotContain("<span>Apples</span>", page);
+            }
+        }
+
+        [Fact]
+        public void UpdateOfARowShowsTheRecomputedFormulasAndCancelLeavesEditMode()
+        {
+            using (HttpClient client = host.NewClient())
+            {
+                string url = host.PageUrl + "?fileName=TestBook.kdc";
+                string page = WebHost.Get(client, url);
+
+                page = Click(client, url, page, RowTarget(page, "Edit", 2));
+                Assert.Contains(">Update</a>", page);
+                page = Click(client, url, page, RowTarget(page, "Cancel", 2));
+                Assert.DoesNotContain("type=\"text\"", page);
+
+                // Apples: quantity 10 becomes 20; its Total (B2*C2) and the Sums of row 5 follow.
+                page = Click(client, url, page, RowTarget(page, "Edit", 2));
+                string quantity = Regex.Match(page, "<input type=\"text\" value=\"10\" name=\"([^\"]+)\"").Groups[1].Value;
+                page = WebHost.PostBack(client, url, page, new Dictionary<string, string>
+                    { { "__EVENTTARGET", RowTarget(page, "Update", 2) }, { "__EVENTARGUMENT", "" }, { quantity, "20" } });
+
+                Assert.DoesNotContain("type=\"text\"", page);
+                Assert.Matches("<td>2</td><td><span>Apples</span></td><td><span>20</span></td><td><span>0.50</span></td><td><span[^>]*>10.00</span></td>", page);
+                Assert.Matches("<td>5</td><td><span>Sum</span></td><td><span[^>]*>36</span></td><td><span></span></td><td><span[^>]*>24.00</span></td>", page);
+            }
+        }
+
+        [Theory]
+        [InlineData("../009_PelnoTroPrilaTroSamples/TestBook.kdc")]
+        [InlineData("Missing.kdc")]
+        public void AWorkbookOutsideTheSiteOrMissingShowsErrorLoading(string fileName)
+        {
+            using (HttpClient client = host.NewClient())
+            {
+                string page = WebHost.Get(client, host.PageUrl + "?fileName=" + fileName);
+
+                Assert.Contains("Error Loading: ", page);
+                Assert.Contains("Please make sure that the .kdc file is valid.", page);
+                Assert.DoesNotContain("DataGrid1", page);
+            }
+        }
+    }
+}
