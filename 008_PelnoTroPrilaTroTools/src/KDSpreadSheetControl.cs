@@ -118,6 +118,10 @@ namespace PelnoTro.PrilaTro.Tools
 			// The engine is dropped before the tabs are removed, so any selection change raised
 			// while clearing is ignored by the handler.
 			kdcEngine = null;
+			// Focus leaves the grids first: Mono's TabControl moves focus out of a removed page
+			// before it drops that page's selection, and then fails reading the old page.
+			if (tabPages != null)
+				ActiveControl = bookTabCtrl;
 			bookTabCtrl.Controls.Clear();
 			tabPages = null;
 		}

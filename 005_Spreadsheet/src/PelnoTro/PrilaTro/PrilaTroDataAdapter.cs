@@ -105,10 +105,11 @@ namespace PelnoTro.PrilaTro
 		{
 			int rowsRead = 0;
 			int curSheetIndex = cEng.ActiveSheetIndex;
+			// The sheet is made active first, so its own size is read, not the caller's sheet's.
+			cEng.ActiveSheetIndex = sheetIndex;
 			int numRows = cEng.StaticMaxRow;
 			int numCols = cEng.StaticMaxCol;
 			dataTable.TableName = cEng.GetSheetName(sheetIndex);
-			cEng.ActiveSheetIndex = sheetIndex;
 
 			// Recalculates first so that formula cells are read with current results.
 			cEng.Recalc();
