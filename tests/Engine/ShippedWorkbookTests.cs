@@ -18,9 +18,9 @@ namespace Tests
         {
             CalcEngine engine = Load("002_PelnoTroPrilaTroDemosHelloWorld/HelloWorld.kdc");
             Assert.Equal("Hello World from PrilaTro", engine.getTextFromNamedCell("Const_TxtMsg"));
-            Assert.Equal("Hello World! The button was clicked 0 times.", engine.getTextFromNamedCell("OUT_TxtMsg"));
+            Assert.Equal("Clicked 0 times.", engine.getTextFromNamedCell("OUT_TxtMsg"));
             engine.setNumberInNamedCell("IN_ClickCount", 2);
-            Assert.Equal("Hello World! The button was clicked 2 times.", engine.getTextFromNamedCell("OUT_TxtMsg"));
+            Assert.Equal("Clicked 2 times.", engine.getTextFromNamedCell("OUT_TxtMsg"));
         }
 
         [Fact]

@@ -20,7 +20,7 @@ namespace Tests
                 increment.PerformClick();
 
                 Assert.Equal("2", form.Controls["kdcNumLbl"].Text);
-                Assert.Equal("Hello World! The button was clicked 2 times.", form.Controls["kdcTextLbl"].Text);
+                Assert.Equal("Clicked 2 times.", form.Controls["kdcTextLbl"].Text);
             }
         }
     }
