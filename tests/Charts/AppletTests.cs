@@ -141,6 +141,10 @@ namespace Tests.Charts
 			Assert.Null(sets[2]);
 			// The volume sticks are drawn in the second set's colour.
 			Assert.True(Count(Paint(app), Gc.colors[1], 0, 0, 640, 400) > 100);
+			// Each pane's y labels stand a label and a half high apart, not one per unit.
+			int height = java.awt.Toolkit.getDefaultToolkit().getFontMetrics(app.chart.getGlobals().getDefaultFont()).getHeight();
+			foreach (Axis y in new[] { (Axis) app.chart.getYAxis(), (Axis) ((FinComboChart) app.chart).stickYAxis })
+				Assert.True(y.whereOnAxis(1, 1) - y.whereOnAxis(0, 1) >= height * 3 / 2);
 		}
 
 		[Fact]

@@ -221,12 +221,26 @@ namespace valrinex.kavachart.chart
 				max = max + (max == 0 ? 1 : System.Math.Abs(max) * 0.5);
 				if (userAxisStart == null) min = min - (min == 0 ? 0 : System.Math.Abs(min) * 0.5);
 			}
-			double step = userStepSize != null ? userStepSize.doubleValue() : niceStep((max - min) / 10);
+			int most = mostIntervals();
+			double step = userStepSize != null ? userStepSize.doubleValue() : niceStep((max - min) / most);
+			while (userStepSize == null && System.Math.Ceiling(max / step - 1e-9) - System.Math.Floor(min / step + 1e-9) > most)
+				step = niceStep(step * 1.5);
 			axisStart = userAxisStart != null ? min : System.Math.Floor(min / step + 1e-9) * step;
 			axisEnd = userAxisEnd != null ? max : System.Math.Ceiling(max / step - 1e-9) * step;
 			int intervals = (int) System.Math.Round((axisEnd - axisStart) / step);
 			if (intervals < 1) intervals = 1;
 			setCounts(intervals);
+		}
+
+		/// <summary> At most ten intervals; on a side axis no more than fit with a label's height and
+		/// half as much again between labels, so a short axis is not crowded.</summary>
+		public virtual int mostIntervals()
+		{
+			if (isXAxis || side == BOTTOM || side == TOP || plotarea == null)
+				return 10;
+			setEnds();
+			int h = Toolkit.getDefaultToolkit().getFontMetrics(userLabelFont != null ? userLabelFont : globals.getDefaultFont()).getHeight();
+			return System.Math.Max(1, System.Math.Min(10, System.Math.Abs(endPoint.y - startPoint.y) / (3 * h / 2)));
 		}
 
 		/// <summary> The smallest of 1, 2, 5 times a power of ten not below raw.</summary>
