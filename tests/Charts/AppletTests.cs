@@ -180,7 +180,7 @@ namespace Tests.Charts
 		public void FinanceAppletBuildsCandlesAndBuySellMarkers()
 		{
 			WriteStock();
-			ChartApplet app = Init<ChartApplet>(StockParameters);
+			ChartApplet app = Init<ChartApplet>(StockParameters + "|titleString=Stock|topMargin=30");
 			Dataset[] sets = app.chart.getDatasets();
 			CandlestickDatum candle = (CandlestickDatum) sets[0].getDataElementAt(1);
 			Assert.Equal(new[] { 11.0, 13, 10, 12 }, new[] { candle.getOpen(), candle.getHigh(), candle.getLow(), candle.getClose() });
@@ -193,7 +193,11 @@ namespace Tests.Charts
 			Assert.Equal(-1.0, ((Datum) app.indicators.data.elementAt(0)).getY2());
 			Assert.Equal(2.0, ((Datum) app.indicators.data.elementAt(0)).getX());
 			Assert.Equal(1.0, ((Datum) app.indicators.data.elementAt(1)).getY2());
-			Assert.True(Count(Paint(app), Gc.colors[2], 0, 0, 640, 400) > 20);
+			Bitmap bmp = Paint(app);
+			Assert.True(Count(bmp, Gc.colors[2], 0, 0, 640, 400) > 20);
+			// The top margin keeps the legend (line samples in the set colours) below the title.
+			Assert.True(Count(bmp, java.awt.Color.black, 0, 0, 640, 30) > 5);
+			Assert.Equal(0, Count(bmp, Gc.colors[0], 0, 0, 640, 30) + Count(bmp, Gc.colors[2], 0, 0, 640, 30));
 		}
 
 		[Fact]
