@@ -41,6 +41,7 @@ namespace Tests.Charts
 			BarChart bars = new BarChart();
 			bars.addDataset("East", new double[] { 3, 7, 12 });
 			bars.addDataset("West", new double[] { 5, 2, 9 });
+			bars.getYAxis().setTitleString("Sales");
 			Bitmap b = Draw(bars);
 			// The value axis starts at zero (bar scaling) and ends on the round step above 12.
 			Assert.Equal(0, bars.getYAxis().getAxisStart());
@@ -55,6 +56,13 @@ namespace Tests.Charts
 			// 12 reaches the top of the plot area, 9 stays below three quarters of it.
 			Assert.True(Count(b, first, 384, 97, 512, 110) > 0);
 			Assert.Equal(0, Count(b, second, 448, 97, 512, 160));
+			// The y axis title, left of the labels, is turned upright: taller than it is wide.
+			Rectangle title = Rectangle.Empty;
+			for (int x = 0; x < 96; x++)
+				for (int y = 96; y < 384; y++)
+					if (b.GetPixel(x, y).ToArgb() == Color.Black.ToArgb())
+						title = title.IsEmpty ? new Rectangle(x, y, 1, 1) : Rectangle.Union(title, new Rectangle(x, y, 1, 1));
+			Assert.True(title.Height > 20 && title.Height > 2 * title.Width);
 
 			LineChart lines = new LineChart();
 			lines.addDataset("Up", new double[] { 0, 1, 2, 3 }, new double[] { 1, 2, 3, 4 });

@@ -289,15 +289,12 @@ namespace valrinex.kavachart.chart
 			}
 		}
 
-		/// <summary> The image the chart was last drawn into, as its painter set it.</summary>
-		public java.awt.Image image;
-		/// <summary> The rotator its painter gives the chart for text at an angle.</summary>
-		public IRotateString stringRotator;
-
-		public virtual java.awt.Image getImage() { return image; }
-		public virtual void setImage(java.awt.Image img) { image = img; }
-		public virtual IRotateString getStringRotator() { return stringRotator; }
-		public virtual void setStringRotator(IRotateString r) { stringRotator = r; }
+		/// <summary> The image the chart was last drawn into and the rotator for text at an angle, as
+		/// its painter set them; kept in the globals, where each Gc finds them.</summary>
+		public virtual java.awt.Image getImage() { return globals.image; }
+		public virtual void setImage(java.awt.Image img) { globals.image = img; }
+		public virtual IRotateString getStringRotator() { return globals.stringRotator; }
+		public virtual void setStringRotator(IRotateString r) { globals.stringRotator = r; }
 		public virtual int getWidth() { return globals.maxX; }
 		public virtual int getHeight() { return globals.maxY; }
 

@@ -80,12 +80,17 @@ namespace valrinex.kavachart.chart
 		
 		/// <summary> Draws str next to (startx, starty), y up from the bottom: centred below it
 		/// (Gc.keepBELOW), to its left (keepLEFT), centred above it (keepABOVE) or to its right
-		/// (keepRIGHT), centred vertically for the sides. Plain Graphics does not rotate text, so the
-		/// angle is not applied.</summary>
+		/// (keepRIGHT), centred vertically for the sides. Text at an angle (degrees counterclockwise)
+		/// is placed the same way by its turned box.</summary>
 		public static void  drawSmartString(java.awt.Graphics g, int startx, int starty, int alignment, int angle, java.awt.FontMetrics fm, System.String str, Globals globals)
 		{
 			if (str == null)
 				return;
+			if (angle != 0)
+			{
+				drawRotatedString(g, startx, globals.maxY - starty, alignment, angle, fm, str, globals);
+				return;
+			}
 			int w = fm.stringWidth(str);
 			int y = globals.maxY - starty;
 			switch (alignment)
@@ -95,6 +100,36 @@ namespace valrinex.kavachart.chart
 				case Gc.keepABOVE: g.drawString(str, startx - w / 2, y - fm.getDescent()); break;
 				default: g.drawString(str, startx, y + fm.getAscent() / 2); break;
 			}
+		}
+		
+		/// <summary> Plain Graphics does not rotate text: the painter's rotator turns it into the image
+		/// the chart is drawn into. A chart drawn straight into a Graphics has neither, so a
+		/// RotateString turns it into an image of the text's box, which is then drawn on g.</summary>
+		private static void  drawRotatedString(java.awt.Graphics g, int x, int y, int alignment, int angle, java.awt.FontMetrics fm, System.String str, Globals globals)
+		{
+			IRotateString r = globals.stringRotator;
+			java.awt.Panel owner = r == null ? new java.awt.Panel() : null;
+			if (owner != null)
+				r = new RotateString(owner);
+			r.setFont(g.getFont());
+			r.setColor(g.getColor());
+			java.awt.Rectangle box = r.getExtent(str, 0, 0, angle, fm);
+			if (alignment == Gc.keepBELOW || alignment == Gc.keepABOVE)
+				x -= box.width / 2;
+			else if (alignment == Gc.keepLEFT)
+				x -= box.width;
+			if (alignment == Gc.keepABOVE)
+				y -= box.height;
+			else if (alignment != Gc.keepBELOW)
+				y -= box.height / 2;
+			if (owner == null)
+			{
+				r.drawString(str, x - box.x, y - box.y, angle, globals.image);
+				return;
+			}
+			java.awt.Image img = owner.createImage(box.width, box.height);
+			r.drawString(str, -box.x, -box.y, angle, img);
+			g.drawImage(img, x, y, null);
 		}
 		
 		/// <summary> Draws str with its baseline at (x, y), y up from the bottom.</summary>

@@ -19,6 +19,10 @@ namespace valrinex.kavachart.chart
 		public bool useDisplayList;
 		public java.awt.Font defaultFont = Gc.defaultFont;
 		public ColorPalette colorPalette = new ColorPalette();
+		/// <summary> The rotator and the image the chart is drawn into, as its painter gives them
+		/// (Chart.setStringRotator, setImage); Gc draws text at an angle through them.</summary>
+		public IRotateString stringRotator;
+		public java.awt.Image image;
 
 		public Globals()
 		{

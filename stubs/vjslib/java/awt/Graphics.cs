@@ -230,7 +230,7 @@ namespace java.awt
 				Prepare().DrawLines(p, ToPoints(xPoints, yPoints, nPoints));
 		}
 
-		/// <summary>y is the baseline of the text, as in AWT.</summary>
+		/// <summary>y is the baseline of the text, as in AWT; one-bit on a surface that asks for it.</summary>
 		public virtual void drawString(string str, int x, int y)
 		{
 			if (string.IsNullOrEmpty(str))
@@ -239,7 +239,26 @@ namespace java.awt
 			float ascent = f.Size * f.FontFamily.GetCellAscent(f.Style) / f.FontFamily.GetEmHeight(f.Style);
 			using (System.Drawing.SolidBrush b = NewBrush())
 			using (System.Drawing.StringFormat format = FontMetrics.TextFormat())
-				Prepare().DrawString(str, f, b, x, y - ascent, format);
+			{
+				System.Drawing.Graphics g = Prepare();
+				if (g.TextRenderingHint != System.Drawing.Text.TextRenderingHint.SingleBitPerPixelGridFit)
+				{
+					g.DrawString(str, f, b, x, y - ascent, format);
+					return;
+				}
+				// libgdiplus smooths text whatever the hint, so one-bit text is made by hand: drawn into a
+				// mask, each pixel at least half covered is set in the colour and the rest left clear.
+				System.Drawing.SizeF size = g.MeasureString(str, f, System.Drawing.PointF.Empty, format);
+				using (System.Drawing.Bitmap mask = new System.Drawing.Bitmap((int)size.Width + 4, (int)size.Height + 4, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+				{
+					using (System.Drawing.Graphics mg = System.Drawing.Graphics.FromImage(mask))
+						mg.DrawString(str, f, b, 2, 2, format);
+					for (int i = 0; i < mask.Width; i++)
+						for (int j = 0; j < mask.Height; j++)
+							mask.SetPixel(i, j, mask.GetPixel(i, j).A >= 128 ? color.ToDrawing() : System.Drawing.Color.Transparent);
+					g.DrawImage(mask, new System.Drawing.Rectangle(x - 2, (int)System.Math.Round(y - ascent) - 2, mask.Width, mask.Height), 0, 0, mask.Width, mask.Height, System.Drawing.GraphicsUnit.Pixel);
+				}
+			}
 		}
 
 		/// <summary>Draws the image at its own size; transparent pixels leave the target as it was.</summary>
