@@ -96,7 +96,16 @@ namespace Tests.Charts
 				b.addDataset("East", East, Months);
 				b.addDataset("West", West);
 			}
-			Assert.Equal(0, Count(Draw(flat), First, 320, 60, 400, 95));
+			flat.getYAxis().setTitleString("Sales");
+			Bitmap f = Draw(flat);
+			Assert.Equal(0, Count(f, First, 320, 60, 400, 95));
+			// The y axis title, left of the labels, is turned upright: taller than it is wide.
+			Rectangle title = Rectangle.Empty;
+			for (int x = 0; x < 96; x++)
+				for (int y = 96; y < 384; y++)
+					if (f.GetPixel(x, y).ToArgb() == Color.Black.ToArgb())
+						title = title.IsEmpty ? new Rectangle(x, y, 1, 1) : Rectangle.Union(title, new Rectangle(x, y, 1, 1));
+			Assert.True(title.Height > 20 && title.Height > 2 * title.Width);
 			Assert.True(Count(Draw(deep), First, 320, 60, 400, 95) > 100);
 
 			// Sticks stand at their dates on a date axis that covers the first and the last date.

@@ -99,11 +99,11 @@ namespace Tests
 		public void CroppingProducesTheRegionClippedToTheImage()
 		{
 			MemoryIntRasterImage image = Numbered(4, 3);
-			JimiRasterImage crop = Jimi.createRasterImage(image.getCroppedImageProducer(1, 1, 2, 2));
+			JimiRasterImage crop = Jimi.createRasterImage(new CroppedRasterImageProducer(image, 1, 1, 2, 2));
 			Assert.Equal(2, crop.getWidth());
 			Assert.Equal(new[] { 5, 6, 9, 10 }, Array.ConvertAll(Grab(crop.getImageProducer(), 2, 2, out bool ok), p => p & 0xFFFFFF));
 
-			JimiRasterImage edge = Jimi.createRasterImage(image.getCroppedImageProducer(3, 2, 5, 5));
+			JimiRasterImage edge = Jimi.createRasterImage(new CroppedRasterImageProducer(image, 3, 2, 5, 5));
 			Assert.Equal(1, edge.getWidth());
 			Assert.Equal(1, edge.getHeight());
 		}

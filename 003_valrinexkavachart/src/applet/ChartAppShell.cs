@@ -71,34 +71,39 @@ public abstract class ChartAppShell : java.applet.Applet, GetParam, java.awt.@ev
         if (option != null) {
             this.readDataURL(option);
         }
-        option = this.getParameter("dwellUseLabelString");
-        if (option != null) {
-            this.dwellUseString = com.ms.vjsharp.lang.StringImpl.equalsIgnoreCase(option, "true");
-        }
-        option = this.getParameter("dwellUseXValue");
-        if (option != null) {
-            this.dwellUseXValue = com.ms.vjsharp.lang.StringImpl.equalsIgnoreCase(option, "true");
-        }
-        option = this.getParameter("dwellUseYValue");
-        if (option != null) {
-            this.dwellUseYValue = com.ms.vjsharp.lang.StringImpl.equalsIgnoreCase(option, "true");
-        }
-        option = this.getParameter("dwellLabelString");
-        if (option != null) {
-            this.dwellLabelString = option;
-        }
-        option = this.getParameter("dwellXString");
-        if (option != null) {
-            this.dwellXString = option;
-        }
-        option = this.getParameter("dwellYString");
-        if (option != null) {
-            this.dwellYString = option;
-        }
+        getDwellOptions(this, ref this.dwellUseString, ref this.dwellUseXValue, ref this.dwellUseYValue, ref this.dwellLabelString, ref this.dwellXString, ref this.dwellYString);
         // The display list records what is drawn where, for the dwell pop-up.
         this.chart.getGlobals().useDisplayList = true;
         this.chart.getGlobals().displayList = new DisplayList(this.chart.getGlobals());
         this.getMyOptions();
+    }
+
+    /// <summary>The dwell parameters (see above) into the given fields, for an applet or a bean.</summary>
+    public static void getDwellOptions(GetParam p, ref bool useString, ref bool useX, ref bool useY, ref string label, ref string x, ref string y) {
+        string option = p.getParameter("dwellUseLabelString");
+        if (option != null) {
+            useString = com.ms.vjsharp.lang.StringImpl.equalsIgnoreCase(option, "true");
+        }
+        option = p.getParameter("dwellUseXValue");
+        if (option != null) {
+            useX = com.ms.vjsharp.lang.StringImpl.equalsIgnoreCase(option, "true");
+        }
+        option = p.getParameter("dwellUseYValue");
+        if (option != null) {
+            useY = com.ms.vjsharp.lang.StringImpl.equalsIgnoreCase(option, "true");
+        }
+        option = p.getParameter("dwellLabelString");
+        if (option != null) {
+            label = option;
+        }
+        option = p.getParameter("dwellXString");
+        if (option != null) {
+            x = option;
+        }
+        option = p.getParameter("dwellYString");
+        if (option != null) {
+            y = option;
+        }
     }
 
     /// <summary>Reads the data block named by dataURL: one dataset per line.</summary>

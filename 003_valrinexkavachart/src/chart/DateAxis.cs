@@ -1081,9 +1081,6 @@ namespace valrinex.kavachart.chart
 			return this.dateFormat.format(this.tmpDate);
 		}
 		/// <summary>
-		/// Returns the actual period length of the magnitude passed in. </summary>
-		[com.ms.vjsharp.cor.JavaFlags(0)]
-		/// <summary>
 		/// The day, hour and minute steps for a span in milliseconds (the form SimpleDateAxis
 		/// overrides), through the forms above.</summary>
 		public virtual long getDayIncrement(long diff)
@@ -1098,6 +1095,9 @@ namespace valrinex.kavachart.chart
 		{
 			return this.getMinuteIncrement((int)(diff / DateAxis.oneMinute));
 		}
+		/// <summary>
+		/// Returns the actual period length of the magnitude passed in. </summary>
+		[com.ms.vjsharp.cor.JavaFlags(0)]
 		public virtual long getMsIncrement(long diff, long magnitude)
 		{
 			double temp;

@@ -431,9 +431,6 @@ namespace valrinex.kavachart.chart
 		}
 		
 		
-		/// <summary> Fills an arc about a specific center point (i.e., a pac-man mouth) in the 
-		/// polar coordinates, which would translate to pizza slices
-		/// </summary>
 		/// <summary> Draws a string with its baseline at (x, y), y up from the bottom.</summary>
 		public virtual void  drawString(java.awt.Graphics g, int x, int y, System.String str)
 		{
@@ -452,6 +449,9 @@ namespace valrinex.kavachart.chart
 			drawSmartString(g, x, y, alignment, (int) angle, fm, str);
 		}
 		
+		/// <summary> Fills an arc about a specific center point (i.e., a pac-man mouth) in the 
+		/// polar coordinates, which would translate to pizza slices
+		/// </summary>
 		public virtual void  fillArc(java.awt.Graphics g, java.awt.Point center, java.awt.Point heightWidth, int startAngle, int endAngle)
 		{
 			if (fillColor == TRANSPARENT)

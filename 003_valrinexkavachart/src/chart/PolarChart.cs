@@ -144,7 +144,7 @@ namespace valrinex.kavachart.chart
 				}
 			}
 		}
-		[global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
+		[System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
 		[JavaFlags(32770)]
 		private void  initFields()
 		{

@@ -63,30 +63,7 @@ public abstract class Bean : GetParam {
         if (option != null) {
             this.readDataURL(option);
         }
-        option = this.getParameter("dwellUseLabelString");
-        if (option != null) {
-            this.dwellUseString = com.ms.vjsharp.lang.StringImpl.equalsIgnoreCase(option, "true");
-        }
-        option = this.getParameter("dwellUseXValue");
-        if (option != null) {
-            this.dwellUseXValue = com.ms.vjsharp.lang.StringImpl.equalsIgnoreCase(option, "true");
-        }
-        option = this.getParameter("dwellUseYValue");
-        if (option != null) {
-            this.dwellUseYValue = com.ms.vjsharp.lang.StringImpl.equalsIgnoreCase(option, "true");
-        }
-        option = this.getParameter("dwellLabelString");
-        if (option != null) {
-            this.dwellLabelString = option;
-        }
-        option = this.getParameter("dwellXString");
-        if (option != null) {
-            this.dwellXString = option;
-        }
-        option = this.getParameter("dwellYString");
-        if (option != null) {
-            this.dwellYString = option;
-        }
+        valrinex.kavachart.applet.ChartAppShell.getDwellOptions(this, ref this.dwellUseString, ref this.dwellUseXValue, ref this.dwellUseYValue, ref this.dwellLabelString, ref this.dwellXString, ref this.dwellYString);
         this.getMyOptions();
     }
 

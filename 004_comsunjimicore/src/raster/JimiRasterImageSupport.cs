@@ -76,11 +76,6 @@ namespace com.sun.jimi.core.raster
 			return new CroppedRasterImageProducer(this, 0, 0, width, height);
 		}
 
-		public virtual ImageProducer getCroppedImageProducer(int x, int y, int cropWidth, int cropHeight)
-		{
-			return new CroppedRasterImageProducer(this, x, y, cropWidth, cropHeight);
-		}
-
 		/// <summary>
 		/// Sends the region (clipped to the image) to the consumer as a complete static image whose top left
 		/// corner is the region's.
