@@ -74,20 +74,6 @@ namespace Tests.Charts
 			return bmp;
 		}
 
-		// Pixels of the colour inside the rectangle [x0, x1) x [y0, y1).
-		private static int Count(Bitmap bmp, java.awt.Color c, int x0, int y0, int x1, int y1)
-		{
-			int n = 0;
-			for (int x = x0; x < x1; x++)
-				for (int y = y0; y < y1; y++)
-				{
-					Color p = bmp.GetPixel(x, y);
-					if (p.R == c.getRed() && p.G == c.getGreen() && p.B == c.getBlue())
-						n++;
-				}
-			return n;
-		}
-
 		private static double Day(int year, int month, int day)
 		{
 			// Local midnight, as a date format without a zone reads it.
@@ -107,8 +93,8 @@ namespace Tests.Charts
 			Assert.Null(sets[2]);
 			// Both lines are drawn inside the plot area.
 			Bitmap bmp = Paint(app);
-			Assert.True(Count(bmp, Gc.colors[0], 130, 80, 510, 320) > 50);
-			Assert.True(Count(bmp, Gc.colors[1], 130, 80, 510, 320) > 50);
+			Assert.True(ChartFamilyTests.Count(bmp, Gc.colors[0], 130, 80, 510, 320) > 50);
+			Assert.True(ChartFamilyTests.Count(bmp, Gc.colors[1], 130, 80, 510, 320) > 50);
 		}
 
 		[Fact]
@@ -123,8 +109,8 @@ namespace Tests.Charts
 			Bitmap bmp = Paint(app);
 			int left = (int) (app.chart.getPlotarea().getLlX() * 640), right = (int) (app.chart.getPlotarea().getUrX() * 640);
 			int quarter = (right - left) / 4;
-			Assert.True(Count(bmp, Gc.colors[0], left + 5, 60, left + quarter - 5, 340) > 10);
-			Assert.Equal(0, Count(bmp, Gc.colors[0], left + quarter * 3 / 2, 60, left + quarter * 5 / 2, 340));
+			Assert.True(ChartFamilyTests.Count(bmp, Gc.colors[0], left + 5, 60, left + quarter - 5, 340) > 10);
+			Assert.Equal(0, ChartFamilyTests.Count(bmp, Gc.colors[0], left + quarter * 3 / 2, 60, left + quarter * 5 / 2, 340));
 		}
 
 		[Fact]
@@ -140,7 +126,7 @@ namespace Tests.Charts
 			Assert.Equal(double.NegativeInfinity, sets[1].getDataElementAt(0).getY2());
 			Assert.Null(sets[2]);
 			// The volume sticks are drawn in the second set's colour.
-			Assert.True(Count(Paint(app), Gc.colors[1], 0, 0, 640, 400) > 100);
+			Assert.True(ChartFamilyTests.Count(Paint(app), Gc.colors[1], 0, 0, 640, 400) > 100);
 			// Each pane's y labels stand a label and a half high apart, not one per unit.
 			int height = java.awt.Toolkit.getDefaultToolkit().getFontMetrics(app.chart.getGlobals().getDefaultFont()).getHeight();
 			foreach (Axis y in new[] { (Axis) app.chart.getYAxis(), (Axis) ((FinComboChart) app.chart).stickYAxis })
@@ -163,7 +149,7 @@ namespace Tests.Charts
 			Bitmap bmp = Paint(app);
 			Assert.True(app.chart.getYAxis().getAxisStart() <= Day(2003, 1, 6));
 			Assert.True(app.chart.getYAxis().getAxisEnd() >= Day(2003, 4, 25));
-			Assert.True(Count(bmp, Gc.colors[1], 130, 80, 510, 320) > 500);
+			Assert.True(ChartFamilyTests.Count(bmp, Gc.colors[1], 130, 80, 510, 320) > 500);
 		}
 
 		private const string StockParameters = "dataURL=stock.csv|inputDateFormat=yyyy-MM-dd|dataset0Type=candle|dataset1Type=stick|dataset1Window=1"
@@ -194,10 +180,10 @@ namespace Tests.Charts
 			Assert.Equal(2.0, ((Datum) app.indicators.data.elementAt(0)).getX());
 			Assert.Equal(1.0, ((Datum) app.indicators.data.elementAt(1)).getY2());
 			Bitmap bmp = Paint(app);
-			Assert.True(Count(bmp, Gc.colors[2], 0, 0, 640, 400) > 20);
+			Assert.True(ChartFamilyTests.Count(bmp, Gc.colors[2], 0, 0, 640, 400) > 20);
 			// The top margin keeps the legend (line samples in the set colours) below the title.
-			Assert.True(Count(bmp, java.awt.Color.black, 0, 0, 640, 30) > 5);
-			Assert.Equal(0, Count(bmp, Gc.colors[0], 0, 0, 640, 30) + Count(bmp, Gc.colors[2], 0, 0, 640, 30));
+			Assert.True(ChartFamilyTests.Count(bmp, java.awt.Color.black, 0, 0, 640, 30) > 5);
+			Assert.Equal(0, ChartFamilyTests.Count(bmp, Gc.colors[0], 0, 0, 640, 30) + ChartFamilyTests.Count(bmp, Gc.colors[2], 0, 0, 640, 30));
 		}
 
 		[Fact]
@@ -219,7 +205,7 @@ namespace Tests.Charts
 			{
 				Assert.Equal(640, png.Width);
 				// The end value of the average (10.50) is written in its line colour right of the plot.
-				Assert.True(Count(png, Gc.colors[2], 500, 0, 640, 400) > 10);
+				Assert.True(ChartFamilyTests.Count(png, Gc.colors[2], 500, 0, 640, 400) > 10);
 			}
 		}
 
@@ -237,7 +223,7 @@ namespace Tests.Charts
 			Assert.Equal(10.0, app.chart.getXAxis().getAxisEnd());
 			// The labels fall on the ticks, one per x unit; the area past x 10 is clipped at the plot's right edge.
 			Assert.Equal("6", ((Axis) app.chart.getXAxis()).getLabel(1));
-			Assert.Equal(0, Count(bmp, Gc.colors[0], 516, 60, 640, 340));
+			Assert.Equal(0, ChartFamilyTests.Count(bmp, Gc.colors[0], 516, 60, 640, 340));
 		}
 
 		[Fact]
@@ -245,8 +231,8 @@ namespace Tests.Charts
 		{
 			simpleChart app = Init<simpleChart>("unused=0");
 			Bitmap bmp = Paint(app);
-			Assert.True(Count(bmp, Gc.colors[0], 0, 0, 640, 400) > 1000);
-			Assert.True(Count(bmp, Gc.colors[1], 0, 0, 640, 400) > 1000);
+			Assert.True(ChartFamilyTests.Count(bmp, Gc.colors[0], 0, 0, 640, 400) > 1000);
+			Assert.True(ChartFamilyTests.Count(bmp, Gc.colors[1], 0, 0, 640, 400) > 1000);
 		}
 
 		[Fact]

@@ -41,7 +41,7 @@ namespace Tests.Charts
 		}
 
 		// Counts the pixels of one colour (null: any dark pixel, i.e. text and lines) in a rectangle.
-		private static int Count(Bitmap bmp, java.awt.Color c, int x0, int y0, int x1, int y1)
+		internal static int Count(Bitmap bmp, java.awt.Color c, int x0, int y0, int x1, int y1)
 		{
 			int n = 0;
 			for (int x = x0; x < x1; x++)

@@ -22,15 +22,7 @@ namespace valrinex.kavachart.chart
 		{
 			if (g == null)
 				return;
-			buildDataXfm();
-			numDatasets = datasetsInUse();
-			if (doClip)
-			{
-				g = g.create();
-				java.awt.Point ll = plotarea.transform.point(plotarea.llX, plotarea.llY);
-				java.awt.Point ur = plotarea.transform.point(plotarea.urX, plotarea.urY);
-				g.clipRect(ll.x, globals.maxY - ur.y, ur.x - ll.x, ur.y - ll.y);
-			}
+			g = prepare(g);
 			double floor = yAxis.getLogScaling() ? System.Math.Pow(10, yAxis.getAxisStart()) : yAxis.getAxisStart() < 0 && yAxis.getAxisEnd() > 0 ? 0 : yAxis.getAxisStart();
 			double[] below = null;
 			for (int i = 0; i < numDatasets; i++)

@@ -5,7 +5,7 @@ namespace valrinex.kavachart.chart
 	public partial class Bar
 	{
 		// The data corners of a bar: its cluster slot on x, baseline to value on y.
-		private void barCorners(double howWide, int whichSet, int whichBar, out double x1, out double x2, out Datum d)
+		protected void barCorners(double howWide, int whichSet, int whichBar, out double x1, out double x2, out Datum d)
 		{
 			double baseWidth = 0.5 * observationDelta * clusterWidth;
 			d = datasets[whichSet].getDataElementAt(whichBar);

@@ -29,10 +29,9 @@ namespace valrinex.kavachart.chart
 
 		public override void doBar(java.awt.Graphics g, double howWide, int whichSet, int whichBar, bool individualColors)
 		{
-			double baseWidth = 0.5 * observationDelta * clusterWidth;
-			Datum d = datasets[whichSet].getDataElementAt(whichBar);
-			double y1 = unitScaling ? whichBar - baseWidth + howWide * whichSet : d.x - baseWidth + howWide * observationDelta * whichSet;
-			double y2 = y1 + howWide * observationDelta;
+			double y1, y2;
+			Datum d;
+			barCorners(howWide, whichSet, whichBar, out y1, out y2, out d);
 			double low = d.y2 != System.Double.NegativeInfinity ? d.y2 : baseline;
 			java.awt.Point p1 = dataXfm.point(low, y1);
 			java.awt.Point p2 = dataXfm.point(d.y, y2);

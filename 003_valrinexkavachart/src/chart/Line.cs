@@ -51,8 +51,13 @@ namespace valrinex.kavachart.chart
 
 		public override void draw(java.awt.Graphics g)
 		{
-			if (g == null)
-				return;
+			if (g != null)
+				doLines(prepare(g), false);
+		}
+
+		/// <summary> Builds the transform and counts the sets; g clipped to the plot area when doClip.</summary>
+		public virtual java.awt.Graphics prepare(java.awt.Graphics g)
+		{
 			buildDataXfm();
 			numDatasets = datasetsInUse();
 			if (doClip)
@@ -62,7 +67,7 @@ namespace valrinex.kavachart.chart
 				java.awt.Point ur = plotarea.transform.point(plotarea.urX, plotarea.urY);
 				g.clipRect(ll.x, globals.maxY - ur.y, ur.x - ll.x, ur.y - ll.y);
 			}
-			doLines(g, false);
+			return g;
 		}
 
 		/// <summary> Lines of every set (back to front in 3D), then markers and labels.</summary>
