@@ -35,47 +35,18 @@ protected internal Criterion(CalcValue criteria)
 				if (criteria.GetValueType() == 4)
 				{
 						string text = criteria.AsText();
-						int length = 0;
-						if (text.StartsWith("<>", StringComparison.Ordinal))
+						// Two-character operators are tried before the one-character ones they start with.
+						string[] prefixes = { "<>", "<=", ">=", "<", ">", "=" };
+						int[] operators = { NotEqual, LessOrEqual, GreaterOrEqual, LessThan, GreaterThan, Equal };
+						for (int index = 0; index < prefixes.Length; index++)
 						{
-								Operator = NotEqual;
-								length = 2;
-						}
-						else if (text.StartsWith("<=", StringComparison.Ordinal))
-						{
-								Operator = LessOrEqual;
-								length = 2;
-						}
-						else if (text.StartsWith(">=", StringComparison.Ordinal))
-						{
-								Operator = GreaterOrEqual;
-								length = 2;
-						}
-						else if (text.StartsWith("<", StringComparison.Ordinal))
-						{
-								Operator = LessThan;
-								length = 1;
-						}
-						else if (text.StartsWith(">", StringComparison.Ordinal))
-						{
-								Operator = GreaterThan;
-								length = 1;
-						}
-						else if (text.StartsWith("=", StringComparison.Ordinal))
-						{
-								length = 1;
-						}
-						if (length > 0)
-						{
-								string rest = text.Substring(length);
-								double number;
-								if (double.TryParse(rest, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out number))
+								if (text.StartsWith(prefixes[index], StringComparison.Ordinal))
 								{
-										Operand = new CalcValue(number);
-								}
-								else
-								{
-										Operand = new CalcValue(rest);
+										Operator = operators[index];
+										string rest = text.Substring(prefixes[index].Length);
+										double number;
+										Operand = double.TryParse(rest, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out number) ? new CalcValue(number) : new CalcValue(rest);
+										break;
 								}
 						}
 				}
