@@ -57,14 +57,9 @@ public partial class Workbook {
    /// kept for reset, as the setters keep it.
    /// </summary>
    private void ClearCellOf(Worksheet sheet, int row, int col) {
-      Cell cell = sheet.GetOrCreateCell(row, col);
-      if (!sheet.originalCells.containsKey(cell)) {
-         sheet.originalCells.put(cell, cell.GetMarkedValue().MemberwiseClone());
-      }
-      cell.ClearFormula();
       // Set as a result, so that the emptied cell counts as changed and saveState keeps it.
-      cell.SetValueResult(new CalcValue());
-      this.IncrementRevision();
+      sheet.SetCell(row, col, new CalcValue());
+      sheet.GetOrCreateCell(row, col).ClearFormula();
    }
 
    public override void clearCell(int row, int col) {
