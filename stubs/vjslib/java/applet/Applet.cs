@@ -20,11 +20,8 @@ namespace java.applet
 
 		public void setStub(AppletStub stub) { this.stub = stub; }
 
-		public virtual bool isActive() { return stub != null && stub.isActive(); }
-
 		public virtual string getParameter(string name) { return stub == null ? null : stub.getParameter(name); }
 		public virtual java.net.URL getDocumentBase() { return stub == null ? null : stub.getDocumentBase(); }
-		public virtual java.net.URL getCodeBase() { return stub == null ? null : stub.getCodeBase(); }
 
 		public virtual java.awt.Image getImage(java.net.URL url) { return getToolkit().getImage(url); }
 

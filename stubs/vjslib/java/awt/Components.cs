@@ -34,10 +34,8 @@ namespace java.awt
 
 		public virtual Rectangle getBounds() { return new Rectangle(x, y, width, height); }
 		public virtual void setSize(int width, int height) { setBounds(x, y, width, height); }
-		public virtual void setSize(Dimension d) { setSize(d.width, d.height); }
 		public virtual Dimension getSize() { return new Dimension(width, height); }
 		public virtual void setLocation(int x, int y) { setBounds(x, y, width, height); }
-		public virtual Point getLocation() { return new Point(x, y); }
 
 		public virtual void setVisible(bool b) { visible = b; }
 		public virtual bool isVisible() { return visible; }
@@ -130,7 +128,6 @@ namespace java.awt
 		}
 
 		public virtual void addMouseListener(MouseListener l) { if (l != null) mouseListeners.Add(l); }
-		public virtual void removeMouseListener(MouseListener l) { mouseListeners.Remove(l); }
 
 		/// <summary>Delivers an event to this component's listeners.</summary>
 		public void dispatchEvent(AWTEvent e)
@@ -187,12 +184,9 @@ namespace java.awt
 				comp.parent = null;
 		}
 
-		public virtual int getComponentCount() { return children.Count; }
 		public virtual Component getComponent(int n) { return children[n]; }
-		public virtual Component[] getComponents() { return children.ToArray(); }
 
 		public virtual void setLayout(LayoutManager mgr) { layout = mgr; }
-		public virtual LayoutManager getLayout() { return layout; }
 
 		public virtual Insets getInsets() { return new Insets(0, 0, 0, 0); }
 
@@ -231,7 +225,6 @@ namespace java.awt
 		public override bool isShowing() { return isVisible(); }
 
 		public virtual void addWindowListener(WindowListener l) { if (l != null) windowListeners.Add(l); }
-		public virtual void removeWindowListener(WindowListener l) { windowListeners.Remove(l); }
 
 		/// <summary>Showing paints the window into its backing image; the first show reports windowOpened.</summary>
 		public override void setVisible(bool b)
@@ -257,13 +250,6 @@ namespace java.awt
 			Graphics g = backing.getGraphics();
 			PrepareGraphics(g);
 			return g;
-		}
-
-		public virtual void dispose()
-		{
-			base.setVisible(false);
-			backing = null;
-			dispatchEvent(new WindowEvent(this, WindowEvent.WINDOW_CLOSED));
 		}
 
 		protected override void processEvent(AWTEvent e)
@@ -295,7 +281,6 @@ namespace java.awt
 	public class Frame : Window
 	{
 		private string title;
-		private bool resizable = true;
 
 		public Frame() : this("") { }
 
@@ -303,11 +288,6 @@ namespace java.awt
 		{
 			this.title = title;
 		}
-
-		public virtual string getTitle() { return title; }
-		public virtual void setTitle(string title) { this.title = title; }
-		public virtual bool isResizable() { return resizable; }
-		public virtual void setResizable(bool resizable) { this.resizable = resizable; }
 	}
 
 	/// <summary>setVisible does not block for a modal dialog: there is no user to close it.</summary>
@@ -318,8 +298,6 @@ namespace java.awt
 		private bool resizable = true;
 
 		public Dialog(Frame parent) : this(parent, "", false) { }
-		public Dialog(Frame parent, bool modal) : this(parent, "", modal) { }
-		public Dialog(Frame parent, string title) : this(parent, title, false) { }
 
 		public Dialog(Frame parent, string title, bool modal) : base(parent)
 		{
@@ -327,10 +305,7 @@ namespace java.awt
 			this.modal = modal;
 		}
 
-		public virtual string getTitle() { return title; }
 		public virtual void setTitle(string title) { this.title = title; }
-		public virtual bool isModal() { return modal; }
-		public virtual bool isResizable() { return resizable; }
 		public virtual void setResizable(bool resizable) { this.resizable = resizable; }
 	}
 
@@ -343,7 +318,6 @@ namespace java.awt
 		private int alignment;
 
 		public Label() : this("", LEFT) { }
-		public Label(string text) : this(text, LEFT) { }
 
 		public Label(string text, int alignment)
 		{
@@ -351,15 +325,12 @@ namespace java.awt
 			this.alignment = alignment;
 		}
 
-		public virtual string getText() { return text; }
-
 		public virtual void setText(string text)
 		{
 			this.text = text;
 			repaint();
 		}
 
-		public virtual int getAlignment() { return alignment; }
 		public virtual void setAlignment(int alignment) { this.alignment = alignment; }
 
 		/// <summary>Draws the text on one line, centred vertically and placed by the alignment.</summary>
@@ -389,8 +360,6 @@ namespace java.awt
 			this.label = label;
 		}
 
-		public virtual string getLabel() { return label; }
-
 		public virtual void setLabel(string label)
 		{
 			this.label = label;
@@ -399,10 +368,8 @@ namespace java.awt
 
 		/// <summary>The command defaults to the label.</summary>
 		public virtual string getActionCommand() { return actionCommand ?? label; }
-		public virtual void setActionCommand(string command) { actionCommand = command; }
 
 		public virtual void addActionListener(ActionListener l) { if (l != null) actionListeners.Add(l); }
-		public virtual void removeActionListener(ActionListener l) { actionListeners.Remove(l); }
 
 		protected override void processEvent(AWTEvent e)
 		{
@@ -461,13 +428,9 @@ namespace java.awt
 	public class Scrollbar : Component, Adjustable
 	{
 		public const int HORIZONTAL = 0;
-		public const int VERTICAL = 1;
 		private int orientation, value, visibleAmount, minimum, maximum;
 		private int unitIncrement = 1, blockIncrement = 10;
 		private readonly List<AdjustmentListener> adjustmentListeners = new List<AdjustmentListener>();
-
-		public Scrollbar() : this(VERTICAL) { }
-		public Scrollbar(int orientation) : this(orientation, 0, 10, 0, 100) { }
 
 		public Scrollbar(int orientation, int value, int visible, int minimum, int maximum)
 		{

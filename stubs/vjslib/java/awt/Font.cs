@@ -101,8 +101,6 @@ namespace java.awt
 			return designUnits * (double)f.Size / f.FontFamily.GetEmHeight(f.Style);
 		}
 
-		public virtual Font getFont() { return font; }
-
 		public virtual int getAscent()
 		{
 			System.Drawing.Font f = font.ToDrawing();

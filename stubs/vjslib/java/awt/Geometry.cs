@@ -8,7 +8,6 @@ namespace java.awt
 
 		public Point() { }
 		public Point(int x, int y) { this.x = x; this.y = y; }
-		public Point(Point p) { x = p.x; y = p.y; }
 
 		public virtual void translate(int dx, int dy) { x += dx; y += dy; }
 		public override bool Equals(object obj) { Point p = obj as Point; return p != null && p.x == x && p.y == y; }
@@ -21,9 +20,7 @@ namespace java.awt
 		public int width;
 		public int height;
 
-		public Dimension() { }
 		public Dimension(int width, int height) { this.width = width; this.height = height; }
-		public Dimension(Dimension d) { width = d.width; height = d.height; }
 
 		public override bool Equals(object obj) { Dimension d = obj as Dimension; return d != null && d.width == width && d.height == height; }
 		public override int GetHashCode() { return width * 31 + height; }
@@ -72,15 +69,6 @@ namespace java.awt
 		public int[] ypoints;
 
 		public Polygon() { xpoints = new int[4]; ypoints = new int[4]; }
-
-		public Polygon(int[] xpoints, int[] ypoints, int npoints)
-		{
-			this.npoints = npoints;
-			this.xpoints = new int[npoints];
-			this.ypoints = new int[npoints];
-			System.Array.Copy(xpoints, this.xpoints, npoints);
-			System.Array.Copy(ypoints, this.ypoints, npoints);
-		}
 
 		public virtual void addPoint(int x, int y)
 		{

@@ -162,14 +162,6 @@ namespace java.awt
 				Prepare().FillEllipse(b, x, y, width, height);
 		}
 
-		public virtual void drawOval(int x, int y, int width, int height)
-		{
-			if (width < 0 || height < 0)
-				return;
-			using (System.Drawing.Pen p = NewPen())
-				Prepare().DrawEllipse(p, x, y, width, height);
-		}
-
 		/// <summary>AWT angles are degrees counter-clockwise from 3 o'clock; System.Drawing turns clockwise.</summary>
 		public virtual void fillArc(int x, int y, int width, int height, int startAngle, int arcAngle)
 		{
@@ -182,14 +174,6 @@ namespace java.awt
 				else
 					Prepare().FillPie(b, x, y, width, height, -startAngle, -arcAngle);
 			}
-		}
-
-		public virtual void drawArc(int x, int y, int width, int height, int startAngle, int arcAngle)
-		{
-			if (width <= 0 || height <= 0 || arcAngle == 0)
-				return;
-			using (System.Drawing.Pen p = NewPen())
-				Prepare().DrawArc(p, x, y, width, height, -startAngle, -arcAngle);
 		}
 
 		private static System.Drawing.Point[] ToPoints(int[] xPoints, int[] yPoints, int nPoints)
@@ -212,22 +196,6 @@ namespace java.awt
 		public virtual void fillPolygon(Polygon p)
 		{
 			fillPolygon(p.xpoints, p.ypoints, p.npoints);
-		}
-
-		public virtual void drawPolygon(int[] xPoints, int[] yPoints, int nPoints)
-		{
-			if (nPoints < 2)
-				return;
-			using (System.Drawing.Pen p = NewPen())
-				Prepare().DrawPolygon(p, ToPoints(xPoints, yPoints, nPoints));
-		}
-
-		public virtual void drawPolyline(int[] xPoints, int[] yPoints, int nPoints)
-		{
-			if (nPoints < 2)
-				return;
-			using (System.Drawing.Pen p = NewPen())
-				Prepare().DrawLines(p, ToPoints(xPoints, yPoints, nPoints));
 		}
 
 		/// <summary>y is the baseline of the text, as in AWT; one-bit on a surface that asks for it.</summary>

@@ -8,10 +8,6 @@ namespace java.awt
 		public abstract Graphics getGraphics();
 		public abstract java.awt.image.ImageProducer getSource();
 
-		public virtual void flush()
-		{
-		}
-
 		/// <summary>The pixels as a bitmap, with everything drawn so far flushed into it.</summary>
 		internal abstract System.Drawing.Bitmap GetBitmap();
 	}
@@ -162,12 +158,6 @@ namespace java.awt
 
 		public virtual Image createImage(java.awt.image.ImageProducer producer) { return new DeferredImage(producer); }
 
-		/// <summary>Decodes a GIF, JPEG or PNG file when the image is first used.</summary>
-		public virtual Image getImage(string filename)
-		{
-			return new DeferredImage(() => Decode(System.IO.File.ReadAllBytes(filename)));
-		}
-
 		public virtual Image getImage(java.net.URL url)
 		{
 			return new DeferredImage(() =>
@@ -217,20 +207,6 @@ namespace java.awt
 			foreach (System.Collections.Generic.KeyValuePair<int, Image> entry in images)
 				if (entry.Key == id)
 					entry.Value.GetBitmap();
-		}
-
-		public virtual void waitForAll()
-		{
-			foreach (System.Collections.Generic.KeyValuePair<int, Image> entry in images)
-				entry.Value.GetBitmap();
-		}
-
-		public virtual bool isErrorID(int id)
-		{
-			foreach (System.Collections.Generic.KeyValuePair<int, Image> entry in images)
-				if (entry.Key == id && entry.Value is DeferredImage && ((DeferredImage)entry.Value).Failed)
-					return true;
-			return false;
 		}
 	}
 }

@@ -9,21 +9,13 @@ namespace java.io
 
     public class IOException : java.lang.Exception
     {
-        public IOException() { }
         public IOException(string message) : base(message) { }
         public IOException(string message, global::System.Exception cause) : base(message, cause) { }
     }
 
     public class FileNotFoundException : IOException
     {
-        public FileNotFoundException() { }
         public FileNotFoundException(string message) : base(message) { }
-    }
-
-    public class EOFException : IOException
-    {
-        public EOFException() { }
-        public EOFException(string message) : base(message) { }
     }
 
     public class File
@@ -35,36 +27,7 @@ namespace java.io
             if (path == null) throw new NullPointerException();
             this.path = path;
         }
-        public File(string parent, string child) : this(parent == null ? child : global::System.IO.Path.Combine(parent, child)) { }
-        public File(File parent, string child) : this(parent == null ? null : parent.path, child) { }
-
-        public string getName() { return global::System.IO.Path.GetFileName(path); }
         public string getPath() { return path; }
-        public string getAbsolutePath() { return global::System.IO.Path.GetFullPath(path); }
-        public string getCanonicalPath() { return global::System.IO.Path.GetFullPath(path); }
-        public string getParent()
-        {
-            string parent = global::System.IO.Path.GetDirectoryName(path);
-            return string.IsNullOrEmpty(parent) ? null : parent;
-        }
-        public bool exists() { return global::System.IO.File.Exists(path) || global::System.IO.Directory.Exists(path); }
-        public bool isDirectory() { return global::System.IO.Directory.Exists(path); }
-        public bool isFile() { return global::System.IO.File.Exists(path); }
-        public long length() { return isFile() ? new global::System.IO.FileInfo(path).Length : 0; }
-        public bool delete()
-        {
-            try
-            {
-                if (isDirectory()) global::System.IO.Directory.Delete(path);
-                else if (isFile()) global::System.IO.File.Delete(path);
-                else return false;
-                return true;
-            }
-            catch (global::System.Exception)
-            {
-                return false;
-            }
-        }
         public override string ToString() { return path; }
     }
 
@@ -88,12 +51,6 @@ namespace java.io
             return i;
         }
         public virtual int available() { return 0; }
-        public virtual long skip(long n)
-        {
-            long i = 0;
-            while (i < n && read() != -1) i++;
-            return i;
-        }
         public virtual void close() { }
         public virtual bool markSupported() { return false; }
         public virtual void mark(int readLimit) { }
@@ -191,7 +148,6 @@ namespace java.io
         private int pos, count, markPos = -1;
 
         public BufferedInputStream(InputStream @in) : base(@in) { }
-        public BufferedInputStream(InputStream @in, int size) : base(@in) { buffer = new sbyte[size]; }
 
         private bool Fill()
         {
@@ -234,40 +190,6 @@ namespace java.io
         {
             if (markPos < 0) throw new IOException("Resetting to invalid mark");
             pos = markPos;
-        }
-    }
-
-    public class DataInputStream : FilterInputStream
-    {
-        public DataInputStream(InputStream @in) : base(@in) { }
-
-        public int readInt()
-        {
-            int a = @in.read(), b = @in.read(), c = @in.read(), d = @in.read();
-            if ((a | b | c | d) < 0) throw new EOFException();
-            return (a << 24) | (b << 16) | (c << 8) | d;
-        }
-        public void readFully(sbyte[] b)
-        {
-            for (int done = 0; done < b.Length;)
-            {
-                int n = @in.read(b, done, b.Length - done);
-                if (n < 0) throw new EOFException();
-                done += n;
-            }
-        }
-        /// <summary>A line of bytes as Latin-1 text, without its end; null at the end of the stream.</summary>
-        public string readLine()
-        {
-            StringBuilder line = new StringBuilder();
-            int c = @in.read();
-            if (c == -1) return null;
-            while (c != -1 && c != '\n')
-            {
-                if (c != '\r') line.Append((char)c);
-                c = @in.read();
-            }
-            return line.ToString();
         }
     }
 
@@ -352,8 +274,6 @@ namespace java.io
             global::System.Array.Copy(buf, copy, count);
             return copy;
         }
-        public int size() { return count; }
-        public void reset() { count = 0; }
         public override string ToString() { return com.ms.vjsharp.lang.StringImpl.createString(buf, 0, count); }
     }
 
@@ -376,7 +296,6 @@ namespace java.io
         private readonly OutputStream target;
 
         public PrintStream(global::System.IO.Stream stream) { this.stream = stream; }
-        public PrintStream(OutputStream target) { this.target = target; }
 
         public override void write(int b)
         {
@@ -398,21 +317,7 @@ namespace java.io
                 stream.Flush();
             }
         }
-        public void print(string s) { Text(s ?? "null"); }
-        public void print(object o) { Text(com.ms.vjsharp.lang.StringImpl.valueOf(o)); }
-        public void print(char c) { Text(c.ToString()); }
-        public void print(int i) { Text(com.ms.vjsharp.lang.StringImpl.valueOf(i)); }
-        public void print(long l) { Text(com.ms.vjsharp.lang.StringImpl.valueOf(l)); }
-        public void print(double d) { Text(java.lang.Double.toString(d)); }
-        public void print(bool b) { Text(b ? "true" : "false"); }
-        public void println() { Text("\n"); }
         public void println(string s) { Text((s ?? "null") + "\n"); }
-        public void println(object o) { Text(com.ms.vjsharp.lang.StringImpl.valueOf(o) + "\n"); }
-        public void println(char c) { Text(c + "\n"); }
-        public void println(int i) { Text(com.ms.vjsharp.lang.StringImpl.valueOf(i) + "\n"); }
-        public void println(long l) { Text(com.ms.vjsharp.lang.StringImpl.valueOf(l) + "\n"); }
-        public void println(double d) { Text(java.lang.Double.toString(d) + "\n"); }
-        public void println(bool b) { Text((b ? "true" : "false") + "\n"); }
         public override void flush()
         {
             if (target != null) target.flush();
@@ -528,19 +433,8 @@ namespace java.io
     {
         public abstract void write(char[] cbuf, int off, int len);
         public virtual void write(string s) { write(s.ToCharArray(), 0, s.Length); }
-        public virtual void write(int c) { write(new char[] { (char)c }, 0, 1); }
         public virtual void flush() { }
         public virtual void close() { }
-    }
-
-    public class StringWriter : Writer
-    {
-        private readonly StringBuilder text = new StringBuilder();
-
-        public override void write(char[] cbuf, int off, int len) { text.Append(cbuf, off, len); }
-        public override void write(string s) { text.Append(s); }
-        public StringBuffer getBuffer() { return new StringBuffer(text.ToString()); }
-        public override string ToString() { return text.ToString(); }
     }
 
     public class FileWriter : Writer
@@ -559,7 +453,6 @@ namespace java.io
                 throw new IOException(name + " (" + e.Message + ")");
             }
         }
-        public FileWriter(File file) : this(file.getPath()) { }
 
         public override void write(char[] cbuf, int off, int len) { writer.Write(cbuf, off, len); }
         public override void write(string s) { writer.Write(s); }
@@ -599,9 +492,7 @@ namespace java.io
         public void wordChars(int low, int high) { for (int c = low; c <= high && c < 256; c++) types[c] |= ALPHA; }
         public void whitespaceChars(int low, int high) { for (int c = low; c <= high && c < 256; c++) types[c] = WHITESPACE; }
         public void ordinaryChars(int low, int high) { for (int c = low; c <= high && c < 256; c++) types[c] = 0; }
-        public void ordinaryChar(int c) { if (c >= 0 && c < 256) types[c] = 0; }
         public void eolIsSignificant(bool flag) { eolSignificant = flag; }
-        public void pushBack() { pushedBack = true; }
 
         private int Read()
         {

@@ -19,46 +19,12 @@ namespace java.lang
         public StringBuffer append(string s) { text.Append(s ?? "null"); return this; }
         public StringBuffer append(object o) { text.Append(com.ms.vjsharp.lang.StringImpl.valueOf(o)); return this; }
         public StringBuffer append(char c) { text.Append(c); return this; }
-        public StringBuffer append(char[] chars) { text.Append(chars); return this; }
-        public StringBuffer append(char[] chars, int offset, int len) { text.Append(chars, offset, len); return this; }
         public StringBuffer append(int i) { text.Append(i.ToString(CultureInfo.InvariantCulture)); return this; }
         public StringBuffer append(long l) { text.Append(l.ToString(CultureInfo.InvariantCulture)); return this; }
-        public StringBuffer append(float f) { text.Append(Float.toString(f)); return this; }
         public StringBuffer append(double d) { text.Append(Double.toString(d)); return this; }
         public StringBuffer append(bool b) { text.Append(b ? "true" : "false"); return this; }
-        public StringBuffer insert(int offset, string s) { text.Insert(offset, s ?? "null"); return this; }
         public StringBuffer insert(int offset, char c) { text.Insert(offset, c); return this; }
-        public StringBuffer reverse()
-        {
-            char[] chars = text.ToString().ToCharArray();
-            global::System.Array.Reverse(chars);
-            text.Length = 0;
-            text.Append(chars);
-            return this;
-        }
         public int length() { return text.Length; }
-        public char charAt(int index)
-        {
-            if (index < 0 || index >= text.Length)
-                throw new StringIndexOutOfBoundsException(index);
-            return text[index];
-        }
-        public void setCharAt(int index, char c)
-        {
-            if (index < 0 || index >= text.Length)
-                throw new StringIndexOutOfBoundsException(index);
-            text[index] = c;
-        }
-        public void setLength(int newLength)
-        {
-            if (newLength < 0)
-                throw new StringIndexOutOfBoundsException(newLength);
-            text.Length = newLength;
-        }
-        public StringBuffer deleteCharAt(int index) { text.Remove(index, 1); return this; }
-        public StringBuffer delete(int start, int end) { text.Remove(start, global::System.Math.Min(end, text.Length) - start); return this; }
-        public string substring(int start) { return text.ToString(start, text.Length - start); }
-        public string substring(int start, int end) { return text.ToString(start, end - start); }
         public string toString() { return text.ToString(); }
         public override string ToString() { return text.ToString(); }
     }
@@ -73,8 +39,6 @@ namespace java.lang
 
     public sealed class Integer : Number, Comparable
     {
-        public const int MAX_VALUE = int.MaxValue;
-        public const int MIN_VALUE = int.MinValue;
         private readonly int value;
 
         public Integer(int value) { this.value = value; }
@@ -89,10 +53,8 @@ namespace java.lang
             return (int)v;
         }
         public static Integer valueOf(string s) { return new Integer(parseInt(s)); }
-        public static Integer valueOf(int i) { return new Integer(i); }
         public static Integer valueOf(string s, int radix) { return new Integer(parseInt(s, radix)); }
         public static string toString(int i) { return i.ToString(CultureInfo.InvariantCulture); }
-        public static string toHexString(int i) { return global::System.Convert.ToString(i, 16); }
 
         public override int intValue() { return value; }
         public override long longValue() { return value; }
@@ -106,8 +68,6 @@ namespace java.lang
 
     public sealed class Long : Number
     {
-        public const long MAX_VALUE = long.MaxValue;
-        public const long MIN_VALUE = long.MinValue;
         private readonly long value;
 
         public Long(long value) { this.value = value; }
@@ -166,19 +126,12 @@ namespace java.lang
 
     public sealed class Double : Number, Comparable
     {
-        public const double MAX_VALUE = double.MaxValue;
-        public const double MIN_VALUE = double.Epsilon;
-        public const double NaN = double.NaN;
-        public const double POSITIVE_INFINITY = double.PositiveInfinity;
-        public const double NEGATIVE_INFINITY = double.NegativeInfinity;
         private readonly double value;
 
         public Double(double value) { this.value = value; }
-        public Double(string s) { value = parseDouble(s); }
 
         public static bool isNaN(double d) { return double.IsNaN(d); }
         public static bool isInfinite(double d) { return double.IsInfinity(d); }
-        public bool isNaN() { return double.IsNaN(value); }
 
         /// <summary>Java's parse: blanks around are ignored, a trailing d/D/f/F type letter is allowed.</summary>
         public static double parseDouble(string s)
@@ -199,7 +152,6 @@ namespace java.lang
             return d;
         }
         public static Double valueOf(string s) { return new Double(parseDouble(s)); }
-        public static Double valueOf(double d) { return new Double(d); }
 
         /// <summary>Java's spelling: the shortest digits that read back, plain from 10^-3 to 10^7, else d.dddE±n.</summary>
         public static string toString(double d)
@@ -251,15 +203,9 @@ namespace java.lang
 
     public sealed class Float : Number
     {
-        public const float MAX_VALUE = float.MaxValue;
         private readonly float value;
 
-        public Float(float value) { this.value = value; }
         public Float(double value) { this.value = (float)value; }
-        public Float(string s) { value = parseFloat(s); }
-
-        public static float parseFloat(string s) { return (float)Double.parseDouble(s); }
-        public static Float valueOf(string s) { return new Float(parseFloat(s)); }
         public static string toString(float f)
         {
             if (float.IsNaN(f) || float.IsInfinity(f) || f == 0) return Double.toString(f);
@@ -285,7 +231,6 @@ namespace java.lang
         public Boolean(string s) { value = s != null && s.Equals("true", global::System.StringComparison.OrdinalIgnoreCase); }
 
         public static Boolean valueOf(string s) { return new Boolean(s).value ? TRUE : FALSE; }
-        public static Boolean valueOf(bool b) { return b ? TRUE : FALSE; }
         public bool booleanValue() { return value; }
         public override bool Equals(object o) { return o is Boolean && ((Boolean)o).value == value; }
         public override int GetHashCode() { return value ? 1231 : 1237; }
@@ -299,18 +244,6 @@ namespace java.lang
         public Character(char value) { this.value = value; }
 
         public char charValue() { return value; }
-        public static bool isDigit(char c) { return char.IsDigit(c); }
-        public static bool isLetter(char c) { return char.IsLetter(c); }
-        public static bool isLetterOrDigit(char c) { return char.IsLetterOrDigit(c); }
-        public static bool isUpperCase(char c) { return char.IsUpper(c); }
-        public static bool isLowerCase(char c) { return char.IsLower(c); }
-        /// <summary>Java's whitespace: blanks and the separators, but not the no-break spaces.</summary>
-        public static bool isWhitespace(char c)
-        {
-            return c != '\u00A0' && c != '\u2007' && c != '\u202F' && (char.IsWhiteSpace(c) || (c >= '\u001C' && c <= '\u001F'));
-        }
-        public static char toUpperCase(char c) { return char.ToUpperInvariant(c); }
-        public static char toLowerCase(char c) { return char.ToLowerInvariant(c); }
         public static int digit(char c, int radix)
         {
             int d = c >= '0' && c <= '9' ? c - '0'
@@ -326,26 +259,20 @@ namespace java.lang
     public sealed class Math
     {
         public const double PI = global::System.Math.PI;
-        public const double E = global::System.Math.E;
         private static readonly global::System.Random random0 = new global::System.Random();
 
         private Math() { }
 
         public static double abs(double a) { return global::System.Math.Abs(a); }
-        public static float abs(float a) { return global::System.Math.Abs(a); }
-        public static int abs(int a) { return a == int.MinValue ? a : global::System.Math.Abs(a); }
         public static long abs(long a) { return a == long.MinValue ? a : global::System.Math.Abs(a); }
         public static double max(double a, double b) { return double.IsNaN(a) ? a : global::System.Math.Max(a, b); }
         public static double min(double a, double b) { return double.IsNaN(a) ? a : global::System.Math.Min(a, b); }
         public static int max(int a, int b) { return global::System.Math.Max(a, b); }
         public static int min(int a, int b) { return global::System.Math.Min(a, b); }
-        public static long max(long a, long b) { return global::System.Math.Max(a, b); }
-        public static long min(long a, long b) { return global::System.Math.Min(a, b); }
         public static double pow(double a, double b) { return global::System.Math.Pow(a, b); }
         public static double sqrt(double a) { return global::System.Math.Sqrt(a); }
         public static double floor(double a) { return global::System.Math.Floor(a); }
         public static double ceil(double a) { return global::System.Math.Ceiling(a); }
-        public static double rint(double a) { return global::System.Math.Round(a, global::System.MidpointRounding.ToEven); }
         /// <summary>Java's round: floor(a + 0.5), NaN to 0, saturating.</summary>
         public static long round(double a) { return com.ms.vjsharp.util.Utilities.doubleToLong(global::System.Math.Floor(a + 0.5)); }
         public static int round(float a) { return com.ms.vjsharp.util.Utilities.doubleToInt(global::System.Math.Floor(a + 0.5f)); }
@@ -353,18 +280,12 @@ namespace java.lang
         public static double log(double a) { return global::System.Math.Log(a); }
         public static double sin(double a) { return global::System.Math.Sin(a); }
         public static double cos(double a) { return global::System.Math.Cos(a); }
-        public static double tan(double a) { return global::System.Math.Tan(a); }
-        public static double asin(double a) { return global::System.Math.Asin(a); }
-        public static double acos(double a) { return global::System.Math.Acos(a); }
-        public static double atan(double a) { return global::System.Math.Atan(a); }
-        public static double atan2(double y, double x) { return global::System.Math.Atan2(y, x); }
         public static double random() { lock (random0) return random0.NextDouble(); }
     }
 
     public sealed class System
     {
         public static readonly java.io.PrintStream @out = new java.io.PrintStream(global::System.Console.OpenStandardOutput());
-        public static readonly java.io.PrintStream err = new java.io.PrintStream(global::System.Console.OpenStandardError());
         public static readonly java.io.InputStream @in = new java.io.InputStream.Wrapper(global::System.Console.OpenStandardInput());
 
         private System() { }
@@ -383,17 +304,6 @@ namespace java.lang
             global::System.Array.Copy(s, srcPos, d, destPos, length);
         }
         public static void gc() { global::System.GC.Collect(); }
-        public static string getProperty(string key) { return getProperty(key, null); }
-        public static string getProperty(string key, string def)
-        {
-            switch (key)
-            {
-                case "line.separator": return "\n";
-                case "file.separator": return global::System.IO.Path.DirectorySeparatorChar.ToString();
-                case "user.dir": return global::System.Environment.CurrentDirectory;
-                default: return global::System.Environment.GetEnvironmentVariable(key) ?? def;
-            }
-        }
     }
 
     public class Thread : Runnable
@@ -403,7 +313,6 @@ namespace java.lang
         private bool daemon;
 
         public Thread() { }
-        public Thread(Runnable target) { this.target = target; }
 
         public virtual void run()
         {
@@ -416,23 +325,6 @@ namespace java.lang
             thread.IsBackground = daemon;
             thread.Start();
         }
-        public void setDaemon(bool on) { daemon = on; }
-        public bool isAlive() { return thread != null && thread.IsAlive; }
-        public void join() { if (thread != null) thread.Join(); }
-        public void interrupt() { if (thread != null) thread.Interrupt(); }
-        public void setPriority(int priority) { }
-        public static void sleep(long millis)
-        {
-            try
-            {
-                global::System.Threading.Thread.Sleep((int)millis);
-            }
-            catch (global::System.Threading.ThreadInterruptedException)
-            {
-                throw new InterruptedException();
-            }
-        }
-        public static void yield() { global::System.Threading.Thread.Yield(); }
     }
 
     public class Runtime
@@ -444,7 +336,6 @@ namespace java.lang
         public static Runtime getRuntime() { return current; }
         public long totalMemory() { return global::System.Diagnostics.Process.GetCurrentProcess().WorkingSet64; }
         public long freeMemory() { return global::System.Math.Max(0, totalMemory() - global::System.GC.GetTotalMemory(false)); }
-        public void gc() { global::System.GC.Collect(); }
     }
 
     public sealed class Class
@@ -477,8 +368,6 @@ namespace java.lang
                 throw new InstantiationException(e.Message);
             }
         }
-        public string getName() { return type.FullName; }
-        public global::System.Type ToType() { return type; }
         public override bool Equals(object o) { return o is Class && ((Class)o).type == type; }
         public override int GetHashCode() { return type.GetHashCode(); }
         public override string ToString() { return (type.IsInterface ? "interface " : "class ") + type.FullName; }

@@ -3,7 +3,6 @@ namespace java.lang
 {
     public class NoClassDefFoundError : Error
     {
-        public NoClassDefFoundError() { }
         public NoClassDefFoundError(string message) : base(message) { }
     }
 }

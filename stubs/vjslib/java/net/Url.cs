@@ -6,7 +6,6 @@ namespace java.net
 {
     public class MalformedURLException : IOException
     {
-        public MalformedURLException() { }
         public MalformedURLException(string message) : base(message) { }
     }
 
@@ -26,12 +25,6 @@ namespace java.net
             uri = parsed;
         }
 
-        public string getProtocol() { return uri.Scheme; }
-        public string getHost() { return uri.Host; }
-        public int getPort() { return uri.IsDefaultPort ? -1 : uri.Port; }
-        public string getFile() { return uri.IsFile ? uri.LocalPath : uri.PathAndQuery; }
-        public string getPath() { return uri.IsFile ? uri.LocalPath : uri.AbsolutePath; }
-        public string getQuery() { return uri.Query.Length > 1 ? uri.Query.Substring(1) : null; }
         public string toExternalForm() { return uri.AbsoluteUri; }
 
         public InputStream openStream()

@@ -11,8 +11,6 @@ namespace java.text
         private readonly int errorOffset;
 
         public ParseException(string message, int errorOffset) : base(message) { this.errorOffset = errorOffset; }
-
-        public int getErrorOffset() { return errorOffset; }
     }
 
     public class ParsePosition
@@ -32,8 +30,6 @@ namespace java.text
         private readonly int field;
 
         public FieldPosition(int field) { this.field = field; }
-
-        public int getField() { return field; }
     }
 
     public sealed class DecimalFormatSymbols
@@ -49,16 +45,13 @@ namespace java.text
         }
 
         public char getDecimalSeparator() { return decimalSeparator; }
-        public void setDecimalSeparator(char c) { decimalSeparator = c; }
         public char getGroupingSeparator() { return groupingSeparator; }
-        public void setGroupingSeparator(char c) { groupingSeparator = c; }
     }
 
     public abstract class Format : Cloneable
     {
         public string format(object o) { return format(o, new StringBuffer(), new FieldPosition(0)).ToString(); }
         public abstract StringBuffer format(object o, StringBuffer toAppendTo, FieldPosition pos);
-        public virtual object clone() { return MemberwiseClone(); }
     }
 
     public abstract class NumberFormat : Format
@@ -66,10 +59,8 @@ namespace java.text
         public static NumberFormat getInstance() { return new DecimalFormat("#,##0.###"); }
         public static NumberFormat getInstance(Locale locale) { return new DecimalFormat("#,##0.###", new DecimalFormatSymbols(locale)); }
         public static NumberFormat getNumberInstance() { return getInstance(); }
-        public static NumberFormat getNumberInstance(Locale locale) { return getInstance(locale); }
         public static NumberFormat getPercentInstance() { return new DecimalFormat("#,##0%"); }
         public static NumberFormat getPercentInstance(Locale locale) { return new DecimalFormat("#,##0%", new DecimalFormatSymbols(locale)); }
-        public static NumberFormat getCurrencyInstance() { return getCurrencyInstance(Locale.getDefault()); }
         public static NumberFormat getCurrencyInstance(Locale locale)
         {
             string symbol = locale.Culture.NumberFormat.CurrencySymbol;
@@ -78,7 +69,6 @@ namespace java.text
         }
 
         public string format(double number) { return format(number, new StringBuffer(), new FieldPosition(0)).ToString(); }
-        public string format(long number) { return format((double)number, new StringBuffer(), new FieldPosition(0)).ToString(); }
         public override StringBuffer format(object o, StringBuffer toAppendTo, FieldPosition pos)
         {
             if (o is Number) return format(((Number)o).doubleValue(), toAppendTo, pos);
@@ -212,10 +202,7 @@ namespace java.text
         }
         public override int getMaximumFractionDigits() { return maxFrac; }
         public override int getMinimumFractionDigits() { return minFrac; }
-        public void setMinimumIntegerDigits(int digits) { minInt = digits; }
         public override void setGroupingUsed(bool used) { grouping = used; }
-        public DecimalFormatSymbols getDecimalFormatSymbols() { return symbols; }
-        public void setDecimalFormatSymbols(DecimalFormatSymbols symbols) { this.symbols = symbols; }
 
         public override StringBuffer format(double number, StringBuffer toAppendTo, FieldPosition pos)
         {
@@ -332,11 +319,10 @@ namespace java.text
 
     public abstract class DateFormat : Format
     {
-        public const int FULL = 0, LONG = 1, MEDIUM = 2, SHORT = 3, DEFAULT = 2;
+        public const int MEDIUM = 2, SHORT = 3, DEFAULT = 2;
         private static readonly string[] datePatterns = { "EEEE, MMMM d, yyyy", "MMMM d, yyyy", "MMM d, yyyy", "M/d/yy" };
         private static readonly string[] timePatterns = { "h:mm:ss a z", "h:mm:ss a z", "h:mm:ss a", "h:mm a" };
 
-        public static DateFormat getDateInstance() { return getDateInstance(DEFAULT); }
         public static DateFormat getDateInstance(int style) { return new SimpleDateFormat(datePatterns[style]); }
         public static DateFormat getDateInstance(int style, Locale locale) { return new SimpleDateFormat(datePatterns[style], locale); }
         public static DateFormat getTimeInstance() { return getTimeInstance(DEFAULT); }
@@ -378,7 +364,6 @@ namespace java.text
         private TimeZone zone = TimeZone.getDefault();
         private bool lenient = true;
 
-        public SimpleDateFormat() : this("M/d/yy h:mm a") { }
         public SimpleDateFormat(string pattern) : this(pattern, Locale.getDefault()) { }
         public SimpleDateFormat(string pattern, Locale locale)
         {
@@ -389,7 +374,6 @@ namespace java.text
         }
 
         public void applyPattern(string pattern) { this.pattern = pattern; }
-        public string toPattern() { return pattern; }
         public override void setTimeZone(TimeZone zone) { this.zone = zone; }
         public override TimeZone getTimeZone() { return zone; }
         public override void setLenient(bool lenient) { this.lenient = lenient; }

@@ -51,7 +51,6 @@ namespace java.util
 
         public Vector() { items = new List<object>(); }
         public Vector(int capacity) { items = new List<object>(capacity); }
-        public Vector(int capacity, int increment) : this(capacity) { }
 
         private void Check(int index, int bound)
         {
@@ -60,16 +59,8 @@ namespace java.util
         }
 
         public virtual int size() { return items.Count; }
-        public virtual bool isEmpty() { return items.Count == 0; }
         public virtual void addElement(object o) { items.Add(o); }
-        public virtual bool add(object o) { items.Add(o); return true; }
         public virtual object elementAt(int index) { Check(index, items.Count); return items[index]; }
-        public virtual object get(int index) { return elementAt(index); }
-        public virtual object firstElement()
-        {
-            if (items.Count == 0) throw new NoSuchElementException();
-            return items[0];
-        }
         public virtual object lastElement()
         {
             if (items.Count == 0) throw new NoSuchElementException();
@@ -86,14 +77,6 @@ namespace java.util
             return true;
         }
         public virtual void removeAllElements() { items.Clear(); }
-        public virtual void clear() { items.Clear(); }
-        public virtual void setSize(int newSize)
-        {
-            if (newSize < items.Count)
-                items.RemoveRange(newSize, items.Count - newSize);
-            while (items.Count < newSize)
-                items.Add(null);
-        }
         public virtual int indexOf(object o)
         {
             for (int i = 0; i < items.Count; i++)
@@ -102,14 +85,7 @@ namespace java.util
             return -1;
         }
         public virtual bool contains(object o) { return indexOf(o) >= 0; }
-        public virtual void copyInto(object[] array) { items.CopyTo(array, 0); }
         public virtual Enumeration elements() { return new ListEnumeration(items.ToArray()); }
-        public virtual object clone()
-        {
-            Vector copy = (Vector)MemberwiseClone();
-            copy.items = new List<object>(items);
-            return copy;
-        }
     }
 
     public class Stack : Vector
@@ -136,10 +112,8 @@ namespace java.util
         private Dictionary<object, object> map;
 
         public Hashtable() { map = new Dictionary<object, object>(); }
-        public Hashtable(int capacity) { map = new Dictionary<object, object>(capacity); }
 
         public virtual int size() { return map.Count; }
-        public virtual bool isEmpty() { return map.Count == 0; }
         public virtual object get(object key)
         {
             object value;
@@ -160,11 +134,6 @@ namespace java.util
             return old;
         }
         public virtual bool containsKey(object key) { return map.ContainsKey(key); }
-        public virtual bool contains(object value)
-        {
-            if (value == null) throw new NullPointerException();
-            return map.ContainsValue(value);
-        }
         public virtual void clear() { map.Clear(); }
         public virtual Enumeration keys() { return new ListEnumeration(new List<object>(map.Keys)); }
         public virtual Enumeration elements() { return new ListEnumeration(new List<object>(map.Values)); }
@@ -183,7 +152,6 @@ namespace java.util
         private readonly bool returnDelims;
         private int position;
 
-        public StringTokenizer(string text) : this(text, " \t\n\r\f", false) { }
         public StringTokenizer(string text, string delimiters) : this(text, delimiters, false) { }
         public StringTokenizer(string text, string delimiters, bool returnDelims)
         {
@@ -220,11 +188,6 @@ namespace java.util
             position = ScanToken(start);
             return text.Substring(start, position - start);
         }
-        public string nextToken(string delim)
-        {
-            delimiters = delim;
-            return nextToken();
-        }
         public int countTokens()
         {
             int count = 0;
@@ -234,37 +197,5 @@ namespace java.util
         }
         public bool hasMoreElements() { return hasMoreTokens(); }
         public object nextElement() { return nextToken(); }
-    }
-
-    /// <summary>Java's 48-bit linear congruential generator, so a seed gives Java's sequence.</summary>
-    public class Random
-    {
-        private long seed;
-
-        public Random() : this(java.lang.System.currentTimeMillis() ^ global::System.Diagnostics.Stopwatch.GetTimestamp()) { }
-        public Random(long seed) { setSeed(seed); }
-
-        public void setSeed(long seed) { this.seed = (seed ^ 0x5DEECE66DL) & ((1L << 48) - 1); }
-        protected int next(int bits)
-        {
-            seed = unchecked(seed * 0x5DEECE66DL + 0xBL) & ((1L << 48) - 1);
-            return (int)((ulong)seed >> (48 - bits));
-        }
-        public int nextInt() { return next(32); }
-        public int nextInt(int bound)
-        {
-            if (bound <= 0) throw new IllegalArgumentException("bound must be positive");
-            if ((bound & -bound) == bound)
-                return (int)((bound * (long)next(31)) >> 31);
-            int bits, val;
-            do
-            {
-                bits = next(31);
-                val = bits % bound;
-            } while (bits - val + (bound - 1) < 0);
-            return val;
-        }
-        public double nextDouble() { return (((long)next(26) << 27) + next(27)) * (1.0 / (1L << 53)); }
-        public float nextFloat() { return next(24) / ((float)(1 << 24)); }
     }
 }

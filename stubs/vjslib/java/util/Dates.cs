@@ -16,7 +16,6 @@ namespace java.util
         {
             return defaultZone ?? (defaultZone = new TimeZone(global::System.TimeZoneInfo.Local));
         }
-        public static void setDefault(TimeZone zone) { defaultZone = zone; }
         /// <summary>A zone by id ("GMT", "UTC", "GMT+hh:mm" or a system id); unknown ids give GMT, as in Java.</summary>
         public static TimeZone getTimeZone(string id)
         {
@@ -38,7 +37,6 @@ namespace java.util
                 return new TimeZone(global::System.TimeZoneInfo.Utc);
             }
         }
-        public string getID() { return info.Id; }
         public int getRawOffset() { return (int)info.BaseUtcOffset.TotalMilliseconds; }
         public int getOffset(long millis) { return (int)info.GetUtcOffset(Date.ToDateTime(millis)).TotalMilliseconds; }
     }
@@ -63,9 +61,6 @@ namespace java.util
         }
 
         public static Locale getDefault() { return defaultLocale; }
-        public static void setDefault(Locale locale) { defaultLocale = locale; }
-        public string getLanguage() { return language; }
-        public string getCountry() { return country; }
         internal CultureInfo Culture
         {
             get
@@ -85,13 +80,6 @@ namespace java.util
 
         public Date() { millis = java.lang.System.currentTimeMillis(); }
         public Date(long millis) { this.millis = millis; }
-        /// <summary>Java's deprecated local-time constructor: year from 1900, month from 0.</summary>
-        public Date(int year, int month, int day) : this(year, month, day, 0, 0, 0) { }
-        public Date(int year, int month, int day, int hours, int minutes, int seconds)
-        {
-            GregorianCalendar c = new GregorianCalendar(year + 1900, month, day, hours, minutes, seconds);
-            millis = c.getTimeInMillis();
-        }
 
         internal static global::System.DateTime ToDateTime(long millis)
         {
@@ -124,7 +112,6 @@ namespace java.util
         public bool before(Date when) { return millis < when.millis; }
         public bool after(Date when) { return millis > when.millis; }
         public int compareTo(object o) { return millis.CompareTo(((Date)o).millis); }
-        public object clone() { return new Date(millis); }
         public override bool Equals(object o) { return o is Date && ((Date)o).millis == millis; }
         public override int GetHashCode() { return (int)(millis ^ (millis >> 32)); }
         public override string ToString()
@@ -140,7 +127,7 @@ namespace java.util
         public const int ERA = 0, YEAR = 1, MONTH = 2, WEEK_OF_YEAR = 3, WEEK_OF_MONTH = 4, DATE = 5, DAY_OF_MONTH = 5,
             DAY_OF_YEAR = 6, DAY_OF_WEEK = 7, DAY_OF_WEEK_IN_MONTH = 8, AM_PM = 9, HOUR = 10, HOUR_OF_DAY = 11,
             MINUTE = 12, SECOND = 13, MILLISECOND = 14, ZONE_OFFSET = 15, DST_OFFSET = 16;
-        public const int JANUARY = 0, DECEMBER = 11, SUNDAY = 1, SATURDAY = 7, AM = 0, PM = 1;
+        public const int AM = 0, PM = 1;
 
         public static Calendar getInstance() { return new GregorianCalendar(); }
         public static Calendar getInstance(TimeZone zone)
@@ -184,7 +171,6 @@ namespace java.util
             set(SECOND, second);
         }
         public bool before(object when) { return when is Calendar && getTimeInMillis() < ((Calendar)when).getTimeInMillis(); }
-        public bool after(object when) { return when is Calendar && getTimeInMillis() > ((Calendar)when).getTimeInMillis(); }
         private static readonly int[] Minimums = { 0, 1, 0, 1, 0, 1, 1, 1, -1, 0, 0, 0, 0, 0, 0 };
         private static readonly int[] Maximums = { 1, 292278994, 11, 53, 6, 31, 366, 7, 6, 1, 11, 23, 59, 59, 999 };
         /// <summary>The Gregorian calendar's smallest and largest value of a field (ERA to MILLISECOND).</summary>
@@ -203,7 +189,6 @@ namespace java.util
 
         public GregorianCalendar() { time = java.lang.System.currentTimeMillis(); }
         public GregorianCalendar(int year, int month, int date) : this(year, month, date, 0, 0, 0) { }
-        public GregorianCalendar(int year, int month, int date, int hour, int minute) : this(year, month, date, hour, minute, 0) { }
         public GregorianCalendar(int year, int month, int date, int hour, int minute, int second)
         {
             time = FromLocal(Compose(year, month, date, hour, minute, second, 0));

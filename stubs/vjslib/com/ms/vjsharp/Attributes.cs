@@ -9,7 +9,6 @@ namespace com.ms.vjsharp.cor
     {
         private readonly int flags;
         public JavaFlagsAttribute(int flags) { this.flags = flags; }
-        public int Flags { get { return flags; } }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = false)]
@@ -17,14 +16,12 @@ namespace com.ms.vjsharp.cor
     {
         private readonly string interfaces;
         public JavaInterfacesAttribute(string interfaces) { this.interfaces = interfaces; }
-        public string Interfaces { get { return interfaces; } }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = false)]
     public sealed class JavaInterfaceAttribute : Attribute
     {
         public JavaInterfaceAttribute() { }
-        public JavaInterfaceAttribute(Type type) { }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = false)]
@@ -32,7 +29,6 @@ namespace com.ms.vjsharp.cor
     {
         private readonly string exceptions;
         public JavaThrownExceptionsAttribute(string exceptions) { this.exceptions = exceptions; }
-        public string Exceptions { get { return exceptions; } }
     }
 
     /// <summary>Marks a class the J# compiler emitted for a Java inner (nested) class.</summary>

@@ -22,7 +22,6 @@ namespace com.ms.vjsharp.lang
         {
             return other != null && string.Equals(s, other, StringComparison.OrdinalIgnoreCase);
         }
-        public static int compareTo(string s, string other) { return string.CompareOrdinal(s, other); }
         public static int hashCode(string s)
         {
             int h = 0;
@@ -31,7 +30,6 @@ namespace com.ms.vjsharp.lang
             return h;
         }
         public static int indexOf(string s, int ch) { return s.IndexOf((char)ch); }
-        public static int indexOf(string s, int ch, int from) { return from >= s.Length ? -1 : s.IndexOf((char)ch, Math.Max(from, 0)); }
         public static int indexOf(string s, string sub) { return s.IndexOf(sub, StringComparison.Ordinal); }
         public static int indexOf(string s, string sub, int from)
         {
@@ -39,8 +37,6 @@ namespace com.ms.vjsharp.lang
             if (from > s.Length) return sub.Length == 0 ? s.Length : -1;
             return s.IndexOf(sub, from, StringComparison.Ordinal);
         }
-        public static int lastIndexOf(string s, int ch) { return s.LastIndexOf((char)ch); }
-        public static int lastIndexOf(string s, string sub) { return s.LastIndexOf(sub, StringComparison.Ordinal); }
         public static string substring(string s, int begin)
         {
             if (begin < 0 || begin > s.Length)
@@ -54,10 +50,6 @@ namespace com.ms.vjsharp.lang
             return s.Substring(begin, end - begin);
         }
         public static bool startsWith(string s, string prefix) { return s.StartsWith(prefix, StringComparison.Ordinal); }
-        public static bool startsWith(string s, string prefix, int offset)
-        {
-            return offset >= 0 && offset <= s.Length && string.CompareOrdinal(s, offset, prefix, 0, prefix.Length) == 0 && offset + prefix.Length <= s.Length;
-        }
         public static bool endsWith(string s, string suffix) { return s.EndsWith(suffix, StringComparison.Ordinal); }
         public static string trim(string s)
         {
@@ -69,7 +61,6 @@ namespace com.ms.vjsharp.lang
         public static string toLowerCase(string s) { return s.ToLowerInvariant(); }
         public static string toUpperCase(string s) { return s.ToUpperInvariant(); }
         public static string replace(string s, char oldChar, char newChar) { return s.Replace(oldChar, newChar); }
-        public static char[] toCharArray(string s) { return s.ToCharArray(); }
         public static void getChars(string s, int srcBegin, int srcEnd, char[] dst, int dstBegin)
         {
             s.CopyTo(srcBegin, dst, dstBegin, srcEnd - srcBegin);
@@ -90,17 +81,12 @@ namespace com.ms.vjsharp.lang
                 chars[i] = (char)(bytes[offset + i] & 0xFF);
             return new string(chars);
         }
-        public static string createString(char[] chars) { return new string(chars); }
         public static string createString(string s) { return s; }
         public static string createString(char[] chars, int offset, int count) { return new string(chars, offset, count); }
 
         public static string valueOf(object o) { return o == null ? "null" : ObjectImpl.toString(o); }
-        public static string valueOf(char[] chars) { return new string(chars); }
         public static string valueOf(bool b) { return b ? "true" : "false"; }
-        public static string valueOf(char c) { return c.ToString(); }
         public static string valueOf(int i) { return i.ToString(System.Globalization.CultureInfo.InvariantCulture); }
-        public static string valueOf(long l) { return l.ToString(System.Globalization.CultureInfo.InvariantCulture); }
-        public static string valueOf(float f) { return java.lang.Float.toString(f); }
         public static string valueOf(double d) { return java.lang.Double.toString(d); }
     }
 
@@ -131,8 +117,6 @@ namespace com.ms.vjsharp.lang
         }
 
         public static java.lang.Class getClass(object o) { return java.lang.Class.of(o.GetType()); }
-        public static int hashCode(object o) { return o.GetHashCode(); }
-        public static bool equals(object o, object other) { return o.Equals(other); }
     }
 }
 

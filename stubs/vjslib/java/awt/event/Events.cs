@@ -25,22 +25,16 @@ namespace java.awt.@event
 		private string actionCommand;
 		private int modifiers;
 
-		public ActionEvent(object source, int id, string command) : this(source, id, command, 0) { }
-
 		public ActionEvent(object source, int id, string command, int modifiers) : base(source, id)
 		{
 			actionCommand = command;
 			this.modifiers = modifiers;
 		}
-
-		public virtual string getActionCommand() { return actionCommand; }
-		public virtual int getModifiers() { return modifiers; }
 	}
 
 	public class ComponentEvent : AWTEvent
 	{
 		public ComponentEvent(Component source, int id) : base(source, id) { }
-		public virtual Component getComponent() { return source as Component; }
 	}
 
 	public abstract class InputEvent : ComponentEvent
@@ -54,7 +48,6 @@ namespace java.awt.@event
 			this.modifiers = modifiers;
 		}
 
-		public virtual long getWhen() { return when; }
 		public virtual int getModifiers() { return modifiers; }
 	}
 
@@ -63,10 +56,8 @@ namespace java.awt.@event
 		public const int MOUSE_CLICKED = 500;
 		public const int MOUSE_PRESSED = 501;
 		public const int MOUSE_RELEASED = 502;
-		public const int MOUSE_MOVED = 503;
 		public const int MOUSE_ENTERED = 504;
 		public const int MOUSE_EXITED = 505;
-		public const int MOUSE_DRAGGED = 506;
 		private int x;
 		private int y;
 		private int clickCount;
@@ -83,9 +74,6 @@ namespace java.awt.@event
 
 		public virtual int getX() { return x; }
 		public virtual int getY() { return y; }
-		public virtual Point getPoint() { return new Point(x, y); }
-		public virtual int getClickCount() { return clickCount; }
-		public virtual bool isPopupTrigger() { return popupTrigger; }
 	}
 
 	public class WindowEvent : ComponentEvent
@@ -99,16 +87,11 @@ namespace java.awt.@event
 		public const int WINDOW_DEACTIVATED = 206;
 
 		public WindowEvent(Window source, int id) : base(source, id) { }
-		public virtual Window getWindow() { return source as Window; }
 	}
 
 	public class AdjustmentEvent : AWTEvent
 	{
 		public const int ADJUSTMENT_VALUE_CHANGED = 601;
-		public const int UNIT_INCREMENT = 1;
-		public const int UNIT_DECREMENT = 2;
-		public const int BLOCK_DECREMENT = 3;
-		public const int BLOCK_INCREMENT = 4;
 		public const int TRACK = 5;
 		private int adjustmentType;
 		private int value;
@@ -118,10 +101,6 @@ namespace java.awt.@event
 			adjustmentType = type;
 			this.value = value;
 		}
-
-		public virtual Adjustable getAdjustable() { return source as Adjustable; }
-		public virtual int getAdjustmentType() { return adjustmentType; }
-		public virtual int getValue() { return value; }
 	}
 
 	public interface AdjustmentListener : java.util.EventListener

@@ -20,7 +20,6 @@ namespace java.awt.image
 			return rgbDefault;
 		}
 
-		public virtual int getPixelSize() { return pixel_bits; }
 		public abstract int getRed(int pixel);
 		public abstract int getGreen(int pixel);
 		public abstract int getBlue(int pixel);
@@ -37,8 +36,6 @@ namespace java.awt.image
 	{
 		private readonly int redMask, greenMask, blueMask, alphaMask;
 
-		public DirectColorModel(int bits, int rmask, int gmask, int bmask) : this(bits, rmask, gmask, bmask, 0) { }
-
 		public DirectColorModel(int bits, int rmask, int gmask, int bmask, int amask) : base(bits)
 		{
 			redMask = rmask;
@@ -46,11 +43,6 @@ namespace java.awt.image
 			blueMask = bmask;
 			alphaMask = amask;
 		}
-
-		public int getRedMask() { return redMask; }
-		public int getGreenMask() { return greenMask; }
-		public int getBlueMask() { return blueMask; }
-		public int getAlphaMask() { return alphaMask; }
 
 		private static int Extract(int pixel, int mask)
 		{
@@ -78,15 +70,6 @@ namespace java.awt.image
 
 		public IndexColorModel(int bits, int size, sbyte[] r, sbyte[] g, sbyte[] b) : this(bits, size, r, g, b, (sbyte[])null) { }
 
-		public IndexColorModel(int bits, int size, sbyte[] r, sbyte[] g, sbyte[] b, int trans) : this(bits, size, r, g, b, (sbyte[])null)
-		{
-			if (trans >= 0 && trans < size)
-			{
-				rgb[trans] &= 0x00FFFFFF;
-				transparentPixel = trans;
-			}
-		}
-
 		public IndexColorModel(int bits, int size, sbyte[] r, sbyte[] g, sbyte[] b, sbyte[] a) : base(bits)
 		{
 			mapSize = size;
@@ -99,14 +82,6 @@ namespace java.awt.image
 					transparentPixel = i;
 			}
 		}
-
-		public int getMapSize() { return mapSize; }
-		public int getTransparentPixel() { return transparentPixel; }
-
-		public void getReds(sbyte[] r) { for (int i = 0; i < mapSize; i++) r[i] = (sbyte)(rgb[i] >> 16); }
-		public void getGreens(sbyte[] g) { for (int i = 0; i < mapSize; i++) g[i] = (sbyte)(rgb[i] >> 8); }
-		public void getBlues(sbyte[] b) { for (int i = 0; i < mapSize; i++) b[i] = (sbyte)rgb[i]; }
-		public void getAlphas(sbyte[] a) { for (int i = 0; i < mapSize; i++) a[i] = (sbyte)(rgb[i] >> 24); }
 
 		public override int getRed(int pixel) { return (rgb[pixel] >> 16) & 0xFF; }
 		public override int getGreen(int pixel) { return (rgb[pixel] >> 8) & 0xFF; }

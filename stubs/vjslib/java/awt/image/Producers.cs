@@ -42,12 +42,6 @@ namespace java.awt.image
 		public MemoryImageSource(int w, int h, ColorModel cm, int[] pix, int off, int scan)
 			: this(w, h, cm, pix, null, off, scan, null) { }
 
-		public MemoryImageSource(int w, int h, ColorModel cm, sbyte[] pix, int off, int scan)
-			: this(w, h, cm, null, pix, off, scan, null) { }
-
-		public MemoryImageSource(int w, int h, int[] pix, int off, int scan)
-			: this(w, h, ColorModel.getRGBdefault(), pix, null, off, scan, null) { }
-
 		private MemoryImageSource(int w, int h, ColorModel cm, int[] ints, sbyte[] bytes, int off, int scan, java.util.Hashtable props)
 		{
 			width = w;
@@ -346,38 +340,6 @@ namespace java.awt.image
 				if (n > 0)
 					consumer.setPixels(dx1, dy, n, 1, model, outpix, 0, n);
 			}
-		}
-	}
-
-	/// <summary>Passes on only the pixels inside a rectangle, moved so the rectangle starts at (0, 0).</summary>
-	public class CropImageFilter : ImageFilter
-	{
-		private readonly int cropX, cropY, cropW, cropH;
-
-		public CropImageFilter(int x, int y, int w, int h)
-		{
-			cropX = x;
-			cropY = y;
-			cropW = w;
-			cropH = h;
-		}
-
-		public override void setDimensions(int w, int h) { consumer.setDimensions(cropW, cropH); }
-
-		public override void setPixels(int x, int y, int w, int h, ColorModel model, sbyte[] pixels, int off, int scansize)
-		{
-			int x1 = System.Math.Max(x, cropX), y1 = System.Math.Max(y, cropY);
-			int x2 = System.Math.Min(x + w, cropX + cropW), y2 = System.Math.Min(y + h, cropY + cropH);
-			if (x2 > x1 && y2 > y1)
-				consumer.setPixels(x1 - cropX, y1 - cropY, x2 - x1, y2 - y1, model, pixels, off + (y1 - y) * scansize + (x1 - x), scansize);
-		}
-
-		public override void setPixels(int x, int y, int w, int h, ColorModel model, int[] pixels, int off, int scansize)
-		{
-			int x1 = System.Math.Max(x, cropX), y1 = System.Math.Max(y, cropY);
-			int x2 = System.Math.Min(x + w, cropX + cropW), y2 = System.Math.Min(y + h, cropY + cropH);
-			if (x2 > x1 && y2 > y1)
-				consumer.setPixels(x1 - cropX, y1 - cropY, x2 - x1, y2 - y1, model, pixels, off + (y1 - y) * scansize + (x1 - x), scansize);
 		}
 	}
 }

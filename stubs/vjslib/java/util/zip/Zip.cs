@@ -19,9 +19,7 @@ namespace java.util.zip
         public ZipEntry(string name) { this.name = name; }
 
         public string getName() { return name; }
-        public long getSize() { return size; }
         public void setSize(long size) { this.size = size; }
-        public bool isDirectory() { return name.EndsWith("/"); }
         public override string ToString() { return name; }
     }
 
