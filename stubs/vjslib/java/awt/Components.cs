@@ -121,12 +121,6 @@ namespace java.awt
 			}
 		}
 
-		/// <summary>More updates are wanted until ALLBITS (32) or ABORT (128) arrives.</summary>
-		public virtual bool imageUpdate(Image img, int infoflags, int x, int y, int width, int height)
-		{
-			return (infoflags & (32 | 128)) == 0;
-		}
-
 		public virtual void addMouseListener(MouseListener l) { if (l != null) mouseListeners.Add(l); }
 
 		/// <summary>Delivers an event to this component's listeners.</summary>
@@ -407,21 +401,6 @@ namespace java.awt
 
 	public interface Adjustable
 	{
-		int getOrientation();
-		void setMinimum(int min);
-		int getMinimum();
-		void setMaximum(int max);
-		int getMaximum();
-		void setUnitIncrement(int u);
-		int getUnitIncrement();
-		void setBlockIncrement(int b);
-		int getBlockIncrement();
-		void setVisibleAmount(int v);
-		int getVisibleAmount();
-		void setValue(int v);
-		int getValue();
-		void addAdjustmentListener(AdjustmentListener l);
-		void removeAdjustmentListener(AdjustmentListener l);
 	}
 
 	/// <summary>The value stays within minimum .. maximum - visible amount, as in AWT.</summary>
@@ -429,7 +408,6 @@ namespace java.awt
 	{
 		public const int HORIZONTAL = 0;
 		private int orientation, value, visibleAmount, minimum, maximum;
-		private int unitIncrement = 1, blockIncrement = 10;
 		private readonly List<AdjustmentListener> adjustmentListeners = new List<AdjustmentListener>();
 
 		public Scrollbar(int orientation, int value, int visible, int minimum, int maximum)
@@ -456,22 +434,10 @@ namespace java.awt
 			this.maximum = maximum;
 		}
 
-		public virtual int getOrientation() { return orientation; }
 		public virtual int getValue() { return value; }
 		public virtual void setValue(int v) { setValues(v, visibleAmount, minimum, maximum); }
-		public virtual int getMinimum() { return minimum; }
-		public virtual void setMinimum(int min) { setValues(value, visibleAmount, min, maximum); }
-		public virtual int getMaximum() { return maximum; }
-		public virtual void setMaximum(int max) { setValues(value, visibleAmount, minimum, max); }
-		public virtual int getVisibleAmount() { return visibleAmount; }
-		public virtual void setVisibleAmount(int v) { setValues(value, v, minimum, maximum); }
-		public virtual int getUnitIncrement() { return unitIncrement; }
-		public virtual void setUnitIncrement(int u) { unitIncrement = u; }
-		public virtual int getBlockIncrement() { return blockIncrement; }
-		public virtual void setBlockIncrement(int b) { blockIncrement = b; }
 
 		public virtual void addAdjustmentListener(AdjustmentListener l) { if (l != null) adjustmentListeners.Add(l); }
-		public virtual void removeAdjustmentListener(AdjustmentListener l) { adjustmentListeners.Remove(l); }
 
 		protected override void processEvent(AWTEvent e)
 		{

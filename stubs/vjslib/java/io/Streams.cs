@@ -52,9 +52,6 @@ namespace java.io
         }
         public virtual int available() { return 0; }
         public virtual void close() { }
-        public virtual bool markSupported() { return false; }
-        public virtual void mark(int readLimit) { }
-        public virtual void reset() { throw new IOException("mark/reset not supported"); }
 
         /// <summary>A java.io.InputStream reading a .NET stream.</summary>
         public class Wrapper : InputStream
@@ -125,9 +122,6 @@ namespace java.io
             return n;
         }
         public override int available() { return count - pos; }
-        public override bool markSupported() { return true; }
-        public override void mark(int readLimit) { markPos = pos; }
-        public override void reset() { pos = markPos; }
     }
 
     public class FilterInputStream : InputStream
@@ -178,19 +172,6 @@ namespace java.io
             return n;
         }
         public override int available() { return count - pos + @in.available(); }
-        public override bool markSupported() { return true; }
-        public override void mark(int readLimit)
-        {
-            global::System.Array.Copy(buffer, pos, buffer, 0, count - pos);
-            count -= pos;
-            pos = 0;
-            markPos = 0;
-        }
-        public override void reset()
-        {
-            if (markPos < 0) throw new IOException("Resetting to invalid mark");
-            pos = markPos;
-        }
     }
 
     public abstract class OutputStream
@@ -433,7 +414,6 @@ namespace java.io
     {
         public abstract void write(char[] cbuf, int off, int len);
         public virtual void write(string s) { write(s.ToCharArray(), 0, s.Length); }
-        public virtual void flush() { }
         public virtual void close() { }
     }
 
@@ -456,7 +436,6 @@ namespace java.io
 
         public override void write(char[] cbuf, int off, int len) { writer.Write(cbuf, off, len); }
         public override void write(string s) { writer.Write(s); }
-        public override void flush() { writer.Flush(); }
         public override void close() { writer.Dispose(); }
     }
 

@@ -6,7 +6,7 @@ namespace java.lang
 {
     public interface Runnable { void run(); }
     public interface Cloneable { }
-    public interface Comparable { int compareTo(object o); }
+    public interface Comparable { }
 
     public sealed class StringBuffer
     {
@@ -60,7 +60,6 @@ namespace java.lang
         public override long longValue() { return value; }
         public override float floatValue() { return value; }
         public override double doubleValue() { return value; }
-        public int compareTo(object o) { return value.CompareTo(((Integer)o).value); }
         public override bool Equals(object o) { return o is Integer && ((Integer)o).value == value; }
         public override int GetHashCode() { return value; }
         public override string ToString() { return toString(value); }
@@ -195,7 +194,6 @@ namespace java.lang
         public override long longValue() { return com.ms.vjsharp.util.Utilities.doubleToLong(value); }
         public override float floatValue() { return (float)value; }
         public override double doubleValue() { return value; }
-        public int compareTo(object o) { return value.CompareTo(((Double)o).value); }
         public override bool Equals(object o) { return o is Double && ((Double)o).value.Equals(value); }
         public override int GetHashCode() { return value.GetHashCode(); }
         public override string ToString() { return toString(value); }

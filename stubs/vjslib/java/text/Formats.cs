@@ -90,7 +90,6 @@ namespace java.text
         public abstract void setMinimumFractionDigits(int digits);
         public abstract int getMaximumFractionDigits();
         public abstract int getMinimumFractionDigits();
-        public abstract void setGroupingUsed(bool used);
     }
 
     /// <summary>
@@ -202,7 +201,6 @@ namespace java.text
         }
         public override int getMaximumFractionDigits() { return maxFrac; }
         public override int getMinimumFractionDigits() { return minFrac; }
-        public override void setGroupingUsed(bool used) { grouping = used; }
 
         public override StringBuffer format(double number, StringBuffer toAppendTo, FieldPosition pos)
         {
@@ -352,8 +350,6 @@ namespace java.text
             return result;
         }
         public abstract void setTimeZone(TimeZone zone);
-        public abstract TimeZone getTimeZone();
-        public abstract void setLenient(bool lenient);
     }
 
     /// <summary>Java's date letters: G y M d E a h H k K m s S D F w W z Z, quoted text and literal characters.</summary>
@@ -375,8 +371,6 @@ namespace java.text
 
         public void applyPattern(string pattern) { this.pattern = pattern; }
         public override void setTimeZone(TimeZone zone) { this.zone = zone; }
-        public override TimeZone getTimeZone() { return zone; }
-        public override void setLenient(bool lenient) { this.lenient = lenient; }
 
         private java.util.GregorianCalendar Calendar()
         {

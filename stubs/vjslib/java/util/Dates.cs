@@ -111,7 +111,6 @@ namespace java.util
         public void setSeconds(int seconds) { SetLocal(Calendar.SECOND, seconds); }
         public bool before(Date when) { return millis < when.millis; }
         public bool after(Date when) { return millis > when.millis; }
-        public int compareTo(object o) { return millis.CompareTo(((Date)o).millis); }
         public override bool Equals(object o) { return o is Date && ((Date)o).millis == millis; }
         public override int GetHashCode() { return (int)(millis ^ (millis >> 32)); }
         public override string ToString()
@@ -142,7 +141,6 @@ namespace java.util
         public abstract void add(int field, int amount);
         public abstract long getTimeInMillis();
         public abstract void setTimeInMillis(long millis);
-        public abstract TimeZone getTimeZone();
         public abstract void setTimeZone(TimeZone zone);
 
         public Date getTime() { return new Date(getTimeInMillis()); }
@@ -290,7 +288,6 @@ namespace java.util
 
         public override long getTimeInMillis() { return time; }
         public override void setTimeInMillis(long millis) { time = millis; }
-        public override TimeZone getTimeZone() { return zone; }
         public override void setTimeZone(TimeZone zone) { this.zone = zone; }
         public bool isLeapYear(int year) { return global::System.DateTime.IsLeapYear(year); }
     }

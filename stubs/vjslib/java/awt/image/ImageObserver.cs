@@ -3,6 +3,5 @@ namespace java.awt.image
 {
 	public interface ImageObserver
 	{
-		bool imageUpdate(Image img, int infoflags, int x, int y, int width, int height);
 	}
 }
