@@ -58,6 +58,7 @@ namespace java.lang
 
         public override int intValue() { return value; }
         public override long longValue() { return value; }
+        public override float floatValue() { return value; }
         public override double doubleValue() { return value; }
         public override bool Equals(object o) { return o is Integer && ((Integer)o).value == value; }
         public override int GetHashCode() { return value; }
@@ -115,6 +116,7 @@ namespace java.lang
 
         public override int intValue() { return (int)value; }
         public override long longValue() { return value; }
+        public override float floatValue() { return value; }
         public override double doubleValue() { return value; }
         public override bool Equals(object o) { return o is Long && ((Long)o).value == value; }
         public override int GetHashCode() { return (int)(value ^ (value >> 32)); }
@@ -190,6 +192,7 @@ namespace java.lang
 
         public override int intValue() { return com.ms.vjsharp.util.Utilities.doubleToInt(value); }
         public override long longValue() { return com.ms.vjsharp.util.Utilities.doubleToLong(value); }
+        public override float floatValue() { return (float)value; }
         public override double doubleValue() { return value; }
         public override bool Equals(object o) { return o is Double && ((Double)o).value.Equals(value); }
         public override int GetHashCode() { return value.GetHashCode(); }
