@@ -212,7 +212,7 @@ namespace Tests.Charts
 		[Fact]
 		public void ScrollingAreaScrollBarMovesTheVisibleWindow()
 		{
-			Write("area.txt", "1,2,3,4,5,6,7,8,9,10,11,12\n");
+			Write("area.txt", "1,2,3,4,5,6,7,8,9,10,11,12\n2,2,2,2,2,2,2,2,2,2,2,2\n");
 			scrollingArea app = Init<scrollingArea>("dataURL=area.txt|scrollWindows=3|scrollStart=0|scrollIncrement=5");
 			Assert.Equal(new[] { 1.0, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12 }, app.chart.getDatasets()[0].getYValues());
 			Assert.Same(app, app.getComponent(0).getParent());
@@ -223,6 +223,8 @@ namespace Tests.Charts
 			Assert.Equal(10.0, app.chart.getXAxis().getAxisEnd());
 			// The labels fall on the ticks, one per x unit; the area past x 10 is clipped at the plot's right edge.
 			Assert.Equal("6", ((Axis) app.chart.getXAxis()).getLabel(1));
+			// The areas stack, so the y axis reaches the stacked sum (12 + 2).
+			Assert.True(app.chart.getYAxis().getAxisEnd() >= 14);
 			Assert.Equal(0, ChartFamilyTests.Count(bmp, Gc.colors[0], 516, 60, 640, 340));
 		}
 

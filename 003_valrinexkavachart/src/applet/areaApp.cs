@@ -28,6 +28,8 @@ public class areaApp : ChartAppShell {
     public override void init() {
         this.initLocale();
         this.chart = new LineChart("My Chart", this.userLocale);
+        // The areas stack, so the y axis scales to the stacked sums.
+        this.chart.setYAxis(new StackAxis());
         this.chart.setDataRepresentation(new Area());
         this.getOptions();
     }
