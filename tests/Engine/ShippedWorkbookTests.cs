@@ -35,7 +35,7 @@ namespace Tests
             Assert.Equal(50, y2[9]);
             engine.setNumberInNamedCell("SliderValue", 20);
             Assert.Equal(4, engine.getNumberArrayFrom1DRange("Y1Values")[1]);
-            Assert.Equal(0.8, engine.getNumberArrayFrom1DRange("Y2Values")[1], 10);
+            Assert.Equal(99.2, engine.getNumberArrayFrom1DRange("Y2Values")[1], 10);
         }
 
         [Fact]

@@ -25,12 +25,12 @@ namespace Tests
                 typeof(ScrollBar).GetMethod("OnScroll", BindingFlags.Instance | BindingFlags.NonPublic)
                     .Invoke(bar, new object[] { new ScrollEventArgs(ScrollEventType.ThumbPosition, 20) });
 
-                // Y1 = x * SliderValue / 10 and Y2 = x * x * SliderValue / 100 for x = 1..10.
+                // Y1 = x * SliderValue / 10 and Y2 = 100 - x * x * SliderValue / 100 for x = 1..10.
                 Assert.Equal("0.2", form.Controls["Label1"].Text);
                 for (int x = 1; x <= 10; x++)
                 {
                     Assert.Equal(x * 20 / 10.0, chart.Value[0, x - 1], 9);
-                    Assert.Equal(x * x * 20 / 100.0, chart.Value[1, x - 1], 9);
+                    Assert.Equal(100 - x * x * 20 / 100.0, chart.Value[1, x - 1], 9);
                 }
                 PrilaTroEngine workbook = new PrilaTroEngine();
                 workbook.FileName = "Graphs.kdc";
