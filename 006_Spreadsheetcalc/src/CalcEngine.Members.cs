@@ -69,36 +69,26 @@ namespace Spreadsheet.calc {
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public virtual double[][] getNumberArrayFrom2DRange(string name) {
-            Range range = this.getRangeFromName(name);
-            int sheet = range.getSheetIndex();
-            int startRow = range.getStartRow();
-            int startCol = range.getStartCol();
-            int rowCount = range.getEndRow() - startRow + 1;
-            int colCount = range.getEndCol() - startCol + 1;
-            double[][] values = new double[rowCount][];
-            for(int row = 0; row < rowCount; ++row) {
-                values[row] = new double[colCount];
-                for(int col = 0; col < colCount; ++col) {
-                    values[row][col] = this.getNumber(sheet, startRow + row, startCol + col);
-                }
-            }
-
-            return values;
+            return this.ReadRange<double>(name, this.getNumber);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public virtual string[][] getTextArrayFrom2DRange(string name) {
+            return this.ReadRange<string>(name, this.getText);
+        }
+
+        private T[][] ReadRange<T>(string name, System.Func<int, int, int, T> read) {
             Range range = this.getRangeFromName(name);
             int sheet = range.getSheetIndex();
             int startRow = range.getStartRow();
             int startCol = range.getStartCol();
             int rowCount = range.getEndRow() - startRow + 1;
             int colCount = range.getEndCol() - startCol + 1;
-            string[][] values = new string[rowCount][];
+            T[][] values = new T[rowCount][];
             for(int row = 0; row < rowCount; ++row) {
-                values[row] = new string[colCount];
+                values[row] = new T[colCount];
                 for(int col = 0; col < colCount; ++col) {
-                    values[row][col] = this.getText(sheet, startRow + row, startCol + col);
+                    values[row][col] = read(sheet, startRow + row, startCol + col);
                 }
             }
 

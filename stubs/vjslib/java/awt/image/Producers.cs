@@ -290,38 +290,22 @@ namespace java.awt.image
 
 		public override void setPixels(int x, int y, int w, int h, ColorModel model, sbyte[] pixels, int off, int scansize)
 		{
-			if (srcrows == null || srccols == null)
-				calculateMaps();
-			sbyte[] outpix = outpixbuf as sbyte[];
-			if (outpix == null || outpix.Length < destWidth)
-				outpixbuf = outpix = new sbyte[destWidth];
-			for (int dy = 0; dy < destHeight; dy++)
-			{
-				int sy = srcrows[dy];
-				if (sy < y || sy >= y + h)
-					continue;
-				int dx1 = -1, n = 0;
-				for (int dx = 0; dx < destWidth; dx++)
-				{
-					int sx = srccols[dx];
-					if (sx < x || sx >= x + w)
-						continue;
-					if (dx1 < 0)
-						dx1 = dx;
-					outpix[n++] = pixels[off + (sy - y) * scansize + (sx - x)];
-				}
-				if (n > 0)
-					consumer.setPixels(dx1, dy, n, 1, model, outpix, 0, n);
-			}
+			Replicate(x, y, w, h, pixels, off, scansize, (dx1, dy, row, n) => consumer.setPixels(dx1, dy, n, 1, model, row, 0, n));
 		}
 
 		public override void setPixels(int x, int y, int w, int h, ColorModel model, int[] pixels, int off, int scansize)
 		{
+			Replicate(x, y, w, h, pixels, off, scansize, (dx1, dy, row, n) => consumer.setPixels(dx1, dy, n, 1, model, row, 0, n));
+		}
+
+		/// <summary>Hands on, row by row, the destination pixels whose source pixels lie in the given block.</summary>
+		private void Replicate<T>(int x, int y, int w, int h, T[] pixels, int off, int scansize, System.Action<int, int, T[], int> send)
+		{
 			if (srcrows == null || srccols == null)
 				calculateMaps();
-			int[] outpix = outpixbuf as int[];
+			T[] outpix = outpixbuf as T[];
 			if (outpix == null || outpix.Length < destWidth)
-				outpixbuf = outpix = new int[destWidth];
+				outpixbuf = outpix = new T[destWidth];
 			for (int dy = 0; dy < destHeight; dy++)
 			{
 				int sy = srcrows[dy];
@@ -338,7 +322,7 @@ namespace java.awt.image
 					outpix[n++] = pixels[off + (sy - y) * scansize + (sx - x)];
 				}
 				if (n > 0)
-					consumer.setPixels(dx1, dy, n, 1, model, outpix, 0, n);
+					send(dx1, dy, outpix, n);
 			}
 		}
 	}
