@@ -80,11 +80,17 @@ namespace Spreadsheet.calc
 		}
 		
 		/// <summary>
-		/// Stores typed text: a number, a boolean, a date or plain text.
+		/// Stores typed text: a number (also with grouping commas, as in 1,250.00), a boolean, a
+		/// date or plain text. Empty text leaves the cell empty.
 		/// </summary>
 		protected internal void SetValue(string text)
 		{
 			pendingEvaluations = (short) (pendingEvaluations - 1);
+			if (text == "")
+			{
+				ResetValue();
+				return;
+			}
 			try
 			{
 				value.SetNumber(java.lang.Double.parseDouble(text));
@@ -92,6 +98,12 @@ namespace Spreadsheet.calc
 			}
 			catch (java.lang.NumberFormatException)
 			{
+			}
+			double grouped;
+			if (Double.TryParse(text, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out grouped))
+			{
+				value.SetNumber(grouped);
+				return;
 			}
 			if (com.ms.vjsharp.lang.StringImpl.equalsIgnoreCase(text, "true") || com.ms.vjsharp.lang.StringImpl.equalsIgnoreCase(text, "false"))
 			{

@@ -128,7 +128,7 @@ namespace PelnoTro.PrilaTro.Tools
                     // Each edit cell holds the ETemplateColumn TextBox as its only control.
                     TextBox tb = (TextBox)e.Item.Cells[i + 1].Controls[0];
                     theText = tb.Text;
-                    calcEngine1.SetText(theRow, i, theText);
+                    calcEngine1.SetValue(theRow, i, theText);
                 }
 
             }
