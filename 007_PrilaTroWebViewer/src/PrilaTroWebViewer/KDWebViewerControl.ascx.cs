@@ -55,6 +55,9 @@ namespace PrilaTroWebViewer
 			Microsoft.Web.UI.WebControls.TabStrip ts = (Microsoft.Web.UI.WebControls.TabStrip) source;
 			// Sheet indexes are 1-based, so tab 0 selects sheet 1.
 			calcEngine1.ActiveSheetIndex = ts.SelectedIndex + 1;
+			// The grids rebuilt their rows from view state while the engine was on the previous
+			// tab's sheet, so the chosen sheet's grid is bound again to show it as it now is.
+			sheetGrids[ts.SelectedIndex].BindGrid();
 		}
 
 		public string FileName

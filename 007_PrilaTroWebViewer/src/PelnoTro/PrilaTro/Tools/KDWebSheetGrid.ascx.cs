@@ -58,7 +58,7 @@ namespace PelnoTro.PrilaTro.Tools
                 BindGrid();
             }
         }
-        private void BindGrid()
+        internal void BindGrid()
         {
             prilaTroDataAdapter1.Fill(dataSet1);
             // The table is chosen by the name of the engine's active sheet, so the active sheet
