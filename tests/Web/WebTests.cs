@@ -108,6 +108,19 @@ namespace Tests.Web
                 new Dictionary<string, string> { { "__EVENTTARGET", target }, { "__EVENTARGUMENT", "" } });
         }
 
+        /// <summary>Edits the row, types each new text over the box showing the old one (old, new, ...), updates.</summary>
+        private static string UpdateRow(HttpClient client, string url, string page, int row, params string[] oldAndNew)
+        {
+            page = Click(client, url, page, RowTarget(page, "Edit", row));
+            Dictionary<string, string> fields = new Dictionary<string, string>
+                { { "__EVENTTARGET", RowTarget(page, "Update", row) }, { "__EVENTARGUMENT", "" } };
+            for (int i = 0; i < oldAndNew.Length; i += 2)
+            {
+                fields[Regex.Match(page, "<input type=\"text\" value=\"" + oldAndNew[i] + "\" name=\"([^\"]+)\"").Groups[1].Value] = oldAndNew[i + 1];
+            }
+            return WebHost.PostBack(client, url, page, fields);
+        }
+
         [Fact]
         public void ATabPerSheetAndChoosingATabShowsThatSheet()
         {
@@ -127,11 +140,19 @@ namespace Tests.Web
                 Assert.Contains("__doPostBack(&#39;" + TabStrip + "&#39;,&#39;0&#39;)\">Sheet1</a>", page);
                 Assert.Contains("<span>Rates as of January 2004</span>", page);
                 Assert.DoesNotContain("<span>Apples</span>", page);
+
+                // The tax rate edited on Sheet2 shows in Sheet1's total with tax, with its formula cells in italics.
+                page = UpdateRow(client, url, page, 1, "0.08", "0.1");
+                page = WebHost.PostBack(client, url, page,
+                    new Dictionary<string, string> { { "__EVENTTARGET", TabStrip }, { "__EVENTARGUMENT", "0" } });
+
+                Assert.Matches("<td>9</td><td><span>Total with tax</span></td><td><span></span></td><td><span></span></td><td><span style=\"color:Black;font-style:italic;\">20.90</span>", page);
+                Assert.Equal(9, Regex.Matches(page, "font-style:italic").Count);
             }
         }
 
         [Fact]
-        public void UpdateOfARowShowsTheRecomputedFormulasAndCancelLeavesEditMode()
+        public void UpdateOfARowKeepsItsNumbersAndShowsTheRecomputedFormulasAndCancelLeavesEditMode()
         {
             using (HttpClient client = host.NewClient())
             {
@@ -144,14 +165,22 @@ namespace Tests.Web
                 Assert.DoesNotContain("type=\"text\"", page);
 
                 // Apples: quantity 10 becomes 20; its Total (B2*C2) and the Sums of row 5 follow.
-                page = Click(client, url, page, RowTarget(page, "Edit", 2));
-                string quantity = Regex.Match(page, "<input type=\"text\" value=\"10\" name=\"([^\"]+)\"").Groups[1].Value;
-                page = WebHost.PostBack(client, url, page, new Dictionary<string, string>
-                    { { "__EVENTTARGET", RowTarget(page, "Update", 2) }, { "__EVENTARGUMENT", "" }, { quantity, "20" } });
+                // The boxes are read back as values: the unchanged price stays a number in the average price C6.
+                page = UpdateRow(client, url, page, 2, "10", "20");
 
                 Assert.DoesNotContain("type=\"text\"", page);
                 Assert.Matches("<td>2</td><td><span>Apples</span></td><td><span>20</span></td><td><span>0.50</span></td><td><span[^>]*>10.00</span></td>", page);
                 Assert.Matches("<td>5</td><td><span>Sum</span></td><td><span[^>]*>36</span></td><td><span></span></td><td><span[^>]*>24.00</span></td>", page);
+                Assert.Matches("<td>6</td><td><span>Average price</span></td><td><span></span></td><td><span[^>]*>0.83</span>", page);
+
+                page = UpdateRow(client, url, page, 3, "4", "6", "1.25", "2");
+                Assert.Matches("<td>3</td><td><span>Pears</span></td><td><span>6</span></td><td><span>2.00</span></td><td><span[^>]*>12.00</span></td>", page);
+                Assert.Matches("<td>6</td><td><span>Average price</span></td><td><span></span></td><td><span[^>]*>1.08</span>", page);
+
+                // A grouped number (as the price format shows it) is a number; an emptied box leaves the cell empty.
+                page = UpdateRow(client, url, page, 4, "12", "", "0.75", "1,250.00");
+                Assert.Matches("<td>4</td><td><span>Plums</span></td><td><span></span></td><td><span>1,250.00</span></td><td><span[^>]*>0.00</span></td>", page);
+                Assert.Matches("<td>6</td><td><span>Average price</span></td><td><span></span></td><td><span[^>]*>417.50</span>", page);
             }
         }
 
