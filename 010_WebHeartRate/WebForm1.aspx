@@ -10,7 +10,7 @@
 			<p>
 				<asp:Label id="Label2" runat="server">Age:</asp:Label>
 				<asp:TextBox id="AgeTxtBox" runat="server" Columns="4"></asp:TextBox>
-				<asp:ImageButton id="CalcBtn" runat="server" ImageUrl="CalcBtn.png" AlternateText="Calculate"></asp:ImageButton>
+				<asp:ImageButton id="CalcBtn" runat="server" ImageUrl="CalcBtn.png" AlternateText="Calculate" OnClientClick="if (!Page_ClientValidate()) return false;"></asp:ImageButton>
 				<asp:RegularExpressionValidator id="RegularExpressionValidator1" runat="server" ControlToValidate="AgeTxtBox"
 					ValidationExpression="\d+" ErrorMessage="The age must be a whole number."></asp:RegularExpressionValidator>
 			</p>
