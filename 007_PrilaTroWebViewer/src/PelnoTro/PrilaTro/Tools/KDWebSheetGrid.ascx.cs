@@ -58,7 +58,7 @@ namespace PelnoTro.PrilaTro.Tools
                 BindGrid();
             }
         }
-        private void BindGrid()
+        internal void BindGrid()
         {
             prilaTroDataAdapter1.Fill(dataSet1);
             // The table is chosen by the name of the engine's active sheet, so the active sheet
@@ -128,7 +128,7 @@ namespace PelnoTro.PrilaTro.Tools
                     // Each edit cell holds the ETemplateColumn TextBox as its only control.
                     TextBox tb = (TextBox)e.Item.Cells[i + 1].Controls[0];
                     theText = tb.Text;
-                    calcEngine1.SetText(theRow, i, theText);
+                    calcEngine1.SetValue(theRow, i, theText);
                 }
 
             }
