@@ -16,11 +16,12 @@ namespace com.sun.jimi.core
 	public class Jimi
 	{
 		/// <summary>
-		/// This copy holds no licence key, so it is crippled (saving is refused) and limited.
+		/// This copy holds no licence key, so it is crippled (saving is refused) and limited. Only JimiWriter
+		/// reads the flags; nothing outside this assembly can see or change them.
 		/// </summary>
-		public static bool crippled = true;
+		internal static readonly bool crippled = true;
 
-		public static bool limited = true;
+		internal static readonly bool limited = true;
 
 		[JavaThrownExceptions("1;com/sun/jimi/core/JimiException;")]
 		public static JimiRasterImage createRasterImage(ImageProducer producer)
@@ -109,11 +110,13 @@ namespace com.sun.jimi.core
 
 		/// <summary>
 		/// Decodes the data into a default-RGB raster image whose "xres" and "yres" properties are the
-		/// resolutions (dots per inch) found in the data.
+		/// resolutions (dots per inch) found in the data. System.Drawing gives 0 for a file without them
+		/// (a BMP, a JPEG with no density); the properties are then left out.
 		/// </summary>
 		private static ImageProducer decode(byte[] data)
 		{
 			System.Drawing.Bitmap bitmap;
+			float xres, yres;
 			try
 			{
 				using (System.IO.MemoryStream stream = new System.IO.MemoryStream(data))
@@ -124,7 +127,8 @@ namespace com.sun.jimi.core
 					{
 						g.DrawImage(decoded, new System.Drawing.Rectangle(0, 0, decoded.Width, decoded.Height), 0, 0, decoded.Width, decoded.Height, System.Drawing.GraphicsUnit.Pixel);
 					}
-					bitmap.SetResolution(decoded.HorizontalResolution, decoded.VerticalResolution);
+					xres = decoded.HorizontalResolution;
+					yres = decoded.VerticalResolution;
 				}
 			}
 			catch (System.ArgumentException)
@@ -141,8 +145,14 @@ namespace com.sun.jimi.core
 					System.Runtime.InteropServices.Marshal.Copy(bits.Scan0 + row * bits.Stride, image.pixels, row * width, width);
 				}
 				bitmap.UnlockBits(bits);
-				image.getProperties().put("xres", new java.lang.Double(bitmap.HorizontalResolution));
-				image.getProperties().put("yres", new java.lang.Double(bitmap.VerticalResolution));
+				if (xres > 0)
+				{
+					image.getProperties().put("xres", new java.lang.Double(xres));
+				}
+				if (yres > 0)
+				{
+					image.getProperties().put("yres", new java.lang.Double(yres));
+				}
 				return image.getImageProducer();
 			}
 		}

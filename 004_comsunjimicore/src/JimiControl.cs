@@ -41,7 +41,7 @@ namespace com.sun.jimi.core
 		/// <summary>
 		/// Null when no encoder writes the type.
 		/// </summary>
-		public static JimiEncoderFactory getEncoderByType(string mimeType)
+		internal static JimiEncoderFactory getEncoderByType(string mimeType)
 		{
 			return mimeType == null ? null : (JimiEncoderFactory)encodersByType.get(mimeType.ToLowerInvariant());
 		}
@@ -49,7 +49,7 @@ namespace com.sun.jimi.core
 		/// <summary>
 		/// Null when the name has no extension or no encoder writes it.
 		/// </summary>
-		public static JimiEncoderFactory getEncoderByFileExtension(string fileName)
+		internal static JimiEncoderFactory getEncoderByFileExtension(string fileName)
 		{
 			int dot = fileName.LastIndexOf('.');
 			if (dot < 0)

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 
 using com.sun.jimi.core;
 using com.sun.jimi.core.options;
@@ -135,9 +136,28 @@ namespace Tests
 		}
 
 		[Fact]
+		public void BmpWithoutResolutionReadsWithItsPixels()
+		{
+			string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "jimi-test.bmp");
+			using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(48, 16))
+			{
+				bitmap.SetPixel(40, 10, System.Drawing.Color.FromArgb(255, 10, 20, 30));
+				bitmap.Save(file, System.Drawing.Imaging.ImageFormat.Bmp);
+			}
+			JimiRasterImage image = Jimi.createRasterImage(Jimi.getImageProducer(file, 0));
+			Assert.Equal(new[] { 48, 16 }, new[] { image.getWidth(), image.getHeight() });
+			Assert.Equal(unchecked((int)0xFF0A141E), Grab(image.getImageProducer(), 48, 16, out bool ok)[10 * 48 + 40]);
+			Assert.Null(image.getProperties().get("xres"));
+			java.awt.Image thumbnail = JimiUtils.getThumbnail(file, 16, 16, 0);
+			Assert.Equal(new[] { 16, 5 }, new[] { thumbnail.getWidth(null), thumbnail.getHeight(null) });
+		}
+
+		[Fact]
 		public void WriterRefusesToSaveWithoutAKey()
 		{
-			Assert.True(com.sun.jimi.core.Jimi.crippled);
+			// A caller outside the image assembly can't switch the licence flags off.
+			foreach (string flag in new[] { "crippled", "limited" })
+				typeof(Jimi).GetField(flag, BindingFlags.Public | BindingFlags.Static)?.SetValue(null, false);
 			Assert.Equal("Keyless operations does not permit saving.", Assert.Throws<JimiException>(() => new JimiWriter("out.png")).getMessage());
 			Assert.Equal("Keyless operations does not permit saving.", Assert.Throws<JimiException>(() => new JimiWriter(new java.io.ByteArrayOutputStream(), "image/jpeg")).getMessage());
 			Assert.Equal("Cannot find encoder for out.xyz", Assert.Throws<JimiException>(() => new JimiWriter("out.xyz")).getMessage());
