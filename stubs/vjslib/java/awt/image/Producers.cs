@@ -85,8 +85,10 @@ namespace java.awt.image
 	public class PixelGrabber : ImageConsumer
 	{
 		private readonly ImageProducer producer;
-		private readonly int dstX, dstY, dstOff;
-		private int dstW, dstH, dstScan;
+		// The rectangle wanted (a negative size: to the image's edge), and where its top left pixel and each
+		// following row go in the array.
+		private readonly int left, top, start;
+		private int width, height, rowLength;
 		private int[] pixels;
 		private readonly object sync = new object();
 		private bool done;
@@ -98,13 +100,13 @@ namespace java.awt.image
 		public PixelGrabber(ImageProducer ip, int x, int y, int w, int h, int[] pix, int off, int scansize)
 		{
 			producer = ip;
-			dstX = x;
-			dstY = y;
-			dstW = w;
-			dstH = h;
+			left = x;
+			top = y;
+			width = w;
+			height = h;
 			pixels = pix;
-			dstOff = off;
-			dstScan = scansize;
+			start = off;
+			rowLength = scansize;
 		}
 
 		/// <summary>Grabs the whole image, sized when the producer reports its dimensions.</summary>
@@ -123,19 +125,19 @@ namespace java.awt.image
 		}
 
 		internal int[] getPixels() { return pixels; }
-		internal int getWidth() { return dstW; }
-		internal int getHeight() { return dstH; }
+		internal int getWidth() { return width; }
+		internal int getHeight() { return height; }
 
-		public virtual void setDimensions(int width, int height)
+		public virtual void setDimensions(int imageWidth, int imageHeight)
 		{
-			if (dstW < 0)
-				dstW = width - dstX;
-			if (dstH < 0)
-				dstH = height - dstY;
+			if (width < 0)
+				width = imageWidth - left;
+			if (height < 0)
+				height = imageHeight - top;
 			if (pixels == null)
 			{
-				dstScan = System.Math.Max(dstW, 0);
-				pixels = new int[System.Math.Max(dstW, 0) * System.Math.Max(dstH, 0)];
+				rowLength = System.Math.Max(width, 0);
+				pixels = new int[rowLength * System.Math.Max(height, 0)];
 			}
 		}
 
@@ -145,16 +147,16 @@ namespace java.awt.image
 
 		public virtual void setPixels(int x, int y, int w, int h, ColorModel model, sbyte[] pix, int off, int scansize)
 		{
-			for (int row = System.Math.Max(y, dstY); row < System.Math.Min(y + h, dstY + dstH); row++)
-				for (int col = System.Math.Max(x, dstX); col < System.Math.Min(x + w, dstX + dstW); col++)
-					pixels[dstOff + (row - dstY) * dstScan + (col - dstX)] = model.getRGB(pix[off + (row - y) * scansize + (col - x)] & 0xFF);
+			for (int row = System.Math.Max(y, top); row < System.Math.Min(y + h, top + height); row++)
+				for (int col = System.Math.Max(x, left); col < System.Math.Min(x + w, left + width); col++)
+					pixels[start + (row - top) * rowLength + col - left] = model.getRGB(pix[off + (row - y) * scansize + col - x] & 0xFF);
 		}
 
 		public virtual void setPixels(int x, int y, int w, int h, ColorModel model, int[] pix, int off, int scansize)
 		{
-			for (int row = System.Math.Max(y, dstY); row < System.Math.Min(y + h, dstY + dstH); row++)
-				for (int col = System.Math.Max(x, dstX); col < System.Math.Min(x + w, dstX + dstW); col++)
-					pixels[dstOff + (row - dstY) * dstScan + (col - dstX)] = model.getRGB(pix[off + (row - y) * scansize + (col - x)]);
+			for (int row = System.Math.Max(y, top); row < System.Math.Min(y + h, top + height); row++)
+				for (int col = System.Math.Max(x, left); col < System.Math.Min(x + w, left + width); col++)
+					pixels[start + (row - top) * rowLength + col - left] = model.getRGB(pix[off + (row - y) * scansize + col - x]);
 		}
 
 		public virtual void imageComplete(int status)
@@ -240,16 +242,15 @@ namespace java.awt.image
 		public virtual void imageComplete(int status) { consumer.imageComplete(status); }
 	}
 
-	/// <summary>Scales by repeating or dropping rows and columns (the nearest source pixel).</summary>
+	/// <summary>
+	/// Scales to destWidth x destHeight by nearest pixel: each pixel of the result copies the source pixel under
+	/// its centre, so rows and columns are repeated or dropped.
+	/// </summary>
 	public class ReplicateScaleFilter : ImageFilter
 	{
-		protected int srcWidth;
-		protected int srcHeight;
 		protected int destWidth;
 		protected int destHeight;
-		protected int[] srcrows;
-		protected int[] srccols;
-		protected object outpixbuf;
+		private int sourceWidth, sourceHeight;
 
 		/// <summary>A negative width or height keeps the source's aspect for that side.</summary>
 		public ReplicateScaleFilter(int width, int height)
@@ -260,69 +261,60 @@ namespace java.awt.image
 
 		public override void setDimensions(int w, int h)
 		{
-			srcWidth = w;
-			srcHeight = h;
-			if (destWidth < 0)
+			sourceWidth = w;
+			sourceHeight = h;
+			if (destWidth < 0 && destHeight < 0)
 			{
-				if (destHeight < 0)
-				{
-					destWidth = srcWidth;
-					destHeight = srcHeight;
-				}
-				else
-					destWidth = srcWidth * destHeight / srcHeight;
+				destWidth = w;
+				destHeight = h;
 			}
+			else if (destWidth < 0)
+				destWidth = w * destHeight / h;
 			else if (destHeight < 0)
-				destHeight = srcHeight * destWidth / srcWidth;
+				destHeight = h * destWidth / w;
 			consumer.setDimensions(destWidth, destHeight);
 		}
 
-		/// <summary>For each destination row and column, the source row and column at its centre.</summary>
-		private void calculateMaps()
+		/// <summary>The source row or column under the middle of row or column i of the result.</summary>
+		private static int Under(int i, int sourceSize, int resultSize)
 		{
-			srcrows = new int[destHeight + 1];
-			for (int y = 0; y <= destHeight; y++)
-				srcrows[y] = (2 * y * srcHeight + srcHeight) / (2 * destHeight);
-			srccols = new int[destWidth + 1];
-			for (int x = 0; x <= destWidth; x++)
-				srccols[x] = (2 * x * srcWidth + srcWidth) / (2 * destWidth);
+			return (2 * i + 1) * sourceSize / (2 * resultSize);
 		}
 
 		public override void setPixels(int x, int y, int w, int h, ColorModel model, sbyte[] pixels, int off, int scansize)
 		{
-			Replicate(x, y, w, h, pixels, off, scansize, (dx1, dy, row, n) => consumer.setPixels(dx1, dy, n, 1, model, row, 0, n));
+			Scale(x, y, w, h, pixels, off, scansize, (left, row, line, n) => consumer.setPixels(left, row, n, 1, model, line, 0, n));
 		}
 
 		public override void setPixels(int x, int y, int w, int h, ColorModel model, int[] pixels, int off, int scansize)
 		{
-			Replicate(x, y, w, h, pixels, off, scansize, (dx1, dy, row, n) => consumer.setPixels(dx1, dy, n, 1, model, row, 0, n));
+			Scale(x, y, w, h, pixels, off, scansize, (left, row, line, n) => consumer.setPixels(left, row, n, 1, model, line, 0, n));
 		}
 
-		/// <summary>Hands on, row by row, the destination pixels whose source pixels lie in the given block.</summary>
-		private void Replicate<T>(int x, int y, int w, int h, T[] pixels, int off, int scansize, System.Action<int, int, T[], int> send)
+		/// <summary>
+		/// Sends on, one row at a time, the pixels of the result that take their colour from the block given
+		/// (a block covers a run of neighbouring result columns).
+		/// </summary>
+		private void Scale<T>(int x, int y, int w, int h, T[] pixels, int off, int scansize, System.Action<int, int, T[], int> send)
 		{
-			if (srcrows == null || srccols == null)
-				calculateMaps();
-			T[] outpix = outpixbuf as T[];
-			if (outpix == null || outpix.Length < destWidth)
-				outpixbuf = outpix = new T[destWidth];
-			for (int dy = 0; dy < destHeight; dy++)
+			T[] line = new T[destWidth];
+			for (int row = 0; row < destHeight; row++)
 			{
-				int sy = srcrows[dy];
-				if (sy < y || sy >= y + h)
+				int sourceRow = Under(row, sourceHeight, destHeight);
+				if (sourceRow < y || sourceRow >= y + h)
 					continue;
-				int dx1 = -1, n = 0;
-				for (int dx = 0; dx < destWidth; dx++)
+				int left = -1, n = 0;
+				for (int col = 0; col < destWidth; col++)
 				{
-					int sx = srccols[dx];
-					if (sx < x || sx >= x + w)
+					int sourceCol = Under(col, sourceWidth, destWidth);
+					if (sourceCol < x || sourceCol >= x + w)
 						continue;
-					if (dx1 < 0)
-						dx1 = dx;
-					outpix[n++] = pixels[off + (sy - y) * scansize + (sx - x)];
+					if (left < 0)
+						left = col;
+					line[n++] = pixels[off + (sourceRow - y) * scansize + sourceCol - x];
 				}
 				if (n > 0)
-					send(dx1, dy, outpix, n);
+					send(left, row, line, n);
 			}
 		}
 	}
