@@ -274,40 +274,18 @@ namespace java.io
     public class PrintStream : OutputStream
     {
         private readonly global::System.IO.Stream stream;
-        private readonly OutputStream target;
 
         public PrintStream(global::System.IO.Stream stream) { this.stream = stream; }
 
-        public override void write(int b)
-        {
-            if (target != null) target.write(b);
-            else stream.WriteByte((byte)b);
-        }
+        public override void write(int b) { stream.WriteByte((byte)b); }
         private void Text(string s)
         {
             byte[] bytes = Encoding.UTF8.GetBytes(s);
-            if (target != null)
-            {
-                sbyte[] signed = new sbyte[bytes.Length];
-                global::System.Buffer.BlockCopy(bytes, 0, signed, 0, bytes.Length);
-                target.write(signed, 0, signed.Length);
-            }
-            else
-            {
-                stream.Write(bytes, 0, bytes.Length);
-                stream.Flush();
-            }
+            stream.Write(bytes, 0, bytes.Length);
+            stream.Flush();
         }
         public void println(string s) { Text((s ?? "null") + "\n"); }
-        public override void flush()
-        {
-            if (target != null) target.flush();
-            else stream.Flush();
-        }
-        public override void close()
-        {
-            if (target != null) target.close();
-        }
+        public override void flush() { stream.Flush(); }
     }
 
     public abstract class Reader
@@ -439,39 +417,27 @@ namespace java.io
         public override void close() { writer.Dispose(); }
     }
 
-    /// <summary>Java's StreamTokenizer: each character is whitespace, word, ordinary, digit or quote.</summary>
+    /// <summary>
+    /// Java's StreamTokenizer, with what its one caller sets up: every character starts ordinary (it comes back as
+    /// itself, so a newline gives 10, Java's TT_EOL) and runs of word characters come back as one TT_WORD in sval.
+    /// Characters past 255 count as word characters.
+    /// </summary>
     public class StreamTokenizer
     {
-        public const int TT_EOF = -1, TT_EOL = 10, TT_NUMBER = -2, TT_WORD = -3;
-        private const byte WHITESPACE = 1, DIGIT = 2, ALPHA = 4, QUOTE = 8, COMMENT = 16;
-        private readonly byte[] types = new byte[256];
+        public const int TT_EOF = -1, TT_WORD = -3;
+        private readonly bool[] word = new bool[256];
         private readonly Reader reader;
-        private bool eolSignificant, pushedBack;
         private int peek = -2;
         public int ttype = -4;
         public string sval;
-        public double nval;
 
-        public StreamTokenizer(Reader reader)
-        {
-            this.reader = reader;
-            wordChars('a', 'z');
-            wordChars('A', 'Z');
-            wordChars(128 + 32, 255);
-            whitespaceChars(0, ' ');
-            types['/'] = COMMENT;
-            types['"'] = QUOTE;
-            types['\''] = QUOTE;
-            for (int c = '0'; c <= '9'; c++) types[c] |= DIGIT;
-            types['.'] |= DIGIT;
-            types['-'] |= DIGIT;
-        }
+        public StreamTokenizer(Reader reader) { this.reader = reader; }
 
-        public void resetSyntax() { global::System.Array.Clear(types, 0, types.Length); }
-        public void wordChars(int low, int high) { for (int c = low; c <= high && c < 256; c++) types[c] |= ALPHA; }
-        public void whitespaceChars(int low, int high) { for (int c = low; c <= high && c < 256; c++) types[c] = WHITESPACE; }
-        public void ordinaryChars(int low, int high) { for (int c = low; c <= high && c < 256; c++) types[c] = 0; }
-        public void eolIsSignificant(bool flag) { eolSignificant = flag; }
+        public void resetSyntax() { global::System.Array.Clear(word, 0, word.Length); }
+        public void wordChars(int low, int high) { for (int c = low; c <= high && c < 256; c++) word[c] = true; }
+        public void ordinaryChars(int low, int high) { for (int c = low; c <= high && c < 256; c++) word[c] = false; }
+        /// <summary>No character is whitespace here, so a newline already comes back as a token.</summary>
+        public void eolIsSignificant(bool flag) { }
 
         private int Read()
         {
@@ -483,87 +449,23 @@ namespace java.io
             }
             return reader.read();
         }
-        private byte Type(int c) { return c < 256 ? types[c] : ALPHA; }
+        private bool IsWord(int c) { return c >= 256 || word[c]; }
 
         public int nextToken()
         {
-            if (pushedBack)
-            {
-                pushedBack = false;
-                return ttype;
-            }
             sval = null;
             int c = Read();
-            while (c >= 0 && (Type(c) & WHITESPACE) != 0)
+            if (c < 0) return ttype = TT_EOF;
+            if (!IsWord(c)) return ttype = c;
+            StringBuilder text = new StringBuilder();
+            while (c >= 0 && IsWord(c))
             {
-                if ((c == '\n' || c == '\r') && eolSignificant)
-                {
-                    if (c == '\r')
-                    {
-                        int next = Read();
-                        if (next != '\n') peek = next;
-                    }
-                    return ttype = TT_EOL;
-                }
+                text.Append((char)c);
                 c = Read();
             }
-            if (c < 0) return ttype = TT_EOF;
-            byte type = Type(c);
-            if ((type & DIGIT) != 0)
-            {
-                StringBuilder number = new StringBuilder();
-                bool negative = c == '-';
-                if (negative)
-                {
-                    c = Read();
-                    if (c < '0' && c != '.' || c > '9')
-                    {
-                        peek = c;
-                        return ttype = '-';
-                    }
-                }
-                while (c >= 0 && (c >= '0' && c <= '9' || c == '.' && number.ToString().IndexOf('.') < 0))
-                {
-                    number.Append((char)c);
-                    c = Read();
-                }
-                peek = c;
-                double v;
-                double.TryParse(number.ToString(), global::System.Globalization.NumberStyles.Float, global::System.Globalization.CultureInfo.InvariantCulture, out v);
-                nval = negative ? -v : v;
-                return ttype = TT_NUMBER;
-            }
-            if ((type & ALPHA) != 0)
-            {
-                StringBuilder word = new StringBuilder();
-                while (c >= 0 && (Type(c) & (ALPHA | DIGIT)) != 0)
-                {
-                    word.Append((char)c);
-                    c = Read();
-                }
-                peek = c;
-                sval = word.ToString();
-                return ttype = TT_WORD;
-            }
-            if ((type & QUOTE) != 0)
-            {
-                StringBuilder text = new StringBuilder();
-                int d = Read();
-                while (d >= 0 && d != c && d != '\n' && d != '\r')
-                {
-                    text.Append((char)d);
-                    d = Read();
-                }
-                sval = text.ToString();
-                return ttype = c;
-            }
-            if ((type & COMMENT) != 0)
-            {
-                while ((c = Read()) >= 0 && c != '\n' && c != '\r') { }
-                peek = c;
-                return nextToken();
-            }
-            return ttype = c;
+            peek = c;
+            sval = text.ToString();
+            return ttype = TT_WORD;
         }
     }
 }

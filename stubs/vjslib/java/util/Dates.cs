@@ -169,11 +169,23 @@ namespace java.util
             set(SECOND, second);
         }
         public bool before(object when) { return when is Calendar && getTimeInMillis() < ((Calendar)when).getTimeInMillis(); }
-        private static readonly int[] Minimums = { 0, 1, 0, 1, 0, 1, 1, 1, -1, 0, 0, 0, 0, 0, 0 };
-        private static readonly int[] Maximums = { 1, 292278994, 11, 53, 6, 31, 366, 7, 6, 1, 11, 23, 59, 59, 999 };
-        /// <summary>The Gregorian calendar's smallest and largest value of a field (ERA to MILLISECOND).</summary>
-        public int getMinimum(int field) { return Minimums[field]; }
-        public int getMaximum(int field) { return Maximums[field]; }
+        /// <summary>The smallest value of the fields callers ask for: days of the month and of the week start at 1,
+        /// months, hours, minutes, seconds and milliseconds at 0.</summary>
+        public int getMinimum(int field)
+        {
+            switch (field)
+            {
+                case DATE: case DAY_OF_WEEK: return 1;
+                case MONTH: case HOUR: case HOUR_OF_DAY: case MINUTE: case SECOND: case MILLISECOND: return 0;
+                default: throw new ArrayIndexOutOfBoundsException(field);
+            }
+        }
+        /// <summary>Callers ask only for the largest day of the week: a week has 7 days.</summary>
+        public int getMaximum(int field)
+        {
+            if (field != DAY_OF_WEEK) throw new ArrayIndexOutOfBoundsException(field);
+            return 7;
+        }
         public virtual object clone() { return MemberwiseClone(); }
     }
 
