@@ -136,9 +136,7 @@ namespace ChartHost
 				this.baseURL = baseURL;
 			}
 
-			public bool isActive() { return true; }
 			public java.net.URL getDocumentBase() { return baseURL; }
-			public java.net.URL getCodeBase() { return baseURL; }
 
 			public string getParameter(string name)
 			{

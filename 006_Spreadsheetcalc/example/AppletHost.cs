@@ -23,9 +23,7 @@ namespace AppletHost
 				this.parameters = parameters;
 			}
 
-			public bool isActive() { return true; }
 			public java.net.URL getDocumentBase() { return documentBase; }
-			public java.net.URL getCodeBase() { return documentBase; }
 
 			public string getParameter(string name)
 			{

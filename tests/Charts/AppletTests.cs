@@ -32,9 +32,7 @@ namespace Tests.Charts
 				this.baseURL = baseURL;
 			}
 
-			public bool isActive() { return true; }
 			public java.net.URL getDocumentBase() { return baseURL; }
-			public java.net.URL getCodeBase() { return baseURL; }
 			public string getParameter(string name) { string v; return parameters.TryGetValue(name, out v) ? v : null; }
 		}
 

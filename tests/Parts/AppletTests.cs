@@ -12,9 +12,7 @@ namespace Tests
             internal readonly Dictionary<string, string> Parameters = new Dictionary<string, string>();
             internal java.net.URL DocumentBase;
 
-            public bool isActive() { return true; }
             public java.net.URL getDocumentBase() { return DocumentBase; }
-            public java.net.URL getCodeBase() { return DocumentBase; }
             public string getParameter(string name)
             {
                 string value;

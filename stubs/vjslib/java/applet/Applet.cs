@@ -4,9 +4,7 @@ namespace java.applet
 {
 	public interface AppletStub
 	{
-		bool isActive();
 		java.net.URL getDocumentBase();
-		java.net.URL getCodeBase();
 		string getParameter(string name);
 	}
 

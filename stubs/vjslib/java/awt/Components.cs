@@ -344,7 +344,6 @@ namespace java.awt
 	public class Button : Component
 	{
 		private string label;
-		private string actionCommand;
 		private readonly List<ActionListener> actionListeners = new List<ActionListener>();
 
 		public Button() : this("") { }
@@ -360,8 +359,8 @@ namespace java.awt
 			repaint();
 		}
 
-		/// <summary>The command defaults to the label.</summary>
-		public virtual string getActionCommand() { return actionCommand ?? label; }
+		/// <summary>The command is the label.</summary>
+		public virtual string getActionCommand() { return label; }
 
 		public virtual void addActionListener(ActionListener l) { if (l != null) actionListeners.Add(l); }
 

@@ -306,21 +306,15 @@ namespace java.lang
 
     public class Thread : Runnable
     {
-        private readonly Runnable target;
         private global::System.Threading.Thread thread;
-        private bool daemon;
 
         public Thread() { }
 
-        public virtual void run()
-        {
-            if (target != null)
-                target.run();
-        }
+        /// <summary>Subclasses put their work here.</summary>
+        public virtual void run() { }
         public virtual void start()
         {
             thread = new global::System.Threading.Thread(run);
-            thread.IsBackground = daemon;
             thread.Start();
         }
     }

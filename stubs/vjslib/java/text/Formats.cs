@@ -358,7 +358,6 @@ namespace java.text
         private string pattern;
         private readonly DateTimeFormatInfo names;
         private TimeZone zone = TimeZone.getDefault();
-        private bool lenient = true;
 
         public SimpleDateFormat(string pattern) : this(pattern, Locale.getDefault()) { }
         public SimpleDateFormat(string pattern, Locale locale)
@@ -547,9 +546,6 @@ namespace java.text
             // Year 0 is 1 BC, whose YEAR field Java gives as 1.
             if (year < 1) year = 1 - year;
             if (ampm == 1) hour += 12;
-            if (!lenient && (month < 0 || month > 11 || day < 1 || day > global::System.DateTime.DaysInMonth(global::System.Math.Max(1, year), month + 1)
-                || hour > 23 || minute > 59 || second > 59))
-                return Fail(pos, pos.getIndex());
             java.util.GregorianCalendar c = Calendar();
             c.setTimeInMillis(0);
             c.set(year, 0, 1, 0, 0, 0);
