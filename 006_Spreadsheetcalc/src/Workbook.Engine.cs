@@ -6,8 +6,8 @@ using System;
 /// </summary>
 public partial class Workbook {
    /// <summary>
-   /// True once SplashDialog's server detection has found a server; getVersion then reports
-   /// " Server".
+   /// SplashDialog.detected, which stays false: the server detection that would set it is not
+   /// rebuilt (see DetectionThread), so getVersion never reports " Server".
    /// </summary>
    protected internal static bool IsServerRuntime() {
       return SplashDialog.detected;
