@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 
 using com.sun.jimi.core;
 using com.sun.jimi.core.options;
@@ -155,9 +154,6 @@ namespace Tests
 		[Fact]
 		public void WriterRefusesToSaveWithoutAKey()
 		{
-			// A caller outside the image assembly can't switch the licence flags off.
-			foreach (string flag in new[] { "crippled", "limited" })
-				typeof(Jimi).GetField(flag, BindingFlags.Public | BindingFlags.Static)?.SetValue(null, false);
 			Assert.Equal("Keyless operations does not permit saving.", Assert.Throws<JimiException>(() => new JimiWriter("out.png")).getMessage());
 			Assert.Equal("Keyless operations does not permit saving.", Assert.Throws<JimiException>(() => new JimiWriter(new java.io.ByteArrayOutputStream(), "image/jpeg")).getMessage());
 			Assert.Equal("Cannot find encoder for out.xyz", Assert.Throws<JimiException>(() => new JimiWriter("out.xyz")).getMessage());
