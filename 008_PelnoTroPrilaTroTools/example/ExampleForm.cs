@@ -18,6 +18,7 @@ namespace PelnoTro.PrilaTro.Tools.Example
 		{
 			spreadSheet = new KDSpreadSheetControl();
 			spreadSheet.Dock = DockStyle.Fill;
+			spreadSheet.FormulaBackgroundColor = System.Drawing.Color.LightGray;
 			recalcBtn = new Button();
 			recalcBtn.Text = "Recalc";
 			recalcBtn.Dock = DockStyle.Bottom;
