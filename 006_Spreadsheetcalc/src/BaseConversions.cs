@@ -25,7 +25,7 @@ namespace Spreadsheet.calc {
             try
             {
 			// The value is read as text in base 2. Parsing errors from Long.parseLong are not
-			// FormulaError, so this catch does not handle them.
+			// FormulaError; the dispatcher (UserFunctionCall) turns them into #NUM!.
 			long number = java.lang.Long.parseLong(value.AsText(), 2);
 			result.SetNumber(number);
             }

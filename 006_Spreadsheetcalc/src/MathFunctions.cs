@@ -7,7 +7,7 @@ namespace Spreadsheet.calc
 	/// Some of these functions directly implement the functions
 	/// having several parameters.
 	/// Every function which works on Double sets the error
-	/// BAD_VALUE if the value is out of the definition range.
+	/// NumError if the value is out of the definition range.
 	/// </summary>
 	internal sealed class MathFunctions
 	{
@@ -119,7 +119,7 @@ namespace Spreadsheet.calc
 			try {
 				double a1 = a.RequireNumber();
 				if (System.Math.Abs(a1) > 1) {
-					result.SetError(FormulaError.ValueError);
+					result.SetError(FormulaError.NumError);
 				}
 				else {
 					result.SetNumber(System.Math.Acos(a1));
@@ -140,7 +140,7 @@ namespace Spreadsheet.calc
 					result.SetNumber(MoreMath.acosh(d));
 				}
 				else {
-					result.SetError(FormulaError.ValueError);
+					result.SetError(FormulaError.NumError);
 				}
 			}
 			catch (FormulaError e) {
@@ -154,7 +154,7 @@ namespace Spreadsheet.calc
 			try {
 				double a1 = a.RequireNumber();
 				if (System.Math.Abs(a1) > 1) {
-					result.SetError(FormulaError.ValueError);
+					result.SetError(FormulaError.NumError);
 				}
 				else {
 					result.SetNumber(System.Math.Asin(a1));
@@ -210,7 +210,7 @@ namespace Spreadsheet.calc
 				// The inverse hyperbolic tangent is only defined strictly inside -1 and 1, so both
 				// ends are rejected.
 				if (System.Math.Abs(d) >= 1) {
-					result.SetError(FormulaError.ValueError);
+					result.SetError(FormulaError.NumError);
 				}
 				else {
 					result.SetNumber(MoreMath.atanh(d));
@@ -241,7 +241,7 @@ namespace Spreadsheet.calc
 					result.SetNumber(0.0);
 				}
 				else if (a1 * sign < 0) {
-					result.SetError(FormulaError.ValueError);
+					result.SetError(FormulaError.NumError);
 				}
 				else {
 					result.SetNumber(System.Math.Ceiling(a1 / sign) * sign);
@@ -259,7 +259,7 @@ namespace Spreadsheet.calc
 				int m1 = ToInt(m.RequireNumber());
 				int l1 = ToInt(l.RequireNumber());
 				// Both counts are truncated to int first; a negative count or more picks than
-				// items gives BAD_VALUE.
+				// items gives NumError.
 				if (!(m1 < l1 || m1 < 0 || l1 < 0)) {
 					// Excel help
 					double result1 = 1;
@@ -283,7 +283,7 @@ namespace Spreadsheet.calc
 					result.SetNumber(result1 / result2);
 				}
 				else {
-					result.SetError(FormulaError.ValueError);
+					result.SetError(FormulaError.NumError);
 				}
 			}
 			catch (FormulaError e) {
@@ -438,7 +438,7 @@ namespace Spreadsheet.calc
 					result.SetNumber(MoreMath.fact(a2));
 				}
 				else {
-					result.SetError(FormulaError.ValueError);
+					result.SetError(FormulaError.NumError);
 				}
 			}
 			catch (FormulaError e) {
@@ -458,7 +458,7 @@ namespace Spreadsheet.calc
 					result.SetError(FormulaError.DivZero);
 				}
 				else if (a1 * sign < 0) {
-					result.SetError(FormulaError.ValueError);
+					result.SetError(FormulaError.NumError);
 				}
 				else {
 					result.SetNumber(System.Math.Floor(a1 / sign) * sign);
@@ -505,7 +505,7 @@ namespace Spreadsheet.calc
 				// Both the number and the base must be positive; a base of 1 would make the
 				// divisor log(1) = 0, so it is reported as DIV_0.
 				if (x <= 0 || x2 <= 0) {
-					result.SetError(FormulaError.ValueError);
+					result.SetError(FormulaError.NumError);
 				}
 				else if (x2 == 1) {
 					result.SetError(FormulaError.DivZero);
@@ -558,7 +558,7 @@ namespace Spreadsheet.calc
 			// According to the help in Excel
 			try {
 				// Only values already of number type are accepted here, so text that RequireNumber
-				// could convert is rejected with BAD_VALUE.
+				// could convert is rejected with ValueError.
 				if (a.GetValueType() != NumberType || n.GetValueType() != NumberType) {
 					result.SetError(FormulaError.ValueError);
 					return result;
@@ -571,7 +571,7 @@ namespace Spreadsheet.calc
 					return result;
 				}
 				if (x > 0 && x2 < 0 || x < 0 && x2 > 0) {
-					result.SetError(FormulaError.ValueError);
+					result.SetError(FormulaError.NumError);
 					return result;
 				}
 				// Both signs are made positive so the rounding works on magnitudes; sjl restores
@@ -662,7 +662,7 @@ namespace Spreadsheet.calc
 				// Bounds are truncated to int before the order check, so 1.9 and 1.2 both become 1
 				// and are accepted.
 				if (a1 > b1) {
-					result.SetError(FormulaError.ValueError);
+					result.SetError(FormulaError.NumError);
 				}
 				else {
 					// Adds one to the span so that b1 itself can be drawn; for 1 and 3 the factor
@@ -778,7 +778,7 @@ namespace Spreadsheet.calc
 			try {
 				double x = a.RequireNumber();
 				if (x < 0) {
-					result.SetError(FormulaError.ValueError);
+					result.SetError(FormulaError.NumError);
 				}
 				else {
 					result.SetNumber(System.Math.Sqrt(x));
@@ -803,7 +803,7 @@ namespace Spreadsheet.calc
 		internal static CalcValue ApplyOverRanges(Workbook workbook, CalcValue result, Reference range, Reference criterion, Reference sumRange)
 		{
 			// A single cell is widened to a one-cell Range so that SumIfRanges only ever sees
-			// ranges; any other shape of arguments gives BAD_VALUE.
+			// ranges; any other shape of arguments gives NumError.
 			if (sumRange is Cell) {
 				Range r = new Range((Cell)sumRange, (Cell)sumRange);
 				sumRange = r;
@@ -815,7 +815,7 @@ namespace Spreadsheet.calc
 			if (range is Range && criterion is CalcValue && sumRange is Range) {
 				return SumIfRanges(workbook, result, (Range)range, (CalcValue)criterion, (Range)sumRange);
 			}
-			result.SetError(FormulaError.ValueError);
+			result.SetError(FormulaError.NumError);
 			return result;
 		}
 

@@ -10,7 +10,7 @@ namespace Spreadsheet.calc {
     /// </summary>
     internal sealed class StatisticalFunctions {
 
-        private static double NormalDensityFactor;
+        private static double NormalDensityFactor = 1.0 / java.lang.Math.sqrt(2.0 * java.lang.Math.PI);
 
         internal StatisticalFunctions() {
         }
@@ -1023,7 +1023,7 @@ namespace Spreadsheet.calc {
         }
 
         /// <summary>
-        /// Standard normal density; NormalDensityFactor is the constant multiplier set elsewhere.
+        /// Standard normal density; NormalDensityFactor is the constant multiplier 1/sqrt(2 pi).
         /// </summary>
         private static double NormalDensity(double x) {
             return NormalDensityFactor * java.lang.Math.exp(-(x * x) / 2.0);

@@ -8,7 +8,8 @@ namespace Spreadsheet.calc
         /// The function dispatcher: runs the function numbered Arity (FunctionNumbers) over the
         /// arguments. Each argument has its own slot of the workbook's formulaStack, from the
         /// position at the call upward; the slots are given back when the call returns. A number
-        /// that names no function gives the #NAME? error.
+        /// that names no function gives the #NAME? error; a text that a base conversion can't parse
+        /// gives #NUM!.
         /// </summary>
         public Reference evaluate(CalcValue context)
         {
@@ -28,6 +29,11 @@ namespace Spreadsheet.calc
             catch (FormulaError error)
             {
                 context.SetError(error);
+                return context;
+            }
+            catch (java.lang.NumberFormatException)
+            {
+                context.SetError(FormulaError.NumError);
                 return context;
             }
             finally
@@ -243,9 +249,9 @@ namespace Spreadsheet.calc
                 case FunctionNumbers.Round:
                     return MathFunctions.Round(context, ValueAt(pool, top, 0), ValueAt(pool, top, 1));
                 case FunctionNumbers.RoundUp:
-                    return MathFunctions.CeilingDigits(context, ValueAt(pool, top, 0), ValueAt(pool, top, 1));
-                case FunctionNumbers.RoundDown:
                     return MathFunctions.FloorDigits(context, ValueAt(pool, top, 0), ValueAt(pool, top, 1));
+                case FunctionNumbers.RoundDown:
+                    return MathFunctions.CeilingDigits(context, ValueAt(pool, top, 0), ValueAt(pool, top, 1));
                 case FunctionNumbers.Sign:
                     return MathFunctions.Sign(context, ValueAt(pool, top, 0));
                 case FunctionNumbers.Sin:

@@ -113,6 +113,34 @@ namespace Tests
         }
 
         [Fact]
+        public void RoundingDomainErrorsAndBadConversions()
+        {
+            Workbook book = Load(
+                "131(v(2.121),v(2))",               // =ROUNDUP(2.121,2)
+                "132(v(2.129),v(2))",               // =ROUNDDOWN(2.129,2)
+                "131(v(-2.121),v(2))",              // =ROUNDUP(-2.121,2)
+                "209(v(1),v(0),v(1),v(false))",     // =NORMDIST(1,0,1,FALSE)
+                "136(v(-4))",                       // =SQRT(-4)
+                "116(v(-1))",                       // =FACT(-1)
+                "121(v(-1))",                       // =LOG(-1)
+                "136(v(\"a\"))",                    // =SQRT("a")
+                "502(v(2.5))",                      // =DEC2BIN(2.5)
+                "506(v(\"XYZ\"))");                 // =HEX2DEC("XYZ")
+
+            book.recalc();
+            Assert.Equal(2.13, book.getNumber(10, 1), 9);
+            Assert.Equal(2.12, book.getNumber(11, 1), 9);
+            Assert.Equal(-2.13, book.getNumber(12, 1), 9);
+            Assert.Equal(0.2419707, book.getNumber(13, 1), 7);
+            Assert.Equal("#NUM!", book.getText(14, 1));
+            Assert.Equal("#NUM!", book.getText(15, 1));
+            Assert.Equal("#NUM!", book.getText(16, 1));
+            Assert.Equal("#VALUE!", book.getText(17, 1));
+            Assert.Equal("#NUM!", book.getText(18, 1));
+            Assert.Equal("#NUM!", book.getText(19, 1));
+        }
+
+        [Fact]
         public void LookupFunctions()
         {
             Workbook book = Load(
