@@ -59,6 +59,17 @@ namespace Tests
         }
 
         [Fact]
+        public void XmlDataHoldsEachCellsTextAlone()
+        {
+            Workbook book = new WorkbookRecordLoader().GetWorkbook(Xml);
+
+            Assert.Equal("<dataset><datum row=\"1\" col=\"1\">2.5</datum><datum row=\"1\" col=\"2\">hello</datum></dataset>",
+                book.getXMLDataFromRange(1, 1, 1, 1, 2));
+            Assert.Equal("<data><dataset><datum row=\"2\" col=\"3\">7</datum></dataset></data>",
+                book.getXMLDataFromNamedRange("Input"));
+        }
+
+        [Fact]
         public void WritingAFormulaCellIsRefusedUnlessOverwriteIsAllowed()
         {
             Workbook book = new WorkbookRecordLoader().GetWorkbook(Xml);
