@@ -251,6 +251,9 @@ namespace Spreadsheet.calc {
                 // engine returned to callers has already been through them.
                 workbook.LockAllSheets();
                 workbook.UnlockNonProtectedSheets();
+                // Missing sheets and names are made only while the loader builds the workbook; the
+                // loaded engine refuses them.
+                workbook.autoCreate = false;
             }
             catch(java.io.IOException) {
                 java.lang.StringBuffer message = new java.lang.StringBuffer(@"Difficulty opening: ");

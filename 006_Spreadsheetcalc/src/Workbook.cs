@@ -43,7 +43,7 @@ public partial class Workbook : CalcEngine {
    protected internal ChainedHashTable formatList = new ChainedHashTable();
    protected internal short revision = ((short)32767);
    private String source;
-   private bool autoCreate = true;
+   protected internal bool autoCreate = true;
    protected internal bool autoPersist = true;
    protected internal bool allowFormulaOverwrite = false;
    private ArrayList specialFuncs = new ArrayList();

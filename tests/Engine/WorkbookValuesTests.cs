@@ -70,6 +70,23 @@ namespace Tests
         }
 
         [Fact]
+        public void ALoadedEngineRefusesSheetsItDoesNotHave()
+        {
+            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid().ToString("N") + ".kdc");
+            Workbook.SaveKdc(Xml, new java.io.FileOutputStream(path));
+            CalcEngine engine = CalcEngine.getCalcEngine(path);
+            PelnoTro.PrilaTro.PrilaTroEngine face = new PelnoTro.PrilaTro.PrilaTroEngine();
+            face.FileName = path;
+            System.IO.File.Delete(path);
+
+            Assert.Throws<PrilaTroException>(() => engine.getNumber(7, 1, 1));
+            Assert.Throws<PrilaTroException>(() => engine.setActiveSheet(64));
+            Assert.Throws<PelnoTro.PrilaTro.PrilaTroException>(() => face.GetSheetName(5));
+            Assert.Equal(2, engine.getSheetCount());
+            Assert.Equal(7.0, engine.getNumber(2, 2, 3));
+        }
+
+        [Fact]
         public void WritingAFormulaCellIsRefusedUnlessOverwriteIsAllowed()
         {
             Workbook book = new WorkbookRecordLoader().GetWorkbook(Xml);
