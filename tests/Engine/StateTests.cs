@@ -101,6 +101,20 @@ namespace Tests
         }
 
         [Fact]
+        public void AddingAMonthKeepsTheDayWithinTheMonth()
+        {
+            // Months count from 0: 31 January 2004 and 2005.
+            RollingCalendar leap = new RollingCalendar(2004, 0, 31);
+            leap.add(java.util.Calendar.MONTH, 1);
+            RollingCalendar common = new RollingCalendar(2005, 0, 31);
+            common.add(java.util.Calendar.MONTH, 1);
+
+            Assert.Equal(1, leap.get(java.util.Calendar.MONTH));
+            Assert.Equal(29, leap.get(java.util.Calendar.DAY_OF_MONTH));
+            Assert.Equal(28, common.get(java.util.Calendar.DAY_OF_MONTH));
+        }
+
+        [Fact]
         public void DatesAreReadFromTextAndShownThroughTheCellFormat()
         {
             Workbook book = Load();

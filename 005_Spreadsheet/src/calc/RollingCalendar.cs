@@ -6,8 +6,8 @@ namespace Spreadsheet.calc
     /// </summary>
     public class RollingCalendar : java.util.GregorianCalendar
     {
-        private static int[] monthLengths;
-        private static int[] leapMonthLengths;
+        private static int[] monthLengths = { 31, 28, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31 };
+        private static int[] leapMonthLengths = { 31, 29, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31 };
 
         public RollingCalendar(int year, int month, int dayOfMonth) : base(year, month, dayOfMonth)
         {

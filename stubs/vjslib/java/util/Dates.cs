@@ -144,9 +144,6 @@ namespace java.util
         public abstract void setTimeZone(TimeZone zone);
 
         public Date getTime() { return new Date(getTimeInMillis()); }
-        /// <summary>Java computes the fields lazily; here they are always computed from time, so nothing is left to do.</summary>
-        protected void complete() { }
-        protected int internalGet(int field) { return get(field); }
         public void setTime(Date date) { setTimeInMillis(date.getTime()); }
         public void set(int year, int month, int date)
         {
@@ -184,6 +181,9 @@ namespace java.util
     public class GregorianCalendar : Calendar
     {
         private TimeZone zone = TimeZone.getDefault();
+        // Java keeps the fields as set until a read computes them: the year, month and day last set (a day maybe past
+        // the month's end) are what internalGet gives and what the next set starts from.
+        private int[] setDate;
 
         public GregorianCalendar() { time = java.lang.System.currentTimeMillis(); }
         public GregorianCalendar(int year, int month, int date) : this(year, month, date, 0, 0, 0) { }
@@ -210,8 +210,21 @@ namespace java.util
                 .AddSeconds(second).AddMilliseconds(milli);
         }
 
+        /// <summary>As Java computes the fields: the date as set gives way to the one the time holds.</summary>
+        protected void complete() { setDate = null; }
+        protected int internalGet(int field)
+        {
+            int[] date = setDate;
+            if (date != null && (field == YEAR || field == MONTH || field == DATE))
+                return date[field == YEAR ? 0 : field == MONTH ? 1 : 2];
+            int value = get(field);
+            setDate = date;
+            return value;
+        }
+
         public override int get(int field)
         {
+            complete();
             global::System.DateTime t = LocalTime();
             switch (field)
             {
@@ -241,6 +254,12 @@ namespace java.util
         {
             global::System.DateTime t = LocalTime();
             int year = t.Year, month = t.Month - 1, day = t.Day, hour = t.Hour, minute = t.Minute, second = t.Second, milli = t.Millisecond;
+            if (setDate != null)
+            {
+                year = setDate[0];
+                month = setDate[1];
+                day = setDate[2];
+            }
             switch (field)
             {
                 case ERA:
@@ -267,10 +286,12 @@ namespace java.util
             }
             else
                 time = FromLocal(Compose(year, month, day, hour, minute, second, milli));
+            setDate = new int[] { year, month, day };
         }
 
         public override void add(int field, int amount)
         {
+            complete();
             global::System.DateTime t = LocalTime();
             switch (field)
             {
@@ -287,7 +308,7 @@ namespace java.util
         }
 
         public override long getTimeInMillis() { return time; }
-        public override void setTimeInMillis(long millis) { time = millis; }
+        public override void setTimeInMillis(long millis) { time = millis; complete(); }
         public override void setTimeZone(TimeZone zone) { this.zone = zone; }
         public bool isLeapYear(int year) { return global::System.DateTime.IsLeapYear(year); }
     }
