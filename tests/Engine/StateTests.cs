@@ -88,6 +88,17 @@ namespace Tests
         }
 
         [Fact]
+        public void TheOneSlashFileUrlLoads()
+        {
+            string path = TempPath(".kdc");
+            Workbook.SaveKdc(Xml, new java.io.FileOutputStream(path));
+
+            CalcEngine engine = CalcEngine.getCalcEngine("file:" + path);
+            System.IO.File.Delete(path);
+            Assert.Equal(2.5, engine.getNumber(1, 1, 1));
+        }
+
+        [Fact]
         public void BadFilesAreRefused()
         {
             java.io.IOException wrongType = Assert.Throws<java.io.IOException>(() => CalcEngine.getCalcEngine("book.xls"));

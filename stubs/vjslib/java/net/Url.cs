@@ -18,6 +18,9 @@ namespace java.net
         {
             if (spec == null)
                 throw new MalformedURLException("null");
+            // Java's one-slash file form (File.toURL gives file:/tmp/x) is given the empty authority .NET needs.
+            if (spec.StartsWith("file:/") && !spec.StartsWith("file://"))
+                spec = "file://" + spec.Substring(5);
             global::System.Uri parsed;
             if (context != null ? !global::System.Uri.TryCreate(context.uri, spec, out parsed)
                 : !global::System.Uri.TryCreate(spec, global::System.UriKind.Absolute, out parsed) || spec.IndexOf(':') < 2)
