@@ -88,6 +88,17 @@ namespace Tests
         }
 
         [Fact]
+        public void TheOneSlashFileUrlLoads()
+        {
+            string path = TempPath(".kdc");
+            Workbook.SaveKdc(Xml, new java.io.FileOutputStream(path));
+
+            CalcEngine engine = CalcEngine.getCalcEngine("file:" + path);
+            System.IO.File.Delete(path);
+            Assert.Equal(2.5, engine.getNumber(1, 1, 1));
+        }
+
+        [Fact]
         public void BadFilesAreRefused()
         {
             java.io.IOException wrongType = Assert.Throws<java.io.IOException>(() => CalcEngine.getCalcEngine("book.xls"));
@@ -98,6 +109,20 @@ namespace Tests
             java.io.IOException corrupt = Assert.Throws<java.io.IOException>(() => CalcEngine.getCalcEngine(path));
             System.IO.File.Delete(path);
             Assert.Equal("Difficulty opening: " + path, corrupt.getMessage());
+        }
+
+        [Fact]
+        public void AddingAMonthKeepsTheDayWithinTheMonth()
+        {
+            // Months count from 0: 31 January 2004 and 2005.
+            RollingCalendar leap = new RollingCalendar(2004, 0, 31);
+            leap.add(java.util.Calendar.MONTH, 1);
+            RollingCalendar common = new RollingCalendar(2005, 0, 31);
+            common.add(java.util.Calendar.MONTH, 1);
+
+            Assert.Equal(1, leap.get(java.util.Calendar.MONTH));
+            Assert.Equal(29, leap.get(java.util.Calendar.DAY_OF_MONTH));
+            Assert.Equal(28, common.get(java.util.Calendar.DAY_OF_MONTH));
         }
 
         [Fact]
