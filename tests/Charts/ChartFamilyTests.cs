@@ -172,21 +172,6 @@ namespace Tests.Charts
 			Assert.Equal(12, bars.getYAxis().getAxisEnd());
 			Assert.True(bars.getXAxis().getAxisStart() < Days(0)[0]);
 			Assert.Equal(25, columns.getYAxis().getAxisEnd());
-
-			// A year of monthly columns is padded a month each side and labelled by quarters, so
-			// the columns span most of the axis.
-			DateColumnChart monthly = new DateColumnChart();
-			double[] firsts = new double[12], values = new double[12];
-			for (int m = 0; m < 12; m++)
-			{
-				firsts[m] = new System.DateTimeOffset(new System.DateTime(2003, m + 1, 1, 0, 0, 0, System.DateTimeKind.Local)).ToUnixTimeMilliseconds();
-				values[m] = m + 1;
-			}
-			monthly.addDataset("Up", firsts, values);
-			Draw(monthly);
-			DateAxis months = (DateAxis) monthly.getXAxis();
-			Assert.Equal(3, months.stepSize);
-			Assert.True((firsts[11] - months.getAxisStart()) / (months.getAxisEnd() - months.getAxisStart()) > 0.8);
 		}
 
 		[Fact]

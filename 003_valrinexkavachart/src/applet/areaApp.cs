@@ -33,5 +33,9 @@ public class areaApp : ChartAppShell {
         this.chart.setDataRepresentation(new Area());
         this.getOptions();
     }
+
+    /// <summary>A scroll bar's move (scrollingArea listens for them); this applet has none.</summary>
+    public virtual void adjustmentValueChanged(java.awt.@event.AdjustmentEvent e) {
+    }
 }
 }

@@ -273,6 +273,13 @@ namespace valrinex.kavachart.chart
 				java.lang.System.@out.println("too many datasets, max is " + MAX_DATASETS);
 		}
 
+		/// <summary> Adds a dataset made elsewhere; the type is read by charts that draw sets of several
+		/// kinds (ChartWindow), here it is not.</summary>
+		public virtual void addDataset(Dataset d, int type)
+		{
+			addDataset(d);
+		}
+
 		/// <summary> Removes a dataset; the later ones move down a slot.</summary>
 		public virtual void deleteDataset(Dataset d)
 		{

@@ -388,11 +388,11 @@ namespace valrinex.kavachart.chart
 			}
 			if (span > 2)
 			{
-				if (span <= 3)
+				if (months <= 12)
 				{
 					span = 3;
 				}
-				else if (span <= 6)
+				else if (months <= 24)
 				{
 					span = 6;
 				}

@@ -76,5 +76,9 @@ namespace valrinex.kavachart.chart
 		public virtual void setLabel(System.String s) { label = s; }
 		public virtual Gc getGc() { return gc; }
 		public virtual void setGc(Gc g) { gc = g; }
+		/// <summary> A leaf value of a stem-and-leaf point (LeafDatum); a plain point keeps none.</summary>
+		public virtual void addValue(java.lang.Double d) { }
+		/// <summary> The stem of a stem-and-leaf point (LeafDatum); a plain point's is its y.</summary>
+		public virtual double getStemSize() { return y; }
 	}
 }

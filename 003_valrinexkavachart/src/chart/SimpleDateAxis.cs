@@ -9,7 +9,6 @@ namespace valrinex.kavachart.chart
 	/// </summary>
 	public class SimpleDateAxis:DateAxis
 	{
-		public bool ce;
 		[com.ms.vjsharp.cor.JavaFlags(24)]
 		public const long oneMinute = 60000;
 		[com.ms.vjsharp.cor.JavaFlags(24)]
@@ -24,7 +23,7 @@ namespace valrinex.kavachart.chart
 		public const long oneYear = 31536000000;
 		public SimpleDateAxis():base()
 		{
-			ce = true;
+			isXAxis = true;
 			side = 0;
 		}
 		public SimpleDateAxis(Dataset[] datasets, bool yesNo, Plotarea plotarea) :base(datasets, yesNo, plotarea)

@@ -57,7 +57,7 @@ namespace valrinex.kavachart.contrib
         /**
          * Every time the user adjusts the scrollbar, re-paint.
          */
-        public virtual void  adjustmentValueChanged(AdjustmentEvent e)
+        public override void  adjustmentValueChanged(AdjustmentEvent e)
         {
             repaint();
         }

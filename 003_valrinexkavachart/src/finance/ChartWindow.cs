@@ -82,7 +82,7 @@ namespace valrinex.kavachart.finance
 		/// <summary>
 		/// Unknown type codes are ignored without adding the dataset anywhere.
 		/// </summary>
-		public virtual void addDataset(Dataset d, int type)
+		public override void addDataset(Dataset d, int type)
 		{
 			int thisCase = type;
 			switch (thisCase)

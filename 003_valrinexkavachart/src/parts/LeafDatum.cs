@@ -244,7 +244,7 @@ namespace valrinex.kavachart.parts
 		/// </summary>
 		/// <param name="d">this should represent the actual Data value.
 		/// </param>
-		public virtual void  addValue(java.lang.Double d)
+		public override void  addValue(java.lang.Double d)
 		{
 			// Leaves go into the list in call order with no sorting, duplicate check or null
 			// check, so two equal values give two leaves and any order a chart needs must come
@@ -256,7 +256,7 @@ namespace valrinex.kavachart.parts
 		/// The stem size of a leaf point is its Y value, so for a point built with dataY 17.1 the
 		/// stem size is 17.1; the leaf values added through addValue play no part in it.
 		/// </summary>
-		public virtual double getStemSize()
+		public override double getStemSize()
 		{
 			// A point built only from dataX and dataY gets a stem size equal to that Y, so
 			// changing Y after construction changes the stem size as well.
