@@ -98,6 +98,24 @@ namespace Tests.Charts
 		}
 
 		[Fact]
+		public void IndividualColorsGiveEachBarItsOwnColour()
+		{
+			Write("sales.csv", "2003-01-01,10\n2003-02-01,20\n2003-03-01,15\n");
+			string parameters = "dataURL=sales.csv|inputDateFormat=yyyy-MM-dd|individualColors=true|legendOn=true|dataset0Labels=Jan,Feb,Mar";
+			foreach (DateApp app in new DateApp[] { Init<dateColumnApp>(parameters), Init<dateStackColumnApp>(parameters) })
+			{
+				Bitmap bmp = Paint(app);
+				// Each bar in its point's colour, which the legend below the plot shows too.
+				foreach (int i in new[] { 0, 1 })
+				{
+					java.awt.Color c = app.chart.getDatasets()[0].getDataElementAt(i).getGc().getFillColor();
+					Assert.True(ChartFamilyTests.Count(bmp, c, 130, 60, 510, 320) > 100);
+					Assert.True(ChartFamilyTests.Count(bmp, c, 0, 340, 640, 400) > 10);
+				}
+			}
+		}
+
+		[Fact]
 		public void DiscontinuousLineBreaksAtAGap()
 		{
 			disLineApp app = Init<disLineApp>("dataset0xValues=0,1,2,3,4|dataset0yValues=5,5,,5,5|yAxisStart=0|yAxisEnd=10|xAxisStart=0|xAxisEnd=4");

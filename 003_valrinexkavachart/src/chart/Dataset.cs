@@ -39,7 +39,8 @@ namespace valrinex.kavachart.chart
 		{
 		}
 
-		/// <summary> Builds one Datum per y value; x defaults to the index, y2 and y3 to none.</summary>
+		/// <summary> Builds one Datum per y value, each with a Gc of its own for individual colours; x
+		/// defaults to the index, y2 and y3 to none.</summary>
 		public Dataset(System.String name, double[] x, double[] y, double[] y2, double[] y3, System.String[] labels, int setNum, Globals g)
 		{
 			this.name = name;
@@ -49,6 +50,7 @@ namespace valrinex.kavachart.chart
 			for (int i = 0; i < y.Length; i++)
 			{
 				Datum d = new Datum(x != null ? x[i] : i, y[i], setNum, g);
+				d.gc = new Gc(true, g, false);
 				if (y2 != null)
 					d.y2 = y2[i];
 				if (y3 != null)
@@ -114,7 +116,7 @@ namespace valrinex.kavachart.chart
 			for (int i = 0; i < n; i++)
 			{
 				if (i == data.size())
-					data.addElement(new Datum(i, 0, setNumber, globals));
+					data.addElement(new Datum(i, 0, true, globals));
 				Datum d = (Datum) data.elementAt(i);
 				if (field == 0)
 					d.x = vals[i];
