@@ -258,7 +258,7 @@ namespace Tests.Charts
 		[Fact]
 		public void ParameterParserReadsTheOptions()
 		{
-			areaApp app = Init<areaApp>("dataset0yValues=1,4,2|dataset0Name=Sales|dataset0Color=00ff00|titleString=Hello|yAxisStart=0|yAxisEnd=8|yAxisOptions=gridOff,labelsOff|legendOff=true|annotation0Label=Peak");
+			areaApp app = Init<areaApp>("dataset0yValues=1,4,2|dataset0Name=Sales|dataset0Color=00ff00|titleString=Hello|yAxisStart=0|yAxisEnd=8|yAxisOptions=gridOff,labelsOff|legendOff=true|annotation0Label=Peak|backgroundColor=ffff00");
 			Dataset set = app.chart.getDatasets()[0];
 			Assert.Equal("Sales", set.getName());
 			Assert.Equal(new[] { 1.0, 4, 2 }, set.getYValues());
@@ -268,8 +268,10 @@ namespace Tests.Charts
 			Assert.False(((Axis) app.chart.getYAxis()).getLabelVis());
 			Assert.False(app.chart.isLegendVisible());
 			Assert.Equal(1, app.chart.annotations.size());
-			Paint(app);
+			Bitmap bmp = Paint(app);
 			Assert.Equal(8.0, app.chart.getYAxis().getAxisEnd());
+			// The background fills the whole 640x400 picture, top and bottom rows too.
+			Assert.Equal(640 * 2, ChartFamilyTests.Count(bmp, java.awt.Color.yellow, 0, 0, 640, 1) + ChartFamilyTests.Count(bmp, java.awt.Color.yellow, 0, 399, 640, 400));
 		}
 
 		[Fact]

@@ -221,6 +221,7 @@ namespace valrinex.kavachart.chart
 		{
 			background = b;
 			b.globals = globals;
+			b.gc.globals = globals;
 			b.initFonts();
 		}
 
