@@ -134,21 +134,28 @@ namespace Tests.Charts
 		[Fact]
 		public void FinComboReaderTakesHighLowCloseForAnHlocSet()
 		{
-			Write("combo.csv", "2003-05-01,12,8,10,40\n2003-05-02,14,9,13,60\n");
-			finComboApp app = Init<finComboApp>("dataURL=combo.csv|inputDateFormat=yyyy-MM-dd|dataset0Type=HLOC|dataset1Type=Stick");
+			Write("combo.csv", "2003-05-01,12,8,10,40,45.8\n2003-05-02,14,9,13,60,51.6\n");
+			finComboApp app = Init<finComboApp>("dataURL=combo.csv|inputDateFormat=yyyy-MM-dd|dataset0Type=HLOC|dataset1Type=Stick|dataset2Type=Line");
 			Dataset[] sets = app.chart.getDatasets();
 			Assert.Equal(new[] { 12.0, 14 }, sets[0].getYValues());
 			Assert.Equal(8.0, sets[0].getDataElementAt(0).getY2());
 			Assert.Equal(13.0, sets[0].getDataElementAt(1).getY3());
 			Assert.Equal(new[] { 40.0, 60 }, sets[1].getYValues());
 			Assert.Equal(double.NegativeInfinity, sets[1].getDataElementAt(0).getY2());
-			Assert.Null(sets[2]);
+			Assert.Null(sets[3]);
 			// The volume sticks are drawn in the second set's colour.
 			Assert.True(ChartFamilyTests.Count(Paint(app), Gc.colors[1], 0, 0, 640, 400) > 100);
 			// Each pane's y labels stand a label and a half high apart, not one per unit.
 			int height = java.awt.Toolkit.getDefaultToolkit().getFontMetrics(app.chart.getGlobals().getDefaultFont()).getHeight();
 			foreach (Axis y in new[] { (Axis) app.chart.getYAxis(), (Axis) ((FinComboChart) app.chart).stickYAxis })
 				Assert.True(y.whereOnAxis(1, 1) - y.whereOnAxis(0, 1) >= height * 3 / 2);
+			// The middle (line) pane hides its end labels, and still shows two or more.
+			Axis middle = (Axis) ((FinComboChart) app.chart).lineYAxis;
+			int shown = 0;
+			for (int i = 0; i <= middle.numLabels; i++)
+				if (middle.getLabel(i) != " ")
+					shown++;
+			Assert.True(shown >= 2);
 		}
 
 		[Fact]

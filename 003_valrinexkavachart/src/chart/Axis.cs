@@ -233,14 +233,17 @@ namespace valrinex.kavachart.chart
 		}
 
 		/// <summary> At most ten intervals; on a side axis no more than fit with a label's height and
-		/// half as much again between labels, so a short axis is not crowded.</summary>
+		/// half as much again between labels, so a short axis is not crowded. The end labels a
+		/// SplitAxis hides take no room, so it takes an interval more for each.</summary>
 		public virtual int mostIntervals()
 		{
 			if (isXAxis || side == BOTTOM || side == TOP || plotarea == null)
 				return 10;
 			setEnds();
 			int h = Toolkit.getDefaultToolkit().getFontMetrics(userLabelFont != null ? userLabelFont : globals.getDefaultFont()).getHeight();
-			return System.Math.Max(1, System.Math.Min(10, System.Math.Abs(endPoint.y - startPoint.y) / (3 * h / 2)));
+			SplitAxis split = this as SplitAxis;
+			int hidden = split == null ? 0 : (split.ignoreFirstLabel ? 1 : 0) + (split.ignoreLastLabel ? 1 : 0);
+			return System.Math.Max(1, System.Math.Min(10, System.Math.Abs(endPoint.y - startPoint.y) / (3 * h / 2) + hidden));
 		}
 
 		/// <summary> The smallest of 1, 2, 5 times a power of ten not below raw.</summary>
