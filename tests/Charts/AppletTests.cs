@@ -286,8 +286,10 @@ namespace Tests.Charts
 		{
 			Assert.Throws<java.lang.NumberFormatException>(() => Init<areaApp>("dataset0yValues=1,2|yAxisStart=abc"));
 			Assert.Throws<java.lang.NumberFormatException>(() => Init<dateLineApp>("dataURL=x.csv|startData=soon"));
-			dateLineApp app = Init<dateLineApp>("dataURL=missing.csv|inputDateFormat=yyyy-MM-dd");
+			// A data URL that can't be opened leaves no datasets, and the bars' applet still draws its axes.
+			dateColumnApp app = Init<dateColumnApp>("dataURL=missing.csv|inputDateFormat=yyyy-MM-dd");
 			Assert.Null(app.chart.getDatasets()[0]);
+			Assert.True(ChartFamilyTests.Count(Paint(app), null, 0, 0, 640, 400) > 100);
 		}
 	}
 }

@@ -52,11 +52,11 @@ namespace valrinex.kavachart.chart
 		}
 
 		/// <summary> The smallest x distance between neighbouring points of a dataset (1 when it has
-		/// fewer than two).</summary>
+		/// fewer than two, or is missing: no data was read).</summary>
 		public virtual double calculateObservationDelta(Dataset d)
 		{
 			double delta = System.Double.MaxValue;
-			for (int i = 1; i < d.data.size(); i++)
+			for (int i = 1; d != null && i < d.data.size(); i++)
 			{
 				double dx = System.Math.Abs(d.getDataElementAt(i).x - d.getDataElementAt(i - 1).x);
 				if (dx > 0 && dx < delta)
