@@ -79,6 +79,27 @@ namespace Tests.Charts
 			Assert.Equal("Mar", ((Axis) stack.getXAxis()).getLabel(2));
 			AssertLegend(s);
 
+			// A MixedColumn gives set 0 the right half of each cluster and stacks the others in the
+			// left half: in March, East (12) stands right of the centre, West (9) left of it.
+			StackColumnChart mixed = new StackColumnChart();
+			mixed.setBar(new MixedColumn());
+			mixed.addDataset("East", East, Months);
+			mixed.addDataset("West", West);
+			Bitmap mx = Draw(mixed);
+			Assert.Equal(28 * 80, Count(mx, First, 372, 300, 400, 380));
+			Assert.Equal(28 * 80, Count(mx, Second, 336, 300, 364, 380));
+
+			// A Pictogram tiles its bars with the set's image (here green squares).
+			BarChart pictogram = new BarChart();
+			pictogram.setBar(new Pictogram());
+			pictogram.addDataset("East", East, Months);
+			int[] green = new int[16 * 16];
+			for (int i = 0; i < green.Length; i++)
+				green[i] = unchecked((int) 0xff00ff00);
+			pictogram.getDatasets()[0].getGc().setImage(java.awt.Toolkit.getDefaultToolkit().createImage(
+				new java.awt.image.MemoryImageSource(16, 16, java.awt.image.ColorModel.getRGBdefault(), green, 0, 16)));
+			Assert.True(Count(Draw(pictogram), java.awt.Color.green, 128, 96, 512, 384) > 16 * 16 * 10);
+
 			// Stacked bars lie along x: the third row's sum reaches past 20 on a 0..25 value axis.
 			StackBarChart across = new StackBarChart();
 			across.addDataset("East", East, Months);

@@ -16,8 +16,8 @@ namespace valrinex.kavachart.chart
 			x2 = x1 + howWide * observationDelta;
 		}
 
-		/// <summary> Fills one bar from the baseline to its value (with its error bar when on) and
-		/// registers it in the display list.</summary>
+		/// <summary> Fills one bar from the baseline to its value (a Pictogram tiles it with the set's
+		/// image), draws its error bar when on and registers it in the display list.</summary>
 		public virtual void doBar(java.awt.Graphics g, double howWide, int whichSet, int whichBar, bool individualColors)
 		{
 			double x1, x2;
@@ -26,7 +26,10 @@ namespace valrinex.kavachart.chart
 			java.awt.Point p1 = dataXfm.point(x1, baseline);
 			java.awt.Point p2 = dataXfm.point(x2, d.y);
 			Gc gc = individualColors && d.gc != null ? d.gc : datasets[whichSet].gc;
-			gc.fillRect(g, p1, p2);
+			if (this is Pictogram)
+				((Pictogram) this).fillRectWithImage(g, gc, p1, p2);
+			else
+				gc.fillRect(g, p1, p2);
 			if (doErrorBars && d.y2 != System.Double.NegativeInfinity)
 			{
 				java.awt.Point top = dataXfm.point(x1 + (x2 - x1) / 2, d.y + d.y2);

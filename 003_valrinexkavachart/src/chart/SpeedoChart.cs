@@ -429,13 +429,20 @@ namespace valrinex.kavachart.chart {
 
         /// <summary>
         /// Draws one segment of a stacked column: from the top of the earlier sets' segments (see
-        /// getBaseY) up by this point's value, across the whole cluster width.
+        /// getBaseY) up by this point's value, across the whole cluster width. A MixedColumn gives
+        /// set 0 the right half of the cluster and stacks the other sets in the left half.
         /// </summary>
         public override void doBar(java.awt.Graphics g, double howWide, int whichSet, int whichBar, bool individualColors) {
             double middle = 0.5 * clusterWidth * observationDelta;
             Datum d = datasets[whichSet].getDataElementAt(whichBar);
             double x1 = unitScaling ? whichBar - middle : d.x - middle;
             double x2 = x1 + clusterWidth * observationDelta;
+            if (this is valrinex.kavachart.parts.MixedColumn) {
+                if (whichSet == 0)
+                    x1 += middle;
+                else
+                    x2 -= middle;
+            }
             double y1 = getBaseY(whichSet, whichBar);
             java.awt.Point p1 = dataXfm.point(x1, y1);
             java.awt.Point p2 = dataXfm.point(x2, y1 + d.y);
