@@ -96,6 +96,24 @@ namespace Tests.Charts
 		}
 
 		[Fact]
+		public void IndividualColorsGiveEachBarItsOwnColour()
+		{
+			Write("sales.csv", "2003-01-01,10\n2003-02-01,20\n2003-03-01,15\n");
+			string parameters = "dataURL=sales.csv|inputDateFormat=yyyy-MM-dd|individualColors=true|legendOn=true|dataset0Labels=Jan,Feb,Mar";
+			foreach (DateApp app in new DateApp[] { Init<dateColumnApp>(parameters), Init<dateStackColumnApp>(parameters) })
+			{
+				Bitmap bmp = Paint(app);
+				// Each bar in its point's colour, which the legend below the plot shows too.
+				foreach (int i in new[] { 0, 1 })
+				{
+					java.awt.Color c = app.chart.getDatasets()[0].getDataElementAt(i).getGc().getFillColor();
+					Assert.True(ChartFamilyTests.Count(bmp, c, 130, 60, 510, 320) > 100);
+					Assert.True(ChartFamilyTests.Count(bmp, c, 0, 340, 640, 400) > 10);
+				}
+			}
+		}
+
+		[Fact]
 		public void DiscontinuousLineBreaksAtAGap()
 		{
 			disLineApp app = Init<disLineApp>("dataset0xValues=0,1,2,3,4|dataset0yValues=5,5,,5,5|yAxisStart=0|yAxisEnd=10|xAxisStart=0|xAxisEnd=4");
@@ -114,21 +132,28 @@ namespace Tests.Charts
 		[Fact]
 		public void FinComboReaderTakesHighLowCloseForAnHlocSet()
 		{
-			Write("combo.csv", "2003-05-01,12,8,10,40\n2003-05-02,14,9,13,60\n");
-			finComboApp app = Init<finComboApp>("dataURL=combo.csv|inputDateFormat=yyyy-MM-dd|dataset0Type=HLOC|dataset1Type=Stick");
+			Write("combo.csv", "2003-05-01,12,8,10,40,45.8\n2003-05-02,14,9,13,60,51.6\n");
+			finComboApp app = Init<finComboApp>("dataURL=combo.csv|inputDateFormat=yyyy-MM-dd|dataset0Type=HLOC|dataset1Type=Stick|dataset2Type=Line");
 			Dataset[] sets = app.chart.getDatasets();
 			Assert.Equal(new[] { 12.0, 14 }, sets[0].getYValues());
 			Assert.Equal(8.0, sets[0].getDataElementAt(0).getY2());
 			Assert.Equal(13.0, sets[0].getDataElementAt(1).getY3());
 			Assert.Equal(new[] { 40.0, 60 }, sets[1].getYValues());
 			Assert.Equal(double.NegativeInfinity, sets[1].getDataElementAt(0).getY2());
-			Assert.Null(sets[2]);
+			Assert.Null(sets[3]);
 			// The volume sticks are drawn in the second set's colour.
 			Assert.True(ChartFamilyTests.Count(Paint(app), Gc.colors[1], 0, 0, 640, 400) > 100);
 			// Each pane's y labels stand a label and a half high apart, not one per unit.
 			int height = java.awt.Toolkit.getDefaultToolkit().getFontMetrics(app.chart.getGlobals().getDefaultFont()).getHeight();
 			foreach (Axis y in new[] { (Axis) app.chart.getYAxis(), (Axis) ((FinComboChart) app.chart).stickYAxis })
 				Assert.True(y.whereOnAxis(1, 1) - y.whereOnAxis(0, 1) >= height * 3 / 2);
+			// The middle (line) pane hides its end labels, and still shows two or more.
+			Axis middle = (Axis) ((FinComboChart) app.chart).lineYAxis;
+			int shown = 0;
+			for (int i = 0; i <= middle.numLabels; i++)
+				if (middle.getLabel(i) != " ")
+					shown++;
+			Assert.True(shown >= 2);
 		}
 
 		[Fact]
@@ -238,7 +263,7 @@ namespace Tests.Charts
 		[Fact]
 		public void ParameterParserReadsTheOptions()
 		{
-			areaApp app = Init<areaApp>("dataset0yValues=1,4,2|dataset0Name=Sales|dataset0Color=00ff00|titleString=Hello|yAxisStart=0|yAxisEnd=8|yAxisOptions=gridOff,labelsOff|legendOff=true|annotation0Label=Peak");
+			areaApp app = Init<areaApp>("dataset0yValues=1,4,2|dataset0Name=Sales|dataset0Color=00ff00|titleString=Hello|yAxisStart=0|yAxisEnd=8|yAxisOptions=gridOff,labelsOff|legendOff=true|annotation0Label=Peak|backgroundColor=ffff00");
 			Dataset set = app.chart.getDatasets()[0];
 			Assert.Equal("Sales", set.getName());
 			Assert.Equal(new[] { 1.0, 4, 2 }, set.getYValues());
@@ -248,8 +273,10 @@ namespace Tests.Charts
 			Assert.False(((Axis) app.chart.getYAxis()).getLabelVis());
 			Assert.False(app.chart.isLegendVisible());
 			Assert.Equal(1, app.chart.annotations.size());
-			Paint(app);
+			Bitmap bmp = Paint(app);
 			Assert.Equal(8.0, app.chart.getYAxis().getAxisEnd());
+			// The background fills the whole 640x400 picture, top and bottom rows too.
+			Assert.Equal(640 * 2, ChartFamilyTests.Count(bmp, java.awt.Color.yellow, 0, 0, 640, 1) + ChartFamilyTests.Count(bmp, java.awt.Color.yellow, 0, 399, 640, 400));
 		}
 
 		[Fact]
@@ -257,8 +284,10 @@ namespace Tests.Charts
 		{
 			Assert.Throws<java.lang.NumberFormatException>(() => Init<areaApp>("dataset0yValues=1,2|yAxisStart=abc"));
 			Assert.Throws<java.lang.NumberFormatException>(() => Init<dateLineApp>("dataURL=x.csv|startData=soon"));
-			dateLineApp app = Init<dateLineApp>("dataURL=missing.csv|inputDateFormat=yyyy-MM-dd");
+			// A data URL that can't be opened leaves no datasets, and the bars' applet still draws its axes.
+			dateColumnApp app = Init<dateColumnApp>("dataURL=missing.csv|inputDateFormat=yyyy-MM-dd");
 			Assert.Null(app.chart.getDatasets()[0]);
+			Assert.True(ChartFamilyTests.Count(Paint(app), null, 0, 0, 640, 400) > 100);
 		}
 	}
 }
