@@ -24,7 +24,7 @@ namespace Tests
             return new WorkbookRecordLoader().GetWorkbook(Xml);
         }
 
-        private static string TempPath(string extension)
+        internal static string TempPath(string extension)
         {
             return System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid().ToString("N") + extension);
         }

@@ -72,7 +72,7 @@ namespace Tests
         [Fact]
         public void ALoadedEngineRefusesSheetsItDoesNotHave()
         {
-            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid().ToString("N") + ".kdc");
+            string path = StateTests.TempPath(".kdc");
             Workbook.SaveKdc(Xml, new java.io.FileOutputStream(path));
             CalcEngine engine = CalcEngine.getCalcEngine(path);
             PelnoTro.PrilaTro.PrilaTroEngine face = new PelnoTro.PrilaTro.PrilaTroEngine();

@@ -49,8 +49,7 @@ namespace valrinex.kavachart.chart
 			gc = new Gc(setNum, g);
 			for (int i = 0; i < y.Length; i++)
 			{
-				Datum d = new Datum(x != null ? x[i] : i, y[i], setNum, g);
-				d.gc = new Gc(true, g, false);
+				Datum d = new Datum(x != null ? x[i] : i, y[i], true, g);
 				if (y2 != null)
 					d.y2 = y2[i];
 				if (y3 != null)
