@@ -129,6 +129,9 @@ public class DateStreamReader : valrinex.kavachart.utility.ParameterParser {
             times[row] = this.getTimeElement(row);
         }
         
+        if (cols == 0) {
+            return;
+        }
         tokenCount = ((java.util.StringTokenizer)this.dataBlockStrings.elementAt(0)).countTokens();
         for (col = 1; col <= tokenCount; col++) {
             for (row = 0; row < cols; row++) {
