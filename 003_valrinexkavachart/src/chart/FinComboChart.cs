@@ -182,6 +182,7 @@ namespace valrinex.kavachart.chart {
             // On a single plot all three renderers share the main plot area and yAxis. The hidden
             // axes are still scaled so the renderers get valid ranges.
             if ((this.splitWindow != true)) {
+                this.yAxis.setDatasets(this.datasets);
                 base.plotarea.draw(g);
                 if ((this.xAxisVisible == true)) {
                     xAxis.draw(g);
@@ -200,7 +201,11 @@ namespace valrinex.kavachart.chart {
                     ((Axis)(base.xAxis)).drawLine(g);
                 }
                 this.hiLoClose.draw(g);
+                this.stick.plotarea = base.plotarea;
+                this.stick.yAxis = this.yAxis;
                 this.stick.draw(g);
+                this.line.plotarea = base.plotarea;
+                this.line.yAxis = this.yAxis;
                 this.line.draw(g);
             }
             else {
