@@ -630,10 +630,11 @@ namespace valrinex.kavachart.chart
 			char[] newstr;
 			// One separator per full group of three: "1234567" has pointindex 7 and gains two,
 			// giving "1,234,567".
-			if (pointindex % 3 != 0)
-				newstr = new char[s.Length + pointindex / 3];
+			int digits = pointindex - ((s.Length > 0 && s[0] == '\x002D') ? 1 : 0);
+			if (digits % 3 != 0 || digits == 0)
+				newstr = new char[s.Length + digits / 3];
 			else
-				newstr = new char[s.Length + pointindex / 3 - 1];
+				newstr = new char[s.Length + digits / 3 - 1];
 			
 			char[] oldstr = s.ToCharArray();
 			int index1 = oldstr.Length - 1;
