@@ -49,7 +49,7 @@ namespace valrinex.kavachart.chart
 				x[0] = global::System.Math.Pow(10, xAxisStart);
 				x[1] = global::System.Math.Pow(10, xAxisEnd);
 			}
-			y[0] = slope * xAxisStart + intercept;
+			y[0] = slope * x[0] + intercept;
 			y[1] = y[0] + (x[1] - x[0]) * slope;
 			// In 3-D mode each dataset gets its own depth slice: the total offset is split evenly
 			// among datasets and set n is pushed back n slices, drawn as a four-point ribbon.
