@@ -101,13 +101,11 @@ public class SectorMap : DataRepresentation {
                 // dimensions of the plot area
                 if (((end0 - start0) 
                             == 1)) {
-                    if ((((width / height) 
-                                > 1) 
+                    if (((width >= (2 * height)) 
                                 && !horizontal)) {
                         horizontal = true;
                     }
-                    if (((height / width) 
-                                > 1)) {
+                    if ((height >= (2 * width))) {
                         if (horizontal) {
                             horizontal = false;
                         }
@@ -167,13 +165,11 @@ public class SectorMap : DataRepresentation {
                 // dimensions of the plot area
                 if (((end0 - start0) 
                             == 1)) {
-                    if ((((width / height) 
-                                > 1) 
+                    if (((width >= (2 * height)) 
                                 && !horizontal)) {
                         horizontal = true;
                     }
-                    if (((height / width) 
-                                > 1)) {
+                    if ((height >= (2 * width))) {
                         if (horizontal) {
                             horizontal = false;
                         }
@@ -231,9 +227,10 @@ public class SectorMap : DataRepresentation {
                     width = s.width;
                     height = s.height;
                     // Each set's values split that set's rectangle, and their percentages also sum
-                    // to 1. A set with no data gives end0 = 0 against start0 = 1, so the recursion
-                    // steps past the end of the vector.
-                    this.defineDatumSectors(x, y, width, height, MAX_PERCENT, false, 1, (((java.util.Vector)(this.sectors.elementAt(i))).size() - 1), i);
+                    // to 1. A set with no data has no datum sectors to lay out.
+                    if ((((java.util.Vector)(this.sectors.elementAt(i))).size() > 1)) {
+                        this.defineDatumSectors(x, y, width, height, MAX_PERCENT, false, 1, (((java.util.Vector)(this.sectors.elementAt(i))).size() - 1), i);
+                    }
                 }
             }
         }
@@ -368,7 +365,9 @@ public class SectorMap : DataRepresentation {
                 if ((this.baseValue 
                             == double.NegativeInfinity)) {
                     this.baseValue = minX;
-                    this.baseColor = this.secondaryColor;
+                    if ((this.secondaryColor != null)) {
+                        this.baseColor = this.secondaryColor;
+                    }
                 }
                 for (j = 0; (j < this.datasets[i].data.size()); j = (j + 1)) {
                     this.doDatumSector(g, i, j, individualColors, minX, maxX);
