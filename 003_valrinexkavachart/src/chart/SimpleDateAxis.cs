@@ -268,7 +268,7 @@ namespace valrinex.kavachart.chart
 		[com.ms.vjsharp.cor.JavaFlags(4)]
 		public override void  doYearScale()
 		{
-			if (endDate.getMonth() > 0)
+			if (endDate.getMonth() > 0 || endDate.getDate() > 1)
 			{
 				endDate.setYear(endDate.getYear() + 1);
 			}
