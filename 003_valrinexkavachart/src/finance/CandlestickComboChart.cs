@@ -230,7 +230,7 @@ namespace valrinex.kavachart.finance
 			// Keeps at least 10 pixels above the windows even with a tiny or hidden legend.
 			if (legendHeight * globals.getMaxY() < 10)
 			{
-				legendHeight = 10 / globals.getMaxY();
+				legendHeight = 10.0 / globals.getMaxY();
 			}
 			legend.setLlY(1 - topMarginProportion - legendHeight);
 			double currentTopHorizontalBarY = 1 - topMarginProportion - legendHeight;
@@ -256,7 +256,7 @@ namespace valrinex.kavachart.finance
 			{
 				// With one window the bottom is pinned 20 pixels up, not at the computed spot, so
 				// there is room for the axis.
-				chartWindow(0).getPlotarea().setLlY(20 / globals.getMaxY());
+				chartWindow(0).getPlotarea().setLlY(20.0 / globals.getMaxY());
 			}
 			for (int i = 0; i < chartWindows.size(); i++)
 			{
