@@ -304,11 +304,12 @@ namespace valrinex.kavachart.parts
 					val = iterationCalendar.get(Calendar.MINUTE);
 					if (gridMultiplier > 1)
 					{
-						// There is no size check here, unlike the other cases, so if no point's
-						// minute is a multiple of gridMultiplier the index runs past the data.
+						// If no point's minute is a multiple of gridMultiplier, the index stops at
+						// size, the end of the data.
 						while ((val % gridMultiplier) != 0)
 						{
-							tmpDate.setTime(Utilities.doubleToLong(datasets[0].getDataElementAt(++index).getX()));
+							if (((++index) >= size)) break;
+							tmpDate.setTime(Utilities.doubleToLong(datasets[0].getDataElementAt(index).getX()));
 							iterationCalendar.setTime(tmpDate);
 							val = iterationCalendar.get(Calendar.MINUTE);
 						}
@@ -462,11 +463,12 @@ namespace valrinex.kavachart.parts
 				case MINUTE_LABELS:
 				{
 					val = iterationCalendar.get(Calendar.MINUTE);
-					// There is no bound check here, so if no point in the data has a minute
-					// divisible by 5, getDataElementAt is called past the last element.
+					// If no point in the data has a minute divisible by 5, the index stops at
+					// size, the end of the data.
 					while ((val % 5) != 0)
 					{
-						tmpDate.setTime(Utilities.doubleToLong(datasets[0].getDataElementAt(++index).getX()));
+						if (((++index) >= size)) break;
+						tmpDate.setTime(Utilities.doubleToLong(datasets[0].getDataElementAt(index).getX()));
 						iterationCalendar.setTime(tmpDate);
 						val = iterationCalendar.get(Calendar.MINUTE);
 					}
