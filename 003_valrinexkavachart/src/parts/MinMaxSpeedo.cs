@@ -40,14 +40,14 @@ namespace valrinex.kavachart.parts
                 return;
             }
             // Negative infinity marks "not set yet": the max starts from the current value, and
-            // the min starts from the axis start.
+            // the min starts from the current value too.
             if (maxVal == double.NegativeInfinity)
             {
                 maxVal = datasets[0].getDataElementAt(0).getY();
             }
             if (minVal == double.NegativeInfinity)
             {
-                minVal = ((Axis)axis).getAxisStart();
+                minVal = datasets[0].getDataElementAt(0).getY();
             }
             base.setHistoryVal(maxVal);
             base.draw(g);
