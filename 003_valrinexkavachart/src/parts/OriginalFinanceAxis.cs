@@ -373,7 +373,7 @@ namespace valrinex.kavachart.parts
 			}
 
 			// No need to show lonely element twice!
-			if (firstIndex == 1)
+			if ((firstIndex == 1) && (numElements > 1))
 			{
 				dataWidth = datasets[0].getDataElementAt(1).getX() - datasets[0].getDataElementAt(0).getX();
 				tmpDate.setTime(com.ms.vjsharp.util.Utilities.doubleToLong(datasets[0].getDataElementAt(0).getX()));
@@ -489,6 +489,12 @@ namespace valrinex.kavachart.parts
 		private void  refineLabelFrequency(java.awt.FontMetrics fm)
 		{
 			int firstIndex = getFirstTransition();
+			int numElements = datasets[0].getData().size();
+			if (firstIndex >= numElements)
+			{
+				lastLabel = - 1;
+				return;
+			}
 			System.String label = getLabel(firstIndex);
 			int x = whereOnAxis(firstIndex, 1);
 			int w = com.ms.vjsharp.util.Utilities.doubleToInt(fm.stringWidth(label) * 1.5);
@@ -502,6 +508,10 @@ namespace valrinex.kavachart.parts
 				// Get bigger text
 				labelFrequency++;
 				firstIndex = getFirstTransition();
+				if (firstIndex >= numElements)
+				{
+					break;
+				}
 				nextIndex = getNextIndex(firstIndex);
 				nextx = whereOnAxis(nextIndex, 1);
 				x = whereOnAxis(firstIndex, 1);
