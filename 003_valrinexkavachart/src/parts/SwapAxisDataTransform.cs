@@ -47,7 +47,7 @@ namespace valrinex.kavachart.parts
 			{
 				buildTransform();
 			}
-			java.awt.Point p = dataXfm.point(d.getX(), d.getY());
+			java.awt.Point p = dataXfm.point(d.getY(), d.getX());
 			// The Y coordinate is flipped against the chart height because the transform counts
 			// upwards while screen pixels count downwards.
 			p.y = myChart.getGlobals().getMaxY() - p.y;
