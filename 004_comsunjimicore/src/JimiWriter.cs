@@ -285,14 +285,15 @@ namespace com.sun.jimi.core
 		[JavaThrownExceptions("1;com/sun/jimi/core/JimiException;")]
 		public virtual void setSource(ImageProducer producer)
 		{
-			// A failure to build the raster image is swallowed, so the previous source stays in
-			// effect.
+			// A failure to build the raster image is passed on to the caller, and the previous
+			// source stays in effect.
 			try
 			{
 				sourceImage = Jimi.createRasterImage(producer);
 			}
 			catch (JimiException)
 			{
+				throw;
 			}
 		}
 
