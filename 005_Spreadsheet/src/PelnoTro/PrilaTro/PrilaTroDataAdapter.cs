@@ -115,6 +115,7 @@ namespace PelnoTro.PrilaTro
 			cEng.Recalc();
 
 			//add columns
+			dataTable.Clear();
 			dataTable.Columns.Clear();
 			for (int c = 0; c < numCols; c++)
 			{
