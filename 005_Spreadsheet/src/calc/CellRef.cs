@@ -52,11 +52,11 @@ namespace Spreadsheet.calc
             }
             if (row <= 0)
             {
-                row = 65536 - row;
+                row = 65536 + row;
             }
             if (column <= 0)
             {
-                column = 256 - column;
+                column = 256 + column;
             }
             else if (column > 256)
             {
