@@ -21,7 +21,7 @@ namespace Spreadsheet.calc
         public const int Max = 10;
         public const int Min = 11;
         public const int Average = 12;
-        private static object marker;
+        private static object marker = new object();
 
         internal DatabaseFunctions()
         {
