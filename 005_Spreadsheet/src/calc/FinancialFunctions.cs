@@ -731,6 +731,8 @@ sealed class FinancialFunctions: System.Object
         {
             java.util.Vector positives = new java.util.Vector();
             java.util.Vector negatives = new java.util.Vector();
+            int positiveCount = 0;
+            int negativeCount = 0;
             for (int index = 0; index < count; index++)
             {
                 FormulaValue value = list.@if(index);
@@ -745,28 +747,30 @@ sealed class FinancialFunctions: System.Object
                     if (value.ToNumber() >= 0)
                     {
                         positives.addElement(value);
+                        negatives.addElement(new FormulaValue(0.0));
+                        positiveCount++;
                     }
                     else
                     {
                         negatives.addElement(value);
+                        positives.addElement(new FormulaValue(0.0));
+                        negativeCount++;
                     }
                 }
             }
-            int positiveCount = positives.size();
-            int negativeCount = negatives.size();
             // Both groups must be non-empty, or the ratio below would divide by zero or lose its
             // sign.
             if (positiveCount < 1 || negativeCount < 1)
             {
                 throw EvalException.k;
             }
-            FormulaValue[] positiveValues = new FormulaValue[positiveCount];
-            for (int index = 0; index < positiveCount; index = index + 1)
+            FormulaValue[] positiveValues = new FormulaValue[positives.size()];
+            for (int index = 0; index < positives.size(); index = index + 1)
             {
                 positiveValues[index] = (FormulaValue)(positives.elementAt(index));
             }
-            FormulaValue[] negativeValues = new FormulaValue[negativeCount];
-            for (int index = 0; index < negativeCount; index = index + 1)
+            FormulaValue[] negativeValues = new FormulaValue[negatives.size()];
+            for (int index = 0; index < negatives.size(); index = index + 1)
             {
                 negativeValues[index] = (FormulaValue)(negatives.elementAt(index));
             }
@@ -774,9 +778,9 @@ sealed class FinancialFunctions: System.Object
             double reinvestRate = reinvestRateValue.ToNumber();
             // Total counts only numeric operands; with one flow, 1/(total - 1) divides by zero.
             float total = positiveCount + negativeCount;
-            // Each group's DiscountedSum counts positions within its own group, not within the
-            // original sequence, so the periods are group-relative.
-            double rate = System.Math.Pow(System.Math.Pow(1 + reinvestRate, positiveCount)
+            // Each group holds zeros in the other group's places, so DiscountedSum counts positions
+            // within the original sequence.
+            double rate = System.Math.Pow(System.Math.Pow(1 + reinvestRate, total)
 				 * -DiscountedSum(context, result, reinvestRateValue, positiveValues).GetNumber() / ((1 + financeRate) * DiscountedSum(context, 
 				result, financeRateValue, negativeValues).GetNumber()), (double)(1 / (total - 1))) - 1;
             result.SetNumber(rate);
