@@ -587,13 +587,17 @@ namespace Spreadsheet.calc
 		}
 		/// <summary>
 		/// Loose wildcard compare returning 0 on match, otherwise a character or length difference.
-		/// '?' on either side matches any one character; '*' skips ahead to the next character
-		/// equal to the one after the star. Only the first min(length1, length2) characters are
-		/// walked, so a trailing part of the longer string is judged only by the final length
-		/// check.
+		/// '?' on either side matches any one character; '*' on either side stands for any run.
+		/// Without a star, only the first min(length1, length2) characters are walked, so a
+		/// trailing part of the longer string is judged only by the final length check.
 		/// </summary>
 		public static int MatchWildcard(string first, string second)
 		{
+			// A star can stand for a run of any length, so such pairs are matched in full.
+			if (first.IndexOf('*') != -1 || second.IndexOf('*') != -1)
+			{
+				return WildcardFits(first, 0, second, 0) || WildcardFits(second, 0, first, 0) ? 0 : string.CompareOrdinal(first, second);
+			}
 			int length1 = first.Length;
 			int length2 = second.Length;
 			int remaining = java.lang.Math.min(length1, length2);
@@ -657,13 +661,29 @@ namespace Spreadsheet.calc
 					return c1 - c2;
 				}
 			}
-			// Without a star in both strings, a shorter prefix match still differs by length, e.g.
+			// Without a star in either string, a shorter prefix match still differs by length, e.g.
 			// "AB?" against "ABCD" gives 3 - 4 = -1.
-			if (first.IndexOf('*') == -1 || second.IndexOf('*') == -1)
+			if (first.IndexOf('*') == -1 && second.IndexOf('*') == -1)
 			{
 				return length1 - length2;
 			}
 			return 0;
+		}
+		/// <summary>
+		/// True when text from index t fits pattern from index p: '*' in the pattern stands for any
+		/// run, '?' on either side for any one character.
+		/// </summary>
+		private static bool WildcardFits(string pattern, int p, string text, int t)
+		{
+			if (p == pattern.Length)
+			{
+				return t == text.Length;
+			}
+			if (pattern[p] == '*')
+			{
+				return WildcardFits(pattern, p + 1, text, t) || t < text.Length && WildcardFits(pattern, p, text, t + 1);
+			}
+			return t < text.Length && (pattern[p] == '?' || text[t] == '?' || pattern[p] == text[t]) && WildcardFits(pattern, p + 1, text, t + 1);
 		}
 		public void dispose()
 		{
@@ -1065,6 +1085,7 @@ namespace Spreadsheet.calc
 				case 8:
 				{
 					boolValue = source.boolValue;
+					number = !boolValue ? 0 : 1;
 					break;
 				}
 				
