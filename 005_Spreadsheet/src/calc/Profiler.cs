@@ -16,6 +16,7 @@ namespace Spreadsheet.calc
         public static IntStack ActiveCalls;
         [JavaFlags(8)]
         internal static long StartTime;
+        private static java.util.Stack CallStartTimes = new java.util.Stack();
         [JavaFlags(8)]
         internal static string Messages;
         [JavaFlags(28)]
@@ -42,9 +43,10 @@ namespace Spreadsheet.calc
         [JavaFlags(12)]
         protected internal static void StopTimer(int function)
         {
-            // AggregateTimes uses the single StartTime of the most recent StartTimer, so for
+            // AggregateTimes uses the start time recorded for this call, so for
             // nested calls an outer total also includes inner time.
-            Profiler.AggregateTimes[function + 1] += java.lang.System.currentTimeMillis() - Profiler.StartTime;
+            long callStarted = ((java.lang.Long)Profiler.CallStartTimes.pop()).longValue();
+            Profiler.AggregateTimes[function + 1] += java.lang.System.currentTimeMillis() - callStarted;
             // Stopping the finished call and restarting its caller keeps each slot's Elapsed to
             // exclusive time.
             Profiler.StopSlotTimer(Profiler.ActiveCalls.Pop());
@@ -106,6 +108,7 @@ namespace Spreadsheet.calc
             ++Profiler.TotalCalls;
             ++Profiler.CallCounts[function + 1];
             Profiler.StartTime = java.lang.System.currentTimeMillis();
+            Profiler.CallStartTimes.push(new java.lang.Long(Profiler.StartTime));
             try
             {
                 // Pausing the caller's timer means its Elapsed excludes the nested call's time.
