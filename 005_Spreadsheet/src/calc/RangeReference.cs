@@ -59,11 +59,11 @@ namespace Spreadsheet.calc
 			// past 256 wrap back by 256, e.g. 258 becomes 2; rows have no upper wrap.
 			if (startRow <= 0)
 			{
-				startRow = 65536 - startRow;
+				startRow = 65536 + startRow;
 			}
 			if (startCol <= 0)
 			{
-				startCol = 256 - startCol;
+				startCol = 256 + startCol;
 			}
 			else
 			{
@@ -74,11 +74,11 @@ namespace Spreadsheet.calc
 			}
 			if (endRow <= 0)
 			{
-				endRow = 65536 - endRow;
+				endRow = 65536 + endRow;
 			}
 			if (endCol <= 0)
 			{
-				endCol = 256 - endCol;
+				endCol = 256 + endCol;
 			}
 			else
 			{
