@@ -118,8 +118,8 @@ namespace Spreadsheet.calc
             }
             try
             {
-                string sheetName = range.GetSheetObject().GetDisplayName();
-                result.SetText("KD_HideSheet('" + sheetName + "', " + StringImpl.toLowerCase(hidden.GetText()) + ");");
+                string sheetName = SheetScripts.EscapeScriptString(range.GetSheetObject().GetDisplayName());
+                result.SetText("KD_HideSheet('" + sheetName + "', " + (hidden.AsBoolean() ? "true" : "false") + ");");
                 range.GetSheetObject().SetAutoCalc(!hidden.AsBoolean());
             }
             catch (EvalException ex)
@@ -145,6 +145,15 @@ namespace Spreadsheet.calc
                 result.SetError(ex);
             }
             return result;
+        }
+
+        private static string EscapeScriptString(string s)
+        {
+            if (s == null)
+            {
+                return s;
+            }
+            return s.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n").Replace("<", "\\x3c").Replace(">", "\\x3e");
         }
     }
 }
