@@ -1660,6 +1660,10 @@ namespace Spreadsheet.calc
 					throw EvalException.Num;
 				}
 				int count = CollectNumbers(context, result, range, values);
+				if (count == 0)
+				{
+					throw EvalException.Num;
+				}
 				Sort(values, count);
 				double position = (count - 1) * k;
 				int index = DoubleToInt(position);
@@ -1746,6 +1750,10 @@ namespace Spreadsheet.calc
 				}
 				Sort(values, count);
 				double target = x.GetNumber();
+				if (count == 0)
+				{
+					throw EvalException.Num;
+				}
 				if (target < values[0] || target > values[count - 1])
 				{
 					throw EvalException.NotAvailable;
@@ -1871,6 +1879,10 @@ namespace Spreadsheet.calc
 					fraction = 1;
 					break;
 				default:
+					throw EvalException.Num;
+				}
+				if (count == 0)
+				{
 					throw EvalException.Num;
 				}
 				Sort(values, count);
