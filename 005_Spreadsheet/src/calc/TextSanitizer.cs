@@ -19,11 +19,10 @@ namespace Spreadsheet.calc
 		[com.ms.vjsharp.cor.JavaFlags(12)]
 		protected internal static System.String StripFormulaChars(System.String text)
 		{
-			// Works on the default-charset bytes but sizes the result by character count, so the
-			// byte and character counts are assumed to match.
+			// Works on the default-charset bytes and sizes the result by the byte count.
 			sbyte[] bytes = com.ms.vjsharp.lang.StringImpl.getBytes(text);
 			int kept = 0;
-			int length = com.ms.vjsharp.lang.StringImpl.length(text);
+			int length = bytes.Length;
 			sbyte[] result = new sbyte[length];
 			
 			for (int index = 0; index < length; index = 1 + index)
