@@ -467,7 +467,7 @@ namespace Spreadsheet.calc
 			
 			text.CopyTo(0, input, 0, len);
 			// Read yields this extra character before it reports -1.
-			input[len] = '\uFFFF';
+			input[len] = ' ';
 			
 			position = 0;
 		}
