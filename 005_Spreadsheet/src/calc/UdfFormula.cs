@@ -100,11 +100,10 @@ namespace Spreadsheet.calc
 									
 									case 16:
 									{
-										// An error argument marks the result but evaluation
-										// continues; a successful return below overwrites the
-										// error.
+										// An error argument becomes the result and the
+										// function is not called.
 										result.SetError(value.GetError());
-										break;
+										return result;
 									}
 									
 								}
