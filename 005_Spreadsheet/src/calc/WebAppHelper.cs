@@ -27,6 +27,7 @@ namespace Spreadsheet.calc
       if (startRow == endRow)
       {
         int index = startCol;
+        double previousNumber = 0.0;
         while (index <= endCol)
         {
           if (seriesType != "labels")
@@ -45,15 +46,15 @@ namespace Spreadsheet.calc
                 if (seriesType == "x")
                 {
                   // For an x series, a blank first cell becomes 0 and a later blank becomes the
-                  // previous cell's raw value plus one. The previous value is read again from the
-                  // engine, so two blanks in a row after 4 give 5 and then NaN+1.
+                  // previous cell's series value plus one, so two blanks in a row after 4 give 5
+                  // and then 6.
                   if (index == startCol)
                   {
                     number = 0.0;
                   }
                   else
                   {
-                    double previous = this.engine.getNumber(sheet, startRow, index - 1);
+                    double previous = previousNumber;
                     number = previous + 1.0;
                   }
                 }
@@ -61,6 +62,7 @@ namespace Spreadsheet.calc
             }
             // Numbers use Java's double formatting, so whole values keep a trailing ".0".
             item = java.lang.Double.toString(number);
+            previousNumber = number;
           }
           else
             item = this.GetWebSafeText(sheet, startRow, index);
@@ -82,6 +84,7 @@ namespace Spreadsheet.calc
         if (startCol == endCol)
         {
           int index = startRow;
+          double previousNumber = 0.0;
           while (index <= endRow)
           {
             if (seriesType != "labels")
@@ -103,13 +106,14 @@ namespace Spreadsheet.calc
                     }
                     else
                     {
-                      double previous = this.engine.getNumber(sheet, index - 1, startCol);
+                      double previous = previousNumber;
                       number = previous + 1.0;
                     }
                   }
                 }
               }
               item = java.lang.Double.toString(number);
+              previousNumber = number;
             }
             else
               item = this.GetWebSafeText(sheet, index, startCol);
