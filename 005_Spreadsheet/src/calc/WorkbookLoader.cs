@@ -77,9 +77,9 @@ namespace Spreadsheet.calc
 						int size = record.a(115, 10);
 						int styleFlags = record.a(103, 0);
 						int options = record.a(111, 0);
-						// The font is built here, but this branch never registers it with the
-						// book.
+						// The font is built here and registered with the book under its id.
 						font = new KDFont(text, size, styleFlags, options);
+						this.book.o.Put(index, (object)font);
 					}
 					else if (com.ms.vjsharp.lang.StringImpl.equals("y", (object)element))
 					{
