@@ -181,11 +181,11 @@ namespace Spreadsheet.calc
                     }
                     if (!this.readingInput)
                     {
-                        if (!this.firstSheet)
+                        if (this.sheetOpen)
                         {
                             this.xml.append("\t</sheet>\r\n");
                         }
-                        this.xml.append("\t<sheet n=\"").append(this.sheet.GetName()).append("\" p=\"").append(this.sheet.GetIndex()).append("\">\r\n");
+                        this.xml.append("\t<sheet n=\"").append(WorkbookXmlWriter.EscapeXml(this.sheet.GetName())).append("\" p=\"").append(this.sheet.GetIndex()).append("\">\r\n");
                         this.firstSheet = false;
                         this.sheetOpen = true;
                     }
