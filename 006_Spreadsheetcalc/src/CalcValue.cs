@@ -519,11 +519,16 @@ namespace Spreadsheet.calc
 		/// <summary>
 		/// Compares two strings where either side may hold '?' (any one character) or '*' (any
 		/// run). Returns 0 on a match, otherwise a character or length difference usable as an
-		/// order. Only min(length) characters are walked, so a longer tail on either side is judged
-		/// by the length check at the end.
+		/// order. Without a star, only min(length) characters are walked, so a longer tail on either
+		/// side is judged by the length check at the end.
 		/// </summary>
 		public static int WildcardMatch(string first, string second)
 		{
+			// A star can stand for a run of any length, so such pairs are matched in full.
+			if (first.IndexOf('*') != -1 || second.IndexOf('*') != -1)
+			{
+				return WildcardFits(first, 0, second, 0) || WildcardFits(second, 0, first, 0) ? 0 : string.CompareOrdinal(first, second);
+			}
 			int firstLength = first.Length;
 			int secondLength = second.Length;
 			int remaining = System.Math.Min(firstLength, secondLength);
@@ -589,15 +594,31 @@ namespace Spreadsheet.calc
 					return firstChar - secondChar;
 				}
 			}
-			// Without a star on one side, equal prefixes still differ by length: "AB" against
+			// With no star on either side, equal prefixes still differ by length: "AB" against
 			// "ABC" gives -1.
-			if (first.IndexOf('*') == -1 || second.IndexOf('*') == -1)
+			if (first.IndexOf('*') == -1 && second.IndexOf('*') == -1)
 			{
 				return firstLength - secondLength;
 			}
 			return 0;
 		}
 		
+		/// <summary>
+		/// True when text from index t fits pattern from index p: '*' in the pattern stands for any
+		/// run, '?' on either side for any one character.
+		/// </summary>
+		private static bool WildcardFits(string pattern, int p, string text, int t)
+		{
+			if (p == pattern.Length)
+			{
+				return t == text.Length;
+			}
+			if (pattern[p] == '*')
+			{
+				return WildcardFits(pattern, p + 1, text, t) || t < text.Length && WildcardFits(pattern, p, text, t + 1);
+			}
+			return t < text.Length && (pattern[p] == '?' || text[t] == '?' || pattern[p] == text[t]) && WildcardFits(pattern, p + 1, text, t + 1);
+		}
 		public void  dispose()
 		{
 			text = null;
