@@ -244,16 +244,16 @@ namespace Spreadsheet.calc
                 i = com.ms.vjsharp.util.Utilities.doubleToInt( MoreMath.log10( number ) );
             }
 
-            // The double-to-int conversion drops the fraction toward zero, so negative exponents
-            // are moved down one; e.g. 0.05 gives log10 -1.3, truncated to -1, then -2, so the
-            // mantissa is 5.
-            if( i < 0 )
+            // The double-to-int conversion drops the fraction toward zero, so an exponent that
+            // ended up above the logarithm is moved down one; e.g. 0.05 gives log10 -1.3,
+            // truncated to -1, then -2, so the mantissa is 5.
+            if( number != 0 && i > MoreMath.log10( number ) )
             {
                 i--;
             }
-            // For a number of at least 1 the mantissa falls in [1, 10), e.g. 1234 gives i = 3 and
-            // 1.234. An exact negative power of ten such as 0.01 ends up with i = -3 and mantissa
-            // 10.
+            // For a nonzero number the mantissa falls in [1, 10), e.g. 1234 gives i = 3 and
+            // 1.234. An exact negative power of ten such as 0.01 ends up with i = -2 and mantissa
+            // 1.
             double realNumber = number / java.lang.Math.pow( 10D, i );
             // This changes the shared static formatter, so every call resets its minimum fraction
             // digits.
