@@ -11,8 +11,7 @@ namespace Spreadsheet.calc
 		protected internal CellPool(int capacity)
          {
 			position=0;
-			// Zero capacity is allowed, but then Grow doubles 0 to 0 and Acquire indexes past the
-			// end.
+			// Zero capacity is allowed; Grow then starts the array at one slot.
 			if(capacity<=-1)
           {
 				throw new java.lang.NegativeArraySizeException();
@@ -28,7 +27,7 @@ namespace Spreadsheet.calc
          {
 			// Slots beyond the old length stay null until ItemAt or Acquire fills them on first
 			// use.
-			CalcValue[] larger=new CalcValue[items.Length*2];
+			CalcValue[] larger=new CalcValue[items.Length==0?1:items.Length*2];
 			java.lang.System.arraycopy(items,0,larger,0,items.Length);
 			items=larger;
 		}
