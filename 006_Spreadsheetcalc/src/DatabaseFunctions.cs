@@ -414,7 +414,7 @@ namespace Spreadsheet.calc {
 				if (field.GetValueType() == 2)
 				{
 					fieldColumn = firstColumn + Utilities.doubleToInt(field.AsNumber()) - 1;
-					fieldNotFound = false;
+					fieldNotFound = fieldColumn < firstColumn || fieldColumn > lastColumn;
 				}
 				else
 				{
