@@ -35,6 +35,10 @@ namespace Spreadsheet.calc
 		}
 		private static double ComputePayment(double rate, double periods, double presentValue, double futureValue, int type)
 		{
+			if (rate == 0)
+			{
+				return -(presentValue + futureValue) / periods;
+			}
 			double growth = GrowthFactor(rate, periods);
 			double annuity = AnnuityFactor(rate, periods);
 			// type 1 means payments at the start of each period, so each one earns one extra
@@ -48,6 +52,22 @@ namespace Spreadsheet.calc
 		private static double GrowthFactor(double rate, double periods)
 		{
 			return Math.Pow(1 + rate, periods);
+		}
+		/// <summary>
+		/// Interest part of one payment, none at a zero rate. With payments at the start of each
+		/// period, the first period carries none and later ones are discounted back by one period.
+		/// </summary>
+		private static double PeriodInterest(double rate, double period, double presentValue, double payment, int type)
+		{
+			if (rate == 0)
+			{
+				return 0;
+			}
+			if (type == 1)
+			{
+				return period == 1 ? 0 : -FutureValue(presentValue, payment * (1 + rate), rate, period - 1) * rate / (1 + rate);
+			}
+			return -FutureValue(presentValue, payment, rate, period - 1) * rate;
 		}
 		protected internal static CalcValue FixedDecliningDepreciation(CalcValue result, CalcValue cost, CalcValue salvage, CalcValue life, CalcValue period)
 		{
@@ -174,6 +194,11 @@ namespace Spreadsheet.calc
 				{
 					typeValue = 1;
 				}
+				if (rateValue == 0)
+				{
+					result.SetNumber(-(presentAmount + paymentValue * periodCount));
+					return result;
+				}
 				double growth = GrowthFactor(rateValue, periodCount);
 				double annuity = AnnuityFactor(rateValue, periodCount);
 				result.SetNumber(-(presentAmount * growth + paymentValue * (1 + rateValue * typeValue) * annuity));
@@ -205,7 +230,7 @@ namespace Spreadsheet.calc
 				double paymentValue = ComputePayment(rateValue, periodCount, presentAmount, futureAmount, typeValue);
 				// Interest for a period is the rate times the balance after the previous period.
 				// The sign is flipped so that interest paid on a loan shows as negative.
-				result.SetNumber(-FutureValue(presentAmount, paymentValue, rateValue, periodValue - 1) * rateValue);
+				result.SetNumber(PeriodInterest(rateValue, periodValue, presentAmount, paymentValue, typeValue));
 			}
 			catch (FormulaError error)
 			{
@@ -329,6 +354,8 @@ namespace Spreadsheet.calc
 			{
 				List<CalcValue> positives = new List<CalcValue>();
 				List<CalcValue> negatives = new List<CalcValue>();
+				int positiveCount = 0;
+				int negativeCount = 0;
 				for (int i = 0; i < count; i++)
 				{
 					CalcValue item = items.Get(i);
@@ -338,20 +365,25 @@ namespace Spreadsheet.calc
 					}
 					if (item.GetValueType() == NumberType)
 					{
-						// Zero flows go with the positives.
+						// Zero flows go with the positives. The other list gets a zero in the same
+						// place, so every flow keeps its own period when discounted.
 						if (item.RequireNumber() >= 0)
 						{
 							positives.Add(item);
+							negatives.Add(new CalcValue(0d));
+							positiveCount++;
 						}
 						else
 						{
 							negatives.Add(item);
+							positives.Add(new CalcValue(0d));
+							negativeCount++;
 						}
 					}
 				}
 				// Both signs are required. Otherwise one discounted sum is empty and the ratio has
 				// no meaning, so the result is #DIV/0.
-				if (positives.Count < 1 || negatives.Count < 1)
+				if (positiveCount < 1 || negativeCount < 1)
 				{
 					throw FormulaError.DivZero;
 				}
@@ -359,11 +391,11 @@ namespace Spreadsheet.calc
 				CalcValue[] negativeValues = negatives.ToArray();
 				double financeRateValue = financeRate.RequireNumber();
 				double reinvestRateValue = reinvestRate.RequireNumber();
-				float total = positiveValues.Length + negativeValues.Length;
+				float total = positiveValues.Length;
 				// The reinvest rate compounds the positive flows' discounted value forward across
-				// their count, and the finance rate discounts the negative flows one extra period.
+				// the total count, and the finance rate discounts the negative flows one extra period.
 				// The root is taken over one less than the total count of numeric flows.
-				double rate = Math.Pow(Math.Pow(1 + reinvestRateValue, (double)positiveValues.Length) * -NetPresentValue(workbook, result, reinvestRate, positiveValues).AsNumber() / ((1 + financeRateValue) * NetPresentValue(workbook, result, financeRate, negativeValues).AsNumber()), (double)(1 / (total - 1))) - 1;
+				double rate = Math.Pow(Math.Pow(1 + reinvestRateValue, (double)total) * -NetPresentValue(workbook, result, reinvestRate, positiveValues).AsNumber() / ((1 + financeRateValue) * NetPresentValue(workbook, result, financeRate, negativeValues).AsNumber()), (double)(1 / (total - 1))) - 1;
 				result.SetNumber(rate);
 			}
 			catch (FormulaError error)
@@ -490,7 +522,7 @@ namespace Spreadsheet.calc
 				double futureAmount = futureValue.RequireNumber();
 				int typeValue = ToInt(type.RequireNumber());
 				double paymentValue = ComputePayment(rateValue, periodCount, presentAmount, futureAmount, typeValue);
-				double interest = -FutureValue(presentAmount, paymentValue, rateValue, periodValue - 1) * rateValue;
+				double interest = PeriodInterest(rateValue, periodValue, presentAmount, paymentValue, typeValue);
 				// The principal part is the whole payment less its interest part.
 				result.SetNumber(paymentValue - interest);
 			}
@@ -517,11 +549,11 @@ namespace Spreadsheet.calc
 				double paymentValue = payment.RequireNumber();
 				double futureAmount = futureValue.RequireNumber();
 				int typeValue = ToInt(type.RequireNumber());
-				// At a zero rate there is no compounding, so the result is just the periods times
-				// the payment, negated.
+				// At a zero rate there is no compounding, so the result is the future value plus
+				// the periods times the payment, negated.
 				if (rateValue == 0)
 				{
-					result.SetNumber(-periodCount * paymentValue);
+					result.SetNumber(-(futureAmount + periodCount * paymentValue));
 					return result;
 				}
 				double growth = GrowthFactor(rateValue, periodCount);
