@@ -11,7 +11,7 @@ namespace Spreadsheet.calc {
 		[NonSerialized]
 		private int count;
 		private static int[] capacities;
-		private static int probeStep;
+		private static int probeStep = 1;
 		
 		public IntHashtable(int capacity) {
 			if (capacity <= 0) {
