@@ -105,9 +105,11 @@ namespace Spreadsheet.calc
         [JavaFlags(32768)]
         public virtual System.Object Clone()
         {
-            // A shallow copy: the clone shares aintStack with the original, so a Push on one can
-            // overwrite slots the other still counts.
-            return this.MemberwiseClone();
+            // The clone gets its own copy of aintStack, so a Push on one does not touch the
+            // slots of the other.
+            IntStack copy = (IntStack)this.MemberwiseClone();
+            copy.aintStack = (int[])aintStack.Clone();
+            return copy;
         }
     }
 
