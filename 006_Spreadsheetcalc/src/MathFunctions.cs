@@ -350,6 +350,10 @@ namespace Spreadsheet.calc
 				cell = (Cell)range;
 				return MatchCriteria(result, cell.GetMarkedValue(), criterion);
 			}
+			else {
+				result.SetError(FormulaError.ValueError);
+				return result;
+			}
 
 
 			sum = 0;
