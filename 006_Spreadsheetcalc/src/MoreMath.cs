@@ -37,7 +37,7 @@ namespace Spreadsheet.calc
 
 		}
 
-		public static long fact(double x)
+		public static double fact(double x)
 		{
 			long xl = (long)x;
 			if (xl <= 0L)
