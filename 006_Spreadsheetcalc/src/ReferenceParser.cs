@@ -57,7 +57,7 @@ namespace Spreadsheet.calc
             int ch = 0;
             // Set to 1 whenever a quote opens the text or the quoted state is entered, so a
             // closing bracket after a quoted book name moves on to the quoted sheet name.
-            int quoted = 1;
+            int quoted = 0;
             for (int i = 0; i < length; i++)
             {
                 ch = array[i];
