@@ -913,6 +913,9 @@ namespace Spreadsheet.calc {
                     throw FormulaError.NumError;
                 }
                 int count = CollectNumbers(workbook, result, range, values);
+                if (count == 0) {
+                    throw FormulaError.NumError;
+                }
                 Sort(values, count);
                 // For 5 values and k=0.3 the position is 1.2: 80% of values[1] plus 20% of
                 // values[2].
@@ -984,6 +987,9 @@ namespace Spreadsheet.calc {
                     throw FormulaError.ValueError;
                 }
                 int count = CollectNumbers(workbook, result, range, values);
+                if (count == 0) {
+                    throw FormulaError.NumError;
+                }
                 if (x.IsEmpty()) {
                     throw FormulaError.NotAvailable;
                 }
@@ -1071,6 +1077,9 @@ namespace Spreadsheet.calc {
                 int cellCount = (range.getEndRow() - range.getStartRow() + 1) * (range.getEndCol() - range.getStartCol() + 1);
                 double[] values = new double[cellCount];
                 int count = CollectNumbers(workbook, result, range, values);
+                if (count == 0) {
+                    throw FormulaError.NumError;
+                }
                 if (quart.IsEmpty()) {
                     quartNumber = 0;
                 }
