@@ -414,7 +414,7 @@ namespace Spreadsheet.calc
 		
 		private int ReadChar()
 		{
-			if (this.position >= this.SourceChars.Length)
+			if (this.position >= this.SourceChars.Length || (this.position == this.SourceChars.Length - 1 && this.SourceChars[this.position] == '\uFFFF'))
 			{
 				return - 1;
 			}
