@@ -96,11 +96,10 @@ namespace Spreadsheet.calc
                                         array[index] = new java.lang.Boolean(value.AsBool());
                                         break;
                                     case 16:
-                                        // An error argument sets the error on context but leaves
-                                        // the slot null, and the call still goes ahead. A later
-                                        // result overwrites that error.
+                                        // An error argument sets the error on context and the
+                                        // call does not go ahead.
                                         context.SetError(value.GetError());
-                                        break;
+                                        return context;
                                 }
                             }
                             else
