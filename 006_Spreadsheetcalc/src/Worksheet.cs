@@ -382,8 +382,8 @@ public int Index()
 protected internal void AppendXml(java.lang.StringBuffer buffer)
 {
 				buffer.append("\t");
-				// Only cells without a formula are written. The sheet name goes in unescaped.
-				buffer.append("<sheet n=\"").append(name).append("\" p=\"").append(sheetIndex).append("\">\r\n");
+				// Only cells without a formula are written. The sheet name is XML-escaped.
+				buffer.append("<sheet n=\"").append(XmlWorkbookWriter.EscapeXml(name)).append("\" p=\"").append(sheetIndex).append("\">\r\n");
 				for (int count = columns.Length, column = 0; column < count; ++column)
 				{
 						KdHashtable columnCells = columns[column];
