@@ -223,7 +223,7 @@ namespace Spreadsheet.calc
 						{
 							state = StateComment;
 						}
-						if (char.IsWhiteSpace((char)c))
+						else if (char.IsWhiteSpace((char)c))
 						{
 							tagName = text.ToString();
 							text.Reset();
