@@ -106,6 +106,10 @@ namespace Spreadsheet.calc
 
 		protected internal static string EscapeXml(string text)
 		{
+			if (text == null)
+			{
+				return text;
+			}
 			char[] charArray = text.ToCharArray();
 			for (int i = 0; i < charArray.Length; i++)
 			{
@@ -171,7 +175,7 @@ namespace Spreadsheet.calc
 					{
 						output.Append("\t</sheet>\r\n");
 					}
-					output.Append("\t<sheet n=\"").Append(currentSheet.Name()).Append("\" p=\"").Append(currentSheet.Index()).Append("\">\r\n");
+					output.Append("\t<sheet n=\"").Append(EscapeXml(currentSheet.Name())).Append("\" p=\"").Append(currentSheet.Index()).Append("\">\r\n");
 					firstSheet = false;
 				}
 			}
@@ -185,7 +189,7 @@ namespace Spreadsheet.calc
 				inputMode = false;
 				firstSheet = true;
 				Workbook workbook = (Workbook)engine;
-                output.Append("<workbook n=\"").Append(workbook.getWorkbookName()).Append("\" v=\"").Append("4.2.1")
+                output.Append("<workbook n=\"").Append(EscapeXml(workbook.getWorkbookName())).Append("\" v=\"").Append("4.2.1")
 						.Append("\">\r\n");
 			}
 			else if ("c".Equals(element))
@@ -263,8 +267,8 @@ namespace Spreadsheet.calc
 				}
 				else
 				{
-					output.Append("\t<name n=\"").Append(name).Append("\">\r\n");
-					output.Append("\t   <sheet n=\"").Append(sheet.Name()).Append("\" p=\"").Append(sheet.Index()).Append("\">\r\n");
+					output.Append("\t<name n=\"").Append(EscapeXml(name)).Append("\">\r\n");
+					output.Append("\t   <sheet n=\"").Append(EscapeXml(sheet.Name())).Append("\" p=\"").Append(sheet.Index()).Append("\">\r\n");
 					int endRow = range.getEndRow();
 					int row = range.getStartRow();
 					while (row <= endRow)
