@@ -53,12 +53,12 @@ namespace Spreadsheet.calc
 
 			if (row <= 0)
 			{
-				row = 65536 - row;
+				row = 65536 + row;
 			}
 
 			if (col <= 0)
 			{
-				col = 256 - col;
+				col = 256 + col;
 			}
 			else if (col > 256)
 			{

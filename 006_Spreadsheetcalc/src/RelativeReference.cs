@@ -82,15 +82,15 @@ namespace Spreadsheet.calc
             {
                 num6 = num2 + RowEnd;
             }
-            // Values at or below zero are mapped by subtracting them from the limit. For example,
-            // -2 becomes 65538 and 0 becomes 65536; they are not wrapped into range.
+            // Values at or below zero wrap around from the limit. For example, -2 becomes 65534
+            // and 0 becomes 65536.
             if (num3 <= 0)
             {
-                num3 = 65536 - num3;
+                num3 = 65536 + num3;
             }
             if (num5 <= 0)
             {
-                num5 = 256 - num5;
+                num5 = 256 + num5;
             }
             else
             {
@@ -103,11 +103,11 @@ namespace Spreadsheet.calc
             }
             if (num4 <= 0)
             {
-                num4 = 65536 - num4;
+                num4 = 65536 + num4;
             }
             if (num6 <= 0)
             {
-                num6 = 256 - num6;
+                num6 = 256 + num6;
             }
             else
             {
