@@ -551,7 +551,7 @@ namespace valrinex.kavachart.chart
 			{
 				this.calendar.add(java.util.Calendar.MONTH, 1);
 			}
-			if (this.calendar.get(java.util.Calendar.MONTH) > 0)
+			if (this.calendar.get(java.util.Calendar.MONTH) > 0 || this.calendar.get(java.util.Calendar.DATE) > 1)
 			{
 				this.calendar.set(java.util.Calendar.YEAR, this.calendar.get(java.util.Calendar.YEAR) + 1);
 			}

@@ -397,7 +397,7 @@ namespace valrinex.kavachart.parts
 			// points decides whether index 0 is itself a boundary. Hours or days use a gap under
 			// two steps (7.2E+06 ms = 2 h, 1.728E+08 ms = 2 days); months or years use a gap over
 			// two steps (4.8384E+09 = 2 x ONE_MONTH, 6.3072E+10 = 2 x ONE_YEAR).
-			if (index == 1)
+			if ((index == 1) && (size > 1))
 			{
 				double delta = datasets[0].getDataElementAt(1).getX() - datasets[0].getDataElementAt(0).getX();
 				tmpDate.setTime(Utilities.doubleToLong(datasets[0].getDataElementAt(0).getX()));
