@@ -196,7 +196,7 @@ public partial class Workbook {
    /// </summary>
    public override string getState() {
       java.lang.StringBuffer buffer = new java.lang.StringBuffer();
-      buffer.append("<workbook n=\"").append(workbookName).append("\" v=\"").append(VERSION).append("\">\r\n");
+      buffer.append("<workbook n=\"").append(XmlWorkbookWriter.EscapeXml(workbookName)).append("\" v=\"").append(VERSION).append("\">\r\n");
       for (int index = 0; index < sheetNames.Length; ++index) {
          if (sheetNames[index] != null) {
             this.GetSheetByName(sheetNames[index]).AppendXml(buffer);

@@ -103,6 +103,10 @@ namespace Spreadsheet.calc
 
         protected internal static string EscapeXml(string text)
         {
+            if (text == null)
+            {
+                return text;
+            }
             char[] array = StringImpl.toCharArray(text);
             for (int i = 0; i < array.Length; i++)
             {
@@ -200,7 +204,7 @@ namespace Spreadsheet.calc
                     this.readingInput = false;
                     this.firstSheet = true;
                     EvalContext context = (EvalContext)this.engine;
-                    this.xml.append("<workbook n=\"").append(context.getWorkbookName()).append("\" v=\"").append("5.1.2")
+                    this.xml.append("<workbook n=\"").append(WorkbookXmlWriter.EscapeXml(context.getWorkbookName())).append("\" v=\"").append("5.1.2")
                         .append("\">\r\n");
                     for (int i = context.cells.size() - 1; i >= 0; i--)
                     {
@@ -283,8 +287,8 @@ namespace Spreadsheet.calc
                     }
                     else
                     {
-                        this.xml.append("\t<name n=\"").append(rangeName).append("\">\r\n");
-                        this.xml.append("\t   <sheet n=\"").append(rangeSheet.GetName()).append("\" p=\"").append(rangeSheet.GetIndex()).append("\">\r\n");
+                        this.xml.append("\t<name n=\"").append(WorkbookXmlWriter.EscapeXml(rangeName)).append("\">\r\n");
+                        this.xml.append("\t   <sheet n=\"").append(WorkbookXmlWriter.EscapeXml(rangeSheet.GetName())).append("\" p=\"").append(rangeSheet.GetIndex()).append("\">\r\n");
                         int endRow = range.getEndRow();
                         for (int row = range.getStartRow(); row <= endRow; row++)
                         {
