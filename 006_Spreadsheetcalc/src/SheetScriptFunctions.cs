@@ -30,7 +30,7 @@ namespace Spreadsheet.calc
             }
             try
             {
-                result.SetText("KD_HideColumn('col" + range.getStartCol() + "', " + hidden.AsText().ToLower() + ");");
+                result.SetText("KD_HideColumn('col" + range.getStartCol() + "', " + (hidden.AsBool() ? "true" : "false") + ");");
             }
             catch (FormulaError error)
             {
@@ -57,7 +57,7 @@ namespace Spreadsheet.calc
             try
             {
 
-                result.SetText("KD_HideRow('row" + range.getStartRow() + "', " + hidden.AsText().ToLower() + ");");
+                result.SetText("KD_HideRow('row" + range.getStartRow() + "', " + (hidden.AsBool() ? "true" : "false") + ");");
             }
             catch (FormulaError error)
             {
@@ -85,7 +85,7 @@ namespace Spreadsheet.calc
             {
                 StringBuilder stringbuffer = new StringBuilder("KD_HideSheet('");
 
-                result.SetText(stringbuffer.Append(range.SheetRef().Name()).Append("', " + hidden.AsText().ToLower() + ");").ToString());
+                result.SetText(stringbuffer.Append(EscapeScriptString(range.SheetRef().Name())).Append("', " + (hidden.AsBool() ? "true" : "false") + ");").ToString());
 
             }
             catch (FormulaError error)
@@ -140,6 +140,15 @@ namespace Spreadsheet.calc
             }
             while (position != -1);
             return count;
+        }
+
+        private static string EscapeScriptString(string s)
+        {
+            if (s == null)
+            {
+                return s;
+            }
+            return s.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n").Replace("<", "\\x3c").Replace(">", "\\x3e");
         }
     }
 } 

@@ -64,7 +64,7 @@ namespace Spreadsheet.calc
             }
             try
             {
-                result.SetText("KD_HideColumn('col" + range.getStartCol() + "', " + StringImpl.toLowerCase(hidden.GetText()) + ");");
+                result.SetText("KD_HideColumn('col" + range.getStartCol() + "', " + (hidden.AsBoolean() ? "true" : "false") + ");");
             }
             catch (EvalException ex)
             {
@@ -91,7 +91,7 @@ namespace Spreadsheet.calc
             }
             try
             {
-                result.SetText("KD_HideRow('row" + range.getStartRow() + "', " + StringImpl.toLowerCase(hidden.GetText()) + ");");
+                result.SetText("KD_HideRow('row" + range.getStartRow() + "', " + (hidden.AsBoolean() ? "true" : "false") + ");");
             }
             catch (EvalException ex)
             {
