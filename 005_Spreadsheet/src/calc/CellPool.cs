@@ -24,11 +24,11 @@ namespace Spreadsheet.calc
 
         /// <summary>
         /// Doubles the capacity; the new upper half is left null and is filled lazily by ItemAt or
-        /// Push. A pool created with size 0 would stay at 0 here, and ItemAt would never return.
+        /// Push. A pool created with size 0 starts at one slot.
         /// </summary>
         private void Grow()
         {
-            int num = this.items.Length * 2;
+            int num = this.items.Length == 0 ? 1 : this.items.Length * 2;
             FormulaValue[] data = new FormulaValue[num];
             java.lang.System.arraycopy(this.items, 0, data, 0, this.items.Length);
             this.items = data;

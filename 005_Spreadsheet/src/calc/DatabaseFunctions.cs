@@ -341,12 +341,11 @@ namespace Spreadsheet.calc
             try
             {
                 // A numeric field is a 1-based column offset into the range, for example 2 on a
-                // range starting at column C selects column D. It is not bounds-checked against
-                // the end column.
+                // range starting at column C selects column D; one outside the range is missing.
                 if (field.GetKind() == 2)
                 {
                     fieldCol = (startCol + com.ms.vjsharp.util.Utilities.doubleToInt(field.GetNumber())) - 1;
-                    fieldMissing = false;
+                    fieldMissing = fieldCol < startCol || fieldCol > endCol;
                 }
                 else
                 {

@@ -107,9 +107,11 @@ namespace Spreadsheet.calc
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public virtual System.Object Clone()
 		{
-            // Shallow copy: the clone shares the same items array, so pushes on one can change
-            // values seen by the other.
-            return this.MemberwiseClone();
+            // The clone gets its own copy of items, so pushes on one do not change values seen by
+            // the other.
+            IntStack copy = (IntStack)this.MemberwiseClone();
+            copy.items = (int[])this.items.Clone();
+            return copy;
 		}
 	}
 }
