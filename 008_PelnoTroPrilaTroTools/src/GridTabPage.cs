@@ -63,8 +63,6 @@ namespace PelnoTro.PrilaTro.Tools
 			dataAdapter.Update(dataSet);
 			if (saveEdits)
 				return;
-			// Fill adds rows to what the table holds, so the old rows go first.
-			dataSet.Tables[0].Clear();
 			dataAdapter.Fill(dataSet.Tables[0], sheetIndex);
 			// Unchanged rows, so that a later Update sends only the edits made in the grid.
 			dataSet.AcceptChanges();
