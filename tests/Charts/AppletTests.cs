@@ -210,6 +210,17 @@ namespace Tests.Charts
 		}
 
 		[Fact]
+		public void FinanceAppletDrawsAFewMinutesOfData()
+		{
+			// No minute is a multiple of 5, and the data ends before the hour turns.
+			Write("minutes.csv", "2003-06-02 10:01,10,12,9,11,100,11\n2003-06-02 10:02,11,13,10,12,150,11.5\n"
+				+ "2003-06-02 10:03,12,12,8,9,50,10.7\n2003-06-02 10:04,9,11,8,10,140,10.5\n");
+			ChartApplet app = Init<ChartApplet>(StockParameters.Replace("stock.csv", "minutes.csv").Replace("yyyy-MM-dd", "yyyy-MM-dd HH:mm"));
+			Bitmap bmp = Paint(app);
+			Assert.True(ChartFamilyTests.Count(bmp, Gc.colors[2], 0, 0, 640, 400) > 20);
+		}
+
+		[Fact]
 		public void BeanDrawnByJSharpRendererIsSavedAsPng()
 		{
 			WriteStock();

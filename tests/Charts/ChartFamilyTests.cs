@@ -180,6 +180,12 @@ namespace Tests.Charts
 			Assert.True(line.getXAxis().getAxisEnd() >= Days(9)[0]);
 			Assert.Equal("1/1/20", ((Axis) line.getXAxis()).getLabel(0));
 			AssertLegend(l);
+			// Over years the axis ends on the 1 January after the last date, here 20 January 2026.
+			DateLineChart years = new DateLineChart();
+			years.addDataset("Up", Days(0, 700, 1400, 2211), East);
+			years.addDataset("Down", Days(0, 700, 1400, 2211), West);
+			Draw(years);
+			Assert.True(years.getXAxis().getAxisEnd() >= Days(2211)[0]);
 
 			// Date bars lie along y; stacked, the value axis ends above the largest sum.
 			DateBarChart bars = new DateBarChart();
@@ -298,6 +304,8 @@ namespace Tests.Charts
 			Assert.Equal("5%", new PercentageFormat().format(5.0));
 			Assert.Equal("30", new MultipleFormat(10).format(3.0));
 			Assert.Equal("$150", new AnotherDollarFormat("0").format(1.5));
+			Assert.Equal("-123,456.7", Gc.formattedLabel("-123456.7", Gc.COMMA_FORMAT, 1));
+			Assert.Equal("-123", Gc.formattedLabel("-123", Gc.COMMA_FORMAT, 0));
 
 			// A log axis scales to whole decades around the data.
 			LineChart log = new LineChart();

@@ -100,6 +100,69 @@ namespace Tests
         }
 
         [Fact]
+        public void FinancialFunctionsAtZeroRateAtPeriodStartAndWithMixedFlows()
+        {
+            Workbook book = Load(
+                "309(v(0),v(10),v(1000))",                   // =PMT(0,10,1000)
+                "302(v(0),v(10),v(-100),v(-1000))",          // =FV(0,10,-100,-1000)
+                "311(v(0),v(10),v(-100),v(-1000))",          // =PV(0,10,-100,-1000)
+                "303(v(0.1),v(1),v(3),v(1000),v(0),v(1))",   // =IPMT(10%,1,3,1000,0,1)
+                "303(v(0.1),v(2),v(3),v(1000),v(0),v(1))",   // =IPMT(10%,2,3,1000,0,1)
+                "310(v(0.1),v(2),v(3),v(1000),v(0),v(1))",   // =PPMT(10%,2,3,1000,0,1)
+                "306(r(8,1,8,4),v(0.1),v(0.12))",            // =MIRR(A8:D8,10%,12%)
+                "409(r(1,5,4,6),v(3),r(6,5,7,5))");          // =DSUM(E1:F4,3,E6:E7)
+            book.setNumber(8, 1, -100.0);
+            book.setNumber(8, 2, 50.0);
+            book.setNumber(8, 3, -20.0);
+            book.setNumber(8, 4, 80.0);
+            book.recalc();
+
+            Assert.Equal(-100.0, book.getNumber(10, 1), 9);
+            Assert.Equal(2000.0, book.getNumber(11, 1), 9);
+            Assert.Equal(2000.0, book.getNumber(12, 1), 9);
+            Assert.Equal(0.0, book.getNumber(13, 1), 9);         // the first payment, at the start, carries no interest
+            Assert.Equal(-63.4441, book.getNumber(14, 1), 4);    // (1000 - 365.5589) * 10%
+            Assert.Equal(-302.1148, book.getNumber(15, 1), 4);   // -365.5589 + 63.4441
+            Assert.Equal(0.069918, book.getNumber(16, 1), 6);    // (142.72 / 116.5289)^(1/3) - 1
+            Assert.Equal("#VALUE!", book.getText(17, 1));        // field 3 of a 2-column table
+        }
+
+        [Fact]
+        public void StatisticsOverNoNumbersLargeFactorialsAndCountIfOfAValue()
+        {
+            Workbook book = Load(
+                "211(r(1,5,4,5),v(0.5))",      // =PERCENTILE(E1:E4,0.5), E1:E4 text only
+                "212(r(1,5,4,5),v(1),v(3))",   // =PERCENTRANK(E1:E4,1,3)
+                "214(r(1,5,4,5),v(1))",        // =QUARTILE(E1:E4,1)
+                "116(v(21))",                  // =FACT(21)
+                "112(v(5),v(5))");             // =COUNTIF(5,5)
+
+            Assert.Equal("#NUM!", book.getText(10, 1));
+            Assert.Equal("#NUM!", book.getText(11, 1));
+            Assert.Equal("#NUM!", book.getText(12, 1));
+            Assert.Equal(51090942171709440000.0, book.getNumber(13, 1));
+            Assert.Equal("#VALUE!", book.getText(14, 1));
+        }
+
+        [Fact]
+        public void RelativeReferencesPastTheFirstRowOrColumnWrapToTheGridsEnd()
+        {
+            const string xml = "<workbook n=\"Book\" v=\"5.1\">" +
+                "<sheet n=\"Sheet1\" p=\"1\" r=\"1\" c=\"1\" s=\"20\" d=\"10\"/>" +
+                "<c r=\"10\" c=\"255\" t=\"2\" v=\"7\"/>" +
+                "<c r=\"65535\" c=\"1\" t=\"2\" v=\"5\"/>" +
+                "<c r=\"10\" c=\"1\" t=\"8\" v=\"c(1,10,-2,2)\"/>" +              // column 1 - 2: IU10
+                "<c r=\"11\" c=\"1\" t=\"8\" v=\"c(1,-12,1,1)\"/>" +              // row 11 - 12: A65535
+                "<c r=\"12\" c=\"1\" t=\"8\" v=\"157(r(1,10,-2,10,-2,10))\"/>" +  // =SUM(IU10)
+                "</workbook>";
+            Workbook book = new WorkbookRecordLoader().GetWorkbook(xml);
+
+            Assert.Equal(7.0, book.getNumber(10, 1));
+            Assert.Equal(5.0, book.getNumber(11, 1));
+            Assert.Equal(7.0, book.getNumber(12, 1));
+        }
+
+        [Fact]
         public void DatabaseConversionAndDateFunctions()
         {
             Workbook book = Load(
@@ -171,12 +234,14 @@ namespace Tests
                 "<sheet n=\"Sheet1\" p=\"1\" r=\"1\" c=\"1\" s=\"5\" d=\"5\"/>" +
                 "<c r=\"1\" c=\"1\" t=\"2\" v=\"21\"/>" +
                 "<c r=\"2\" c=\"1\" t=\"8\" v=\"1000(c(1,1))\"/>" +
+                "<c r=\"3\" c=\"1\" t=\"8\" v=\"1000(4(c(1,1),v(0)))\"/>" +
                 "</workbook>";
             UserFunctionCall.UserFunctionLib = new TwiceLib();
             try
             {
                 Workbook book = new WorkbookRecordLoader().GetWorkbook(xml);
                 Assert.Equal(42.0, book.getNumber(2, 1));
+                Assert.Equal("#DIV/0!", book.getText(3, 1));
             }
             finally
             {

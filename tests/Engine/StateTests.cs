@@ -67,6 +67,24 @@ namespace Tests
         }
 
         [Fact]
+        public void NamesWithMarkupCharactersRoundTripThroughStateAndXmlProcessing()
+        {
+            const string xml = "<workbook n=\"A&amp;B\" v=\"5.1\">" +
+                "<sheet n=\"P&amp;L\" p=\"1\" r=\"1\" c=\"1\" s=\"5\" d=\"5\"/>" +
+                "<c r=\"1\" c=\"1\" t=\"2\" v=\"1\"/></workbook>";
+            Workbook book = new WorkbookRecordLoader().GetWorkbook(xml);
+            book.setNumber(1, 1, 1, 9.5);
+            Workbook fresh = new WorkbookRecordLoader().GetWorkbook(xml);
+            fresh.loadState(book.getState());
+            Assert.Equal(9.5, fresh.getNumber(1, 1, 1));
+
+            string output = fresh.processXMLState("<processXML><input/><outputSpec><sheet p=\"1\"/>" +
+                "<c r=\"1\" c=\"1\" t=\"1\"/></outputSpec></processXML>");
+            Assert.Contains("<workbook n=\"A&amp;B\"", output);
+            Assert.Contains("<sheet n=\"P&amp;L\" p=\"1\">", output);
+        }
+
+        [Fact]
         public void SavedKdcLoadsThroughGetCalcEngine()
         {
             string path = TempPath(".kdc");

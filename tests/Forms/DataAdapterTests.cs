@@ -34,6 +34,11 @@ namespace Tests
             Assert.Equal(2, sheet2.Rows.Count);
             Assert.Equal("0.08", sheet2.Rows[0][1]);
             Assert.Equal(1, engine.ActiveSheetIndex);
+
+            // Filled again, the table holds the sheet's rows once.
+            Assert.Equal(10, new PrilaTroDataAdapter(engine).Fill(sheet1));
+            Assert.Equal(10, sheet1.Rows.Count);
+            Assert.Equal("19.00", sheet1.Rows[4][3]);
         }
 
         [Fact]

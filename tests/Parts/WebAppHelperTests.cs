@@ -12,6 +12,8 @@ namespace Tests
 
             Assert.Equal("1.5|2.0", helper.GetChartValues(1, 1, 1, 1, 2, "y"));
             Assert.Equal("2.0|4.0", helper.GetChartValues(1, 1, 2, 2, 2, "x"));
+            // Text cells in an x series count on from the value before them, one after another.
+            Assert.Equal("1.5|2.0|3.0|4.0", helper.GetChartValues(1, 1, 1, 1, 4, "x"));
             Assert.Throws<PrilaTroException>(() => helper.GetChartValues(1, 1, 1, 2, 2, "y"));
             Assert.Equal("CHECKED", helper.GetChecked(1, 3, 2));
             Assert.Equal("", helper.GetChecked(1, 3, 3));
