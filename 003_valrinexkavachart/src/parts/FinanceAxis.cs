@@ -304,11 +304,12 @@ namespace valrinex.kavachart.parts
 					val = iterationCalendar.get(Calendar.MINUTE);
 					if (gridMultiplier > 1)
 					{
-						// There is no size check here, unlike the other cases, so if no point's
-						// minute is a multiple of gridMultiplier the index runs past the data.
+						// If no point's minute is a multiple of gridMultiplier, the index stops at
+						// size, the end of the data.
 						while ((val % gridMultiplier) != 0)
 						{
-							tmpDate.setTime(Utilities.doubleToLong(datasets[0].getDataElementAt(++index).getX()));
+							if (((++index) >= size)) break;
+							tmpDate.setTime(Utilities.doubleToLong(datasets[0].getDataElementAt(index).getX()));
 							iterationCalendar.setTime(tmpDate);
 							val = iterationCalendar.get(Calendar.MINUTE);
 						}
@@ -396,7 +397,7 @@ namespace valrinex.kavachart.parts
 			// points decides whether index 0 is itself a boundary. Hours or days use a gap under
 			// two steps (7.2E+06 ms = 2 h, 1.728E+08 ms = 2 days); months or years use a gap over
 			// two steps (4.8384E+09 = 2 x ONE_MONTH, 6.3072E+10 = 2 x ONE_YEAR).
-			if (index == 1)
+			if ((index == 1) && (size > 1))
 			{
 				double delta = datasets[0].getDataElementAt(1).getX() - datasets[0].getDataElementAt(0).getX();
 				tmpDate.setTime(Utilities.doubleToLong(datasets[0].getDataElementAt(0).getX()));
@@ -462,11 +463,12 @@ namespace valrinex.kavachart.parts
 				case MINUTE_LABELS:
 				{
 					val = iterationCalendar.get(Calendar.MINUTE);
-					// There is no bound check here, so if no point in the data has a minute
-					// divisible by 5, getDataElementAt is called past the last element.
+					// If no point in the data has a minute divisible by 5, the index stops at
+					// size, the end of the data.
 					while ((val % 5) != 0)
 					{
-						tmpDate.setTime(Utilities.doubleToLong(datasets[0].getDataElementAt(++index).getX()));
+						if (((++index) >= size)) break;
+						tmpDate.setTime(Utilities.doubleToLong(datasets[0].getDataElementAt(index).getX()));
 						iterationCalendar.setTime(tmpDate);
 						val = iterationCalendar.get(Calendar.MINUTE);
 					}

@@ -21,7 +21,7 @@ namespace Spreadsheet.calc
         public const int Max = 10;
         public const int Min = 11;
         public const int Average = 12;
-        private static object marker;
+        private static object marker = new object();
 
         internal DatabaseFunctions()
         {
@@ -341,12 +341,11 @@ namespace Spreadsheet.calc
             try
             {
                 // A numeric field is a 1-based column offset into the range, for example 2 on a
-                // range starting at column C selects column D. It is not bounds-checked against
-                // the end column.
+                // range starting at column C selects column D; one outside the range is missing.
                 if (field.GetKind() == 2)
                 {
                     fieldCol = (startCol + com.ms.vjsharp.util.Utilities.doubleToInt(field.GetNumber())) - 1;
-                    fieldMissing = false;
+                    fieldMissing = fieldCol < startCol || fieldCol > endCol;
                 }
                 else
                 {
