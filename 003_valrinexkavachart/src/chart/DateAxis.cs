@@ -70,7 +70,6 @@ namespace valrinex.kavachart.chart
 		/// Default constructor </summary>
 		public DateAxis()
 		{
-			valrinex.kavachart.chart.DateAxis _this = this;
 			this.ck();
 		}
 		/// <summary>
@@ -80,7 +79,6 @@ namespace valrinex.kavachart.chart
 		[com.ms.vjsharp.cor.JavaFlags(4)]
 		public override void calculateElementCount()
 		{
-			valrinex.kavachart.chart.DateAxis _this = this;
 			int yeah = 0;
 			if (this.userStepSize == null)
 			{
@@ -91,19 +89,19 @@ namespace valrinex.kavachart.chart
 			{
 				case valrinex.kavachart.chart.DateAxis.YEAR_SCALING: 
 				{
-					yeah = _this.getSpan(java.util.Calendar.YEAR, this.startDate, this.endDate);
+					yeah = this.getSpan(java.util.Calendar.YEAR, this.startDate, this.endDate);
 					break;
 				}
 
 				case valrinex.kavachart.chart.DateAxis.MONTH_SCALING: 
 				{
-					yeah = _this.getMonthSpan(this.startDate, this.endDate);
+					yeah = this.getMonthSpan(this.startDate, this.endDate);
 					break;
 				}
 
 				case valrinex.kavachart.chart.DateAxis.WEEK_SCALING: 
 				{
-					yeah = _this.getSpan(java.util.Calendar.DATE, this.startDate, this.endDate);
+					yeah = this.getSpan(java.util.Calendar.DATE, this.startDate, this.endDate);
 					// Converts days to weeks using the calendar's maximum DAY_OF_WEEK (7 for
 					// Gregorian).
 					yeah /= this.calendar.getMaximum(java.util.Calendar.DAY_OF_WEEK);
@@ -112,7 +110,7 @@ namespace valrinex.kavachart.chart
 
 				case valrinex.kavachart.chart.DateAxis.DAY_SCALING: 
 				{
-					yeah = _this.getSpan(java.util.Calendar.DATE, this.startDate, this.endDate);
+					yeah = this.getSpan(java.util.Calendar.DATE, this.startDate, this.endDate);
 					break;
 				}
 
@@ -132,7 +130,7 @@ namespace valrinex.kavachart.chart
 				case valrinex.kavachart.chart.DateAxis.MINUTE_SCALING: 
 				{
 					// 12 is the value of Calendar.MINUTE.
-					yeah = _this.getSpan(12, this.startDate, this.endDate);
+					yeah = this.getSpan(12, this.startDate, this.endDate);
 					break;
 				}
 
@@ -154,7 +152,6 @@ namespace valrinex.kavachart.chart
 		/// vertical and a reference to the plotarea. </summary>
 		public DateAxis(valrinex.kavachart.chart.Dataset[] datasets, bool yesNo, valrinex.kavachart.chart.Plotarea plotarea) : base(datasets, yesNo, plotarea)
 		{
-			valrinex.kavachart.chart.DateAxis _this = this;
 			this.ck();
 		}
 		/// <summary>
@@ -292,7 +289,6 @@ namespace valrinex.kavachart.chart
 		[com.ms.vjsharp.cor.JavaFlags(4)]
 		public virtual void doMinuteScale()
 		{
-			valrinex.kavachart.chart.DateAxis _this = this;
 			int span;
 			java.util.Calendar sCalendar = this.tmpCalendar;
 			java.util.Calendar eCalendar = this.calendar;
@@ -315,7 +311,7 @@ namespace valrinex.kavachart.chart
 			sCalendar.set(java.util.Calendar.MILLISECOND, sCalendar.getMinimum(java.util.Calendar.MILLISECOND));
 			this.startDate = eCalendar.getTime();
 			this.endDate = sCalendar.getTime();
-			int minutes = _this.getSpan(java.util.Calendar.MINUTE, this.startDate, this.endDate);
+			int minutes = this.getSpan(java.util.Calendar.MINUTE, this.startDate, this.endDate);
 			eCalendar.setTime(this.startDate);
 			sCalendar.setTime(this.endDate);
 			span = this.getMinuteIncrement(minutes);
@@ -351,7 +347,6 @@ namespace valrinex.kavachart.chart
 		[com.ms.vjsharp.cor.JavaFlags(4)]
 		public virtual void doMonthScale()
 		{
-			valrinex.kavachart.chart.DateAxis _this = this;
 			this.calendar.setTime(this.endDate);
 			// With bar scaling the end moves forward one day so the last bar fits inside the final
 			// month.
@@ -377,7 +372,7 @@ namespace valrinex.kavachart.chart
 			this.calendar.set(java.util.Calendar.SECOND, 0);
 			this.calendar.set(java.util.Calendar.MILLISECOND, 0);
 			this.startDate = this.calendar.getTime();
-			int months = _this.getSpan(java.util.Calendar.MONTH, this.startDate, this.endDate);
+			int months = this.getSpan(java.util.Calendar.MONTH, this.startDate, this.endDate);
 			int span;
 			// About four labels. Steps above 2 are snapped to quarter, half or whole years: for
 			// example, 18 months gives 18/4=4, which becomes 6.
@@ -482,7 +477,6 @@ namespace valrinex.kavachart.chart
 		[com.ms.vjsharp.cor.JavaFlags(4)]
 		public virtual void doWeekScale()
 		{
-			valrinex.kavachart.chart.DateAxis _this = this;
 			int increment;
 			java.util.Calendar calendar = this.tmpCalendar;
 			calendar.setTime(this.endDate);
@@ -523,7 +517,7 @@ namespace valrinex.kavachart.chart
 				calendar.add(java.util.Calendar.DATE, 1);
 			}
 			this.endDate = calendar.getTime();
-			int days = _this.getSpan(java.util.Calendar.DATE, this.startDate, this.endDate);
+			int days = this.getSpan(java.util.Calendar.DATE, this.startDate, this.endDate);
 			days /= this.calendar.getMaximum(java.util.Calendar.DAY_OF_WEEK);
 			this.stepSize = this.getWIncrement(days);
 			calendar.setTime(this.endDate);
@@ -543,7 +537,6 @@ namespace valrinex.kavachart.chart
 		[com.ms.vjsharp.cor.JavaFlags(4)]
 		public virtual void doYearScale()
 		{
-			valrinex.kavachart.chart.DateAxis _this = this;
 			this.calendar.setTime(this.endDate);
 			// With bar scaling the end moves forward one month before rounding up to the next
 			// January 1.
@@ -570,7 +563,7 @@ namespace valrinex.kavachart.chart
 			this.calendar.set(java.util.Calendar.SECOND, 0);
 			this.calendar.set(java.util.Calendar.MILLISECOND, 0);
 			this.startDate = this.calendar.getTime();
-			int years = _this.getSpan(java.util.Calendar.YEAR, this.startDate, this.endDate);
+			int years = this.getSpan(java.util.Calendar.YEAR, this.startDate, this.endDate);
 			int span;
 			// About five labels. For example, 23 years gives a step of 4, which pads the span to
 			// 24 years and 6 labels.
@@ -1587,7 +1580,6 @@ namespace valrinex.kavachart.chart
 		[com.ms.vjsharp.cor.JavaFlags(4)]
 		public override int whereOnAxis(int whichStep, int whichElement)
 		{
-			DateAxis _this = this;
 			double num = 0;
 			double temp;
 			int foo;
@@ -1599,20 +1591,20 @@ namespace valrinex.kavachart.chart
 			{
 				if (this.scalingType == valrinex.kavachart.chart.DateAxis.YEAR_SCALING)
 				{
-					this.stepSize = _this.getSpan(java.util.Calendar.YEAR, this.startDate, this.endDate);
+					this.stepSize = this.getSpan(java.util.Calendar.YEAR, this.startDate, this.endDate);
 				}
 				else if (this.scalingType == valrinex.kavachart.chart.DateAxis.MONTH_SCALING)
 				{
-					this.stepSize = _this.getMonthSpan(this.startDate, this.endDate);
+					this.stepSize = this.getMonthSpan(this.startDate, this.endDate);
 				}
 				else if (this.scalingType == valrinex.kavachart.chart.DateAxis.WEEK_SCALING)
 				{
-					this.stepSize = _this.getSpan(java.util.Calendar.DATE, this.startDate, this.endDate);
+					this.stepSize = this.getSpan(java.util.Calendar.DATE, this.startDate, this.endDate);
 					this.stepSize /= this.calendar.getMaximum(java.util.Calendar.DAY_OF_WEEK);
 				}
 				else if (this.scalingType == valrinex.kavachart.chart.DateAxis.DAY_SCALING)
 				{
-					this.stepSize = _this.getSpan(java.util.Calendar.DATE, this.startDate, this.endDate)  ;
+					this.stepSize = this.getSpan(java.util.Calendar.DATE, this.startDate, this.endDate)  ;
 				}
 				else if (this.scalingType == valrinex.kavachart.chart.DateAxis.HOUR_SCALING)
 				{
@@ -1625,7 +1617,7 @@ namespace valrinex.kavachart.chart
 				}
 				else if (this.scalingType == valrinex.kavachart.chart.DateAxis.MINUTE_SCALING)
 				{
-					this.stepSize = _this.getSpan(java.util.Calendar.MINUTE, this.startDate, this.endDate)  ;
+					this.stepSize = this.getSpan(java.util.Calendar.MINUTE, this.startDate, this.endDate)  ;
 				}
 				else
 				{

@@ -64,13 +64,11 @@ namespace valrinex.kavachart.chart {
         public const int HLOC = 2;
         
         public FinComboChart() {
-            FinComboChart _this = this;
             this.initFieldDefaults();
         }
         
         public FinComboChart(string s) : 
                 base(s) {
-            FinComboChart _this = this;
             this.initFieldDefaults();
         }
         
@@ -444,13 +442,11 @@ namespace valrinex.kavachart.chart {
         
         public FinComboChart(string name, java.util.Locale locale) : 
                 base(name, locale) {
-            FinComboChart _this = this;
             this.initFieldDefaults();
         }
         
         public FinComboChart(java.util.Locale locale) : 
                 base(locale) {
-            FinComboChart _this = this;
             this.initFieldDefaults();
         }
     }

@@ -54,8 +54,7 @@ namespace valrinex.kavachart.chart {
         }
         
         public override void scale() {
-            GanttAxis _this = this;
-            _this.ganttScale();
+            this.ganttScale();
         }
         
         /// <summary>

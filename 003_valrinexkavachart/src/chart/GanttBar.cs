@@ -17,13 +17,11 @@ namespace valrinex.kavachart.chart {
         public int discontinuityPixels;
         
         public GanttBar() {
-            GanttBar _this = this;
             this.initFieldDefaults();
         }
         
         public GanttBar(Dataset[] d, AxisInterface xAx, AxisInterface yAx, Plotarea subplot) : 
                 base(d, xAx, yAx, subplot) {
-            GanttBar _this = this;
             this.initFieldDefaults();
         }
         
@@ -42,7 +40,6 @@ namespace valrinex.kavachart.chart {
         
         [JavaFlags(4)]
         public override void doBar(java.awt.Graphics g, double howWide, int whichSet, int whichBar, bool individualColors) {
-            GanttBar _this = this;
             double barYUL;
             double barYLR;
             double barXUL;
@@ -69,10 +66,10 @@ namespace valrinex.kavachart.chart {
             }
             if ((barYUL < 0)) {
                 if ((individualColors != false)) {
-                    _this.drawDiscontinuityBar(g, d.getGc(), p1Of, p2Of);
+                    this.drawDiscontinuityBar(g, d.getGc(), p1Of, p2Of);
                 }
                 else {
-                    _this.drawDiscontinuityBar(g, this.datasets[whichSet].getGc(), p1Of, p2Of);
+                    this.drawDiscontinuityBar(g, this.datasets[whichSet].getGc(), p1Of, p2Of);
                 }
             }
             else {

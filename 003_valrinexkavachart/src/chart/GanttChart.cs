@@ -21,27 +21,23 @@ namespace valrinex.kavachart.chart {
         /// constructors rely on the base constructor having done it.
         /// </summary>
         public GanttChart() {
-            GanttChart _this = this;
             this.initChart();
-            _this.initializeLocalVars();
+            this.initializeLocalVars();
         }
         
         public GanttChart(string name) : 
                 base(name) {
-            GanttChart _this = this;
-            _this.initializeLocalVars();
+            this.initializeLocalVars();
         }
         
         public GanttChart(string name, java.util.Locale locale) : 
                 base(name, locale) {
-            GanttChart _this = this;
-            _this.initializeLocalVars();
+            this.initializeLocalVars();
         }
         
         public GanttChart(java.util.Locale locale) : 
                 base(locale) {
-            GanttChart _this = this;
-            _this.initializeLocalVars();
+            this.initializeLocalVars();
         }
         
         /// <summary>

@@ -19,13 +19,11 @@ namespace valrinex.kavachart.chart
 		public bool lineVisible;
 		public PolarChart()
 		{
-			PolarChart _this = this;
-			_this.initFields();
+			this.initFields();
 		}
 		public PolarChart(System.String s) : base(s)
 		{
-			PolarChart _this = this;
-			_this.initFields();
+			this.initFields();
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		override public void  drawGraph()
@@ -114,13 +112,11 @@ namespace valrinex.kavachart.chart
 		}
 		public PolarChart(System.String name, java.util.Locale locale) : base(name, locale)
 		{
-			PolarChart _this = this;
-			_this.initFields();
+			this.initFields();
 		}
 		public PolarChart(java.util.Locale locale) : base(locale)
 		{
-			PolarChart _this = this;
-			_this.initFields();
+			this.initFields();
 		}
 		/// <summary>
 		/// The sets array must end with a null entry; the loop stops at the first null. Each data

@@ -28,10 +28,9 @@ namespace valrinex.kavachart.chart
 		[JavaFlags(4)]
 		override public void  doLine(java.awt.Graphics g, int whichSet)
 		{
-			Regress _this = this;
 			double[] X = datasets[whichSet].getXValues();
 			double[] Y = datasets[whichSet].getYValues();
-			if (!_this.regress(X, Y))
+			if (!this.regress(X, Y))
 				return ;
 			double[] x;
 			double[] y;
@@ -59,8 +58,8 @@ namespace valrinex.kavachart.chart
 			}
 			else
 			{
-				int xShift = globals.xOffset / _this.numDatasets;
-				int yShift = globals.yOffset / _this.numDatasets;
+				int xShift = globals.xOffset / this.numDatasets;
+				int yShift = globals.yOffset / this.numDatasets;
 				int xShiftLevel = xShift * whichSet;
 				int yShiftLevel = yShift * whichSet;
 				java.awt.Point[] poly;

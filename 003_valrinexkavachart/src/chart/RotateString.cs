@@ -34,7 +34,6 @@ namespace valrinex.kavachart.chart
 		/// </summary>
 		private void  drawString(System.String str, int x, int y, int ax, int ay, int angle, java.awt.Image img)
 		{
-			RotateString _this = this;
 			
 			java.awt.Rectangle rect;
 			if (str == null || img == null)
@@ -53,7 +52,7 @@ namespace valrinex.kavachart.chart
 			int w, h, x2, y2, wa, ha, w2, h2;
 			int[] pixels;
 			int[] tpixels;
-			rect = _this.getExtent(str, x, y, 0, f);
+			rect = this.getExtent(str, x, y, 0, f);
 			x2 = rect.x;
 			y2 = rect.y;
 			w2 = rect.width;
@@ -67,7 +66,7 @@ namespace valrinex.kavachart.chart
 			}
 			else
 			{
-				rect = _this.rotateRectangle(rect, ax, ay, th);
+				rect = this.rotateRectangle(rect, ax, ay, th);
 				w = rect.x;
 				h = rect.y;
 				wa = rect.width;
@@ -125,18 +124,15 @@ namespace valrinex.kavachart.chart
 		}
 		virtual public void  drawString(System.String str, int x, int y, int angle, java.awt.Image img)
 		{
-			RotateString _this = this;
-			_this.drawString(str, x, y, x, y, angle, img);
+			this.drawString(str, x, y, x, y, angle, img);
 		}
 		private java.awt.Rectangle getExtent(System.String str, int x, int y, int angle)
 		{
-			RotateString _this = this;
-			return _this.getExtent(str, x, y, x, y, angle, this.f);
+			return this.getExtent(str, x, y, x, y, angle, this.f);
 		}
 		private java.awt.Rectangle getExtent(System.String str, int x, int y, int ax, int ay, int angle)
 		{
-			RotateString _this = this;
-			return _this.getExtent(str, x, y, ax, ay, angle, this.f);
+			return this.getExtent(str, x, y, ax, ay, angle, this.f);
 		}
 		/// <summary>
 		/// This form uses only the maximum ascent for the height and shifts the top by the descent,
@@ -144,7 +140,6 @@ namespace valrinex.kavachart.chart
 		/// </summary>
 		private java.awt.Rectangle getExtent(System.String str, int x, int y, int ax, int ay, int angle, java.awt.Font fn)
 		{
-			RotateString _this = this;
             java.awt.Rectangle rect;
             rect = new java.awt.Rectangle();
 			java.awt.FontMetrics fm;
@@ -158,12 +153,11 @@ namespace valrinex.kavachart.chart
 			rect.width = fm.stringWidth(str);
 			rect.height = i64Ascent;
 			if (angle != 0)
-				rect = _this.rotateRectangle(rect, ax, ay, - System.Math.PI * angle / 180);
+				rect = this.rotateRectangle(rect, ax, ay, - System.Math.PI * angle / 180);
 			return rect;
 		}
 		private java.awt.Rectangle getExtent(System.String str, int x, int y, int ax, int ay, int angle, java.awt.FontMetrics fm)
 		{
-			RotateString _this = this;
             java.awt.Rectangle rect;
             rect = new java.awt.Rectangle();
 			int i64Descent;
@@ -175,18 +169,16 @@ namespace valrinex.kavachart.chart
 			rect.width = fm.stringWidth(str);
 			rect.height = i64Ascent + i64Descent;
 			if (angle != 0)
-				rect = _this.rotateRectangle(rect, ax, ay, - System.Math.PI * angle / 180);
+				rect = this.rotateRectangle(rect, ax, ay, - System.Math.PI * angle / 180);
 			return rect;
 		}
 		private java.awt.Rectangle getExtent(System.String str, int x, int y, int angle, java.awt.Font fn)
 		{
-			RotateString _this = this;
-			return _this.getExtent(str, x, y, x, y, angle, fn);
+			return this.getExtent(str, x, y, x, y, angle, fn);
 		}
 		virtual public java.awt.Rectangle getExtent(System.String str, int x, int y, int angle, java.awt.FontMetrics fm)
 		{
-			RotateString _this = this;
-			return _this.getExtent(str, x, y, x, y, angle, fm);
+			return this.getExtent(str, x, y, x, y, angle, fm);
 		}
 		/// <summary>
 		/// Returns the axis-aligned box around the four rotated corners; corners use width-1 and
@@ -235,13 +227,11 @@ namespace valrinex.kavachart.chart
         }
         virtual public void setColor(java.awt.Color color)
         {
-            RotateString _this = this;
-            _this.c = color;
+            this.c = color;
         }
         virtual public void setFont(java.awt.Font font)
         {
-            RotateString _this = this;
-            _this.f = font;
+            this.f = font;
         }
         [JavaFlags(32772)]
         [JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]

@@ -22,13 +22,11 @@ namespace valrinex.kavachart.chart
 		public bool av;
 		public Sector()
 		{
-			Sector _this = this;
-			_this.initFields();
+			this.initFields();
 		}
 		public Sector(int datasetNum, int datumNum, double percent, bool dataset)
 		{
-			Sector _this = this;
-			_this.initFields();
+			this.initFields();
 			datasetNumber = datasetNum;
 			datumNumber = datumNum;
 			percentage = percent;
@@ -36,8 +34,7 @@ namespace valrinex.kavachart.chart
 		}
 		public Sector(int x, int y, int w, int h, int datasetNum, int datumNum, bool dataset)
 		{
-			Sector _this = this;
-			_this.initFields();
+			this.initFields();
 			xLoc = x;
 			yLoc = y;
 			width = w;

@@ -23,7 +23,6 @@ namespace valrinex.kavachart.contrib
 		
 		public JSharpRenderer()
 		{
-			JSharpRenderer _this = this;
 			this.InitInstanceFields();
 		}
 

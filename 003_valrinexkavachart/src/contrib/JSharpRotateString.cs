@@ -26,14 +26,12 @@ namespace valrinex.kavachart.contrib
 
         public virtual void  drawString(String str, int x, int y, int angle, java.awt.Image img)
         {
-            JSharpRotateString _this = this;
-            _this.drawString(str, x, y, x, y, angle);
+            this.drawString(str, x, y, x, y, angle);
         }
 
         public virtual java.awt.Rectangle getExtent(String str, int x, int y, int angle, java.awt.FontMetrics fm)
 		{
-			JSharpRotateString _this = this;
-			return _this.getExtent(str, x, y, x, y, angle, fm);
+			return this.getExtent(str, x, y, x, y, angle, fm);
 		}
 		
 		/// <summary>
@@ -42,7 +40,6 @@ namespace valrinex.kavachart.contrib
 		/// </summary>
 		private java.awt.Rectangle getExtent(String str, int x, int y, int ax, int ay, int angle, java.awt.FontMetrics fm)
 		{
-			JSharpRotateString _this = this;
 			java.awt.Rectangle rect = new java.awt.Rectangle();
 			int descent = fm.getMaxDescent();
 			int ascent = fm.getMaxAscent();
@@ -54,7 +51,7 @@ namespace valrinex.kavachart.contrib
 			{
 				// Degrees become radians with the sign flipped, since screen y grows downward; 90
 				// degrees gives -pi/2.
-				rect = _this.rotateRectangle(rect, ax, ay, (- 3.141592653589793) * angle / 180);
+				rect = this.rotateRectangle(rect, ax, ay, (- 3.141592653589793) * angle / 180);
 			}
 			return rect;
 		}

@@ -146,7 +146,6 @@ namespace valrinex.kavachart.contrib
 
         public scrollingArea()
         {
-            scrollingArea _this = this;
             this.InitInstanceFields();
         }
 

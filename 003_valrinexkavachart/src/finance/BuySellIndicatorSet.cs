@@ -17,7 +17,6 @@ namespace valrinex.kavachart.finance
 
 		public BuySellIndicatorSet()
 		{
-			BuySellIndicatorSet _this = this;
 			this.InitInstanceFields();
 		}
 

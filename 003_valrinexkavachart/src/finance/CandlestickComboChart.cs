@@ -92,14 +92,12 @@ namespace valrinex.kavachart.finance
 
 		public CandlestickComboChart()
 		{
-			CandlestickComboChart _this = this;
 			this.InitInstanceFields();
 		}
 
 		public CandlestickComboChart(String s)
 			:base(s)
 		{
-			CandlestickComboChart _this = this;
 			this.InitInstanceFields();
 		}
 

@@ -26,8 +26,7 @@ namespace valrinex.kavachart.parts
         public MinMaxSpeedo(Dataset[] d, SpeedoAxis ax, Plotarea subplot)
             : base(d, ax, subplot)
         {
-            MinMaxSpeedo _this = this;
-            _this.unusedInitializeMethodName();
+            this.unusedInitializeMethodName();
 
             axis = ax;
         }

@@ -20,8 +20,7 @@ namespace valrinex.kavachart.parts
 		public double multiple;
         public MultipleFormat(double multiple)
         {
-            MultipleFormat _this = this;
-            _this.unusedInitializeMethodName();
+            this.unusedInitializeMethodName();
 
             this.multiple = multiple;
         }

@@ -36,15 +36,13 @@ namespace valrinex.kavachart.parts
 		public double minDataVal;
         public NonIntegerHiLoLogAxis()
         {
-            NonIntegerHiLoLogAxis _this = this;
-            _this.unusedInitializeMethodName();
+            this.unusedInitializeMethodName();
         }
 
         public NonIntegerHiLoLogAxis(Dataset[] dsets, bool xAxis, Plotarea plt)
             : base(dsets, xAxis, plt)
         {
-            NonIntegerHiLoLogAxis _this = this;
-            _this.unusedInitializeMethodName();
+            this.unusedInitializeMethodName();
         }
 
 

@@ -32,15 +32,13 @@ namespace valrinex.kavachart.parts
 
         public NonIntegerLogAxis()
         {
-            NonIntegerLogAxis _this = this;
-            _this.unusedInitializeMethodName();
+            this.unusedInitializeMethodName();
         }
 
         public NonIntegerLogAxis(Dataset[] dsets, bool xAxis, Plotarea plt)
             : base(dsets, xAxis, plt)
         {
-            NonIntegerLogAxis _this = this;
-            _this.unusedInitializeMethodName();
+            this.unusedInitializeMethodName();
         }
 
 
