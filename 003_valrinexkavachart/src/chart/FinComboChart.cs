@@ -126,9 +126,7 @@ namespace valrinex.kavachart.chart {
             // least as many entries.
             for (; (i < 20); i++) {
                 if ((this.dataAllocation[i] == LINE)) {
-                    Dataset[] x0Lda = this.lineData;
-                    int x1Lda = count++;
-                    x0Lda[x1Lda] = datasets[i];
+                    this.lineData[count++] = datasets[i];
                     // Only the line flag depends on a non-null dataset. The stick and HLOC flags
                     // are set as soon as any slot is allocated to them.
                     if ((datasets[i] != null)) {
@@ -141,9 +139,7 @@ namespace valrinex.kavachart.chart {
             i = 0;
             for (; (i < 20); i++) {
                 if ((this.dataAllocation[i] == STICK)) {
-                    Dataset[] x0Lda = this.stickData;
-                    int x1Lda = count++;
-                    x0Lda[x1Lda] = datasets[i];
+                    this.stickData[count++] = datasets[i];
                     this.hasStickData = true;
                 }
             }
@@ -152,9 +148,7 @@ namespace valrinex.kavachart.chart {
             i = 0;
             for (; (i < 20); i++) {
                 if ((this.dataAllocation[i] == HLOC)) {
-                    Dataset[] x0Lda = this.hlocData;
-                    int x1Lda = count++;
-                    x0Lda[x1Lda] = datasets[i];
+                    this.hlocData[count++] = datasets[i];
                     this.hasHLOCData = true;
                 }
             }
