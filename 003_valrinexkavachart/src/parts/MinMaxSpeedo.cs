@@ -26,7 +26,7 @@ namespace valrinex.kavachart.parts
         public MinMaxSpeedo(Dataset[] d, SpeedoAxis ax, Plotarea subplot)
             : base(d, ax, subplot)
         {
-            this.unusedInitializeMethodName();
+            this.initFields();
 
             axis = ax;
         }
@@ -99,7 +99,7 @@ namespace valrinex.kavachart.parts
 
         [JavaFlags(32770)]
         [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
-        private void unusedInitializeMethodName()
+        private void initFields()
         {
             this.minVal = double.NegativeInfinity;
             this.maxVal = double.NegativeInfinity;

@@ -20,7 +20,7 @@ namespace valrinex.kavachart.parts
 		public double multiple;
         public MultipleFormat(double multiple)
         {
-            this.unusedInitializeMethodName();
+            this.initFields();
 
             this.multiple = multiple;
         }
@@ -34,7 +34,7 @@ namespace valrinex.kavachart.parts
 
         [JavaFlags(32770)]
         [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
-        private void unusedInitializeMethodName()
+        private void initFields()
         {
             // A default factor of 1 leaves values unchanged.
             this.multiple = 1d;

@@ -36,13 +36,13 @@ namespace valrinex.kavachart.parts
 		public double minDataVal;
         public NonIntegerHiLoLogAxis()
         {
-            this.unusedInitializeMethodName();
+            this.initFields();
         }
 
         public NonIntegerHiLoLogAxis(Dataset[] dsets, bool xAxis, Plotarea plt)
             : base(dsets, xAxis, plt)
         {
-            this.unusedInitializeMethodName();
+            this.initFields();
         }
 
 
@@ -160,7 +160,7 @@ namespace valrinex.kavachart.parts
 
         [JavaFlags(32770)]
         [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
-        private void unusedInitializeMethodName()
+        private void initFields()
         {
             this.labelIncrement = 0d;
             this.minTickIncrement = 0d;

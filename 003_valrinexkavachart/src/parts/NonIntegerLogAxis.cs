@@ -32,13 +32,13 @@ namespace valrinex.kavachart.parts
 
         public NonIntegerLogAxis()
         {
-            this.unusedInitializeMethodName();
+            this.initFields();
         }
 
         public NonIntegerLogAxis(Dataset[] dsets, bool xAxis, Plotarea plt)
             : base(dsets, xAxis, plt)
         {
-            this.unusedInitializeMethodName();
+            this.initFields();
         }
 
 
@@ -127,7 +127,7 @@ namespace valrinex.kavachart.parts
 
         [JavaFlags(32770)]
         [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
-        private void unusedInitializeMethodName()
+        private void initFields()
         {
             this.labelIncrement = 0d;
             this.minTickIncrement = 0d;
