@@ -51,7 +51,7 @@ namespace valrinex.kavachart.contrib
 			{
 				// Degrees become radians with the sign flipped, since screen y grows downward; 90
 				// degrees gives -pi/2.
-				rect = this.rotateRectangle(rect, ax, ay, (- 3.141592653589793) * angle / 180);
+				rect = this.rotateRectangle(rect, ax, ay, - System.Math.PI * angle / 180);
 			}
 			return rect;
 		}

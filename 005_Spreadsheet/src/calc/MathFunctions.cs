@@ -555,7 +555,7 @@ namespace Spreadsheet.calc
         {
             FormulaValue target = result;
             FormulaValue argument = value;
-            FormulaValue naturalBase = new FormulaValue(2.718281828459045);
+            FormulaValue naturalBase = new FormulaValue(Math.E);
             return Log(target, argument, naturalBase);
         }
 

@@ -152,7 +152,7 @@ namespace Spreadsheet.calc
 			{
 				// Finishes the reflection; at whole numbers of 0 and below the sine is zero and
 				// its log goes to negative infinity.
-				result = Math.Log(3.141592653589793 * x) - result - Math.Log(Math.Sin(3.141592653589793 * x));
+				result = Math.Log(Math.PI * x) - result - Math.Log(Math.Sin(Math.PI * x));
 			}
 			return result;
 		}
