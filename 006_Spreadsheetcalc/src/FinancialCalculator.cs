@@ -172,15 +172,15 @@ namespace Spreadsheet.calc
 			}
 			return result;
 		}
-		protected internal static CalcValue PresentValue(CalcValue result, CalcValue rate, CalcValue periods, CalcValue payment)
+		protected internal static CalcValue FutureValue(CalcValue result, CalcValue rate, CalcValue periods, CalcValue payment)
 		{
-			return PresentValue(result, rate, periods, payment, new CalcValue((double)0));
+			return FutureValue(result, rate, periods, payment, new CalcValue((double)0));
 		}
-		protected internal static CalcValue PresentValue(CalcValue result, CalcValue rate, CalcValue periods, CalcValue payment, CalcValue presentValue)
+		protected internal static CalcValue FutureValue(CalcValue result, CalcValue rate, CalcValue periods, CalcValue payment, CalcValue presentValue)
 		{
-			return PresentValue(result, rate, periods, payment, presentValue, new CalcValue((double)0));
+			return FutureValue(result, rate, periods, payment, presentValue, new CalcValue((double)0));
 		}
-		protected internal static CalcValue PresentValue(CalcValue result, CalcValue rate, CalcValue periods, CalcValue payment, CalcValue presentValue, CalcValue type)
+		protected internal static CalcValue FutureValue(CalcValue result, CalcValue rate, CalcValue periods, CalcValue payment, CalcValue presentValue, CalcValue type)
 		{
 			try
 			{
@@ -478,15 +478,15 @@ namespace Spreadsheet.calc
 			}
 			return result;
 		}
-		protected internal static CalcValue PaymentWithType(CalcValue result, CalcValue rate, CalcValue periods, CalcValue presentValue)
+		protected internal static CalcValue Payment(CalcValue result, CalcValue rate, CalcValue periods, CalcValue presentValue)
 		{
-			return PaymentWithType(result, rate, periods, presentValue, new CalcValue((double)0));
+			return Payment(result, rate, periods, presentValue, new CalcValue((double)0));
 		}
-		protected internal static CalcValue PaymentWithType(CalcValue result, CalcValue rate, CalcValue periods, CalcValue presentValue, CalcValue futureValue)
+		protected internal static CalcValue Payment(CalcValue result, CalcValue rate, CalcValue periods, CalcValue presentValue, CalcValue futureValue)
 		{
-			return PaymentWithType(result, rate, periods, presentValue, futureValue, new CalcValue((double)0));
+			return Payment(result, rate, periods, presentValue, futureValue, new CalcValue((double)0));
 		}
-		protected internal static CalcValue PaymentWithType(CalcValue result, CalcValue rate, CalcValue periods, CalcValue presentValue, CalcValue futureValue, CalcValue type)
+		protected internal static CalcValue Payment(CalcValue result, CalcValue rate, CalcValue periods, CalcValue presentValue, CalcValue futureValue, CalcValue type)
 		{
 			try
 			{
@@ -532,15 +532,15 @@ namespace Spreadsheet.calc
 			}
 			return result;
 		}
-		protected internal static CalcValue Payment(CalcValue result, CalcValue rate, CalcValue periods, CalcValue payment)
+		protected internal static CalcValue PresentValue(CalcValue result, CalcValue rate, CalcValue periods, CalcValue payment)
 		{
-			return Payment(result, rate, periods, payment, new CalcValue((double)0));
+			return PresentValue(result, rate, periods, payment, new CalcValue((double)0));
 		}
-		protected internal static CalcValue Payment(CalcValue result, CalcValue rate, CalcValue periods, CalcValue payment, CalcValue futureValue)
+		protected internal static CalcValue PresentValue(CalcValue result, CalcValue rate, CalcValue periods, CalcValue payment, CalcValue futureValue)
 		{
-			return Payment(result, rate, periods, payment, futureValue, new CalcValue((double)0));
+			return PresentValue(result, rate, periods, payment, futureValue, new CalcValue((double)0));
 		}
-		protected internal static CalcValue Payment(CalcValue result, CalcValue rate, CalcValue periods, CalcValue payment, CalcValue futureValue, CalcValue type)
+		protected internal static CalcValue PresentValue(CalcValue result, CalcValue rate, CalcValue periods, CalcValue payment, CalcValue futureValue, CalcValue type)
 		{
 			try
 			{

@@ -393,13 +393,13 @@ namespace Spreadsheet.calc
                 case FunctionNumbers.FV:
                     if (count == 3)
                     {
-                        return FinancialCalculator.PresentValue(context, ValueAt(pool, top, 0), ValueAt(pool, top, 1), ValueAt(pool, top, 2));
+                        return FinancialCalculator.FutureValue(context, ValueAt(pool, top, 0), ValueAt(pool, top, 1), ValueAt(pool, top, 2));
                     }
                     if (count == 4)
                     {
-                        return FinancialCalculator.PresentValue(context, ValueAt(pool, top, 0), ValueAt(pool, top, 1), ValueAt(pool, top, 2), ValueAt(pool, top, 3));
+                        return FinancialCalculator.FutureValue(context, ValueAt(pool, top, 0), ValueAt(pool, top, 1), ValueAt(pool, top, 2), ValueAt(pool, top, 3));
                     }
-                    return FinancialCalculator.PresentValue(context, ValueAt(pool, top, 0), ValueAt(pool, top, 1), ValueAt(pool, top, 2), ValueAt(pool, top, 3), ValueAt(pool, top, 4));
+                    return FinancialCalculator.FutureValue(context, ValueAt(pool, top, 0), ValueAt(pool, top, 1), ValueAt(pool, top, 2), ValueAt(pool, top, 3), ValueAt(pool, top, 4));
                 case FunctionNumbers.IPmt:
                     if (count == 4)
                     {
@@ -435,13 +435,13 @@ namespace Spreadsheet.calc
                 case FunctionNumbers.Pmt:
                     if (count == 3)
                     {
-                        return FinancialCalculator.PaymentWithType(context, ValueAt(pool, top, 0), ValueAt(pool, top, 1), ValueAt(pool, top, 2));
+                        return FinancialCalculator.Payment(context, ValueAt(pool, top, 0), ValueAt(pool, top, 1), ValueAt(pool, top, 2));
                     }
                     if (count == 4)
                     {
-                        return FinancialCalculator.PaymentWithType(context, ValueAt(pool, top, 0), ValueAt(pool, top, 1), ValueAt(pool, top, 2), ValueAt(pool, top, 3));
+                        return FinancialCalculator.Payment(context, ValueAt(pool, top, 0), ValueAt(pool, top, 1), ValueAt(pool, top, 2), ValueAt(pool, top, 3));
                     }
-                    return FinancialCalculator.PaymentWithType(context, ValueAt(pool, top, 0), ValueAt(pool, top, 1), ValueAt(pool, top, 2), ValueAt(pool, top, 3), ValueAt(pool, top, 4));
+                    return FinancialCalculator.Payment(context, ValueAt(pool, top, 0), ValueAt(pool, top, 1), ValueAt(pool, top, 2), ValueAt(pool, top, 3), ValueAt(pool, top, 4));
                 case FunctionNumbers.PPmt:
                     if (count == 4)
                     {
@@ -455,13 +455,13 @@ namespace Spreadsheet.calc
                 case FunctionNumbers.PV:
                     if (count == 3)
                     {
-                        return FinancialCalculator.Payment(context, ValueAt(pool, top, 0), ValueAt(pool, top, 1), ValueAt(pool, top, 2));
+                        return FinancialCalculator.PresentValue(context, ValueAt(pool, top, 0), ValueAt(pool, top, 1), ValueAt(pool, top, 2));
                     }
                     if (count == 4)
                     {
-                        return FinancialCalculator.Payment(context, ValueAt(pool, top, 0), ValueAt(pool, top, 1), ValueAt(pool, top, 2), ValueAt(pool, top, 3));
+                        return FinancialCalculator.PresentValue(context, ValueAt(pool, top, 0), ValueAt(pool, top, 1), ValueAt(pool, top, 2), ValueAt(pool, top, 3));
                     }
-                    return FinancialCalculator.Payment(context, ValueAt(pool, top, 0), ValueAt(pool, top, 1), ValueAt(pool, top, 2), ValueAt(pool, top, 3), ValueAt(pool, top, 4));
+                    return FinancialCalculator.PresentValue(context, ValueAt(pool, top, 0), ValueAt(pool, top, 1), ValueAt(pool, top, 2), ValueAt(pool, top, 3), ValueAt(pool, top, 4));
                 case FunctionNumbers.Rate:
                     if (count == 3)
                     {
