@@ -179,7 +179,7 @@ protected internal virtual void ReleaseCells()
 				originalCells = null;
 		}
 
-protected internal bool HasFormula(int row, int column)
+protected internal bool IsCellTrue(int row, int column)
 {
 				// Creates an empty cell when none exists, so even a query adds an entry to the
 				// sheet.
