@@ -589,7 +589,7 @@ namespace valrinex.kavachart.chart
 		public static System.String formattedLabel(System.String s, int format, int labelPrecision)
 		{
 			// this part enforces the OLD version of precision
-			int dot = s.LastIndexOf((System.Char) '.');
+			int dot = s.LastIndexOf('.');
 			if (dot != - 1)
 			{
 				int length = s.Length;
@@ -597,9 +597,9 @@ namespace valrinex.kavachart.chart
 				// cut, not rounded, to labelPrecision digits. With precision 2, "3.14159" gives
 				// "3.14".
 				if (labelPrecision == 0 || (dot == (length - 2) && s[length - 1] == '0'))
-					s = s.Substring(0, (System.Int32) (dot) - (0));
+					s = s.Substring(0, dot);
 				else if (length > (dot + 1 + labelPrecision))
-					s = s.Substring(0, (System.Int32) (dot + 1 + labelPrecision) - (0));
+					s = s.Substring(0, dot + 1 + labelPrecision);
 			}
 			
 			if (format == Gc.DEFAULT_FORMAT)
@@ -619,7 +619,7 @@ namespace valrinex.kavachart.chart
 				period = '\x002C'; //',';
 			}
 			
-			int pointindex = s.IndexOf((System.Char) '\x002E');
+			int pointindex = s.IndexOf('\x002E');
 			
 			// pointindex counts the integer digits, including any minus sign, that the grouping
 			// loop walks.
@@ -768,17 +768,17 @@ namespace valrinex.kavachart.chart
 			int epluspos;
 			char[] zeros = null;
 			System.String bstr;
-			epluspos = s.IndexOf((System.Char) '+');
+			epluspos = s.IndexOf('+');
 			// With an explicit '+', the exponent is read after it; otherwise it is read after the
 			// 'e' at eIndex.
 			if (epluspos == - 1)
-				exp = System.Int32.Parse(s.Substring((System.Int32) (eIndex + 1)));
+				exp = System.Int32.Parse(s.Substring(eIndex + 1));
 			else
-				exp = System.Int32.Parse(s.Substring((System.Int32) (epluspos + 1)));
+				exp = System.Int32.Parse(s.Substring(epluspos + 1));
 			
-			bstr = s.Substring(0, (System.Int32) (eIndex) - (0)).Trim();
+			bstr = s.Substring(0, eIndex).Trim();
 			
-			int dotIndex = bstr.IndexOf((System.Char) '.');
+			int dotIndex = bstr.IndexOf('.');
 			if (dotIndex == - 1)
 			{
 				if (exp > 0)
@@ -814,13 +814,13 @@ namespace valrinex.kavachart.chart
 			else
 			{
 				if (exp < 0)
-					return ("0." + new System.String(zeros) + bstr.Substring(0, (System.Int32) (dotIndex) - (0)) + bstr.Substring((System.Int32) (dotIndex + 1)));
+					return ("0." + new System.String(zeros) + bstr.Substring(0, dotIndex) + bstr.Substring(dotIndex + 1));
 				else if (zeros != null)
-					return (bstr.Substring(0, (System.Int32) (dotIndex) - (0)) + bstr.Substring(dotIndex + 1) + new System.String(zeros));
+					return (bstr.Substring(0, dotIndex) + bstr.Substring(dotIndex + 1) + new System.String(zeros));
 				else
 				{
 					int decimalpoint = bstr.Length + num0;
-					return (bstr.Substring(0, (System.Int32) (dotIndex) - (0)) + bstr.Substring((System.Int32) (dotIndex + 1), (System.Int32) (decimalpoint) - (dotIndex + 1)) + '.' + bstr.Substring(decimalpoint));
+					return (bstr.Substring(0, dotIndex) + bstr.Substring(dotIndex + 1, decimalpoint - (dotIndex + 1)) + '.' + bstr.Substring(decimalpoint));
 				}
 			}
 		}
