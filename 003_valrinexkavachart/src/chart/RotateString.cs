@@ -187,10 +187,10 @@ namespace valrinex.kavachart.chart
 		private java.awt.Rectangle rotateRectangle(java.awt.Rectangle rect, int ax, int ay, double th)
 		{
 			double x1, y1, x2, y2, nx2, ny2;
-			x1 = x2 = (rect.x - ax) * System.Math.Cos((System.Double) th) - (rect.y - ay) * System.Math.Sin((System.Double) th);
-			y1 = y2 = (rect.x - ax) * System.Math.Sin((System.Double) th) + (rect.y - ay) * System.Math.Cos((System.Double) th);
-			nx2 = (rect.x + rect.width - 1 - ax) * System.Math.Cos((System.Double) th) - (rect.y - ay) * System.Math.Sin((System.Double) th);
-			ny2 = (rect.x + rect.width - 1 - ax) * System.Math.Sin((System.Double) th) + (rect.y - ay) * System.Math.Cos((System.Double) th);
+			x1 = x2 = (rect.x - ax) * System.Math.Cos(th) - (rect.y - ay) * System.Math.Sin(th);
+			y1 = y2 = (rect.x - ax) * System.Math.Sin(th) + (rect.y - ay) * System.Math.Cos(th);
+			nx2 = (rect.x + rect.width - 1 - ax) * System.Math.Cos(th) - (rect.y - ay) * System.Math.Sin(th);
+			ny2 = (rect.x + rect.width - 1 - ax) * System.Math.Sin(th) + (rect.y - ay) * System.Math.Cos(th);
 			if (nx2 < x1)
 				x1 = nx2;
 			if (nx2 > x2)
@@ -199,8 +199,8 @@ namespace valrinex.kavachart.chart
                 y1 = ny2;
             if (ny2 > y2)
                 y2 = ny2;
-            nx2 = (rect.x - ax) * System.Math.Cos((System.Double) th) - (rect.y + rect.height - 1 - ay) * System.Math.Sin((System.Double) th);
-            ny2 = (rect.x - ax) * System.Math.Sin((System.Double) th) + (rect.y + rect.height - 1 - ay) * System.Math.Cos((System.Double) th);
+            nx2 = (rect.x - ax) * System.Math.Cos(th) - (rect.y + rect.height - 1 - ay) * System.Math.Sin(th);
+            ny2 = (rect.x - ax) * System.Math.Sin(th) + (rect.y + rect.height - 1 - ay) * System.Math.Cos(th);
             if (nx2 < x1)
                 x1 = nx2;
             if (nx2 > x2)
@@ -209,8 +209,8 @@ namespace valrinex.kavachart.chart
                 y1 = ny2;
             if (ny2 > y2)
                 y2 = ny2;
-            nx2 = (rect.x + rect.width - 1 - ax) * System.Math.Cos((System.Double) th) - (rect.y + rect.height - 1 - ay) * System.Math.Sin((System.Double) th);
-            ny2 = (rect.x + rect.width - 1 - ax) * System.Math.Sin((System.Double) th) + (rect.y + rect.height - 1 - ay) * System.Math.Cos((System.Double) th);
+            nx2 = (rect.x + rect.width - 1 - ax) * System.Math.Cos(th) - (rect.y + rect.height - 1 - ay) * System.Math.Sin(th);
+            ny2 = (rect.x + rect.width - 1 - ax) * System.Math.Sin(th) + (rect.y + rect.height - 1 - ay) * System.Math.Cos(th);
             if (nx2 < x1)
                 x1 = nx2;
             if (nx2 > x2)
