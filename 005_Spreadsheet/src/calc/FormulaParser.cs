@@ -183,8 +183,8 @@ namespace Spreadsheet.calc
 				{
 					IEvaluator inner = ParseExpression(input);
 					input.NextToken();
-					// @void appears to hold the type of the token just read, and it must be the
-					// ')' that closes the group.
+					// TokenType holds the type of the token just read, and it must be the ')'
+					// that closes the group.
 					if (input.TokenType != 41)
 					{
 						input.PushBack();
