@@ -41,8 +41,8 @@ public class SectorMapChart : Chart {
         }
         
         /// <summary>
-        /// base.drawGraph() is called without arguments, which re-enters the override and draws
-        /// onto canvas first. The drawing on g then follows.
+        /// base.drawGraph(), the base class's own body, only clears the display list. The drawing
+        /// on g then follows.
         /// </summary>
         public override void drawGraph(Graphics g) {
             if ((g == null)) {
