@@ -414,7 +414,7 @@ namespace Spreadsheet.calc
 		
 		private int ReadChar()
 		{
-			if (this.position >= this.SourceChars.Length || (this.position == this.SourceChars.Length - 1 && this.SourceChars[this.position] == '\uFFFF'))
+			if (this.position >= this.SourceChars.Length)
 			{
 				return - 1;
 			}
@@ -436,9 +436,8 @@ namespace Spreadsheet.calc
 			peekChar = 0;
 			pushedBack = false;
 			int len = str.Length;
-			this.SourceChars = new char[len + 1];
+			this.SourceChars = new char[len];
 			str.CopyTo(0, this.SourceChars, 0, len);
-			this.SourceChars[len] = '\uFFFF';
 			this.position = 0;
 		}
 		
