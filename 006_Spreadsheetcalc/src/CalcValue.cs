@@ -544,63 +544,14 @@ namespace Spreadsheet.calc
 				{
 					continue;
 				}
-				if (firstChar == '*')
-				{
-					// A trailing '*' with nothing left to check matches the rest.
-					if (remaining == 0)
-					{
-						return 0;
-					}
-					// Skips a run of stars, then advances the other string until the next literal
-					// character lines up.
-					while (firstChar == '*' && remaining > 0)
-					{
-						firstChar = firstChars[firstIndex++];
-						remaining--;
-					}
-					while (firstChar != secondChar && remaining > 0)
-					{
-						secondChar = secondChars[secondIndex++];
-						remaining--;
-						if (secondIndex == secondLength)
-						{
-							return firstChar - secondChar;
-						}
-					}
-				}
-				else if (secondChar == '*')
-				{
-					if (remaining == 0)
-					{
-						return 0;
-					}
-					while (secondChar == '*' && remaining > 0)
-					{
-						secondChar = secondChars[secondIndex++];
-						remaining--;
-					}
-					while (firstChar != secondChar && remaining > 0)
-					{
-						firstChar = firstChars[firstIndex++];
-						remaining--;
-						if (firstIndex == firstLength)
-						{
-							return firstChar - secondChar;
-						}
-					}
-				}
-				else if (firstChar != secondChar)
+				if (firstChar != secondChar)
 				{
 					return firstChar - secondChar;
 				}
 			}
 			// With no star on either side, equal prefixes still differ by length: "AB" against
 			// "ABC" gives -1.
-			if (first.IndexOf('*') == -1 && second.IndexOf('*') == -1)
-			{
-				return firstLength - secondLength;
-			}
-			return 0;
+			return firstLength - secondLength;
 		}
 		
 		/// <summary>

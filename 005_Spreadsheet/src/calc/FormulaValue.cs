@@ -613,61 +613,14 @@ namespace Spreadsheet.calc
 				{
 					continue;
 				}
-				if (c1 == '*')
-				{
-					// A star as the last compared character matches whatever is left.
-					if (remaining == 0)
-					{
-						return 0;
-					}
-					while (c1 == '*' && remaining > 0)
-					{
-						c1 = chars1[index1++];
-						remaining--;
-					}
-					while (c1 != c2 && remaining > 0)
-					{
-						c2 = chars2[index2++];
-						remaining--;
-						if (index2 == length2)
-						{
-							return c1 - c2;
-						}
-					}
-				}
-				else if (c2 == '*')
-				{
-					if (remaining == 0)
-					{
-						return 0;
-					}
-					while (c2 == '*' && remaining > 0)
-					{
-						c2 = chars2[index2++];
-						remaining--;
-					}
-					while (c1 != c2 && remaining > 0)
-					{
-						c1 = chars1[index1++];
-						remaining--;
-						if (index1 == length1)
-						{
-							return c1 - c2;
-						}
-					}
-				}
-				else if (c1 != c2)
+				if (c1 != c2)
 				{
 					return c1 - c2;
 				}
 			}
 			// Without a star in either string, a shorter prefix match still differs by length, e.g.
 			// "AB?" against "ABCD" gives 3 - 4 = -1.
-			if (first.IndexOf('*') == -1 && second.IndexOf('*') == -1)
-			{
-				return length1 - length2;
-			}
-			return 0;
+			return length1 - length2;
 		}
 		/// <summary>
 		/// True when text from index t fits pattern from index p: '*' in the pattern stands for any
