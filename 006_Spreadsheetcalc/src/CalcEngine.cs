@@ -624,11 +624,11 @@ namespace Spreadsheet.calc {
                 for(int colOffset = 0; colOffset <= range.getEndCol() - startCol; ++colOffset) {
                     string text = this.getText(startRow + rowOffset, startCol + colOffset);
                     java.lang.StringBuffer buffer = new java.lang.StringBuffer(StringImpl.valueOf((object)result));
-                    // Each cell becomes <datum row="r" col="c"> holding the cell's text alone. Cell
-                    // text is appended without XML escaping.
+                    // Each cell becomes <datum row="r" col="c"> holding the cell's text alone, escaped
+                    // for XML.
                     result = buffer.append(@"<datum row=""").append(startRow + rowOffset).append("\"").append(@" col=").append("\"").append(startCol + colOffset).append("\"").append(">").append("").toString();
                     buffer = new java.lang.StringBuffer(StringImpl.valueOf((object)result));
-                    result = buffer.append(text).append("").toString();
+                    result = buffer.append(XmlWorkbookWriter.EscapeXml(text)).append("").toString();
                     buffer = new java.lang.StringBuffer(StringImpl.valueOf((object)result));
                     result = buffer.append(@"</datum>").toString();
                 }

@@ -67,6 +67,11 @@ namespace Tests
                 book.getXMLDataFromRange(1, 1, 1, 1, 2));
             Assert.Equal("<data><dataset><datum row=\"2\" col=\"3\">7</datum></dataset></data>",
                 book.getXMLDataFromNamedRange("Input"));
+
+            // Markup in a cell's text is escaped, so the data stays well-formed XML.
+            book.setText(1, 1, 2, "a<b & c");
+            Assert.Equal("<dataset><datum row=\"1\" col=\"2\">a&lt;b &amp; c</datum></dataset>",
+                book.getXMLDataFromRange(1, 1, 2, 1, 2));
         }
 
         [Fact]

@@ -184,6 +184,38 @@ namespace Tests.Web
             }
         }
 
+        [Fact]
+        public void EachSessionKeepsItsOwnEditFlagsAndAPostbackWithoutOneOpensTheWorkbookAgain()
+        {
+            using (HttpClient client = host.NewClient())
+            using (HttpClient other = host.NewClient())
+            {
+                string url = host.PageUrl + "?fileName=TestBook.kdc";
+                // Apples (row 2) in edit: the box of its Total, a formula, is disabled; then Sheet2 is shown.
+                string page = WebHost.Get(client, url);
+                page = Click(client, url, page, RowTarget(page, "Edit", 2));
+                page = WebHost.PostBack(client, url, page,
+                    new Dictionary<string, string> { { "__EVENTTARGET", TabStrip }, { "__EVENTARGUMENT", "1" } });
+                // Another user edits the Sum row, whose quantity is a formula.
+                string otherPage = WebHost.Get(other, url);
+                Click(other, url, otherPage, RowTarget(otherPage, "Edit", 5));
+
+                // Back on Sheet1, the Apples row keeps its own flags: the quantity is editable, the Total is not.
+                string sheet1 = WebHost.PostBack(client, url, page,
+                    new Dictionary<string, string> { { "__EVENTTARGET", TabStrip }, { "__EVENTARGUMENT", "0" } });
+                Assert.Matches("<input type=\"text\" value=\"10\" name=\"[^\"]+\" />", sheet1);
+                Assert.Matches("<input type=\"text\" value=\"5.00\" [^>]*disabled", sheet1);
+
+                // A postback in a session that holds no engine opens the workbook again.
+                using (HttpClient newSession = host.NewClient())
+                {
+                    page = WebHost.PostBack(newSession, url, otherPage,
+                        new Dictionary<string, string> { { "__EVENTTARGET", TabStrip }, { "__EVENTARGUMENT", "1" } });
+                }
+                Assert.Contains("<span>Rates as of January 2004</span>", page);
+            }
+        }
+
         [Theory]
         [InlineData("../009_PelnoTroPrilaTroSamples/TestBook.kdc")]
         [InlineData("Missing.kdc")]

@@ -463,7 +463,7 @@ namespace Spreadsheet.calc
 				for (int x = 0; x <= range.getEndCol() - startCol; x++)
 				{
 					String cell = getText(sheetIndex, startRow + y, startCol + x);
-					staticData = staticData + "<datum row=\"" + (startRow + y) + "\"" + " col=" + "\"" + (startCol + x) + "\"" + ">" + "" + cell + "" + "</datum>";
+					staticData = staticData + "<datum row=\"" + (startRow + y) + "\"" + " col=" + "\"" + (startCol + x) + "\"" + ">" + "" + WorkbookXmlWriter.EscapeXml(cell) + "" + "</datum>";
 				}
 			}
 			staticData = staticData + "</dataset>";
@@ -579,7 +579,15 @@ namespace Spreadsheet.calc
 						File xlsFile = new File(fileOrURLName);
 						FileInputStream fis = new FileInputStream(xlsFile);
 						DataInputStream in_Renamed = new DataInputStream(fis);
-						CalcEngine calcEngine = slurpCalc(in_Renamed, fileOrURLName);
+						CalcEngine calcEngine;
+						try
+						{
+							calcEngine = slurpCalc(in_Renamed, fileOrURLName);
+						}
+						finally
+						{
+							fis.close();
+						}
 						EvalContext context = (EvalContext) calcEngine;
 						FormulaValue result = new FormulaValue();
 						FormulaFunctions.ValidateLicense(context, result, new FormulaValue());

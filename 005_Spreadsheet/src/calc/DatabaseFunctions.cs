@@ -401,7 +401,7 @@ namespace Spreadsheet.calc
                                     // whose heading matches no column leaves matched unchanged.
                                     for (int col = startCol; (col <= endCol) && allMatch; col++)
                                     {
-                                        if (condition.Title.Equals(sheet.GetCellFormattedText(startRow, col)))
+                                        if (condition.Title.Equals(sheet.GetCellText(startRow, col)))
                                         {
                                             result.CopyFrom(sheet.CreateFormula(row, col));
                                             FormulaValue cell = sheet.CreateFormula(row, fieldCol);
@@ -604,7 +604,7 @@ namespace Spreadsheet.calc
                 rows.addElement(conditions);
                 for (int col = startCol; col <= endCol; col++)
                 {
-                    string heading = sheet.GetCellFormattedText(startRow, col);
+                    string heading = sheet.GetCellText(startRow, col);
                     FormulaValue cell = sheet.CreateFormula(row, col);
                     if (!heading.Equals(""))
                     {

@@ -376,7 +376,7 @@ namespace Spreadsheet.calc
 		}
 		
 		[JavaFlags(20)]
-		protected internal string GetCellText(int row, int column)
+		protected internal string GetCellFormattedText(int row, int column)
 		{
 			string text = "";
 			Cell cell = EnsureCell(row, column);
@@ -482,7 +482,7 @@ namespace Spreadsheet.calc
 		}
 		
 		[JavaFlags(20)]
-		protected internal string GetCellFormattedText(int row, int column)
+		protected internal string GetCellText(int row, int column)
 		{
 			string text = "";
 			Cell cell = EnsureCell(row, column);

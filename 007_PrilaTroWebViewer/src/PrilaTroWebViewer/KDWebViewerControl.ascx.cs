@@ -75,7 +75,9 @@ namespace PrilaTroWebViewer
 		
 		private void setup()
 		{
-			if (!IsPostBack)
+			// A postback whose session holds no engine (it expired, or the first load failed) opens the
+			// workbook again.
+			if (!IsPostBack || Session["calcEngine"] == null)
 			{
 				calcEngine1 = new PrilaTroEngine();
 				

@@ -108,7 +108,7 @@ namespace PelnoTro.PrilaTro.Tools
                     b[i - 1] = true;
                 }
             }
-            // This is static, so it is shared by every grid in the app domain until the next edit
+            // It is kept in the session, so it is shared by this user's grids until the next edit
             // replaces it. ETemplateColumn reads it at column number minus one.
             ETemplateColumn.readOnlyArray = b;
             // Rebinding is needed for the chosen row to render with its edit templates.
@@ -224,7 +224,11 @@ namespace PelnoTro.PrilaTro.Tools
         /// Must be assigned before any edit row binds. A null array, or one shorter than colNum,
         /// throws in OnDataBinding.
         /// </summary>
-        internal static bool[] readOnlyArray;
+        internal static bool[] readOnlyArray
+        {
+            get { return (bool[])HttpContext.Current.Session["readOnlyArray"]; }
+            set { HttpContext.Current.Session["readOnlyArray"] = value; }
+        }
 
         public ETemplateColumn (string cname, int cnum)
         {
